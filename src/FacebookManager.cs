@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FacebookManager : MonoBehaviour {
+
+    private static FacebookManager instance;
+}
