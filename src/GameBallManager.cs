@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 
 /// <summary>
 /// Empty MonoBehaviour with no behaviour of its own yet.

@@ -14,7 +14,7 @@ public class GameController : ITouchListener
 	public Vector2 FirstLastTouch;
 	public Vector2 SecondCurTouch;
 	public Vector2 SecondLastTouch;
-	public GameMap.eMapTyp MapType = GameMap.eMapTyp.Map_NormalType;
+	public GameMap.eMapTyp MapType = GameMap.eMapTyp.Map_FieldType;
 	public float TouchCurGap = 0.0f;
 	public float TouchLastGap = 0.0f;
 
@@ -219,7 +219,7 @@ public class GameController : ITouchListener
 		float pastmaxy = GameMapBounds.max.y - GameManager.GameCameraScreenHeight( cameraorthographsize + zoomvalue ) / 2f;
 		float pastminy = GameMapBounds.min.y + GameManager.GameCameraScreenHeight( cameraorthographsize + zoomvalue ) / 2f;
 
-		if( MapType == GameMap.eMapTyp.Map_NormalType )
+		if( MapType == GameMap.eMapTyp.Map_FieldType )
 		{
 			pastmaxy = 3000f;
 		}
@@ -260,7 +260,7 @@ public class GameController : ITouchListener
 		float pastmaxy = GameMapBounds.max.y - GameManager.GameCameraScreenHeight( cameraorthographsize + zoomvalue ) / 2f;
 		float pastminy = GameMapBounds.min.y + GameManager.GameCameraScreenHeight( cameraorthographsize + zoomvalue ) / 2f;
 		
-		if( MapType == GameMap.eMapTyp.Map_NormalType )
+		if( MapType == GameMap.eMapTyp.Map_FieldType )
 		{
 			pastmaxy = 3000f;
 		}

@@ -75,7 +75,7 @@ public class GameManager : Singleton<GameManager>
 	public int CurShotCount;
 	public int TotalShotCount;
 	public SharedData.GameState CurGolftrixGameState;
-	public SharedData.eWeatherType CurWeather = SharedData.eWeatherType.None;
+	public SharedData.eWeatherType CurWeather = SharedData.eWeatherType.eWeatherNone;
 	public bool ShotController;
 	public bool FogTextureTouch = false;
 	public bool UseBrushing = false;
@@ -361,7 +361,7 @@ public class GameManager : Singleton<GameManager>
 			return;
 		}
 		
-		GameItemDesc GameTee = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((int)SharedData.INVEN_ITEM_TYPE.Tee);
+		GameItemDesc GameTee = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((int)SharedData.INVEN_ITEM_TYPE.TeeItem);
 		
 		if(GameTee == null)
 		{
@@ -415,7 +415,7 @@ public class GameManager : Singleton<GameManager>
 				NewTime = LastTeeTime - System.DateTime.Now.Ticks;
 			}
 			
-			GameItemDesc GameTee = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((int)SharedData.INVEN_ITEM_TYPE.Tee);
+			GameItemDesc GameTee = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((int)SharedData.INVEN_ITEM_TYPE.TeeItem);
 			
 			if(GameTee == null)
 			{

@@ -455,7 +455,7 @@ public class GameMap : MonoBehaviour {
 			OnPlusPointResetPosEventHandler.Invoke();
 		}
 		
-		Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay(gameball.GameMapCellMapTypeReflectSound(this.gameObject, false));
+		Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay(gameball.GameMapCellMapTypeReflectSound(targetobj, false));
 	}
 	
 	public void OnHolPointTriggerEvent(Collider collider, GameObject targetobj)

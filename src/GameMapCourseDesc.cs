@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml;
-using MyUtil;
 
 /// <summary>
 /// Describes one course parsed from a GameCourse XML node, including its unlock rule and its reward

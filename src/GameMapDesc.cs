@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml;
-using MyUtil;
 
 /// <summary>
 /// Describes one playable map, or stage, parsed from a GameMap XML node. It links the map to its

@@ -633,8 +633,8 @@ public partial class GameScene : MonoBehaviour
 			AndroidManager.GetInstance().ReturnCallNetWorkState("Connect");
 			return;
 		}
-		// Only net tee-off mode checks tee cost. Other modes change scene directly.
-		if (GameManager.Instance.CurGameMode != SharedData.eHoleStartMode.HSM_TeeOffNormal_Net) {
+		// Only normal mode checks tee cost. Other modes change scene directly.
+		if (GameManager.Instance.CurGameMode != SharedData.GameMode.NormalMode) {
 			SceneChange(false);
 		} else {
 			if (NextStageEvent == true) {

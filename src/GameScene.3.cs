@@ -109,14 +109,14 @@ public partial class GameScene : MonoBehaviour
 				(int)InGameUIShop.SelectItemData.Cost);
 		}
 		else //해당 이벤트가 발생된 곳에서 구매를 누를 경우.
-			BuyMassgeBoxOpen(itemindex);
+			BuyMassgeBoxOpen(itemindex, null);
 	}
 	
 	public void OnShopMessageSucc()
 	{
 		if(InGameMessageBox.gameObject.activeSelf == true)
 		{
-			InGameMessageBox.OnOkButton();	//구매 메세지 OK.
+			InGameMessageBox.OnOkButton(null);	//구매 메세지 OK.
 			//인게임에서 구매 실패해서 이쪽으로 진입
 			if(InGameUIShop.gameObject.activeSelf == false &&
 				InGameMessageBox.PastMessageBoxState == SharedData.MessageBoxState.eCourseState)
@@ -141,7 +141,7 @@ public partial class GameScene : MonoBehaviour
 	
 	public void OnCashShopMove()
 	{
-		InGameMessageBox.OnCancelButton();
+		InGameMessageBox.OnCancelButton(null);
 		Singleton<GameManager>.Instance.SelectGoodState = SharedData.GoodsState.eGoodsState;
 		
 		if(InGameUIShop.gameObject.activeSelf == false)
@@ -308,7 +308,7 @@ public partial class GameScene : MonoBehaviour
 		Destroy(Singleton<GameManager>.Instance.GameCamera.GetComponent<DirectionCamera>());
 		InitStartPos();
 		
-		if(InGameMap.MapStartDir == GameMap.DIR.E_FORWARD)
+		if(InGameMap.MapStartDir == GameMap.StartDir.Map_StartRight)
 			OnBallAngleEvent(-315);
 		else 
 			OnBallAngleEvent(120);
@@ -366,7 +366,7 @@ public partial class GameScene : MonoBehaviour
 		
 		InGamePlayGroups.InGameBall.CurBallState = GameBall.eGAMEBALL_STATE.eGAMEBALL_STOP;	
 		
-		if(Singleton<GameManager>.Instance.CurGameMode == SharedData.GAME_MODE.QUEST_MODE)
+		if(Singleton<GameManager>.Instance.CurGameMode == SharedData.GameMode.NormalMode)
 		{
 			MainQuestCheck();
 		}
@@ -634,7 +634,7 @@ public partial class GameScene : MonoBehaviour
 	//Map Property부착
 	public void SetMapPropertyHistory(SharedData.MapProperty type, GameObject property)
 	{
-		if(type == SharedData.MapProperty.eMapProperty_Water)
+		if(type == SharedData.MapProperty.Map_PropertyICE)
 		{
 			GameHistory.GameMapPropertyHistroyData PropertyData = new GameHistory.GameMapPropertyHistroyData(
 				GameHistory.HistoryDataType.GameMapPropertyType, property, type);
@@ -653,7 +653,7 @@ public partial class GameScene : MonoBehaviour
 	//MulliganProEvent Function----------------------------------//
 	public void OnMulliganProEvent(GameHistory.GameMapPropertyHistroyData mapdata)
 	{
-		if(mapdata.Property == SharedData.MapProperty.eMapProperty_Water)
+		if(mapdata.Property == SharedData.MapProperty.Map_PropertyICE)
 		{
 			InGameMap.AttachWaterList(mapdata.TargetObject);
 		}

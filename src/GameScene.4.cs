@@ -532,7 +532,7 @@ public partial class GameScene : MonoBehaviour {
 		Singleton<GameManager>.Instance.UserPlayerData.Hearts -= MapDesc.UseTeeCount;
 		
 		//RePlay 구하기..
-		GameItemDesc HeartDesc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((long)SharedData.INVEN_ITEM_TYPE.TeeCount);
+		GameItemDesc HeartDesc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((int)SharedData.INVEN_ITEM_TYPE.TeeItem);
 		if(HeartDesc == null)
 		{
 			return false;
@@ -748,12 +748,12 @@ public partial class GameScene : MonoBehaviour {
 			InGamePlayUI.ResultUIGroups.ShowResult(true);
 			
 			InGamePlayUI.PauseUIShow(true, false);
-			if(Singleton<GameManager>.Instance.CurGameMode == SharedData.GameMode.ChampionShipMode)
+			if(CurMapDesc != null)
 			{
 				SaveData();
 				GoogleServiceManager.GetInstance().GoogleAnalyticsScreen(CurMapDesc.CourseNumber+"_"+CurMapDesc.StageNumber+"_SKILL_REMAIN_COUNT : "+ MapUseSkillCount);
-				// The handler unsubscribes itself in championship mode, so later alarms no longer
-				// call back here.
+				// Every mode records the hole's result; the handler then unsubscribes itself, so
+				// later alarms no longer call back here.
 				InGamePlayUI.OnAlarmMessageFinishHandler -= UIAlarmMessageFinished;
 				MainQuestCheck();//UIShop에서 QS 게이지가 오를지도 모르니까,,
 			}

@@ -136,7 +136,7 @@ public partial class GameScene : MonoBehaviour {
 
         bool IsCourse = false;
 
-        if (InGameMission.CurGameMissionType == GameMission.eGAMEMISSION_TYPE.eGAMEMISSION_NORMAL) {
+        if (InGameMission.CurGameMissionType == GameMissionDesc.eGAME_MISSION_TYPE.eGAME_MISSION_ONEBALL_PLAY) {
             InGamePlayGroups.GamePlayGroupPos(collisionobj, Angle, true);
         }
         else {
@@ -160,7 +160,7 @@ public partial class GameScene : MonoBehaviour {
             }
         }
 
-        UIInputState(Singleton<GameManager>.Instance.CurGameSate == SharedData.InGameState.DirectionState ? SharedData.eINPUT_UIEVENT.eINPUTUI_DIRECTION : SharedData.eINPUT_UIEVENT.eINPUTUI_GAMEPLAYER);
+        UIInputState(Singleton<GameManager>.Instance.CurGameSate == SharedData.InGameState.DirectionState ? SharedData.eINPUT_UIEVENT.eDONT_ENABLE_EVENT : SharedData.eINPUT_UIEVENT.eENABLE_EVENT);
 
         bool FullShot = false;
 
@@ -358,7 +358,8 @@ public partial class GameScene : MonoBehaviour {
 
         SharedData.GameMode eGameMode = Singleton<GameManager>.Instance.CurGameMode;
         SharedData.MapGrade PrevGolfGrade = SharedData.MapGrade.None;
-        string ChampionShipName = Singleton<GameManager>.Instance.SelectChampionShipName;
+        // The course-list key: the championship's name, else the mode's own name, as the lobby reads it.
+        string ChampionShipName = eGameMode == SharedData.GameMode.ChampionShipMode ? Singleton<GameManager>.Instance.SelectChampionShipName : eGameMode.ToString();
 
         if(CurMapDesc == null) {
             return;
@@ -666,7 +667,8 @@ public partial class GameScene : MonoBehaviour {
     public bool NextCourseUnLockCheck() {
 
         SharedData.GameMode eGameMode = Singleton<GameManager>.Instance.CurGameMode;
-        string ChampionShipName = Singleton<GameManager>.Instance.SelectChampionShipName;
+        // The course-list key: the championship's name, else the mode's own name, as the lobby reads it.
+        string ChampionShipName = eGameMode == SharedData.GameMode.ChampionShipMode ? Singleton<GameManager>.Instance.SelectChampionShipName : eGameMode.ToString();
         int CurCourseGoldGradeCount = Singleton<GameManager>.Instance.GamePlayerManager.GetCurCourseGoldGradeCount(InGamePlayGroups.InGamePlayer.UserID, eGameMode == SharedData.GameMode.Stage ? eGameMode.ToString() : ChampionShipName, CurMapDesc.CourseNumber);
 
         GameMapCourseDesc Desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(CurMapDesc.CourseNumber + 1);

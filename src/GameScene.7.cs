@@ -106,7 +106,7 @@ public partial class GameScene : MonoBehaviour
             if (playerstate)
             {
                 //그린 상에선 퍼팅액션
-                InGamePlayer.ChangePlayerAction(InGameBall.CurMapCellType == GameBall.eMAP_CELL_TYPE.Cell_Green || InGameBall.CurMapCellType == GameBall.eMAP_CELL_TYPE.Cell_SubGreen ? GamePlayer.ePLAYER_ACTION.eACT_RIGGING_PUTTING : GamePlayer.ePLAYER_ACTION.ePLAYER_IDLE);
+                InGamePlayer.ChangePlayerAction(InGameBall.CurMapCellType == GameBall.eMAP_CELL_TYPE.Cell_Green || InGameBall.CurMapCellType == GameBall.eMAP_CELL_TYPE.Cell_SubGreen ? GamePlayer.ePLAYER_ACTION.Puttingidle : GamePlayer.ePLAYER_ACTION.idle);
             }
         }
 

@@ -280,7 +280,7 @@ public class GoogleServiceManager : MonoBehaviour
     {
         string Name = "GolfTrix_SaveData";
         
-        ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(Name, DataSource.ReadCacheOrNetwork,SavedGame.ConflictResolutionStrategy.UseLongestPlaytime, SavedGameOpened);
+        ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(Name, DataSource.ReadCacheOrNetwork,ConflictResolutionStrategy.UseLongestPlaytime, SavedGameOpened);
 
         CloudState = SharedData.CloudState.CloudOpenState;
         Singleton<GameManager>.Instance.LoadingComment = "UserDataOpen ... ";

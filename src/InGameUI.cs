@@ -142,10 +142,13 @@ public class InGameUI : MonoBehaviour, ITouchListener
 	{
 		TweenRotation tween = InGameUIGroups.GuageBar.GetComponent<TweenRotation>();
 		// The gauge's full range comes from the span of the tween set in the editor. The tween is
-		// then destroyed so it cannot rotate the bar by itself; Update drives the bar instead.
-		MaxShotPower = Mathf.Abs((float)tween.from.z - (float)tween.to.z);
-
-		Destroy(tween);
+		// then destroyed so it cannot rotate the bar by itself; Update drives the bar instead. A bar
+		// without that tween keeps the MaxShotPower it was given.
+		if(tween != null)
+		{
+			MaxShotPower = Mathf.Abs((float)tween.from.z - (float)tween.to.z);
+			Destroy(tween);
+		}
 
 		UIHelper.RegisterUIButtonHandler(InGameUIGroups.ShotButton, gameObject, OnShotButton, UIButtonMessage.Trigger.OnRelease);
 		UIHelper.RegisterUIButtonHandler(InGameUIGroups.PuttingButton, gameObject, OnShotButton, UIButtonMessage.Trigger.OnRelease);
@@ -555,7 +558,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
 
     #region everyPlay
 
-    public void OnReplayEvent()
+    public void OnReplayEvent(GameObject obj)
     {
         Everyplay.SharedInstance.PlayLastRecording();
     }
@@ -1066,7 +1069,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
 			return;
 		}
 
-		if(desc.TutorialList[0] == SharedData.TutorialType.NormalNone)
+		if(desc.TutorialList[0] == SharedData.TutorialType.eTutorial_NONE)
 		{
 			return;
 		}

@@ -510,7 +510,7 @@ public class LobbyCourseUI : MonoBehaviour
             BlankSlotAdd(blank, CourseUIGroup.CourseFactor.CourseGrid.transform, 2, CourseUIGroup.CourseFactor.CourseInfoList);
         }
 
-        List<int> episodelist = Singleton<GameManager>.Instance.GameMapDescManager.GetEpisodeCourseList(SelectEpisodeNumber);
+        List<int> episodelist = new List<int>(Singleton<GameManager>.Instance.GameMapDescManager.GetEpisodeCourseList(SelectEpisodeNumber));
         int courselistcount = episodelist.Count;
         // The padding entries added here sit past courselistcount, so the build loop below never
         // visits them. Only the original count of entries is built.
@@ -835,7 +835,7 @@ public class LobbyCourseUI : MonoBehaviour
         GameMapCourseDesc desc1 = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(courseid);
         // The ring shows course points as a fraction of MaxScore. The label shows it as a whole
         // percent, truncated: 0.456 is shown as "45%".
-        CourseProgress.value = course.CurPoint / desc1.MaxScore;
+        CourseProgress.value = (float)course.CurPoint / desc1.MaxScore;
         int percentprogress = (int)(CourseProgress.value * 100);
         
         (CourseProgress.foregroundWidget as UISprite).fillDirection = UISprite.FillDirection.Radial360;

@@ -410,7 +410,7 @@ public class LobbySceneUI : MonoBehaviour
 			long FreeRemainTime = System.DateTime.Now.Ticks;
 			// RechargeTime is in seconds. One second is 10,000,000 ticks, so 60 gives a cooldown
 			// of 600,000,000 ticks.
-			FreeRemainTime += GameManager.Instance.GamePenaltyDescManager.GetPenaltyDesc().RechargeTime * 10000000;
+			FreeRemainTime += GameManager.Instance.GamePenaltyDescManager.GetPenaltyDesc().RechargeTime * 10000000L;
 			GameManager.Instance.GetFreeRemainTime = FreeRemainTime;
 			GameManager.Instance.Config.SetValue("GetFreeUseTime", FreeRemainTime, true);
 		}

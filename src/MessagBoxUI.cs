@@ -527,9 +527,7 @@ public class MessagBoxUI : MonoBehaviour
         if (BoxUIGroups.RewardStateUI.CourseDesc == null)
             return;
 
-        // If CurPoint and MaxScore are integers, this divides as integers before becoming a float,
-        // so any score below the maximum gives 0.
-        float score = data.CurPoint / BoxUIGroups.RewardStateUI.CourseDesc.MaxScore;
+        float score = (float)data.CurPoint / BoxUIGroups.RewardStateUI.CourseDesc.MaxScore;
         BoxUIGroups.RewardStateUI.ReturnCondition = BoxUIGroups.RewardStateUI.CourseDesc.GetGradFromPersent(score * 100);
 
 
@@ -768,12 +766,7 @@ public class MessagBoxUI : MonoBehaviour
             bool recommened = false;
             if (gamemap != null)
             {
-                SharedData.INVEN_ITEM_TYPE recommenedItem = gamemap.RecommendItem.Find(data => data == slot);
-
-                // Find returns the enum default when nothing matches. This works only if NoneItem
-                // is that default.
-                if (recommenedItem != SharedData.INVEN_ITEM_TYPE.NoneItem)
-                    recommened = true;
+                recommened = gamemap.RecommendItem.Contains(slot);
             }
 
             CreateItemData(obj, (int)slot, this.OnSelectItem, BoxUIGroups.QuickStateUI.InvenGrid.transform, BoxUIGroups.QuickStateUI.InvenList, recommened);
@@ -783,11 +776,9 @@ public class MessagBoxUI : MonoBehaviour
 	private void CreateQuickList(GameObject obj, List<SharedData.INVEN_ITEM_TYPE> list)
 	{
 		BoxUIGroups.QuickStateUI.QuickSlot.transform.DetachChildren();
+		// One slot per quick item, empty ones too: QuickSlotReset and QuickSlotItem index by position.
 		foreach (SharedData.INVEN_ITEM_TYPE slot in list)
 		{
-			if (slot == SharedData.INVEN_ITEM_TYPE.NoneItem)
-				continue;
-			
 			CreateItemData(obj, (int)slot, this.OnQuickItem, BoxUIGroups.QuickStateUI.QuickSlot.transform, BoxUIGroups.QuickStateUI.QuickSlotList);
 		}
 	}
@@ -1097,9 +1088,7 @@ public class MessagBoxUI : MonoBehaviour
 
             if (gamemap != null)
             {
-                SharedData.INVEN_ITEM_TYPE find = gamemap.RecommendItem.Find(type => (int)type == info.BtnIndex);
-
-                if (find != SharedData.INVEN_ITEM_TYPE.NoneItem)
+                if (gamemap.RecommendItem.Contains((SharedData.INVEN_ITEM_TYPE)info.BtnIndex))
                     info.EtcSpr.gameObject.SetActive(true);
             }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using SharedData;
-using GameScene;
+using static GameScene;
 
 /// <summary>
 /// Popup listing completed quests; fill it with QuestDataPush, then show it with ShowQuestUI(true).

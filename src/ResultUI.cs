@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using SharedData;
-using GameScene;
+using static GameScene;
 
 /// <summary>
 /// Hole result screen: animates the score bar, shows bonuses, hands out grade and ad rewards, and
@@ -107,7 +107,7 @@ public class ResultUI : MonoBehaviour
     protected GameMapDesc CurMaPDesc = null;
     protected ResultState CurResultState = ResultState.eStartResultState;
 
-    protected MapGrade ResultGrade = MapGrade.Fail;
+    protected MapGrade ResultGrade = MapGrade.None;
 
     protected ParPlayTimeDesc PlayTimeDesc = null;
     protected int PlugPoint = 0;
@@ -243,7 +243,7 @@ public class ResultUI : MonoBehaviour
 
     /// <summary>
     /// RewardDataList is indexed by grade minus one, so Bronze must map to index 0 and the list
-    /// must cover every passing grade; Fail gives no reward.
+    /// must cover every passing grade; None (a failed hole) gives no reward.
     /// </summary>
     public void RewardItemData(MapGrade curgrade)
     {
@@ -268,7 +268,7 @@ public class ResultUI : MonoBehaviour
         }
 
         ResultGrade = curgrade;
-        RewardItem = ((curgrade == MapGrade.Fail) ? null : CurMaPDesc.RewardDataList[(int)(curgrade - 1)]);
+        RewardItem = ((curgrade == MapGrade.None) ? null : CurMaPDesc.RewardDataList[(int)(curgrade - 1)]);
     }
 
     public void PlayTimeData(string playtime)

@@ -22,7 +22,7 @@ namespace Data
 			
 			public float pastprogress ;
 			
-			public LoadData( string name , bool load , float provalue )
+			public LoadData( string name , bool load , float provalue = 0f )
 			{
 				this.dataname = name;
 				this.isloaded = load;

@@ -198,6 +198,7 @@ namespace SharedData
 		eITEM_SLOT_9,
 		eITEM_SLOT_10,
 		eITEM_SLOT_11,
+		SELECT_SLOT,
 	}
 
 	public enum MessageBoxState

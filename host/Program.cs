@@ -1,0 +1,53 @@
+// The start: does the engine's part (Unity's player) and no more. It names each scene's root
+// script, sets the persistent data folder, loads IntroScene and steps frames, printing the log.
+// Usage: dotnet run --project host [seconds] [scene] [persistent folder]
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine.StandIn;
+
+public static class Program
+{
+	/// <summary>
+	/// The scenes of the build and the root script that each one's placeholder carries.
+	/// </summary>
+	public static void RegisterScenes()
+	{
+		Host.RegisterScene("IntroScene", typeof(IntroScene));
+		Host.RegisterScene("LobbyScene", typeof(LobbyScene));
+		Host.RegisterScene("InGameSubScene", typeof(GameSubScene));
+		Host.RegisterScene("InGameScene", typeof(GameScene));
+		Host.RegisterScene("GameDesignScene", typeof(GameDesignScene));
+	}
+
+	/// <summary>
+	/// Loads a scene as the player does. IntroScene's animation starts OnGooglePlayShow once the
+	/// scene is up: the host does that call.
+	/// </summary>
+	public static void StartScene(string scene)
+	{
+		Host.LoadScene(scene);
+		Host.Step();
+		IntroScene intro = UnityEngine.Object.FindObjectOfType<IntroScene>();
+		if (intro != null)
+		{
+			intro.OnGooglePlayShow();
+		}
+	}
+
+	public static int Main(string[] args)
+	{
+		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 20f;
+		string scene = args.Length > 1 ? args[1] : "IntroScene";
+		string persistent = args.Length > 2 ? args[2] : Path.Combine(Directory.GetCurrentDirectory(), "persistent");
+		Directory.CreateDirectory(persistent);
+
+		Host.PersistentDataPath = persistent;
+		RegisterScenes();
+		Console.WriteLine("persistent data: " + persistent);
+		StartScene(scene);
+		Host.RunSeconds(seconds);
+		Console.WriteLine("scene after " + seconds + " s: " + UnityEngine.Application.loadedLevelName);
+		return 0;
+	}
+}

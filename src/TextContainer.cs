@@ -1,0 +1,6 @@
+/// <summary>
+/// Held by GameManager; the game reads no member of it.
+/// </summary>
+public class TextContainer
+{
+}
