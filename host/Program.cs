@@ -42,12 +42,30 @@ public static class Program
 		string persistent = args.Length > 2 ? args[2] : Path.Combine(Directory.GetCurrentDirectory(), "persistent");
 		Directory.CreateDirectory(persistent);
 
+		string config = Path.Combine(persistent, "Config.dat");
+		Console.WriteLine("profile " + config + (File.Exists(config) ? ": read back" : ": none yet, the game creates it"));
+
 		Host.PersistentDataPath = persistent;
 		RegisterScenes();
-		Console.WriteLine("persistent data: " + persistent);
 		StartScene(scene);
-		Host.RunSeconds(seconds);
-		Console.WriteLine("scene after " + seconds + " s: " + UnityEngine.Application.loadedLevelName);
-		return 0;
+		string shown = null;
+		bool loaded = false;
+		for (int frame = 0; frame * Host.FrameSeconds < seconds; frame++)
+		{
+			if (shown != UnityEngine.Application.loadedLevelName)
+			{
+				shown = UnityEngine.Application.loadedLevelName;
+				Console.WriteLine("scene: " + shown);
+			}
+			GameManager game = UnityEngine.Object.FindObjectOfType<GameManager>();
+			if (!loaded && game != null && game._initialize)
+			{
+				loaded = true;
+				Console.WriteLine("tables loaded from " + (game.DataAssetBundle.NetConnetFailed ? "the local bundle" : "the patch server") + "; player " + game.UserPlayerData.PlayerID + ", level " + game.UserPlayerData.Level + ", points " + game.UserPlayerData.Gold + ", gold " + game.UserPlayerData.Cristal + ", tees " + game.UserPlayerData.Hearts);
+			}
+			Host.Step();
+		}
+		Console.WriteLine("after " + seconds + " s, profile: " + (File.Exists(config) ? File.ReadAllText(config) : "none"));
+		return Host.Exceptions.Count == 0 ? 0 : 1;
 	}
 }
