@@ -9,15 +9,16 @@ using UnityEngine.StandIn;
 public static class Program
 {
 	/// <summary>
-	/// The scenes of the build and the root script that each one's placeholder carries.
+	/// The scenes of the build, the root script that each one's placeholder carries, and the scripts
+	/// on a scene's "Main Camera".
 	/// </summary>
 	public static void RegisterScenes()
 	{
 		Host.RegisterScene("IntroScene", typeof(IntroScene));
 		Host.RegisterScene("LobbyScene", typeof(LobbyScene));
 		Host.RegisterScene("InGameSubScene", typeof(GameSubScene));
-		Host.RegisterScene("InGameScene", typeof(GameScene));
-		Host.RegisterScene("GameDesignScene", typeof(GameDesignScene));
+		Host.RegisterScene("InGameScene", typeof(GameScene), typeof(CameraFollow));
+		Host.RegisterScene("GameDesignScene", typeof(GameDesignScene), typeof(CameraFollow));
 	}
 
 	/// <summary>

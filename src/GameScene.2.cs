@@ -116,7 +116,8 @@ public partial class GameScene : MonoBehaviour
 	private void MainQuestCheck()
 	{
 		int num = 0;
-		foreach (int value in GameManager.Instance.QuestList) {
+		// A copy: a cleared quest puts its next quest in QuestList[num] while this loop runs.
+		foreach (int value in GameManager.Instance.QuestList.ToArray()) {
             int ID = value;
             if (MainQuestFromTypeCheck(ID, num))
             {

@@ -561,7 +561,7 @@ public partial class GameScene : MonoBehaviour {
 
                 pStageData = Singleton<GameManager>.Instance.GamePlayerManager.GetStageData(InGamePlayGroups.InGamePlayer.UserID, CurMapDesc.CourseNumber, TotalCurStageNumber, eGameMode == SharedData.GameMode.Stage ? eGameMode.ToString() : ChampionShipName);
 
-                if (pStageData.State == SharedData.CourseState.Lock && Score != 0) {
+                if (pStageData.State == SharedData.CourseState.Close && Score != 0) {
                     pStageData.State = SharedData.CourseState.Open;
                     Singleton<GameManager>.Instance.Config.SetValue(CurMapDesc.CourseNumber + "_" + TotalCurStageNumber + "_" + pStageData.MapID + "_State", SharedData.CourseState.Open);
                 }
@@ -574,7 +574,7 @@ public partial class GameScene : MonoBehaviour {
                     SharedData.PlayerData.CourseData pCourseData = null;
                     pCourseData = Singleton<GameManager>.Instance.GamePlayerManager.GetCourseData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, Singleton<GameManager>.Instance.CurGameMode.ToString(), NextCourseNumber);
 
-                    if (pCourseData != null && pCourseData.CourseState == SharedData.CourseState.Lock) {
+                    if (pCourseData != null && pCourseData.CourseState == SharedData.CourseState.Close) {
                         pCourseData.CourseState = SharedData.CourseState.Open;
                         Singleton<GameManager>.Instance.Config.SetValue("Course = " + NextCourseNumber, SharedData.CourseState.Open);
                     }

@@ -669,7 +669,10 @@ public class InGameUI : MonoBehaviour, ITouchListener
             return;
 
         InGameUIGroups.AlarmObject.SetActive(true);
-        InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>().duration = duration;
+        // The label's fade tween (set in the editor, its end calls AlarmMessageFinish) may be absent.
+        TweenAlpha fade = InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>();
+        if (fade != null)
+            fade.duration = duration;
 
         string text = msg;
         UIHelper.SetLabelText(InGameUIGroups.AlarmMessageLabel, text);
@@ -1034,7 +1037,9 @@ public class InGameUI : MonoBehaviour, ITouchListener
 
 	public void AlarmMessageFinish()
 	{
-		InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>().Reset(0f);
+		TweenAlpha fade = InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>();
+		if(fade != null)
+			fade.Reset(0f);
 		InGameUIGroups.AlarmObject.SetActive(false);
 		
 		

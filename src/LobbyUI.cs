@@ -32,6 +32,8 @@ public class LobbyUI : MonoBehaviour
 	public SubMessageBoxUI SubMessageBox;
 	public GoogleUI GoogleUI;
 
+	AndroidManager Android;
+
 	void Awake()
 	{
 		// The scene holds every screen hidden until InitalizeUI: their Awake and Start read the
@@ -44,7 +46,8 @@ public class LobbyUI : MonoBehaviour
 
 	void OnDestroy()
 	{
-		AndroidManager.GetInstance().OnNetWorkStateEventHandler -= OnNetWorkState;
+		if (Android != null)
+			Android.OnNetWorkStateEventHandler -= OnNetWorkState;
 	}
 
 	#region Loading
@@ -125,7 +128,8 @@ public class LobbyUI : MonoBehaviour
 
 		GoogleUI.OnSubMessageBoxOpen += OnGoogleLogOutMessage;
 
-		AndroidManager.GetInstance().OnNetWorkStateEventHandler += OnNetWorkState;
+		Android = AndroidManager.GetInstance();
+		Android.OnNetWorkStateEventHandler += OnNetWorkState;
 
 		SceneUI.gameObject.SetActive(true);
 		SceneUI.SetLevel(GameManager.Instance.UserPlayerData.Level, GameManager.Instance.UserPlayerData.Exp);
@@ -150,8 +154,9 @@ public class LobbyUI : MonoBehaviour
 
 	/// <summary>
 	/// What the lobby scene holds and the generic scene filling does not: the names the screens
-	/// dispatch on, the bottom bar's binding to LobbySceneUI.OnSceneChange, the part tabs and one
-	/// dummy colour entry per gender and part, and the course panels hidden.
+	/// dispatch on, the bottom bar's binding to LobbySceneUI.OnSceneChange, the part tabs, one
+	/// dummy colour entry per gender and part, the reward box's grade sprites, and the course
+	/// panels hidden.
 	/// </summary>
 	void SceneLayout()
 	{
@@ -185,6 +190,17 @@ public class LobbyUI : MonoBehaviour
 					data.gender = gender;
 					decal.DummyPartsColorList.Add(data);
 				}
+			}
+		}
+
+		MessagBoxUI.RewardUI reward = MessageBox.BoxUIGroups.RewardStateUI;
+		if (reward.RewardSprList.Count == 0)
+		{
+			foreach (UIGrid slot in new UIGrid[] { reward.FirstSlot, reward.SecoundSlot, reward.ThirdSlot, reward.FoursSlot })
+			{
+				GameObject grade = new GameObject("Grade");
+				grade.transform.parent = slot.transform.parent;
+				reward.RewardSprList.Add(grade.AddComponent<UISprite>());
 			}
 		}
 
@@ -499,7 +515,8 @@ public class LobbyUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Confirming opens the course once both conditions are met.
+	/// Confirming opens the course once both conditions are met. The box keeps the gold grades in
+	/// ItemCount, the level in ItemCost and the course in Etc1.
 	/// </summary>
 	void OnCourseBuy()
 	{

@@ -112,6 +112,11 @@ public class UIImageButton : MonoBehaviour
 		{
 			target = FirstSprite(gameObject);
 		}
+		if (target == null)
+		{
+			// A button of a loaded scene always has its sprite.
+			target = gameObject.AddComponent<UISprite>();
+		}
 	}
 
 	void OnEnable()

@@ -131,7 +131,6 @@ namespace UnityEngine
 		{
 			go.BroadcastMessage(methodName, parameter, options);
 		}
-
 	}
 
 	public class Behaviour : Component
@@ -151,13 +150,10 @@ namespace UnityEngine
 				Engine.EnabledChanged(this);
 			}
 		}
-
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; } = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return Engine.StartCoroutine(this, routine, null);

@@ -343,6 +343,5 @@ namespace UnityEngine
 		{
 			get { return GetComponent<Renderer>(); }
 		}
-
 	}
 }
