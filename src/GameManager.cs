@@ -308,6 +308,8 @@ public class GameManager : Singleton<GameManager>
 
 	public void InAppItemBuy(int Index)
 	{
+		// In a hole GameScene.OnInAppItemBuyEvent credits the purchase.
+		if (Singleton<GameManager>.Instance.CurGolftrixGameState == SharedData.GameState.INGAME_STATE) return;
 		GameItemDesc GameItem = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc (Index);
 		
 		if(GameItem == null)
@@ -319,8 +321,6 @@ public class GameManager : Singleton<GameManager>
 
 		Singleton<GameManager>.Instance.UserPlayerData.Cristal += GameItem.BuyDefaultCount;
 		Singleton<GameManager>.Instance.Config.SetValue("Cristal",Singleton<GameManager>.Instance.UserPlayerData.Cristal,true);
-
-		AndroidManager.GetInstance().OnInAppItemEventHandler -= Singleton<GameManager>.Instance.InAppItemBuy;
 	}
 	
 	public static void CalcTeeTime()

@@ -261,6 +261,8 @@ public class GoogleServiceManager : MonoBehaviour
 
     public void SaveToCloud()
     {
+        IsSave = true;
+        SaveDataOpen();
     }
 
     public void LoadToCloud()

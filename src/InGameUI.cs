@@ -142,13 +142,10 @@ public class InGameUI : MonoBehaviour, ITouchListener
 	{
 		TweenRotation tween = InGameUIGroups.GuageBar.GetComponent<TweenRotation>();
 		// The gauge's full range comes from the span of the tween set in the editor. The tween is
-		// then destroyed so it cannot rotate the bar by itself; Update drives the bar instead. A bar
-		// without that tween keeps the MaxShotPower it was given.
-		if(tween != null)
-		{
-			MaxShotPower = Mathf.Abs((float)tween.from.z - (float)tween.to.z);
-			Destroy(tween);
-		}
+		// then destroyed so it cannot rotate the bar by itself; Update drives the bar instead.
+		MaxShotPower = Mathf.Abs((float)tween.from.z - (float)tween.to.z);
+
+		Destroy(tween);
 
 		UIHelper.RegisterUIButtonHandler(InGameUIGroups.ShotButton, gameObject, OnShotButton, UIButtonMessage.Trigger.OnRelease);
 		UIHelper.RegisterUIButtonHandler(InGameUIGroups.PuttingButton, gameObject, OnShotButton, UIButtonMessage.Trigger.OnRelease);
@@ -669,10 +666,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
             return;
 
         InGameUIGroups.AlarmObject.SetActive(true);
-        // The label's fade tween (set in the editor, its end calls AlarmMessageFinish) may be absent.
-        TweenAlpha fade = InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>();
-        if (fade != null)
-            fade.duration = duration;
+        InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>().duration = duration;
 
         string text = msg;
         UIHelper.SetLabelText(InGameUIGroups.AlarmMessageLabel, text);
@@ -1037,9 +1031,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
 
 	public void AlarmMessageFinish()
 	{
-		TweenAlpha fade = InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>();
-		if(fade != null)
-			fade.Reset(0f);
+		InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>().Reset(0f);
 		InGameUIGroups.AlarmObject.SetActive(false);
 		
 		

@@ -145,14 +145,7 @@ public class InvenToryUI : MonoBehaviour
             {
                 continue;
             }
-            // A skill slot that the scene does not hold is made like a bar item, in the skill grid.
-            if (slot == InVentoryGroups.SkillItemList.Count)
-            {
-                CreateItemData(Resources.Load("Prefab/UI/UIComponent/InGameInvenItem") as GameObject, (int)data.itemindex, InVentoryGroups.SkillList.transform, 0);
-                InVentoryGroups.SkillItemList.Add(InVentoryGroups.SkillList.transform.GetChild(InVentoryGroups.SkillList.transform.childCount - 1).GetComponent<QuickButtonInfo>());
-            }
-            else
-                SetItemData(InVentoryGroups.SkillItemList[slot], (int)data.itemindex, 0);
+            SetItemData(InVentoryGroups.SkillItemList[slot], (int)data.itemindex, 0);
             ++slot;
         }
         // The skill list starts closed. OnSkillShowButton toggles it.

@@ -308,9 +308,6 @@ public class ResultUI : MonoBehaviour
         ShotComboCount = ComboCount;	
 
 	  	UISprite plugimg = ResultUIGroups.PlugObj.GetComponent<UISprite>();
-        // The badge sprite that the editor put on PlugObj may be absent: then no badge is named.
-        if (plugimg == null)
-            return;
 	    if (bNearPin && !plugimg.spriteName.Contains("NEAR PIN"))
 		{
             plugimg.spriteName = "NEAR PIN!";

@@ -1,7 +1,8 @@
-// Stand-in for the Google Play Games plugin's saved games API (no cloud here): files kept in memory by name while signed in.
+// Stand-in for the Google Play Games plugin's saved games API (no cloud here): files kept in memory by name while signed in; each answer comes on the main thread in the next frame, as the plugin's do.
 using System;
 using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
+using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames.BasicApi.SavedGame
@@ -78,6 +79,34 @@ namespace GooglePlayGames.BasicApi.SavedGame
 		void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback);
 	}
 
+	// Runs the plugin's answers in the Update of a hidden object kept across scenes.
+	internal class PlayGamesCallbacks : MonoBehaviour
+	{
+		static PlayGamesCallbacks runner;
+		readonly List<Action> queued = new List<Action>();
+
+		internal static void Later(Action answer)
+		{
+			if (runner == null)
+			{
+				GameObject holder = new GameObject("PlayGamesCallbacks");
+				DontDestroyOnLoad(holder);
+				runner = holder.AddComponent<PlayGamesCallbacks>();
+			}
+			runner.queued.Add(answer);
+		}
+
+		void Update()
+		{
+			Action[] now = queued.ToArray();
+			queued.Clear();
+			foreach (Action answer in now)
+			{
+				answer();
+			}
+		}
+	}
+
 	// One copy of each file, so there is never a conflict to resolve. Opening gives an open
 	// metadata; reading needs it open; committing stores the data and gives the closed metadata.
 	public class SavedGameClient : ISavedGameClient
@@ -112,12 +141,12 @@ namespace GooglePlayGames.BasicApi.SavedGame
 		{
 			if (!user.authenticated)
 			{
-				callback(SavedGameRequestStatus.AuthenticationError, null);
+				PlayGamesCallbacks.Later(() => callback(SavedGameRequestStatus.AuthenticationError, null));
 				return;
 			}
 			if (string.IsNullOrEmpty(filename))
 			{
-				callback(SavedGameRequestStatus.BadInputError, null);
+				PlayGamesCallbacks.Later(() => callback(SavedGameRequestStatus.BadInputError, null));
 				return;
 			}
 			SavedFile file;
@@ -126,14 +155,16 @@ namespace GooglePlayGames.BasicApi.SavedGame
 				file = new SavedFile();
 				files[filename] = file;
 			}
-			callback(SavedGameRequestStatus.Success, Describe(filename, file, true));
+			ISavedGameMetadata opened = Describe(filename, file, true);
+			PlayGamesCallbacks.Later(() => callback(SavedGameRequestStatus.Success, opened));
 		}
 
 		public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
 		{
 			SavedFile file;
 			SavedGameRequestStatus status = Check(metadata, out file);
-			completedCallback(status, status == SavedGameRequestStatus.Success ? (byte[])file.Data.Clone() : null);
+			byte[] data = status == SavedGameRequestStatus.Success ? (byte[])file.Data.Clone() : null;
+			PlayGamesCallbacks.Later(() => completedCallback(status, data));
 		}
 
 		public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
@@ -144,7 +175,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 				status = SavedGameRequestStatus.BadInputError;
 			if (status != SavedGameRequestStatus.Success)
 			{
-				callback(status, null);
+				PlayGamesCallbacks.Later(() => callback(status, null));
 				return;
 			}
 			file.Data = (byte[])updatedBinaryData.Clone();
@@ -156,7 +187,8 @@ namespace GooglePlayGames.BasicApi.SavedGame
 				file.PlayedTime = updateForMetadata.UpdatedPlayedTime.Value;
 			file.Modified = DateTime.Now;
 			((Metadata)metadata).IsOpen = false;
-			callback(SavedGameRequestStatus.Success, Describe(metadata.Filename, file, false));
+			ISavedGameMetadata committed = Describe(metadata.Filename, file, false);
+			PlayGamesCallbacks.Later(() => callback(SavedGameRequestStatus.Success, committed));
 		}
 
 		SavedGameRequestStatus Check(ISavedGameMetadata metadata, out SavedFile file)

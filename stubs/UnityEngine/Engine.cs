@@ -866,12 +866,16 @@ namespace UnityEngine
 				{
 					camera.AddComponent(types[i]);
 				}
-				FillTree(true, root, camera);
+				string file = Path.Combine(AppContext.BaseDirectory, "Assets", "Scenes", name + ".prefab");
+				Layout layout = File.Exists(file) ? ApplyLayout(root, file) : new Layout();
+				FillTree(true, layout, root, camera);
+				FillLists(layout);
 			}
 			finally
 			{
 				EndSuspend(previous);
 			}
+			StandIn.Host.RaiseSceneLoaded(name);
 		}
 
 		// ---- serialized fields, as a loaded scene or prefab holds them ----
@@ -881,6 +885,7 @@ namespace UnityEngine
 			public bool inScene;
 			public readonly List<Component> built = new List<Component>();
 			public readonly Dictionary<Component, Component> madeFor = new Dictionary<Component, Component>();
+			public Layout layout = new Layout();
 			public Component script;
 			public readonly Queue<Component> work = new Queue<Component>();
 		}
@@ -905,10 +910,11 @@ namespace UnityEngine
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
 		}
 
-		internal static void FillTree(bool inScene, params GameObject[] roots)
+		static void FillTree(bool inScene, Layout layout, params GameObject[] roots)
 		{
 			Filler filler = new Filler();
 			filler.inScene = inScene;
+			filler.layout = layout;
 			foreach (GameObject root in roots)
 			{
 				foreach (GameObject go in Subtree(root))
@@ -922,7 +928,7 @@ namespace UnityEngine
 			while (filler.work.Count > 0)
 			{
 				filler.script = filler.work.Dequeue();
-				FillFields(filler, filler.script, filler.script.GetType(), filler.script.gameObject, 0);
+				FillFields(filler, filler.script, filler.script.GetType(), filler.script.gameObject, 0, "");
 			}
 		}
 
@@ -933,24 +939,25 @@ namespace UnityEngine
 				return;
 			}
 			filler.built.Add(c);
-			if (IsGameScript(c.GetType()))
+			if (IsGameScript(c.GetType()) && !filler.layout.prefilled.Contains(c))
 			{
 				filler.work.Enqueue(c);
 			}
 		}
 
-		static void FillFields(Filler filler, object target, Type type, GameObject owner, int depth)
+		static void FillFields(Filler filler, object target, Type type, GameObject owner, int depth, string prefix)
 		{
 			for (Type t = type; t != null && t.Assembly != StubsAssembly && !IsFrameworkType(t); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(InstanceMembers))
 				{
-					if (!IsSerialized(f))
+					HashSet<string> empty;
+					if (!IsSerialized(f) || (filler.layout.leaveEmpty.TryGetValue(owner, out empty) && empty.Contains(prefix + f.Name)))
 					{
 						continue;
 					}
 					object current = f.GetValue(target);
-					object value = FillValue(filler, f.FieldType, f.Name, current, owner, depth);
+					object value = FillValue(filler, f.FieldType, f.Name, current, owner, depth, prefix);
 					if (!ReferenceEquals(value, current) || f.FieldType.IsValueType)
 					{
 						f.SetValue(target, value);
@@ -959,7 +966,7 @@ namespace UnityEngine
 			}
 		}
 
-		static object FillValue(Filler filler, Type type, string name, object current, GameObject owner, int depth)
+		static object FillValue(Filler filler, Type type, string name, object current, GameObject owner, int depth, string prefix)
 		{
 			if (type == typeof(string))
 			{
@@ -997,13 +1004,18 @@ namespace UnityEngine
 				}
 				current = Activator.CreateInstance(type, true);
 			}
-			FillFields(filler, current, type, owner, depth + 1);
+			FillFields(filler, current, type, owner, depth + 1, prefix + name + ".");
 			return current;
 		}
 
 		static Object FillObjectField(Filler filler, Type type, string name, GameObject owner, bool grouped)
 		{
 			GameObject named = FindNamed(owner, name, !filler.inScene);
+			GameObject holder = grouped && named == null ? FindNamed(owner, name + "Holder", false) : null;
+			if (holder != null)
+			{
+				named = FindNamed(holder, name, false);
+			}
 			if (type == typeof(GameObject))
 			{
 				return named ?? NewFieldChild(owner, name, grouped);
@@ -1109,6 +1121,14 @@ namespace UnityEngine
 
 		// ---- prefabs ----
 
+		// What a layout file (a prefab, or a scene's placeholder content) says beyond objects and components.
+		sealed class Layout
+		{
+			public readonly Dictionary<GameObject, HashSet<string>> leaveEmpty = new Dictionary<GameObject, HashSet<string>>();
+			public readonly List<KeyValuePair<GameObject, string>> lists = new List<KeyValuePair<GameObject, string>>();
+			public readonly HashSet<Component> prefilled = new HashSet<Component>();
+		}
+
 		internal static GameObject LoadPrefab(string file)
 		{
 			bool previous = buildingAsset;
@@ -1116,51 +1136,238 @@ namespace UnityEngine
 			try
 			{
 				GameObject root = new GameObject(Path.GetFileNameWithoutExtension(file));
-				foreach (string raw in File.ReadAllLines(file))
-				{
-					string line = raw.Trim();
-					if (line.Length == 0 || line.StartsWith("#"))
-					{
-						continue;
-					}
-					int colon = line.IndexOf(':');
-					string left = (colon < 0 ? line : line.Substring(0, colon)).Trim();
-					string right = colon < 0 ? "" : line.Substring(colon + 1);
-					string tag = null;
-					int open = left.LastIndexOf('[');
-					if (left.EndsWith("]") && open >= 0)
-					{
-						tag = left.Substring(open + 1, left.Length - open - 2).Trim();
-						left = left.Substring(0, open).Trim();
-					}
-					GameObject target = ChildAt(root, left);
-					if (tag != null)
-					{
-						target.tag = tag;
-					}
-					foreach (string part in right.Split(','))
-					{
-						string typeName = part.Trim();
-						if (typeName.Length == 0)
-						{
-							continue;
-						}
-						Type type = ResolveComponentType(typeName);
-						if (type == null)
-						{
-							Debug.LogError("Prefab " + file + ": no component type named '" + typeName + "'.");
-							continue;
-						}
-						target.AddComponent(type);
-					}
-				}
-				FillTree(false, root);
+				Layout layout = ApplyLayout(root, file);
+				FillTree(false, layout, root);
+				FillLists(layout);
 				return root;
 			}
 			finally
 			{
 				buildingAsset = previous;
 			}
+		}
+
+		// One line an object, path relative to root (empty = root):
+		//   "<path> [Tag]: Component, Component"   the object (made if missing), its tag and components
+		//   "<path> ! Field, Group.Field"          those fields of its scripts stay empty
+		//   "<path> = Prefab/Path"                 an instance of that prefab, named after the path's last part
+		//   "<path> ~ Group.ListField = a/b, a/c"  that list or array field holds the named objects below <path>
+		//   "<path> . Type.member = value; ..."    a value of a component already on that object (numbers, words, enums, "x y z" vectors and colours)
+		static Layout ApplyLayout(GameObject root, string file)
+		{
+			Layout layout = new Layout();
+			foreach (string raw in File.ReadAllLines(file))
+			{
+				string line = raw.Trim();
+				if (line.Length == 0 || line.StartsWith("#"))
+				{
+					continue;
+				}
+				int tilde = line.IndexOf('~');
+				int bang = line.IndexOf('!');
+				int equals = line.IndexOf('=');
+				int dot = line.StartsWith(". ") ? 0 : line.IndexOf(" . ");
+				if (dot >= 0 && tilde < 0 && bang < 0)
+				{
+					SetValues(ChildAt(root, line.Substring(0, dot)), line.Substring(dot + 2), file);
+				}
+				else if (tilde >= 0)
+				{
+					layout.lists.Add(new KeyValuePair<GameObject, string>(ChildAt(root, line.Substring(0, tilde)), line.Substring(tilde + 1)));
+				}
+				else if (bang >= 0)
+				{
+					GameObject owner = ChildAt(root, line.Substring(0, bang));
+					HashSet<string> names;
+					if (!layout.leaveEmpty.TryGetValue(owner, out names))
+					{
+						names = new HashSet<string>();
+						layout.leaveEmpty[owner] = names;
+					}
+					foreach (string field in line.Substring(bang + 1).Split(','))
+					{
+						names.Add(field.Trim());
+					}
+				}
+				else if (equals >= 0)
+				{
+					string path = line.Substring(0, equals).Trim().TrimEnd('/');
+					int slash = path.LastIndexOf('/');
+					GameObject prefab = Resources.Load(line.Substring(equals + 1).Trim()) as GameObject;
+					if (prefab == null)
+					{
+						Debug.LogError(file + ": no prefab for '" + line + "'.");
+						continue;
+					}
+					GameObject copy = (GameObject)Clone(prefab, false, Vector3.zero, Quaternion.identity);
+					copy.name = path.Substring(slash + 1);
+					layout.prefilled.UnionWith(copy.GetComponentsInChildren<Component>(true));
+					copy.transform.SetParent(ChildAt(root, slash < 0 ? "" : path.Substring(0, slash)).transform, false);
+				}
+				else
+				{
+					AddLayoutLine(root, file, line);
+				}
+			}
+			return layout;
+		}
+
+		static void SetValues(GameObject target, string assignments, string file)
+		{
+			foreach (string assignment in assignments.Split(';'))
+			{
+				int equals = assignment.IndexOf('=');
+				int dot = assignment.IndexOf('.');
+				if (equals < 0 || dot < 0 || dot > equals)
+				{
+					continue;
+				}
+				Type type = ResolveComponentType(assignment.Substring(0, dot).Trim());
+				Component c = type == null ? null : target.GetComponent(type);
+				string member = assignment.Substring(dot + 1, equals - dot - 1).Trim();
+				string raw = assignment.Substring(equals + 1).Trim();
+				FieldInfo f = c == null ? null : FindField(c.GetType(), member);
+				PropertyInfo p = c == null || f != null ? null : c.GetType().GetProperty(member);
+				Type valueType = f != null ? f.FieldType : p != null && p.CanWrite ? p.PropertyType : null;
+				if (valueType == null)
+				{
+					Debug.LogError(file + ": cannot set '" + assignment.Trim() + "'.");
+					continue;
+				}
+				object value = ParseValue(valueType, raw);
+				if (f != null)
+				{
+					f.SetValue(c, value);
+				}
+				else
+				{
+					p.SetValue(c, value);
+				}
+			}
+		}
+
+		static object ParseValue(Type type, string raw)
+		{
+			if (type == typeof(string))
+			{
+				return raw;
+			}
+			if (type.IsEnum)
+			{
+				return Enum.Parse(type, raw, true);
+			}
+			if (type.IsPrimitive)
+			{
+				return Convert.ChangeType(raw, type, System.Globalization.CultureInfo.InvariantCulture);
+			}
+			string[] parts = raw.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			object[] numbers = new object[parts.Length];
+			Type[] types = new Type[parts.Length];
+			for (int i = 0; i < parts.Length; i++)
+			{
+				numbers[i] = float.Parse(parts[i], System.Globalization.CultureInfo.InvariantCulture);
+				types[i] = typeof(float);
+			}
+			return type.GetConstructor(types).Invoke(numbers);
+		}
+
+		static void AddLayoutLine(GameObject root, string file, string line)
+		{
+			int colon = line.IndexOf(':');
+			string left = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+			string right = colon < 0 ? "" : line.Substring(colon + 1);
+			string tag = null;
+			int open = left.LastIndexOf('[');
+			if (left.EndsWith("]") && open >= 0)
+			{
+				tag = left.Substring(open + 1, left.Length - open - 2).Trim();
+				left = left.Substring(0, open).Trim();
+			}
+			GameObject target = ChildAt(root, left);
+			if (tag != null)
+			{
+				target.tag = tag;
+			}
+			foreach (string part in right.Split(','))
+			{
+				string typeName = part.Trim();
+				if (typeName.Length == 0)
+				{
+					continue;
+				}
+				Type type = ResolveComponentType(typeName);
+				if (type == null)
+				{
+					Debug.LogError(file + ": no component type named '" + typeName + "'.");
+					continue;
+				}
+				target.AddComponent(type);
+			}
+		}
+
+		// "Group.ListField = a/b, a/c": sets that field of the object's scripts to the named objects (or their component of the element type).
+		static void FillLists(Layout layout)
+		{
+			foreach (KeyValuePair<GameObject, string> entry in layout.lists)
+			{
+				int equals = entry.Value.IndexOf('=');
+				string[] path = entry.Value.Substring(0, equals).Trim().Split('.');
+				string[] names = entry.Value.Substring(equals + 1).Split(',');
+				foreach (Component script in entry.Key.GetComponents<Component>())
+				{
+					object holder = script;
+					FieldInfo field = null;
+					for (int i = 0; i < path.Length && holder != null; i++)
+					{
+						field = FindField(holder.GetType(), path[i]);
+						if (field != null && i < path.Length - 1)
+						{
+							holder = field.GetValue(holder);
+						}
+						else if (field == null)
+						{
+							holder = null;
+						}
+					}
+					if (holder == null || field == null || !(field.FieldType.IsArray || typeof(IList).IsAssignableFrom(field.FieldType) && field.FieldType.IsGenericType))
+					{
+						continue;
+					}
+					Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+					IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+					foreach (string name in names)
+					{
+						Transform t = entry.Key.transform.Find(name.Trim());
+						if (t != null)
+						{
+							items.Add(element == typeof(GameObject) ? (object)t.gameObject : t.GetComponent(element));
+						}
+					}
+					if (field.FieldType.IsArray)
+					{
+						Array array = Array.CreateInstance(element, items.Count);
+						items.CopyTo(array, 0);
+						field.SetValue(holder, array);
+					}
+					else
+					{
+						field.SetValue(holder, items);
+					}
+				}
+			}
+		}
+
+		static FieldInfo FindField(Type type, string name)
+		{
+			for (Type t = type; t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, InstanceMembers);
+				if (f != null)
+				{
+					return f;
+				}
+			}
+			return null;
 		}
 
 		static GameObject ChildAt(GameObject root, string path)
@@ -1237,8 +1444,6 @@ namespace UnityEngine
 				return asset;
 			}
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			bool previousAsset = buildingAsset;
-			buildingAsset = false;
 			List<Component> previous = BeginSuspend();
 			GameObject copy;
 			try
@@ -1257,7 +1462,6 @@ namespace UnityEngine
 			}
 			finally
 			{
-				buildingAsset = previousAsset;
 				EndSuspend(previous);
 			}
 			return component != null ? map[component] : copy;
@@ -1275,9 +1479,7 @@ namespace UnityEngine
 			{
 				copy.transform.SetParent(parent, false);
 			}
-			copy.transform.localPosition = source.transform.localPosition;
-			copy.transform.localRotation = source.transform.localRotation;
-			copy.transform.localScale = source.transform.localScale;
+			copy.transform.CopyLocal(source.transform);
 			foreach (Component c in source.components)
 			{
 				if (c is Transform || c.destroyed)

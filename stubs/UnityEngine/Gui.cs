@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's immediate-mode GUI (engine not rebuilt): nothing is drawn; a button answers true only for a label that a test pressed through UnityEngine.StandIn.GuiInput, fields return their value unchanged.
+// Stand-in for UnityEngine's immediate-mode GUI (engine not rebuilt): nothing is drawn; a button answers true only for a label that a test pressed through UnityEngine.StandIn.GuiInput, a text field returns what a test typed into it (named by the label drawn just before it), else its value unchanged.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -55,10 +55,12 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text)
 		{
+			StandIn.GuiInput.LastLabel = text;
 		}
 
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
+			StandIn.GuiInput.LastLabel = text;
 		}
 
 		public static void Box(Rect position, string text)
@@ -77,12 +79,12 @@ namespace UnityEngine
 
 		public static string TextField(Rect position, string text)
 		{
-			return text;
+			return StandIn.GuiInput.TakeTyped(text, int.MaxValue);
 		}
 
 		public static string TextField(Rect position, string text, int maxLength)
 		{
-			return text;
+			return StandIn.GuiInput.TakeTyped(text, maxLength);
 		}
 
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
@@ -139,6 +141,7 @@ namespace UnityEngine
 
 		public static void Label(string text, params GUILayoutOption[] options)
 		{
+			StandIn.GuiInput.LastLabel = text;
 		}
 
 		public static bool Button(string text, params GUILayoutOption[] options)
@@ -148,7 +151,7 @@ namespace UnityEngine
 
 		public static string TextField(string text, params GUILayoutOption[] options)
 		{
-			return text;
+			return StandIn.GuiInput.TakeTyped(text, int.MaxValue);
 		}
 
 		public static void Space(float pixels)
@@ -163,6 +166,10 @@ namespace UnityEngine.StandIn
 	public static class GuiInput
 	{
 		static readonly List<string> pressed = new List<string>();
+		static readonly List<KeyValuePair<string, string>> typed = new List<KeyValuePair<string, string>>();
+
+		// The text of the label drawn last: it names the text field drawn after it.
+		internal static string LastLabel;
 
 		// The next GUI button (or toolbar entry) drawn with this label answers true, once.
 		public static void Press(string label)
@@ -176,14 +183,36 @@ namespace UnityEngine.StandIn
 			return pressed.Contains(label);
 		}
 
+		// The next text field drawn after a label with this text holds text (once), as if the player typed it.
+		public static void Type(string label, string text)
+		{
+			typed.Add(new KeyValuePair<string, string>(label, text));
+		}
+
 		internal static bool Take(string label)
 		{
 			return label != null && pressed.Remove(label);
 		}
 
+		// What was typed into the field named by the last label (cut to maxLength), else its text unchanged.
+		internal static string TakeTyped(string text, int maxLength)
+		{
+			int i = typed.FindIndex(t => t.Key == LastLabel);
+			LastLabel = null;
+			if (i < 0)
+			{
+				return text;
+			}
+			string value = typed[i].Value ?? "";
+			typed.RemoveAt(i);
+			return value.Length > maxLength ? value.Substring(0, maxLength) : value;
+		}
+
 		public static void Clear()
 		{
 			pressed.Clear();
+			typed.Clear();
+			LastLabel = null;
 		}
 	}
 }

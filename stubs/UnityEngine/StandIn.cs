@@ -29,6 +29,9 @@ namespace UnityEngine.StandIn
 			get { return Application.quitRequested; }
 		}
 
+		// Raised with the scene's name right after a scene is built (after its Awake/OnEnable, before any Start), for LoadScene and Application.LoadLevel alike.
+		public static event Action<string> SceneLoaded;
+
 		public static RuntimePlatform Platform
 		{
 			get { return Application.currentPlatform; }
@@ -107,6 +110,10 @@ namespace UnityEngine.StandIn
 		{
 			Engine.ResetAll();
 			exceptions.Clear();
+			AndroidBridge.Clear();
+			MicrophoneFeed.Reset();
+			GuiInput.Clear();
+			Physics.gravity = new Vector3(0f, -9.81f, 0f);
 		}
 
 		public static void SetMouse(Vector3 position, bool leftButton)
@@ -128,6 +135,15 @@ namespace UnityEngine.StandIn
 		public static void PressKey(KeyCode key)
 		{
 			Input.PressKey(key);
+		}
+
+		internal static void RaiseSceneLoaded(string sceneName)
+		{
+			Action<string> handler = SceneLoaded;
+			if (handler != null)
+			{
+				handler(sceneName);
+			}
 		}
 
 		internal static void Write(string line)

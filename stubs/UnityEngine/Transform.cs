@@ -15,9 +15,22 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentTransform;
 
+		Quaternion ownRotation = Quaternion.identity;
+		Vector3 eulerHint;
+		bool hasEulerHint;
+
 		public Vector3 localPosition { get; set; }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
+
+		public Quaternion localRotation
+		{
+			get { return ownRotation; }
+			set
+			{
+				ownRotation = value;
+				hasEulerHint = false;
+			}
+		}
 
 		public Transform parent
 		{
@@ -62,6 +75,15 @@ namespace UnityEngine
 				localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
 			}
 			Engine.ApplyActiveChanges(before);
+		}
+
+		internal void CopyLocal(Transform source)
+		{
+			localPosition = source.localPosition;
+			ownRotation = source.ownRotation;
+			eulerHint = source.eulerHint;
+			hasEulerHint = source.hasEulerHint;
+			localScale = source.localScale;
 		}
 
 		internal void RemoveFromParent()
@@ -172,14 +194,30 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles
 		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
+			get { return parentTransform == null ? localEulerAngles : rotation.eulerAngles; }
+			set
+			{
+				if (parentTransform == null)
+				{
+					localEulerAngles = value;
+				}
+				else
+				{
+					rotation = Quaternion.Euler(value);
+				}
+			}
 		}
 
+		// As the engine does, the angles last set are given back (within 0..360) while the rotation is not set another way.
 		public Vector3 localEulerAngles
 		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
+			get { return hasEulerHint ? eulerHint : ownRotation.eulerAngles; }
+			set
+			{
+				localRotation = Quaternion.Euler(value);
+				eulerHint = new Vector3(Mathf.Repeat(value.x, 360f), Mathf.Repeat(value.y, 360f), Mathf.Repeat(value.z, 360f));
+				hasEulerHint = true;
+			}
 		}
 
 		public Vector3 lossyScale
