@@ -79,7 +79,26 @@ public class UIButtonMessage : MonoBehaviour
 /// Swaps the target sprite between its normal, hover, pressed and disabled names.
 public class UIImageButton : MonoBehaviour
 {
-	public UISprite target;
+	UISprite mTarget;
+
+	// The button's sprite: in a loaded scene it is set before any Awake, so it is found (or, for a
+	// placeholder without one, made) on first use.
+	public UISprite target
+	{
+		get
+		{
+			if (mTarget == null)
+			{
+				mTarget = FirstSprite(gameObject);
+			}
+			if (mTarget == null)
+			{
+				mTarget = gameObject.AddComponent<UISprite>();
+			}
+			return mTarget;
+		}
+		set { mTarget = value; }
+	}
 	public string normalSprite;
 	public string hoverSprite;
 	public string pressedSprite;
@@ -106,19 +125,6 @@ public class UIImageButton : MonoBehaviour
 		}
 	}
 
-	void Awake()
-	{
-		if (target == null)
-		{
-			target = FirstSprite(gameObject);
-		}
-		if (target == null)
-		{
-			// A button of a loaded scene always has its sprite.
-			target = gameObject.AddComponent<UISprite>();
-		}
-	}
-
 	void OnEnable()
 	{
 		UpdateImage();
@@ -126,10 +132,6 @@ public class UIImageButton : MonoBehaviour
 
 	void UpdateImage()
 	{
-		if (target == null)
-		{
-			return;
-		}
 		SetSprite(isEnabled ? normalSprite : disabledSprite);
 	}
 
@@ -158,7 +160,7 @@ public class UIImageButton : MonoBehaviour
 
 	void SetSprite(string name)
 	{
-		if (target != null && !string.IsNullOrEmpty(name))
+		if (!string.IsNullOrEmpty(name))
 		{
 			target.spriteName = name;
 		}

@@ -51,7 +51,7 @@ public class UISprite : UIWidget
 	}
 
 	UIAtlas mAtlas;
-	string mSpriteName;
+	string mSpriteName = "";
 	FillDirection mFillDirection = FillDirection.Radial360;
 	float mFillAmount = 1f;
 
