@@ -80,13 +80,18 @@ namespace UnityEngine
 
 		public PhysicMaterial sharedMaterial { get; set; }
 
-		// As in Unity, reading material makes the collider's own copy of the shared material.
+		// As in Unity, reading material makes the collider's own copy of the shared material, or of
+		// the default material when none is set.
 		public PhysicMaterial material
 		{
 			get
 			{
 				Collider owner;
-				if (sharedMaterial != null && !(owners.TryGetValue(sharedMaterial, out owner) && owner == this))
+				if (sharedMaterial == null)
+				{
+					material = new PhysicMaterial("Default (Instance)");
+				}
+				else if (!(owners.TryGetValue(sharedMaterial, out owner) && owner == this))
 				{
 					sharedMaterial = sharedMaterial.Copy(sharedMaterial.name + " (Instance)");
 					owners.AddOrUpdate(sharedMaterial, this);
