@@ -377,7 +377,7 @@ public class GameSoundManager : Data.DataManager, IAsyncLoader
             AddSoundSource(find);
         }
 
-        return null;
+        return find;
     }
 
     /// <summary>

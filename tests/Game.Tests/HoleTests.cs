@@ -122,6 +122,7 @@ public class HoleTests
 
 		Assert.Equal("Map_2_2(Clone)", scene.InGameMap.name);
 		Assert.Equal(202, scene.InGameMap.CurMapDesc.MapID);
+		Assert.Equal("bg_course2", scene.InGameMap.BGSoundClip.name);
 		GameBall ball = scene.InGamePlayGroups.InGameBall;
 		Assert.Equal(GameObject.Find("StartPoint").transform.position, ball.transform.position);
 		Assert.Equal(GameBall.eGAMEBALL_STATE.eGAMEBALL_STOP, ball.CurBallState);
