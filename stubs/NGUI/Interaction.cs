@@ -89,11 +89,7 @@ public class UIImageButton : MonoBehaviour
 		{
 			if (mTarget == null)
 			{
-				mTarget = FirstSprite(gameObject);
-			}
-			if (mTarget == null)
-			{
-				mTarget = gameObject.AddComponent<UISprite>();
+				mTarget = SpriteOf(gameObject);
 			}
 			return mTarget;
 		}
@@ -151,11 +147,11 @@ public class UIImageButton : MonoBehaviour
 		}
 	}
 
-	/// The sprite on go, else the first one below it (inactive ones too).
-	internal static UISprite FirstSprite(GameObject go)
+	/// The sprite on go, else the first one below it (inactive ones too); one is added when there is none.
+	internal static UISprite SpriteOf(GameObject go)
 	{
 		UISprite[] sprites = go.GetComponentsInChildren<UISprite>(true);
-		return sprites.Length > 0 ? sprites[0] : null;
+		return sprites.Length > 0 ? sprites[0] : go.AddComponent<UISprite>();
 	}
 
 	void SetSprite(string name)
@@ -325,11 +321,7 @@ public class UIProgressBar : MonoBehaviour
 		{
 			if (mFG == null)
 			{
-				mFG = UIImageButton.FirstSprite(gameObject);
-				if (mFG == null)
-				{
-					mFG = gameObject.AddComponent<UISprite>();
-				}
+				mFG = UIImageButton.SpriteOf(gameObject);
 			}
 			return mFG;
 		}
