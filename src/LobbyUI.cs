@@ -81,8 +81,6 @@ public class LobbyUI : MonoBehaviour
 	{
 		GameManager.Instance.CurGolftrixGameState = GameState.LobbyState;
 
-		SceneLayout();
-
 		SceneUI.OnSceneChangeEventHandler += OnSceneChange;
 		SceneUI.CashItemTabMove += OnCashShopMove;
 		SceneUI.OnBackButtonEventHandler += OnBackButton;
@@ -150,75 +148,6 @@ public class LobbyUI : MonoBehaviour
 		{
 			ShowScreen(LobbyState.eLobbyScene_Lobby_State);
 		}
-	}
-
-	/// <summary>
-	/// What the lobby scene holds and the generic scene filling does not: the names the screens
-	/// dispatch on, the bottom bar's binding to LobbySceneUI.OnSceneChange, the part tabs, one
-	/// dummy colour entry per gender and part, the reward box's grade sprites, and the course
-	/// panels hidden.
-	/// </summary>
-	void SceneLayout()
-	{
-		LobbySceneUI.LobbySceneGroups bar = SceneUI.LobbySceneGroup;
-		BindQuickButton(bar.Lobby, "Lobby");
-		BindQuickButton(bar.GM_Shop, "Shop");
-		BindQuickButton(bar.Inven, "Inventory");
-		BindQuickButton(bar.CourseSelect, "Course");
-		BindQuickButton(bar.CharInfo, "CharInfo");
-
-		LobbyCharInfoUI.LobbyDecalTab decal = CharInfoUI.CharInfoGroups.LobbyTabDecal;
-		decal.ManTab.gameObject.name = "ManCombo";
-		decal.WomanTab.gameObject.name = "WomanCombo";
-		if (decal.PartsList.Count == 0)
-		{
-			foreach (LobbyCharInfoUI.PartsName part in Enum.GetValues(typeof(LobbyCharInfoUI.PartsName)))
-			{
-				GameObject tab = new GameObject("Parts." + part);
-				tab.transform.parent = decal.OwnObject.transform;
-				decal.PartsList.Add(tab.AddComponent<UIToggle>());
-			}
-		}
-		if (decal.DummyPartsColorList.Count == 0)
-		{
-			for (int gender = 0; gender < 2; gender++)
-			{
-				foreach (LobbyCharInfoUI.PartsName part in Enum.GetValues(typeof(LobbyCharInfoUI.PartsName)))
-				{
-					LobbyCharInfoUI.DummyCharPartsColorData data = new LobbyCharInfoUI.DummyCharPartsColorData();
-					data.parts = part;
-					data.gender = gender;
-					decal.DummyPartsColorList.Add(data);
-				}
-			}
-		}
-
-		MessagBoxUI.RewardUI reward = MessageBox.BoxUIGroups.RewardStateUI;
-		if (reward.RewardSprList.Count == 0)
-		{
-			foreach (UIGrid slot in new UIGrid[] { reward.FirstSlot, reward.SecoundSlot, reward.ThirdSlot, reward.FoursSlot })
-			{
-				GameObject grade = new GameObject("Grade");
-				grade.transform.parent = slot.transform.parent;
-				reward.RewardSprList.Add(grade.AddComponent<UISprite>());
-			}
-		}
-
-		ShopUI.ShopUIGroup.GoodsButton.gameObject.name = "GMButton";
-		ShopUI.ShopUIGroup.CashButton.gameObject.name = "CashButton";
-
-		CourseUI.CourseUIGroup.ModeFactor.OwnObject.SetActive(false);
-		CourseUI.CourseUIGroup.CourseFactor.OwnObject.SetActive(false);
-		CourseUI.CourseUIGroup.StageFactor.OwnObject.SetActive(false);
-	}
-
-	void BindQuickButton(QuickButtonInfo button, string state)
-	{
-		button.gameObject.name = "Quick." + state;
-		UIButtonMessage message = button.gameObject.AddComponent<UIButtonMessage>();
-		message.target = SceneUI.gameObject;
-		message.functionName = "OnSceneChange";
-		message.trigger = UIButtonMessage.Trigger.OnClick;
 	}
 
 	#region Screens

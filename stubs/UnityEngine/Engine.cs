@@ -986,7 +986,7 @@ namespace UnityEngine
 				{
 					return current;
 				}
-				return FillObjectField(filler, type, name, owner, depth > 0) ?? current;
+				return FillObjectField(filler, type, name, owner, prefix) ?? current;
 			}
 			if (depth >= MaxFillDepth || IsFrameworkType(type) || type.IsPrimitive || type.IsEnum || type.IsInterface || type.IsAbstract)
 			{
@@ -1008,17 +1008,18 @@ namespace UnityEngine
 			return current;
 		}
 
-		static Object FillObjectField(Filler filler, Type type, string name, GameObject owner, bool grouped)
+		static Object FillObjectField(Filler filler, Type type, string name, GameObject owner, string prefix)
 		{
+			bool grouped = prefix.Length > 0;
 			GameObject named = FindNamed(owner, name, !filler.inScene);
-			GameObject holder = grouped && named == null ? FindNamed(owner, name + "Holder", false) : null;
+			GameObject holder = grouped && named == null ? FindNamed(owner, prefix + name + "Holder", false) : null;
 			if (holder != null)
 			{
 				named = FindNamed(holder, name, false);
 			}
 			if (type == typeof(GameObject))
 			{
-				return named ?? NewFieldChild(owner, name, grouped);
+				return named ?? NewFieldChild(owner, name, prefix);
 			}
 			if (typeof(Component).IsAssignableFrom(type))
 			{
@@ -1039,7 +1040,7 @@ namespace UnityEngine
 				{
 					return null;
 				}
-				GameObject child = named ?? NewFieldChild(owner, name, grouped);
+				GameObject child = named ?? NewFieldChild(owner, name, prefix);
 				Component c = type.IsAssignableFrom(typeof(Transform)) ? child.transform : child.AddComponent(type);
 				foreach (Component added in child.components)
 				{
@@ -1057,12 +1058,12 @@ namespace UnityEngine
 			return asset;
 		}
 
-		// A field of a [Serializable] group gets its own blank holder, as a widget sits in its own panel in a scene.
-		static GameObject NewFieldChild(GameObject owner, string name, bool grouped)
+		// A field of a [Serializable] group gets its own blank holder, named after the group's path, as a widget sits in its own panel in a scene.
+		static GameObject NewFieldChild(GameObject owner, string name, string prefix)
 		{
-			if (grouped)
+			if (prefix.Length > 0)
 			{
-				owner = FindNamed(owner, name + "Holder", false) ?? NewChild(owner, name + "Holder");
+				owner = FindNamed(owner, prefix + name + "Holder", false) ?? NewChild(owner, prefix + name + "Holder");
 			}
 			return NewChild(owner, name);
 		}
@@ -1152,7 +1153,9 @@ namespace UnityEngine
 		//   "<path> ! Field, Group.Field"          those fields of its scripts stay empty
 		//   "<path> = Prefab/Path"                 an instance of that prefab, named after the path's last part
 		//   "<path> ~ Group.ListField = a/b, a/c"  that list or array field holds the named objects below <path>
-		//   "<path> . Type.member = value; ..."    a value of a component already on that object (numbers, words, enums, "x y z" vectors and colours)
+		//                                          (a single field the first one; assets by their Resources path; [Serializable] entries as "member=value member=value")
+		//   "<path> . Type.member = value; ..."    a value of a component already on that object, or of the object itself as "GameObject.member"
+		//                                          (numbers, words, enums, "x y z" vectors and colours, or an object's path from the root)
 		static Layout ApplyLayout(GameObject root, string file)
 		{
 			Layout layout = new Layout();
@@ -1169,22 +1172,25 @@ namespace UnityEngine
 				int dot = line.StartsWith(". ") ? 0 : line.IndexOf(" . ");
 				if (dot >= 0 && tilde < 0 && bang < 0)
 				{
-					SetValues(ChildAt(root, line.Substring(0, dot)), line.Substring(dot + 2), file);
+					SetValues(root, ChildAt(root, line.Substring(0, dot)), line.Substring(dot + 2), file);
 				}
-				else if (tilde >= 0)
+				else if (tilde >= 0 || bang >= 0)
 				{
-					layout.lists.Add(new KeyValuePair<GameObject, string>(ChildAt(root, line.Substring(0, tilde)), line.Substring(tilde + 1)));
-				}
-				else if (bang >= 0)
-				{
-					GameObject owner = ChildAt(root, line.Substring(0, bang));
+					// A field that the layout sets is left alone by the generic filling.
+					int mark = tilde >= 0 ? tilde : bang;
+					GameObject owner = ChildAt(root, line.Substring(0, mark));
+					string fields = tilde >= 0 ? line.Substring(tilde + 1, line.IndexOf('=', tilde) - tilde - 1) : line.Substring(bang + 1);
+					if (tilde >= 0)
+					{
+						layout.lists.Add(new KeyValuePair<GameObject, string>(owner, line.Substring(tilde + 1)));
+					}
 					HashSet<string> names;
 					if (!layout.leaveEmpty.TryGetValue(owner, out names))
 					{
 						names = new HashSet<string>();
 						layout.leaveEmpty[owner] = names;
 					}
-					foreach (string field in line.Substring(bang + 1).Split(','))
+					foreach (string field in fields.Split(','))
 					{
 						names.Add(field.Trim());
 					}
@@ -1212,7 +1218,7 @@ namespace UnityEngine
 			return layout;
 		}
 
-		static void SetValues(GameObject target, string assignments, string file)
+		static void SetValues(GameObject root, GameObject target, string assignments, string file)
 		{
 			foreach (string assignment in assignments.Split(';'))
 			{
@@ -1222,8 +1228,9 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				Type type = ResolveComponentType(assignment.Substring(0, dot).Trim());
-				Component c = type == null ? null : target.GetComponent(type);
+				string typeName = assignment.Substring(0, dot).Trim();
+				Type type = ResolveComponentType(typeName);
+				object c = typeName == "GameObject" ? target : type == null ? null : target.GetComponent(type);
 				string member = assignment.Substring(dot + 1, equals - dot - 1).Trim();
 				string raw = assignment.Substring(equals + 1).Trim();
 				FieldInfo f = c == null ? null : FindField(c.GetType(), member);
@@ -1234,7 +1241,7 @@ namespace UnityEngine
 					Debug.LogError(file + ": cannot set '" + assignment.Trim() + "'.");
 					continue;
 				}
-				object value = ParseValue(valueType, raw);
+				object value = ParseValue(root, valueType, raw);
 				if (f != null)
 				{
 					f.SetValue(c, value);
@@ -1246,11 +1253,16 @@ namespace UnityEngine
 			}
 		}
 
-		static object ParseValue(Type type, string raw)
+		static object ParseValue(GameObject root, Type type, string raw)
 		{
 			if (type == typeof(string))
 			{
 				return raw;
+			}
+			if (typeof(Object).IsAssignableFrom(type))
+			{
+				GameObject go = ChildAt(root, raw);
+				return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
 			}
 			if (type.IsEnum)
 			{
@@ -1329,18 +1341,28 @@ namespace UnityEngine
 							holder = null;
 						}
 					}
-					if (holder == null || field == null || !(field.FieldType.IsArray || typeof(IList).IsAssignableFrom(field.FieldType) && field.FieldType.IsGenericType))
+					if (holder == null || field == null)
 					{
 						continue;
 					}
-					Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+					bool list = typeof(IList).IsAssignableFrom(field.FieldType) && field.FieldType.IsGenericType;
+					Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : list ? field.FieldType.GetGenericArguments()[0] : field.FieldType;
 					IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
 					foreach (string name in names)
 					{
-						Transform t = entry.Key.transform.Find(name.Trim());
+						bool placed = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element);
+						Transform t = placed ? entry.Key.transform.Find(name.Trim()) : null;
 						if (t != null)
 						{
 							items.Add(element == typeof(GameObject) ? (object)t.gameObject : t.GetComponent(element));
+						}
+						else if (typeof(Object).IsAssignableFrom(element) && !placed)
+						{
+							items.Add(Resources.Load(name.Trim()));
+						}
+						else if (!placed)
+						{
+							items.Add(NewEntry(entry.Key, element, name));
 						}
 					}
 					if (field.FieldType.IsArray)
@@ -1349,12 +1371,28 @@ namespace UnityEngine
 						items.CopyTo(array, 0);
 						field.SetValue(holder, array);
 					}
-					else
+					else if (list)
 					{
 						field.SetValue(holder, items);
 					}
+					else if (items.Count > 0)
+					{
+						field.SetValue(holder, items[0]);
+					}
 				}
 			}
+		}
+
+		// A [Serializable] list entry written as "member=value member=value".
+		static object NewEntry(GameObject root, Type type, string members)
+		{
+			object entry = Activator.CreateInstance(type, true);
+			foreach (string pair in members.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				FieldInfo f = FindField(type, pair.Substring(0, pair.IndexOf('=')));
+				f.SetValue(entry, ParseValue(root, f.FieldType, pair.Substring(pair.IndexOf('=') + 1)));
+			}
+			return entry;
 		}
 
 		static FieldInfo FindField(Type type, string name)

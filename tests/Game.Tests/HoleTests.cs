@@ -30,11 +30,22 @@ public class HoleTests
 	internal static GameScene InHole()
 	{
 		GameScene scene = null;
-		// The opening is over when the map is set up, the aiming arrow is back and play is on.
-		Assert.True(Host.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<GameScene>()) != null && scene.InGameMap != null && scene.InGameMap.CurMapDesc != null
+		// The opening is over when the map is set up, the aiming arrow is back and play is on;
+		// the player closes each tutorial that the hole shows.
+		Assert.True(Host.RunUntil(() => (scene = UnityEngine.Object.FindObjectOfType<GameScene>()) != null && !CloseTutorial(scene) && scene.InGameMap != null && scene.InGameMap.CurMapDesc != null
 			&& scene.InGamePlayGroups.InDirection.activeSelf && GameManager.Instance.CurGameSate == InGameState.PlayState, 60f), "the hole did not start");
 		EndAlarms(scene);
 		return scene;
+	}
+
+	internal static bool CloseTutorial(GameScene scene)
+	{
+		HelpUI help = scene.InGamePlayUI.HelperUI;
+		if (help.gameObject.activeSelf)
+		{
+			GameRun.Click(help.ExitButton);
+		}
+		return help.gameObject.activeSelf;
 	}
 
 	/// <summary>
