@@ -31,7 +31,7 @@ public class LobbyTests
 		return saved;
 	}
 
-	static int ItemCount(INVEN_ITEM_TYPE type)
+	internal static int ItemCount(INVEN_ITEM_TYPE type)
 	{
 		GameItemDesc desc = Game.GameItemDescManager.GetItemDesc((int)type);
 		InvenData data;
@@ -50,7 +50,7 @@ public class LobbyTests
 	/// <summary>
 	/// Home, the course button, episode 1, course 1, hole 1: the quick slot box opens.
 	/// </summary>
-	static void OpenFirstHole(LobbyUI lobby)
+	internal static void OpenFirstHole(LobbyUI lobby)
 	{
 		LobbyCourseUI.CoruseUIGroups course = lobby.CourseUI.CourseUIGroup;
 		GameRun.Click(lobby.StateUI.CourseButton);

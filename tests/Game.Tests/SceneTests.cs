@@ -16,14 +16,6 @@ public class SceneTests
 		get { return GameManager.Instance; }
 	}
 
-	static int ItemCount(INVEN_ITEM_TYPE type)
-	{
-		GameItemDesc desc = Game.GameItemDescManager.GetItemDesc((int)type);
-		InvenData data;
-		Game.GameInvenManager.FindInventoryData(desc.InvenGroupType, desc.ItemType, out data);
-		return data.itemcount;
-	}
-
 	static void BackKey()
 	{
 		Host.PressKey(KeyCode.Escape);
@@ -36,7 +28,7 @@ public class SceneTests
 	static void BuyPack(MessagBoxUI box, SubMessageBoxUI sub, INVEN_ITEM_TYPE type)
 	{
 		long points = Game.UserPlayerData.Gold;
-		int count = ItemCount(type);
+		int count = LobbyTests.ItemCount(type);
 		Assert.Equal(MessageBoxState.eShopState, box.CurMessageBoxState);
 		Assert.Equal(4, box.BoxUIGroups.ShopStateUI.ShopItemList.Count);
 		QuickButtonInfo pack = box.BoxUIGroups.ShopStateUI.ShopItemList[1];
@@ -46,7 +38,7 @@ public class SceneTests
 		GameRun.Click(pack.Btn);
 		Assert.Equal(SubMessageBoxState.eShopBuyState, sub.CurSubMessageState);
 		GameRun.Click(sub.SubBoxUIGroups.CancelButton);
-		Assert.Equal(count + pack.EtcInt1, ItemCount(type));
+		Assert.Equal(count + pack.EtcInt1, LobbyTests.ItemCount(type));
 		Assert.Equal(points - pack.EtcInt2, Game.UserPlayerData.Gold);
 	}
 
@@ -81,13 +73,9 @@ public class SceneTests
 	{
 		GameRun.ToLobby();
 		LobbyUI lobby = UnityEngine.Object.FindObjectOfType<LobbyUI>();
-		LobbyCourseUI.CoruseUIGroups course = lobby.CourseUI.CourseUIGroup;
-		GameRun.Click(lobby.StateUI.CourseButton);
-		GameRun.Click(course.ModeFactor.ModeInfoList[2].InfoButton);
-		GameRun.Click(course.CourseFactor.CourseInfoList[2].InfoButton);
-		GameRun.Click(course.StageFactor.StageInfoList[2].InfoButton);
+		LobbyTests.OpenFirstHole(lobby);
 		MessagBoxUI box = lobby.MessageBox;
-		Assert.Equal(0, ItemCount(INVEN_ITEM_TYPE.EMPBall));
+		Assert.Equal(0, LobbyTests.ItemCount(INVEN_ITEM_TYPE.EMPBall));
 		GameRun.Click(box.BoxUIGroups.QuickStateUI.InvenList.Find(info => info.BtnIndex == (int)INVEN_ITEM_TYPE.EMPBall).Btn);
 
 		BuyPack(box, lobby.SubMessageBox, INVEN_ITEM_TYPE.EMPBall);
@@ -98,7 +86,7 @@ public class SceneTests
 	public void InAHoleAnItemThePlayerHasNoneOpensTheBoxWithItsPacks()
 	{
 		GameScene scene = HoleTests.ToHole(101, INVEN_ITEM_TYPE.EMPBall);
-		Assert.Equal(0, ItemCount(INVEN_ITEM_TYPE.EMPBall));
+		Assert.Equal(0, LobbyTests.ItemCount(INVEN_ITEM_TYPE.EMPBall));
 		GameRun.Click(HoleTests.Item(scene, INVEN_ITEM_TYPE.EMPBall).Toggle);
 
 		BuyPack(scene.InGameMessageBox, scene.InGameSubMessageBox, INVEN_ITEM_TYPE.EMPBall);
