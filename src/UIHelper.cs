@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's NGUI helpers. A handler is registered as a UIButtonMessage on the widget: NGUI then
-/// sends the handler's name to target, with the widget's own GameObject as the sender.
+/// The game's NGUI helpers. A button's handler is registered as a UIButtonMessage on the widget: NGUI
+/// then sends the handler's name to target, with the widget's own GameObject as the sender. A toggle's
+/// handler runs from its onChange whenever it turns on, by a tap or by code.
 /// </summary>
 public static class UIHelper
 {
@@ -18,7 +19,7 @@ public static class UIHelper
 
 	public static void RegisterUIToggleHandler(UIToggle toggle, GameObject target, UiButtonHandlerWithSender handler)
 	{
-		RegisterHandler(toggle.gameObject, target, handler, UIButtonMessage.Trigger.OnClick);
+		toggle.onChange.Add(new EventDelegate(delegate { if (toggle.value) handler(toggle.gameObject); }));
 	}
 
 	static void RegisterHandler(GameObject widget, GameObject target, UiButtonHandlerWithSender handler, UIButtonMessage.Trigger trigger)

@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+using SharedData;
+
+/// <summary>
+/// Slips in the game's own code, tried as a player would.
+/// </summary>
+public class SlipTests
+{
+	[Fact]
+	public void SpentPowerBallGivesBackTheIronBall()
+	{
+		GameScene scene = HoleTests.ToHole(101, INVEN_ITEM_TYPE.PowerBall);
+		GameBall ball = scene.InGamePlayGroups.InGameBall;
+		int stock = GameManager.Instance.Config.GetValueInt("PowerBall");
+
+		GameRun.Click(HoleTests.Item(scene, INVEN_ITEM_TYPE.PowerBall).Toggle);
+		HoleTests.Shoot(scene);
+		HoleTests.Land(ball, "Cell_Field");
+		HoleTests.EndAlarms(scene);
+		Assert.True(ball.IsBallType(INVEN_ITEM_TYPE.IronBall));
+
+		// A drive, then a putt from the green: each at the gauge's power, not the power ball's 120.
+		HoleTests.Shoot(scene);
+		Assert.Equal((int)(80f * (0.5f + Host.FrameSeconds)), scene.InGamePlayUI.ShotPower);
+		HoleTests.Land(ball, "Cell_Green");
+		HoleTests.EndAlarms(scene);
+		HoleTests.Shoot(scene);
+		Assert.NotEqual(120, scene.InGamePlayUI.ShotPower);
+		Assert.True(ball.IsBallType(INVEN_ITEM_TYPE.IronBall));
+		Assert.Equal(stock - 1, GameManager.Instance.Config.GetValueInt("PowerBall"));
+	}
+}
