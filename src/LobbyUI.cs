@@ -629,10 +629,14 @@ public class LobbyUI : MonoBehaviour
 		GameManager.Instance.SelectGoodsItemType = INVEN_ITEM_TYPE.PointItem;
 	}
 
+	/// <summary>
+	/// The quick box reopens once the box's cancel is over, since the cancel ends by setting the
+	/// box's state back to normal.
+	/// </summary>
 	void OnShopCancel()
 	{
 		if (MessageBox.PastMessageBoxState == MessageBoxState.eCourseState)
-			OnQuickSlot();
+			Invoke("OnQuickSlot", 0f);
 	}
 
 	/// <summary>

@@ -50,7 +50,7 @@ public class LobbyTests
 	/// <summary>
 	/// Home, the course button, episode 1, course 1, hole 1: the quick slot box opens.
 	/// </summary>
-	static void OpenFirstHole(LobbyUI lobby)
+	internal static void OpenFirstHole(LobbyUI lobby)
 	{
 		LobbyCourseUI.CoruseUIGroups course = lobby.CourseUI.CourseUIGroup;
 		GameRun.Click(lobby.StateUI.CourseButton);
@@ -59,7 +59,7 @@ public class LobbyTests
 		GameRun.Click(course.StageFactor.StageInfoList[2].InfoButton);
 	}
 
-	static QuickButtonInfo ShopItem(List<QuickButtonInfo> list, INVEN_ITEM_TYPE type)
+	internal static QuickButtonInfo ShopItem(List<QuickButtonInfo> list, INVEN_ITEM_TYPE type)
 	{
 		return list.Find(info => info.BtnIndex == (int)type);
 	}

@@ -31,4 +31,22 @@ public class SlipTests
 		Assert.True(ball.IsBallType(INVEN_ITEM_TYPE.IronBall));
 		Assert.Equal(stock - 1, GameManager.Instance.Config.GetValueInt("PowerBall"));
 	}
+
+	[Fact]
+	public void QuickBoxReopenedAfterItsShopStartsTheHole()
+	{
+		GameRun.ToLobby();
+		LobbyUI lobby = Object.FindObjectOfType<LobbyUI>();
+		MessagBoxUI box = lobby.MessageBox;
+		LobbyTests.OpenFirstHole(lobby);
+
+		// An item with no stock opens its shop; the shop's exit goes back to the quick box.
+		GameRun.Click(LobbyTests.ShopItem(box.BoxUIGroups.QuickStateUI.InvenList, INVEN_ITEM_TYPE.EMPBall).Btn);
+		Assert.Equal(MessageBoxState.eShopState, box.CurMessageBoxState);
+		GameRun.Click(box.BoxUIGroups.ExitButton);
+		Assert.Equal(MessageBoxState.eCourseState, box.CurMessageBoxState);
+
+		GameRun.Click(box.BoxUIGroups.OkButton);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "InGameScene", 5f), "the hole's scene did not load");
+	}
 }
