@@ -717,9 +717,13 @@ public partial class GameScene : MonoBehaviour {
 		InGameMenuUI.ShowMenu(show);
 		InGamePlayUI.PauseUIShow(show);
 	}
+	/// <summary>
+	/// The menu's close button: the hole goes on as after Resume.
+	/// </summary>
 	public void OnMenuUIShow(bool show)
 	{
 		InGameMenuUI.ShowMenu(false);
+		OnResumeEvent();
 	}
 
 	public IEnumerator UIAlarmMessageFinished()//UIInGame.cs에서 실행 시켜줌..

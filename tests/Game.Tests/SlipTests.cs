@@ -49,4 +49,18 @@ public class SlipTests
 		GameRun.Click(box.BoxUIGroups.OkButton);
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "InGameScene", 5f), "the hole's scene did not load");
 	}
+
+	[Fact]
+	public void PauseMenuCloseGoesOnWithTheHole()
+	{
+		GameScene scene = HoleTests.ToHole(101);
+		GameRun.Click(scene.InGamePlayUI.InGameUIGroups.MenuOpenButton);
+		Assert.True(scene.InGamePlayUI.InGameUIGroups.PauseUI.activeSelf);
+
+		GameRun.Click(scene.InGameMenuUI.InGameMenuUI.CloseButton);
+		Assert.False(scene.InGamePlayUI.InGameUIGroups.PauseUI.activeSelf);
+		Assert.False(scene.InGameMenuUI.gameObject.activeSelf);
+		HoleTests.Shoot(scene);
+		Assert.Equal(GameBall.eGAMEBALL_STATE.eGAMEBALL_FLY, scene.InGamePlayGroups.InGameBall.CurBallState);
+	}
 }
