@@ -203,6 +203,8 @@ public class GameDesignScene : MonoBehaviour
 				FactorData.SetValue(" MapStaticFriction",  MapFactorGroup.StaticFriction, false)  ;
 				FactorData.SetValue(" MapFrictionCombine",  MapFactorGroup.FrictionCombine, false)  ;
 				FactorData.SetValue(" MapBoundCombine",  MapFactorGroup.BoundCombine, false)  ;
+				// The file is written once, with every value set.
+				FactorData.Save() ;
 			}
 		}
 		GUILayout.EndHorizontal( ) ;

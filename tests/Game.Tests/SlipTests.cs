@@ -63,4 +63,25 @@ public class SlipTests
 		HoleTests.Shoot(scene);
 		Assert.Equal(GameBall.eGAMEBALL_STATE.eGAMEBALL_FLY, scene.InGamePlayGroups.InGameBall.CurBallState);
 	}
+
+	[Fact]
+	public void DesignSceneSaveAsWritesTheTypedValues()
+	{
+		GameRun.Reset();
+		Host.LoadScene("GameDesignScene");
+		Host.Step();
+
+		GuiInput.Type("Title", "tune1");
+		GuiInput.Type("파워", "50");
+		GuiInput.Type("질량", "2");
+		GuiInput.Type("중력", "-500");
+		GuiInput.Press("Save As..");
+		Host.Step();
+
+		Option saved = new Option();
+		Assert.True(saved.Open("tune1.txt", false));
+		Assert.Equal(50, saved.GetValueInt(" Power"));
+		Assert.Equal(2f, saved.GetValueFloat(" Mass"));
+		Assert.Equal(-500f, saved.GetValueFloat("MapFactorGroup Gravity"));
+	}
 }
