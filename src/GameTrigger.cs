@@ -1,4 +1,4 @@
-// The game's map switch (missing from the first commit): a button that, once the ball hits it, plays its linked tweens on their targets one by one.
+// The game's map switch: a button that, once the ball hits it, plays its linked tweens on their targets one by one.
 using System;
 using System.Collections;
 using System.Collections.Generic;

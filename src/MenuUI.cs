@@ -1,4 +1,4 @@
-// The game's in-game pause menu (missing from the first commit): shows and hides itself and MenuBG, pauses game time, and raises its buttons' events.
+// The game's in-game pause menu: shows and hides itself and MenuBG, pauses game time, and raises its buttons' events.
 using System;
 using UnityEngine;
 

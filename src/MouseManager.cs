@@ -1,4 +1,4 @@
-// The game's touch source on a desktop (missing from the first commit): the left mouse button is one touch, the wheel zooms.
+// The game's touch source on a desktop: the left mouse button is one touch, the wheel zooms.
 using UnityEngine;
 
 public class MouseManager : TouchListenerList

@@ -1,4 +1,4 @@
-// The game's touch types (missing from the first commit): the events, one touch's data, and the listener and source interfaces.
+// The game's touch types: the events, one touch's data, and the listener and source interfaces.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The game's touch source on a phone (missing from the first commit): reads the engine's touches each frame.
+// The game's touch source on a phone: reads the engine's touches each frame.
 using UnityEngine;
 
 public class TouchManager : TouchListenerList
