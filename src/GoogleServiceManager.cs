@@ -440,6 +440,25 @@ public class GoogleServiceManager : MonoBehaviour
 
     public void RequestBanner()
     {
+        #if UNITY_ANDROID
+        string adUnitId = "YOUR_ANDROID_BANNER_AD_UNIT_ID";
+        #elif UNITY_IPHONE
+                string adUnitId = "INSERT_IOS_BANNER_AD_UNIT_ID_HERE_";
+        #endif
+
+        // Create a banner at the bottom left of the screen.
+        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.BottomLeft);
+
+        // Register for ad events.
+        bannerView.AdLoaded += HandleAdLoaded;
+        bannerView.AdFailedToLoad += HandleAdFailedToLoad;
+        bannerView.AdOpened += HandleAdOpened;
+        bannerView.AdClosing += HandleAdClosing;
+        bannerView.AdClosed += HandleAdClosed;
+        bannerView.AdLeftApplication += HandleAdLeftApplication;
+
+        // Load a banner ad.
+        bannerView.LoadAd(CreateAdRequest());
     }
 
     public void RequestMainBanner()

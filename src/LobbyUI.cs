@@ -33,6 +33,7 @@ public class LobbyUI : MonoBehaviour
 	public GoogleUI GoogleUI;
 
 	AndroidManager Android;
+	GoogleServiceManager Google;
 
 	void Awake()
 	{
@@ -48,6 +49,8 @@ public class LobbyUI : MonoBehaviour
 	{
 		if (Android != null)
 			Android.OnNetWorkStateEventHandler -= OnNetWorkState;
+		if (Google != null)
+			Google.MainBannerRequestEvent -= MainBannerShow;
 	}
 
 	#region Loading
@@ -130,6 +133,8 @@ public class LobbyUI : MonoBehaviour
 
 		Android = AndroidManager.GetInstance();
 		Android.OnNetWorkStateEventHandler += OnNetWorkState;
+		Google = GoogleServiceManager.GetInstance();
+		Google.MainBannerRequestEvent += MainBannerShow;
 
 		SceneUI.gameObject.SetActive(true);
 		SceneUI.SetLevel(GameManager.Instance.UserPlayerData.Level, GameManager.Instance.UserPlayerData.Exp);
@@ -276,6 +281,18 @@ public class LobbyUI : MonoBehaviour
 			StateUI.gameObject.SetActive(true);
 			break;
 		}
+		MainBannerShow();
+	}
+
+	/// <summary>
+	/// The main banner is on while the lobby is on its home screen, also when it has just loaded.
+	/// </summary>
+	void MainBannerShow()
+	{
+		if (GameManager.Instance.CurLobbyState == LobbyState.eLobbyScene_Lobby_State)
+			GoogleServiceManager.GetInstance().AdmobMainBannerShow();
+		else
+			GoogleServiceManager.GetInstance().AdmobMainBannerHide();
 	}
 
 	/// <summary>

@@ -1,3 +1,5 @@
+using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -83,5 +85,38 @@ public class SlipTests
 		Assert.Equal(50, saved.GetValueInt(" Power"));
 		Assert.Equal(2f, saved.GetValueFloat(" Mass"));
 		Assert.Equal(-500f, saved.GetValueFloat("MapFactorGroup Gravity"));
+	}
+
+	[Fact]
+	public void BannersShowOverTheBoxesAndTheLobbyHome()
+	{
+		GameRun.ToLobby();
+		LobbyUI lobby = Object.FindObjectOfType<LobbyUI>();
+		Assert.True(Banner("MainBannerView").IsVisible);
+		// The hole's quick box makes the hole's banner.
+		LobbyTests.OpenFirstHole(lobby);
+		Assert.NotNull(Banner("bannerView"));
+		GameRun.Click(lobby.MessageBox.BoxUIGroups.OkButton);
+		GameScene scene = HoleTests.InHole();
+		Assert.False(Banner("MainBannerView").IsVisible);
+
+		// The restart's box over the pause menu.
+		GameRun.Click(scene.InGamePlayUI.InGameUIGroups.MenuOpenButton);
+		GameRun.Click(scene.InGameMenuUI.InGameMenuUI.RestartButton);
+		Assert.True(Banner("bannerView").IsVisible);
+		GameRun.Click(scene.InGameMessageBox.BoxUIGroups.ExitButton);
+		GameRun.Click(scene.InGameMenuUI.InGameMenuUI.ResumeButton);
+
+		HoleTests.HoleOut(scene);
+		Assert.False(Banner("bannerView").IsVisible);
+	}
+
+	/// <summary>
+	/// The ad manager's banner of that name.
+	/// </summary>
+	static BannerView Banner(string name)
+	{
+		FieldInfo field = typeof(GoogleServiceManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+		return (BannerView)field.GetValue(GoogleServiceManager.GetInstance());
 	}
 }
