@@ -59,7 +59,7 @@ public class LobbyTests
 		GameRun.Click(course.StageFactor.StageInfoList[2].InfoButton);
 	}
 
-	static QuickButtonInfo ShopItem(List<QuickButtonInfo> list, INVEN_ITEM_TYPE type)
+	internal static QuickButtonInfo ShopItem(List<QuickButtonInfo> list, INVEN_ITEM_TYPE type)
 	{
 		return list.Find(info => info.BtnIndex == (int)type);
 	}
