@@ -109,7 +109,12 @@ public class LobbyTests
 		Assert.Equal(1, Game.Config.GetValueInt("Gender"));
 
 		GameRun.Click(lobby.StateUI.PlayerButton);
+		// The tabs of a row are one choice: the last one tapped counts.
 		GameRun.Click(decal.WomanTab);
+		GameRun.Click(decal.ManTab);
+		GameRun.Click(decal.ManTab);
+		GameRun.Click(decal.WomanTab);
+		GameRun.Click(decal.PartsList.Find(tab => tab.name == "Parts.Skin"));
 		GameRun.Click(decal.PartsList.Find(tab => tab.name == "Parts.Cap"));
 		Assert.Equal(Game.PartsColorList.Count, decal.ColorList.Count);
 		GameRun.Click(decal.ColorList[3].Btn);

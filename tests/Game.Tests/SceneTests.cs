@@ -130,6 +130,11 @@ public class SceneTests
 		Assert.True(shop.GM_ShopUI.activeSelf);
 		Assert.False(shop.CashShopUI.activeSelf);
 		Assert.Contains(shop.ShopData.GMShopItemList, info => info.BtnIndex == (int)INVEN_ITEM_TYPE.EMPBall);
+
+		// Leaving the shop leaves the hole's play on show: the result screen is not.
+		GameRun.Click(shop.CashShopData.Exit);
+		Assert.False(scene.InGameUIShop.gameObject.activeSelf);
+		Assert.False(scene.InGamePlayUI.InGameUIGroups.PauseUI.activeSelf);
 		Assert.Empty(Host.Exceptions);
 	}
 
