@@ -114,7 +114,7 @@ public class GameTrigger : MonoBehaviour
 
 	/// <summary>
 	/// Plays the first link and, when its first pass is over, calls onFinish. An empty list
-	/// finishes at once.
+	/// finishes a frame later, once GameBall has recorded the press.
 	/// </summary>
 	public IEnumerator ActiveTriggerEvent(EventDelegate onFinish)
 	{
@@ -135,6 +135,10 @@ public class GameTrigger : MonoBehaviour
 			{
 				yield return new WaitForSeconds(link.Duration);
 			}
+		}
+		else
+		{
+			yield return null;
 		}
 
 		if(version != RunVersion)

@@ -1152,7 +1152,9 @@ namespace UnityEngine
 		//   "<path> ! Field, Group.Field"          those fields of its scripts stay empty
 		//   "<path> = Prefab/Path"                 an instance of that prefab, named after the path's last part
 		//   "<path> ~ Group.ListField = a/b, a/c"  that list or array field holds the named objects below <path>
-		//   "<path> . Type.member = value; ..."    a value of a component already on that object (numbers, words, enums, "x y z" vectors and colours)
+		//   "<path> . Type.member = value; ..."    a value of a component already on that object (numbers, words, enums, "x y z" vectors and colours,
+		//                                          an object or component by its path); a member may go on into a list element or a field of it (Type.List.0.field)
+		// A path that starts with "/" names an object at the top of the scene (the "Main Camera").
 		static Layout ApplyLayout(GameObject root, string file)
 		{
 			Layout layout = new Layout();
@@ -1169,7 +1171,7 @@ namespace UnityEngine
 				int dot = line.StartsWith(". ") ? 0 : line.IndexOf(" . ");
 				if (dot >= 0 && tilde < 0 && bang < 0)
 				{
-					SetValues(ChildAt(root, line.Substring(0, dot)), line.Substring(dot + 2), file);
+					SetValues(root, ChildAt(root, line.Substring(0, dot)), line.Substring(dot + 2), file);
 				}
 				else if (tilde >= 0)
 				{
@@ -1212,7 +1214,7 @@ namespace UnityEngine
 			return layout;
 		}
 
-		static void SetValues(GameObject target, string assignments, string file)
+		static void SetValues(GameObject root, GameObject target, string assignments, string file)
 		{
 			foreach (string assignment in assignments.Split(';'))
 			{
@@ -1224,33 +1226,65 @@ namespace UnityEngine
 				}
 				Type type = ResolveComponentType(assignment.Substring(0, dot).Trim());
 				Component c = type == null ? null : target.GetComponent(type);
-				string member = assignment.Substring(dot + 1, equals - dot - 1).Trim();
+				string[] member = assignment.Substring(dot + 1, equals - dot - 1).Trim().Split('.');
 				string raw = assignment.Substring(equals + 1).Trim();
-				FieldInfo f = c == null ? null : FindField(c.GetType(), member);
-				PropertyInfo p = c == null || f != null ? null : c.GetType().GetProperty(member);
+				object holder = c;
+				for (int i = 0; i < member.Length - 1 && holder != null; i++)
+				{
+					holder = Element(holder, member[i]);
+				}
+				string last = member[member.Length - 1];
+				FieldInfo f = holder == null ? null : FindField(holder.GetType(), last);
+				PropertyInfo p = holder == null || f != null ? null : holder.GetType().GetProperty(last);
 				Type valueType = f != null ? f.FieldType : p != null && p.CanWrite ? p.PropertyType : null;
 				if (valueType == null)
 				{
 					Debug.LogError(file + ": cannot set '" + assignment.Trim() + "'.");
 					continue;
 				}
-				object value = ParseValue(valueType, raw);
+				object value = ParseValue(valueType, raw, root);
 				if (f != null)
 				{
-					f.SetValue(c, value);
+					f.SetValue(holder, value);
 				}
 				else
 				{
-					p.SetValue(c, value);
+					p.SetValue(holder, value);
 				}
 			}
 		}
 
-		static object ParseValue(Type type, string raw)
+		// A field's value (a new one in an empty field of a plain class), or a list's element by its index (the list grows to hold it, with new elements).
+		static object Element(object holder, string name)
+		{
+			IList list = holder as IList;
+			int index;
+			if (list == null || !int.TryParse(name, out index))
+			{
+				FieldInfo f = FindField(holder.GetType(), name);
+				if (f != null && f.GetValue(holder) == null && !typeof(Object).IsAssignableFrom(f.FieldType))
+				{
+					f.SetValue(holder, Activator.CreateInstance(f.FieldType, true));
+				}
+				return f == null ? null : f.GetValue(holder);
+			}
+			while (list.Count <= index)
+			{
+				list.Add(Activator.CreateInstance(list.GetType().GetGenericArguments()[0], true));
+			}
+			return list[index];
+		}
+
+		static object ParseValue(Type type, string raw, GameObject root)
 		{
 			if (type == typeof(string))
 			{
 				return raw;
+			}
+			if (typeof(Object).IsAssignableFrom(type))
+			{
+				GameObject named = ChildAt(root, raw);
+				return type == typeof(GameObject) ? (object)named : named.GetComponent(type);
 			}
 			if (type.IsEnum)
 			{
@@ -1373,6 +1407,12 @@ namespace UnityEngine
 		static GameObject ChildAt(GameObject root, string path)
 		{
 			Transform t = root.transform;
+			if (path.Trim().StartsWith("/"))
+			{
+				string top = path.Trim().Substring(1).Split('/')[0];
+				t = GameObject.Find("/" + top).transform;
+				path = path.Trim().Substring(1 + top.Length);
+			}
 			foreach (string part in path.Split('/'))
 			{
 				if (part.Trim().Length == 0)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's physics types (engine not rebuilt): colliders and rigidbodies hold state, nothing is simulated, raycasts find nothing; Collision/ContactPoint can be made as the engine would deliver them.
+// Stand-in for UnityEngine's physics types (engine not rebuilt): colliders and rigidbodies hold state, nothing is simulated, raycasts meet the colliders' world bounds; Collision/ContactPoint can be made as the engine would deliver them.
 using System;
 using System.Collections.Generic;
 
@@ -469,7 +469,9 @@ namespace UnityEngine
 		}
 	}
 
-	// No physics world: casts and overlaps find nothing. Layer collision flags are kept.
+	// No physics world: a raycast meets the enabled colliders' world bounds (boxes, no shapes) and
+	// answers the nearest; a collider whose bounds hold the ray's origin is not hit, as in Unity.
+	// Sphere casts and overlaps find nothing. Layer collision flags are kept.
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
@@ -482,39 +484,97 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction)
 		{
-			return false;
+			return RaycastAll(origin, direction).Length > 0;
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask = DefaultRaycastLayers)
 		{
-			return false;
+			return RaycastAll(origin, direction, maxDistance, layerMask).Length > 0;
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
-			hitInfo = new RaycastHit();
-			return false;
+			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
 		}
 
 		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
-			return false;
+			return RaycastAll(ray, maxDistance, layerMask).Length > 0;
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
-			hitInfo = new RaycastHit();
-			return false;
+			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
+			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
+			return hits.Length > 0;
 		}
 
+		// Every hit within maxDistance, nearest first.
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
-			return new RaycastHit[0];
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (GameObject go in Engine.Objects())
+			{
+				if (go.isAsset || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+				{
+					continue;
+				}
+				foreach (Collider c in go.GetComponents<Collider>())
+				{
+					float distance;
+					Vector3 normal;
+					if (c.enabled && Enter(c.bounds, ray, out distance, out normal) && distance <= maxDistance)
+					{
+						RaycastHit hit = new RaycastHit();
+						hit.point = ray.GetPoint(distance);
+						hit.distance = distance;
+						hit.normal = normal;
+						hit.collider = c;
+						hits.Add(hit);
+					}
+				}
+			}
+			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+			return hits.ToArray();
 		}
 
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
-			return new RaycastHit[0];
+			return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
+		}
+
+		// Where the ray enters the box (slab test), and the normal of the face it enters by.
+		static bool Enter(Bounds b, Ray ray, out float distance, out Vector3 normal)
+		{
+			distance = 0f;
+			normal = Vector3.zero;
+			float far = float.PositiveInfinity;
+			bool inside = true;
+			for (int axis = 0; axis < 3; axis++)
+			{
+				float o = ray.origin[axis], d = ray.direction[axis], min = b.min[axis], max = b.max[axis];
+				inside &= o >= min && o <= max;
+				if (d == 0f)
+				{
+					if (o < min || o > max)
+					{
+						return false;
+					}
+					continue;
+				}
+				float t1 = (min - o) / d, t2 = (max - o) / d;
+				if (Math.Max(t1, t2) < far)
+				{
+					far = Math.Max(t1, t2);
+				}
+				if (Math.Min(t1, t2) > distance)
+				{
+					distance = Math.Min(t1, t2);
+					normal = Vector3.zero;
+					normal[axis] = d > 0f ? -1f : 1f;
+				}
+			}
+			return !inside && distance <= far;
 		}
 
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

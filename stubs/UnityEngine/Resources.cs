@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Resources (engine not rebuilt): reads Assets/Resources/<path>.<ext> beside the program; prefabs are plain text, other assets blank objects.
+// Stand-in for UnityEngine's Resources (engine not rebuilt): reads Assets/Resources/<path>.<ext> beside the program; prefabs are plain text, other assets blank objects (a picture keeps its size).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -66,7 +66,7 @@ namespace UnityEngine
 					asset = new AudioClip();
 					break;
 				case ".png":
-					asset = new Texture2D();
+					asset = PngTexture(File.ReadAllBytes(file));
 					break;
 				case ".mat":
 					asset = new Material();
@@ -87,6 +87,16 @@ namespace UnityEngine
 			asset.name = Path.GetFileNameWithoutExtension(file);
 			cache[file] = asset;
 			return asset;
+		}
+
+		// A blank texture of the size that the picture's header gives (none: 0 by 0).
+		static Texture2D PngTexture(byte[] png)
+		{
+			if (png.Length < 24)
+			{
+				return new Texture2D();
+			}
+			return new Texture2D(png[16] << 24 | png[17] << 16 | png[18] << 8 | png[19], png[20] << 24 | png[21] << 16 | png[22] << 8 | png[23]);
 		}
 
 		public static AsyncOperation UnloadUnusedAssets()

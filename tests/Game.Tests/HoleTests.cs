@@ -368,13 +368,8 @@ public class HoleTests
 		GameScene scene = ToHole(101);
 		GameBall ball = scene.InGamePlayGroups.InGameBall;
 		GameTrigger trigger = GameObject.FindWithTag("Cell_Trigger").GetComponent<GameTrigger>();
+		// The map's switch carries one link: it raises the gate to 100 in a second.
 		Transform gate = scene.InGameMap.transform.Find("Gate");
-		GameTrigger.GameTriggerObject link = new GameTrigger.GameTriggerObject();
-		link.Target = gate.gameObject;
-		link.TriggerType = GameTrigger.GameTriggerObject.eTRIGGER_TYPE.OBJ_Position;
-		link.TypeToValue = new Vector3(0f, 100f, 0f);
-		link.Duration = 1f;
-		trigger.TriggerLinkList.Add(link);
 
 		Shoot(scene);
 		Collider button = trigger.GetComponent<Collider>();

@@ -1,0 +1,131 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+using SharedData;
+
+/// <summary>
+/// A hole's geometry: the rays that the game casts meet the map placeholders' colliders, the
+/// camera moves within the map, the weather holes and their items, and the switches' gates.
+/// </summary>
+public class GeometryTests
+{
+	static Touch Finger(int id, Vector3 at, TouchPhase phase, float dx = 0f)
+	{
+		Touch touch = new Touch();
+		touch.fingerId = id;
+		touch.position = at;
+		touch.phase = phase;
+		touch.deltaPosition = new Vector2(dx, 0f);
+		return touch;
+	}
+
+	static Vector3 OnScreen(Vector3 world)
+	{
+		return GameManager.Instance.GameCamera.WorldToScreenPoint(world);
+	}
+
+	[Fact]
+	public void DraggingOnThePlayerTurnsTheAimAndTheShotFliesThatWay()
+	{
+		GameScene scene = HoleTests.ToHole(101);
+		GameBall ball = scene.InGamePlayGroups.InGameBall;
+		Transform arrow = scene.InGamePlayGroups.InDirection.transform;
+
+		// The finger goes down on the player and drags up and back, to 30 left and 40 above the arrow.
+		Host.SetTouches(Finger(0, OnScreen(arrow.position + new Vector3(10f, 10f, 0f)), TouchPhase.Began));
+		Host.Step();
+		Host.SetTouches(Finger(0, OnScreen(arrow.position + new Vector3(-30f, 40f, 0f)), TouchPhase.Moved));
+		Host.Step();
+		Host.SetTouches();
+
+		// The code's angle: Atan2(-x, y) of the arrow-to-finger reverse, less 90 degrees: the way to the finger.
+		float angle = Mathf.Atan2(0.8f, -0.6f) * Mathf.Rad2Deg;
+		Assert.Equal(angle, arrow.localEulerAngles.z, 2);
+		HoleTests.Shoot(scene);
+		Vector3 flight = ball.BallRigid.velocity.normalized;
+		Assert.Equal(-0.6f, flight.x, 3);
+		Assert.Equal(0.8f, flight.y, 3);
+	}
+
+	[Fact]
+	public void ABallAtRestOverTheGreenIsFoundOnItAndPutts()
+	{
+		GameScene scene = HoleTests.ToHole(101);
+		GameBall ball = scene.InGamePlayGroups.InGameBall;
+		HoleTests.Shoot(scene);
+		ball.transform.position = new Vector3(1700f, 80f, 0f);
+		HoleTests.Land(ball, "Cell_Green");
+		HoleTests.EndAlarms(scene);
+
+		// Its downward ray puts it on the green's top (49.75) and on the green.
+		Assert.Equal(GameBall.eMAP_CELL_TYPE.Cell_Green, ball.CurMapCellType);
+		Assert.Equal(GameObject.FindWithTag("Cell_Green").transform, ball.transform.parent);
+		Assert.Equal(50f, ball.transform.position.y, 3);
+
+		InGameUI ui = scene.InGamePlayUI;
+		Assert.True(ui.InGameUIGroups.PuttingButton.gameObject.activeInHierarchy);
+		GameRun.Click(ui.InGameUIGroups.PuttingButton);
+		Host.RunSeconds(0.5f);
+		GameRun.Click(ui.InGameUIGroups.PuttingButton);
+		scene.InGamePlayGroups.InGamePlayer.OnShotImpactEvent();
+		Host.Step();
+		// A putt, at the green's rate (0.4).
+		Assert.Equal(GamePlayer.ePLAYER_ACTION.putting, scene.InGamePlayGroups.InGamePlayer.CurrentAction);
+		float force = (ui.ShotPower + 15) * scene.ShotMulti * 0.4f;
+		Assert.Equal(force * Time.fixedDeltaTime / ball.BallRigid.mass, ball.BallRigid.velocity.magnitude, 2);
+	}
+
+	[Fact]
+	public void TheCameraDragsWithinTheMapAndAPinchZooms()
+	{
+		GameScene scene = HoleTests.ToHole(101);
+		Camera camera = GameManager.Instance.GameCamera;
+		Bounds map = scene.InGameMap.GameMapBounds;
+		float x = camera.transform.position.x;
+
+		// One finger drags the map 300 pixels left: the view goes 300 right.
+		Host.SetTouches(Finger(0, new Vector3(900f, 360f, 0f), TouchPhase.Began));
+		Host.Step();
+		Host.SetTouches(Finger(0, new Vector3(600f, 360f, 0f), TouchPhase.Moved));
+		Host.Step();
+		Assert.Equal(x + 300f, camera.transform.position.x, 3);
+		Host.SetTouches(Finger(0, new Vector3(600f, 360f, 0f), TouchPhase.Ended));
+		Host.Step();
+		// A drag far past the map's end stops the view at its edge.
+		Host.SetTouches(Finger(0, new Vector3(1250f, 360f, 0f), TouchPhase.Began));
+		Host.Step();
+		Host.SetTouches(Finger(0, new Vector3(50f, 360f, 0f), TouchPhase.Moved));
+		Host.Step();
+		Assert.Equal(map.max.x - GameManager.GameCameraScreenWidth() / 2f, camera.transform.position.x, 3);
+		Host.SetTouches(Finger(0, new Vector3(50f, 360f, 0f), TouchPhase.Ended));
+		Host.Step();
+
+		// Two fingers pinch 20 pixels together: the view widens by 20.
+		float size = camera.orthographicSize;
+		Host.SetTouches(Finger(0, new Vector3(500f, 360f, 0f), TouchPhase.Began), Finger(1, new Vector3(700f, 360f, 0f), TouchPhase.Began));
+		Host.Step();
+		Host.SetTouches(Finger(0, new Vector3(510f, 360f, 0f), TouchPhase.Moved, 10f), Finger(1, new Vector3(690f, 360f, 0f), TouchPhase.Moved, -10f));
+		Host.Step();
+		Assert.Equal(size + 20f, camera.orthographicSize, 3);
+	}
+
+	[Fact]
+	public void AShotIntoTheSwitchRaisesTheGateAndTheNextShotGoes()
+	{
+		GameScene scene = HoleTests.ToHole(102);
+		GameBall ball = scene.InGamePlayGroups.InGameBall;
+		GameObject button = GameObject.FindWithTag("Cell_Trigger");
+		Transform gate = scene.InGameMap.transform.Find("Gate");
+
+		HoleTests.Shoot(scene);
+		ball.OnCollisionEnter(new Collision(button.GetComponent<Collider>(), ball.GetComponent<Collider>(), ball.transform.position, Vector3.left, new Vector3(50f, 0f, 0f)));
+		Host.RunSeconds(1.5f);
+		Assert.Equal(100f, gate.localPosition.y, 3);
+
+		HoleTests.Land(ball, "Cell_Field");
+		HoleTests.EndAlarms(scene);
+		HoleTests.Shoot(scene);
+		Assert.Equal(GameBall.eGAMEBALL_STATE.eGAMEBALL_FLY, ball.CurBallState);
+		Assert.Equal(2, GameManager.Instance.CurShotCount);
+	}
+}
