@@ -128,4 +128,20 @@ public class GeometryTests
 		Assert.Equal(GameBall.eGAMEBALL_STATE.eGAMEBALL_FLY, ball.CurBallState);
 		Assert.Equal(2, GameManager.Instance.CurShotCount);
 	}
+
+	[Fact]
+	public void TheDesignScenesSimulationPreviewsTheShot()
+	{
+		GameRun.Reset();
+		Host.LoadScene("GameDesignScene");
+		Host.Step();
+		GuiInput.Type("파워", "50");
+		GuiInput.Press("Simulation");
+		Host.Step();
+
+		TrackinItem dummy = Object.FindObjectOfType<TrackinItem>();
+		Assert.True(dummy.TrailValue);
+		Assert.True(dummy.DummyRigid.velocity.magnitude > 0f, "the preview ball is shot");
+		Assert.Empty(Host.Exceptions);
+	}
 }
