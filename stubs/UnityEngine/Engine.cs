@@ -1153,7 +1153,7 @@ namespace UnityEngine
 		//   "<path> = Prefab/Path"                 an instance of that prefab, named after the path's last part
 		//   "<path> ~ Group.ListField = a/b, a/c"  that list or array field holds the named objects below <path>
 		//   "<path> . Type.member = value; ..."    a value of a component already on that object (numbers, words, enums, "x y z" vectors and colours,
-		//                                          an object or component by its path); a member may go on into a list element or a field of it (Type.List.0.field)
+		//                                          an asset by its Resources path, else an object or component by its path); a member may go on into a list element or a field of it (Type.List.0.field)
 		// A path that starts with "/" names an object at the top of the scene (the "Main Camera").
 		static Layout ApplyLayout(GameObject root, string file)
 		{
@@ -1254,7 +1254,7 @@ namespace UnityEngine
 			}
 		}
 
-		// A field's value (a new one in an empty field of a plain class), or a list's element by its index (the list grows to hold it, with new elements).
+		// A field's value (a new one in an empty field of a plain class) or a property's, or a list's element by its index (the list grows to hold it, with new elements).
 		static object Element(object holder, string name)
 		{
 			IList list = holder as IList;
@@ -1266,7 +1266,8 @@ namespace UnityEngine
 				{
 					f.SetValue(holder, Activator.CreateInstance(f.FieldType, true));
 				}
-				return f == null ? null : f.GetValue(holder);
+				PropertyInfo p = f == null ? holder.GetType().GetProperty(name) : null;
+				return f != null ? f.GetValue(holder) : p != null ? p.GetValue(holder) : null;
 			}
 			while (list.Count <= index)
 			{
@@ -1283,6 +1284,11 @@ namespace UnityEngine
 			}
 			if (typeof(Object).IsAssignableFrom(type))
 			{
+				Object asset = Resources.Load(raw, type);
+				if (asset != null)
+				{
+					return asset;
+				}
 				GameObject named = ChildAt(root, raw);
 				return type == typeof(GameObject) ? (object)named : named.GetComponent(type);
 			}
@@ -1658,6 +1664,7 @@ namespace UnityEngine
 			suspended = null;
 			buildingAsset = false;
 			Time.Reset();
+			Random.InitState(0);
 			Input.Reset();
 			Resources.cache.Clear();
 			Application.levelName = "";

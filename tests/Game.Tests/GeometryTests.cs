@@ -19,6 +19,25 @@ public class GeometryTests
 		return touch;
 	}
 
+	/// <summary>
+	/// The player buys the item in the lobby's shop and takes it into the hole on the quick bar.
+	/// </summary>
+	static GameScene ToHoleWith(int mapid, INVEN_ITEM_TYPE item)
+	{
+		GameRun.ToLobby();
+		LobbyUI lobby = Object.FindObjectOfType<LobbyUI>();
+		LobbyShopUI.ShopUIGroups shop = lobby.ShopUI.ShopUIGroup;
+		GameRun.Click(lobby.StateUI.ShopButton);
+		GameRun.Click(shop.GoodsButton);
+		GameRun.Click(shop.ShopData.GMShopItemList.Find(info => info.BtnIndex == (int)item).Btn);
+		// "Yes" in the sub message box (its buttons are crossed: CancelButton carries YES).
+		GameRun.Click(lobby.SubMessageBox.SubBoxUIGroups.CancelButton);
+		GameManager.Instance.SelectMapID = mapid;
+		GameManager.Instance.QuickItemList[0] = item;
+		Application.LoadLevel("InGameSubScene");
+		return HoleTests.InHole();
+	}
+
 	static Vector3 OnScreen(Vector3 world)
 	{
 		return GameManager.Instance.GameCamera.WorldToScreenPoint(world);
@@ -143,5 +162,57 @@ public class GeometryTests
 		Assert.True(dummy.TrailValue);
 		Assert.True(dummy.DummyRigid.velocity.magnitude > 0f, "the preview ball is shot");
 		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void TheLightningRodShieldsThePlayerFromTheThunder()
+	{
+		GameScene scene = ToHoleWith(301, INVEN_ITEM_TYPE.LightningRodItem);
+		Assert.Equal(eWeatherType.eWeatherThunder, GameManager.Instance.CurWeather);
+		GameRun.Click(HoleTests.Item(scene, INVEN_ITEM_TYPE.LightningRodItem).Toggle);
+		Assert.True(scene.InGamePlayGroups.InGamePlayer.SheildEffect.activeInHierarchy);
+
+		// A bolt falls every five seconds; one in five strikes the player, whom the shield keeps
+		// from harm: the strike only flashes.
+		Assert.True(Host.RunUntil(() => GameObject.Find("Lightning_Shock1(Clone)") != null, 60f), "no bolt struck");
+		Assert.Null(GameObject.Find("Lightning_Shock(Clone)"));
+		Assert.Equal(0, GameManager.Instance.Config.GetValueLong("[THUNDERBOLT_COUNT]"));
+	}
+
+	[Fact]
+	public void TheWindPushesTheFlyingBall()
+	{
+		GameScene scene = HoleTests.ToHole(302);
+		GameBall ball = scene.InGamePlayGroups.InGameBall;
+		HoleTests.Shoot(scene);
+		Vector3 shot = ball.BallRigid.velocity;
+
+		// The ball meets its wind trigger; from then on each physics step pushes it with the penalty
+		// table's wind (2) to the right.
+		ball.OnTriggerEnter(GameObject.FindWithTag("BallWindTrigger").GetComponent<Collider>());
+		float push = 2f * Time.fixedDeltaTime / ball.BallRigid.mass;
+		Assert.Equal(shot.x + push, ball.BallRigid.velocity.x, 5);
+		Assert.Equal(shot.y, ball.BallRigid.velocity.y, 5);
+		Host.RunSeconds(0.2f);
+		// Ten physics steps of 0.02 s later:
+		Assert.Equal(shot.x + 11f * push, ball.BallRigid.velocity.x, 3);
+	}
+
+	[Fact]
+	public void TheBrushWipesTheFogWhereItIsTouched()
+	{
+		GameScene scene = ToHoleWith(303, INVEN_ITEM_TYPE.BrushItem);
+		Renderer fog = GameObject.FindWithTag("Weather_Fog").GetComponent<Renderer>();
+		GameRun.Click(HoleTests.Item(scene, INVEN_ITEM_TYPE.BrushItem).Toggle);
+
+		// A finger on the fog, 400 right and 200 up from its lower left corner (of 600 by 400).
+		Vector3 at = OnScreen(fog.GetComponent<Collider>().bounds.min + new Vector3(400f, 200f, 0f));
+		Host.SetTouches(Finger(0, at, TouchPhase.Began));
+		Host.Step();
+		Host.SetTouches();
+
+		Texture2D picture = (Texture2D)fog.material.mainTexture;
+		Assert.Equal(0f, picture.GetPixel(picture.width * 2 / 3, picture.height / 2).a);
+		Assert.Equal(1f, picture.GetPixel(0, 0).a);
 	}
 }
