@@ -1155,7 +1155,9 @@ namespace UnityEngine
 		//   "<path> ~ Group.ListField = a/b, a/c"  that list or array field holds the named objects below <path>
 		//                                          (a single field the first one; assets by their Resources path; [Serializable] entries as "member=value member=value")
 		//   "<path> . Type.member = value; ..."    a value of a component already on that object, or of the object itself as "GameObject.member"
-		//                                          (numbers, words, enums, "x y z" vectors and colours, or an object's path from the root)
+		//                                          (numbers, words, enums, "x y z" vectors and colours, an asset by its Resources path, else an object
+		//                                          or component by its path); a member may go on into a list element or a field of it (Type.List.0.field)
+		// A path that starts with "/" names an object at the top of the scene (the "Main Camera").
 		static Layout ApplyLayout(GameObject root, string file)
 		{
 			Layout layout = new Layout();
@@ -1231,29 +1233,57 @@ namespace UnityEngine
 				string typeName = assignment.Substring(0, dot).Trim();
 				Type type = ResolveComponentType(typeName);
 				object c = typeName == "GameObject" ? target : type == null ? null : target.GetComponent(type);
-				string member = assignment.Substring(dot + 1, equals - dot - 1).Trim();
+				string[] member = assignment.Substring(dot + 1, equals - dot - 1).Trim().Split('.');
 				string raw = assignment.Substring(equals + 1).Trim();
-				FieldInfo f = c == null ? null : FindField(c.GetType(), member);
-				PropertyInfo p = c == null || f != null ? null : c.GetType().GetProperty(member);
+				object holder = c;
+				for (int i = 0; i < member.Length - 1 && holder != null; i++)
+				{
+					holder = Element(holder, member[i]);
+				}
+				string last = member[member.Length - 1];
+				FieldInfo f = holder == null ? null : FindField(holder.GetType(), last);
+				PropertyInfo p = holder == null || f != null ? null : holder.GetType().GetProperty(last);
 				Type valueType = f != null ? f.FieldType : p != null && p.CanWrite ? p.PropertyType : null;
 				if (valueType == null)
 				{
 					Debug.LogError(file + ": cannot set '" + assignment.Trim() + "'.");
 					continue;
 				}
-				object value = ParseValue(root, valueType, raw);
+				object value = ParseValue(valueType, raw, root);
 				if (f != null)
 				{
-					f.SetValue(c, value);
+					f.SetValue(holder, value);
 				}
 				else
 				{
-					p.SetValue(c, value);
+					p.SetValue(holder, value);
 				}
 			}
 		}
 
-		static object ParseValue(GameObject root, Type type, string raw)
+		// A field's value (a new one in an empty field of a plain class) or a property's, or a list's element by its index (the list grows to hold it, with new elements).
+		static object Element(object holder, string name)
+		{
+			IList list = holder as IList;
+			int index;
+			if (list == null || !int.TryParse(name, out index))
+			{
+				FieldInfo f = FindField(holder.GetType(), name);
+				if (f != null && f.GetValue(holder) == null && !typeof(Object).IsAssignableFrom(f.FieldType))
+				{
+					f.SetValue(holder, Activator.CreateInstance(f.FieldType, true));
+				}
+				PropertyInfo p = f == null ? holder.GetType().GetProperty(name) : null;
+				return f != null ? f.GetValue(holder) : p != null ? p.GetValue(holder) : null;
+			}
+			while (list.Count <= index)
+			{
+				list.Add(Activator.CreateInstance(list.GetType().GetGenericArguments()[0], true));
+			}
+			return list[index];
+		}
+
+		static object ParseValue(Type type, string raw, GameObject root)
 		{
 			if (type == typeof(string))
 			{
@@ -1261,8 +1291,13 @@ namespace UnityEngine
 			}
 			if (typeof(Object).IsAssignableFrom(type))
 			{
-				GameObject go = ChildAt(root, raw);
-				return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
+				Object asset = Resources.Load(raw, type);
+				if (asset != null)
+				{
+					return asset;
+				}
+				GameObject named = ChildAt(root, raw);
+				return type == typeof(GameObject) ? (object)named : named.GetComponent(type);
 			}
 			if (type.IsEnum)
 			{
@@ -1390,7 +1425,7 @@ namespace UnityEngine
 			foreach (string pair in members.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				FieldInfo f = FindField(type, pair.Substring(0, pair.IndexOf('=')));
-				f.SetValue(entry, ParseValue(root, f.FieldType, pair.Substring(pair.IndexOf('=') + 1)));
+				f.SetValue(entry, ParseValue(f.FieldType, pair.Substring(pair.IndexOf('=') + 1), root));
 			}
 			return entry;
 		}
@@ -1411,6 +1446,12 @@ namespace UnityEngine
 		static GameObject ChildAt(GameObject root, string path)
 		{
 			Transform t = root.transform;
+			if (path.Trim().StartsWith("/"))
+			{
+				string top = path.Trim().Substring(1).Split('/')[0];
+				t = GameObject.Find("/" + top).transform;
+				path = path.Trim().Substring(1 + top.Length);
+			}
 			foreach (string part in path.Split('/'))
 			{
 				if (part.Trim().Length == 0)
@@ -1656,6 +1697,7 @@ namespace UnityEngine
 			suspended = null;
 			buildingAsset = false;
 			Time.Reset();
+			Random.InitState(0);
 			Input.Reset();
 			Resources.cache.Clear();
 			Application.levelName = "";
