@@ -1383,19 +1383,22 @@ namespace UnityEngine
 					bool list = typeof(IList).IsAssignableFrom(field.FieldType) && field.FieldType.IsGenericType;
 					Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : list ? field.FieldType.GetGenericArguments()[0] : field.FieldType;
 					IList items = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+					bool placed = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element);
 					foreach (string name in names)
 					{
-						bool placed = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element);
-						Transform t = placed ? entry.Key.transform.Find(name.Trim()) : null;
-						if (t != null)
+						if (placed)
 						{
-							items.Add(element == typeof(GameObject) ? (object)t.gameObject : t.GetComponent(element));
+							Transform t = entry.Key.transform.Find(name.Trim());
+							if (t != null)
+							{
+								items.Add(element == typeof(GameObject) ? (object)t.gameObject : t.GetComponent(element));
+							}
 						}
-						else if (typeof(Object).IsAssignableFrom(element) && !placed)
+						else if (typeof(Object).IsAssignableFrom(element))
 						{
 							items.Add(Resources.Load(name.Trim()));
 						}
-						else if (!placed)
+						else
 						{
 							items.Add(NewEntry(entry.Key, element, name));
 						}
