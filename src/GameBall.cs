@@ -396,7 +396,7 @@ public class GameBall : MonoBehaviour
 		BallRigid.useGravity	 = ( type == eMAP_CELL_TYPE.Cell_Sticky && usegravity ) ? false : usegravity;
 		CurMapCellType			 = type;
 
-		if( !usegravity )
+		if( !BallRigid.useGravity )
 			BallRigid.drag		 = StickyDrag;
 
 		CurBallState			 = eGAMEBALL_STATE.eGAMEBALL_STOP;

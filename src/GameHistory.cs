@@ -381,9 +381,8 @@ public class GameHistory
 			}
 			else
 			{
-				// Only the local is reassigned, so a non-list duplicate for an existing type is
-				// not stored.
-				d = data;
+				// A non-list duplicate for an existing type replaces the stored entry.
+				h.HistoryDatalist[h.HistoryDatalist.IndexOf(d)] = data;
 			}
 		}
 		

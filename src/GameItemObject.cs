@@ -450,9 +450,9 @@ public class GameItemObject : MonoBehaviour
             max = 90;
         }
 
-        // Random.Range on integers leaves out the maximum, so 65..89 gives A to Y and 0..8 for
-        // other types.
-        random = Random.Range(min, max);
+        // Random.Range on integers leaves out the maximum, so max + 1: 65..90 gives A to Z and 0..9
+        // for other types.
+        random = Random.Range(min, max + 1);
 
         itemstringValue = (type == ItemType.StringItem ? ((char)random).ToString() : random.ToString());
 

@@ -46,13 +46,15 @@ public class GameJigsListObject : MonoBehaviour
 
 		// Hidden first and re-shown only if no piece is inactive, so resetting a piece also locks
 		// EnableObject again.
-		TargetList.EnableObject.SetActive(false);
+		if(TargetList.EnableObject != null)
+			TargetList.EnableObject.SetActive(false);
 		foreach(GameObject target in TargetList.JigsList)
 		{
 			if(!target.active)
 				return;
 		}
-		TargetList.EnableObject.SetActive(true);	
+		if(TargetList.EnableObject != null)
+			TargetList.EnableObject.SetActive(true);	
 	}
 	
  	// Update is called once per frame

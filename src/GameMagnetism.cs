@@ -85,7 +85,7 @@ public class GameMagnetism : MonoBehaviour
 		
 		// Inner zone is two thirds of the scaled radius, e.g. radius 1.5 at parent scale 2 gives a
 		// gap of 2, inside which force is MinForce + MaxForceValue.
-		Gapdistance = radius * this.transform.parent.transform.localScale.x * 0.6666666666666666666666666666667f; 
+		Gapdistance = radius * (this.transform.parent != null ? this.transform.parent.localScale.x : 1f) * 0.6666666666666666666666666666667f; 
  		ContractPoint(eBoundType.eTriggerBoundType);
 		
 		if(BoundSound != null)
@@ -186,7 +186,7 @@ public class GameMagnetism : MonoBehaviour
  
 		// Keeps pushing each physics step while the ball is within the scaled radius; once it
 		// leaves, pushing stops until the next trigger enter.
-		if(Mathf.Abs(Vector3.Distance(gameball.transform.position , this.transform.position)) <= radius * this.transform.parent.transform.localScale.x)
+		if(Mathf.Abs(Vector3.Distance(gameball.transform.position , this.transform.position)) <= radius * (this.transform.parent != null ? this.transform.parent.localScale.x : 1f))
 		{
 		 	ContractPoint(eBoundType.eTriggerBoundType);	
 		} 

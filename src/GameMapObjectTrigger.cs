@@ -9,7 +9,7 @@ public class GameMapObjectTrigger : MonoBehaviour
     /// </summary>
     public event OnTriggerEnterHandler OnTriggerEnterEvent;
 
-    void Destroy()
+    void OnDestroy()
     {
         OnTriggerEnterEvent = null;
     }

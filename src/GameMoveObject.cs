@@ -164,6 +164,8 @@ public class GameMoveObject : MonoBehaviour
 					// 180 and 100 gives 90.
 					fixorient.x = 90 * ((int)(rotation.x / 90f) +((rotation.x % 90.0f) <= 45f ? 0 :(rotation.x < 0) ? -1 : 1));
  				}
+				else
+					fixorient.x = rotation.x;
 				// 0.01 stands in for zero because VerifyZeroFactor treats 0 as keep the current
 				// angle.
 				if(fixorient.x == 0)
@@ -176,6 +178,8 @@ public class GameMoveObject : MonoBehaviour
 				{
 					fixorient.y = 90 * ((int)(rotation.y / 90f) + ((rotation.y % 90.0f) <= 45f ? 0 : (rotation.y < 0) ? -1 : 1));
  				}	
+				else
+					fixorient.y = rotation.y;
 				if(fixorient.y == 0)
 					fixorient.y = 0.01f;
 			} 
@@ -186,6 +190,8 @@ public class GameMoveObject : MonoBehaviour
 				{
 					fixorient.z = 90 * ((int)(rotation.z / 90f) +((rotation.z % 90.0f) <= 45f ? 0 : (rotation.z < 0) ? -1 : 1));
 				}	
+				else
+					fixorient.z = rotation.z;
 				if(fixorient.z == 0)
 					fixorient.z = 0.01f;
 			}		
@@ -273,7 +279,7 @@ public class GameMoveObject : MonoBehaviour
 			
 			if(CopyStopEffect != null)
 			{
-				StopEffect = null;
+				Destroy(StopEffect);
 				StopEffect = Instantiate(CopyStopEffect) as GameObject;
 				StopEffect.transform.parent = CopyStopEffectParent;
 				StopEffect.transform.localPosition= Vector3.zero;
@@ -302,11 +308,11 @@ public class GameMoveObject : MonoBehaviour
 				RsEaseTriggerRot.from = SaveFromTweenPos;
 				RsEaseTriggerRot.to = SaveToTweenPos;
 				RsEaseTriggerRot.duration = MoveObject.Duration;
-				RsEaseTriggerRot.style = UITweener.Style.PingPong;
+				RsEaseTriggerRot.style = MoveObject.TriggerStyle;
 				RsEaseTriggerRot.ignoreTimeScale = false;
 				if(CopyStopEffect != null)
 				{
-					StopEffect = null;
+					Destroy(StopEffect);
 					StopEffect = Instantiate(CopyStopEffect) as GameObject;
 					StopEffect.transform.parent = CopyStopEffectParent;
 					StopEffect.transform.localPosition = Vector3.zero;
@@ -368,7 +374,7 @@ public class GameMoveObject : MonoBehaviour
 				return;
 									
 			// Spins opposite to the start forward axis at Duration degrees per second.
-			this.gameObject.transform.Rotate(GameObjectUpVector * -1 * MoveObject.Duration * Time.deltaTime);
+			this.gameObject.transform.Rotate(GameObjectUpVector * -1 * MoveObject.Duration * Time.deltaTime, Space.World);
 		}
  	}
 	

@@ -43,6 +43,8 @@ public class GameStoolTrigger : MonoBehaviour
 		Duration = duration;
 		RotateAngle = angle;
 		OnFinish = onfinish;
+		OriginalAngle = RotateAngle;
+		PastAngle = Target.transform.localEulerAngles.y;
 	
 		CurBackGroundBound = bound;
 		
