@@ -708,10 +708,10 @@ public partial class GameScene : MonoBehaviour
 		}
 		string gameCostCountComment = string.Empty;
 		// Cost type 0 is shown as a point cost. GAME_GOLD is shown as a gold cost, and any other
-		// type adds no cost wording.
-		if ((int)mItemDesc.ItemCostDataList[0].costtype == 0) {
+		// type, or an item with no desc, adds no cost wording.
+		if (mItemDesc != null && (int)mItemDesc.ItemCostDataList[0].costtype == 0) {
 			gameCostCountComment = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_POINT_COST");
-		} else if (mItemDesc.ItemCostDataList[0].costtype == SharedData.GAME_COSTTYPE.GAME_GOLD) {
+		} else if (mItemDesc != null && mItemDesc.ItemCostDataList[0].costtype == SharedData.GAME_COSTTYPE.GAME_GOLD) {
 			gameCostCountComment = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_GOLD_COST");
 		}
 		if (!AndroidManager.GetInstance().Country.Equals("en")) {

@@ -475,6 +475,10 @@ public partial class GameScene : MonoBehaviour
 	
 	public void CurBallDetachEvent(GameBall ball)
 	{
+		AndroidManager.GetInstance().OnInAppItemEventHandler -= new AndroidManager.OnNormalIntEvent(OnInAppItemBuyEvent);
+		AndroidManager.GetInstance().OnNetWorkStateEventHandler -= new AndroidManager.OnNormalBoolEvent(OnNetWorkStateEvent);
+		GoogleServiceManager.GetInstance().BannerRequestEvent -= new GoogleServiceManager.NormalVoidEvent(ReLoadSmartBanner);
+		
 		ball.OnGameBallStopEventHandler 	-= new GameBall.OnNormalEvent(OnGamePlayStopEvent);
 		ball.OnAttachEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnAttachBallEvent);
 		ball.OnFreezeEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnFreezWaterEvent);

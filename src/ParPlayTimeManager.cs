@@ -99,8 +99,8 @@ public class ParPlayTimeManager : Data.DataManager  , IAsyncLoader{
     /// <summary>
     /// Bands are checked in list order, so the XML must list them by rising PlayTimeCondition. For
     /// example, with standard time 60 and playtime 30, CondPercent is 50. Against bands [40, 80],
-    /// the first band covers 0–40 and the second 41–80, so 50 falls in 80 and returns score *
-    /// advantage/100. No match gives 0 and a null Desc.
+    /// the first band covers 0–40 and the second above 40 to 80, so 50 falls in 80 and returns
+    /// score * advantage/100. No match gives 0 and a null Desc.
     /// </summary>
     public float CalcScore(long score,int missionvalue, double playtime , out ParPlayTimeDesc Desc)
     {
@@ -124,9 +124,9 @@ public class ParPlayTimeManager : Data.DataManager  , IAsyncLoader{
             }
             else
             {
-                // Whole-number gaps between bands: a value like 40.5 falls between 40 and 41 and
-                // matches neither band.
-                datamin = datamax + 1;
+                // The next band starts where this one ends, so a value like 40.5 falls in the next
+                // band; a value of exactly 40 has already matched this one.
+                datamin = datamax;
             }
         }
         return score * (float)per;
