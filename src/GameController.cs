@@ -103,7 +103,7 @@ public class GameController : ITouchListener
 					}
 				}
 
-				DirectionCamera gamedirectioncamera = Singleton<GameManager>.Instance.GameCamera.GetComponent<DirectionCamera>();
+				DirectionCamera gamedirectioncamera = Singleton<GameManager>.Instance.GameCamera != null ? Singleton<GameManager>.Instance.GameCamera.GetComponent<DirectionCamera>() : null;
 				if( gamedirectioncamera != null )
 				{
 					return;

@@ -180,13 +180,11 @@ public class GamePlayer : MonoBehaviour
     /// </summary>
     public void ChangePlayerAction(ePLAYER_ACTION action)
     {
-        // Asking for the current action again does nothing, so Start only plays a clip through
-        // ResetAni.
+        // Asking for the current action again does nothing, so Start resets and plays its clip
+        // through ResetAni itself.
         if (CurrentAction == action) { return; }
         ResetAni();
-        // This reads the state of the action being left, because CurrentAction is not updated
-        // until two lines below.
-        CurrentAniState = gameObject.GetComponent<Animation>()[CurrentAction.ToString()];
+        CurrentAniState = gameObject.GetComponent<Animation>()[action.ToString()];
         Animation comp = this.GetComponent<Animation>();
         comp.cullingType = AnimationCullingType.AlwaysAnimate;
         CurrentAction = action;
@@ -215,6 +213,7 @@ public class GamePlayer : MonoBehaviour
     }
     void Start()
     {
+        ResetAni();
         ChangePlayerAction(CurrentAction);
     }
 

@@ -261,7 +261,7 @@ public partial class GameScene : MonoBehaviour
 				{
 					yield return StartCoroutine(DirectionCameraTarget(
 						DirectionList[iCnt].transform, 
-						InGamePlayGroups.InGameBall.transform));
+						InGamePlayGroups.InGameBall.transform, iCnt));
 				}
 				else
 					yield return StartCoroutine(DirectionCameraTarget(

@@ -241,7 +241,13 @@ public partial class GameScene : MonoBehaviour {
 
         BlowActive = false;
 
+        // A hole that has ended still gives the microphone and the device volume back.
         if(CurGameSceneState == GameSceneState.GamePlayEnd) {
+            if(this.gameObject.GetComponent<MicHandle>() != null) {
+                this.gameObject.GetComponent<MicHandle>().DestroyAudio();
+                Destroy(this.gameObject.GetComponent<MicHandle>());
+            }
+            DeviceSystemVolumeReset();
             return;
         }
 
@@ -722,8 +728,6 @@ public partial class GameScene : MonoBehaviour {
 
         bool FullShot = false;
 
-        InGamePlayUI.StrokeValue(Singleton<GameManager>.Instance.CurShotCount, FullShot);
-
         GameMission.MissionData MissionData = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
         if(MissionData != null) {
             if(MissionData.Desc.MissionValue < Singleton<GameManager>.Instance.CurShotCount) {
@@ -732,6 +736,8 @@ public partial class GameScene : MonoBehaviour {
 
             InGamePlayUI.MissionTypeValue(InGameMission, GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION, Singleton<GameManager>.Instance.CurShotCount);
         }
+
+        InGamePlayUI.StrokeValue(Singleton<GameManager>.Instance.CurShotCount, FullShot);
 
         InGamePlayGroups.InGameBall.gameObject.SetActive(false);
 

@@ -26,6 +26,7 @@ public class HoleRuleTests
 		Host.Step();
 
 		Assert.Equal(gold + 10, GameManager.Instance.UserPlayerData.Cristal);
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
