@@ -261,7 +261,7 @@ public partial class GameScene : MonoBehaviour
 				{
 					yield return StartCoroutine(DirectionCameraTarget(
 						DirectionList[iCnt].transform, 
-						InGamePlayGroups.InGameBall.transform));
+						InGamePlayGroups.InGameBall.transform, iCnt));
 				}
 				else
 					yield return StartCoroutine(DirectionCameraTarget(
@@ -475,6 +475,10 @@ public partial class GameScene : MonoBehaviour
 	
 	public void CurBallDetachEvent(GameBall ball)
 	{
+		AndroidManager.GetInstance().OnInAppItemEventHandler -= new AndroidManager.OnNormalIntEvent(OnInAppItemBuyEvent);
+		AndroidManager.GetInstance().OnNetWorkStateEventHandler -= new AndroidManager.OnNormalBoolEvent(OnNetWorkStateEvent);
+		GoogleServiceManager.GetInstance().BannerRequestEvent -= new GoogleServiceManager.NormalVoidEvent(ReLoadSmartBanner);
+		
 		ball.OnGameBallStopEventHandler 	-= new GameBall.OnNormalEvent(OnGamePlayStopEvent);
 		ball.OnAttachEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnAttachBallEvent);
 		ball.OnFreezeEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnFreezWaterEvent);
