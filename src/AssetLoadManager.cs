@@ -177,6 +177,10 @@ public class AssetLoadManager {
         {
             if (null == w)
             {
+                if (null != onLoaded)
+                {
+                    onLoaded(null);
+                }
                 return;
             }
             if (!string.IsNullOrEmpty(w.error))
@@ -201,6 +205,10 @@ public class AssetLoadManager {
                 catch (Exception e)
                 {
                     Debug.LogException(e);
+                    if (null != onLoaded)
+                    {
+                        onLoaded(null);
+                    }
                 }
             }
         });

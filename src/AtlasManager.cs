@@ -101,17 +101,21 @@ public class AtlasManager : DataManager, IAsyncLoader
     public void AtlasLoad(string filename)
     {
         UIAtlas atlas = null;
-        // IsLoaded is cleared even when the atlas is already cached.
+        // IsLoaded is cleared, and set again at once for an atlas already cached or in Resources.
         this.IsLoaded = false;
 
         if (AtlasList.TryGetValue(filename, out atlas))
+        {
+            this.IsLoaded = true;
             return;
+        }
 
         UIAtlas uiatlas = Resources.Load("GUI/" + filename + "/" + filename) as UIAtlas;
 
         if (uiatlas != null)
         {
             AtlasList.Add(filename,uiatlas);
+            this.IsLoaded = true;
             return;
         }
         else
@@ -140,7 +144,7 @@ public class AtlasManager : DataManager, IAsyncLoader
             if (prefabdata != null)
             {
                 UIAtlas data = prefabdata.GetComponent<UIAtlas>();
-                AtlasList.Add(filePath,data);              
+                AtlasList[filePath] = data;
             }
             IsLoaded = true;
         }

@@ -62,16 +62,17 @@ public class GameBallDesc
 	}
 	
 	/// <summary>
-	/// Expects "r|g|b" with at least three parts; fewer parts throws IndexOutOfRangeException and a
-	/// non-number throws FormatException. Extra parts are ignored and alpha stays 1.
+	/// Expects "r|g|b" with at least three parts, written with a '.' decimal point whatever the
+	/// device's locale; fewer parts throws IndexOutOfRangeException and a non-number throws
+	/// FormatException. Extra parts are ignored and alpha stays 1.
 	/// </summary>
 	public void SelectBallColor(string color)
 	{
 		string str = color;
 		string[] balloutsolor = str.Split ('|');
-		float r = float.Parse(balloutsolor [0]);
-		float g = float.Parse(balloutsolor [1]);
-		float b = float.Parse(balloutsolor [2]);
+		float r = float.Parse(balloutsolor [0], System.Globalization.CultureInfo.InvariantCulture);
+		float g = float.Parse(balloutsolor [1], System.Globalization.CultureInfo.InvariantCulture);
+		float b = float.Parse(balloutsolor [2], System.Globalization.CultureInfo.InvariantCulture);
 		selectballcolor = new Color(r, g, b);
 	}
 }

@@ -55,8 +55,8 @@ public class GameItemDesc
 	}
 	
 	/// <summary>
-	/// CostType "A|B" with Cost "10|20" gives two entries costing 10 and 20. Empty parts are
-	/// skipped, so positions can shift.
+	/// CostType "A|B" with Cost "10|20" gives two entries costing 10 and 20. Costs pair with types
+	/// by position; an empty type part is skipped together with the cost at its position.
 	/// </summary>
 	public void AddItemCostDataList(string costtype, string cost)
 	{
@@ -81,20 +81,23 @@ public class GameItemDesc
 		
 		string str2 = cost;
 		string[] bsplit = str2.Split('|');
+		int added = 0;
 		for(int i = 0; i < bsplit.Length; ++i)
 		{
+			if( i < asplit.Length && asplit[i].Equals(string.Empty) )
+				continue;
 			if( !bsplit[i].Equals(string.Empty) )
 			{
 				int costval;
 				bool success = int.TryParse(bsplit[i], out costval);
 				if(success)
 				{
-					// If there are more costs than types, ItemCostDataList[i] throws; a negative
+					// If there are more costs than types, ItemCostDataList[added] throws; a negative
 					// cost throws OverflowException.
-					ItemCostDataList[i].cost = System.Convert.ToUInt32( bsplit[i] );
+					ItemCostDataList[added].cost = System.Convert.ToUInt32( bsplit[i] );
 				}
 			}
-			
+			added++;
 		}
 		
 	}

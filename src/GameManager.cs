@@ -190,7 +190,8 @@ public class GameManager : Singleton<GameManager>
 	public void CameraSet()
 	{
 
-        GameCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
+        GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
+        GameCamera = mainCamera != null ? mainCamera.GetComponent<Camera>() : null;
         
         if(GameCamera == null)
         {
@@ -989,7 +990,7 @@ public class GameManager : Singleton<GameManager>
         {
             if (func != null)
             {
-                yield return Singleton<GameManager>.Instance.StartCoroutine(func(((int)progressvalue).ToString(), progressvalue += ((float)100 / list.Count)));
+                yield return Singleton<GameManager>.Instance.StartCoroutine(func(((int)progressvalue).ToString(), progressvalue += ((100 - progress) / list.Count)));
             }
         }
 	}

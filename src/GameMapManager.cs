@@ -121,10 +121,9 @@ public class GameMapManager : Data.DataManager, IAsyncLoader
                                                                                    {
                                                                                        if (preafab != null)
                                                                                        {
-                                                                                           // The prefab is added with Add, so a second request
-                                                                                           // for the same path before this callback returns
-                                                                                           // would throw.
-                                                                                           this.MapList.Add(filePath, preafab);
+                                                                                           // Stored by key, so a second request for the same path
+                                                                                           // before this callback returns keeps the later prefab.
+                                                                                           this.MapList[filePath] = preafab;
                                                                                        }
                                                                                    });
         }

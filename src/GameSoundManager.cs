@@ -316,7 +316,7 @@ public class GameSoundManager : Data.DataManager, IAsyncLoader
             _playBackgroundSound = audio;
 
             if (!loop)
-                GameObject.Destroy(model, find.length);
+                GameObject.Destroy(model, find != null ? find.length : 0f);
 
             AddSoundSource(find);
         }
@@ -372,7 +372,7 @@ public class GameSoundManager : Data.DataManager, IAsyncLoader
             _playBackgroundSound = audio;
 
             if (!loop)
-                GameObject.Destroy(model, find.length);
+                GameObject.Destroy(model, find != null ? find.length : 0f);
 
             AddSoundSource(find);
         }

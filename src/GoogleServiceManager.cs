@@ -201,6 +201,7 @@ public class GoogleServiceManager : MonoBehaviour
         {
             if(sucess == false)
             {
+                GoogleState = eGoogleState.eGoogle_AuthCallFailed;
                 return;
             }
             GoogleState = eGoogleState.eGoogle_AuthLoginSucc;
@@ -334,7 +335,6 @@ public class GoogleServiceManager : MonoBehaviour
         SavedGameMetadataUpdate updatedMetadata = builder.Build();
 
         ((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(game, updatedMetadata, data, SavedGameWritten);
-        CloudState = SharedData.CloudState.CloudSuccState;
     }
 
     /// <summary>
@@ -444,6 +444,8 @@ public class GoogleServiceManager : MonoBehaviour
         string adUnitId = "YOUR_ANDROID_BANNER_AD_UNIT_ID";
         #elif UNITY_IPHONE
                 string adUnitId = "INSERT_IOS_BANNER_AD_UNIT_ID_HERE_";
+        #else
+                string adUnitId = "unexpected_platform";
         #endif
 
         // Create a banner at the bottom left of the screen.
@@ -467,6 +469,8 @@ public class GoogleServiceManager : MonoBehaviour
         string adUnitId = "YOUR_ANDROID_BANNER_AD_UNIT_ID";
         #elif UNITY_IPHONE
                 string adUnitId = "INSERT_IOS_BANNER_AD_UNIT_ID_HERE_";
+        #else
+                string adUnitId = "unexpected_platform";
         #endif
 
         // Create a banner at the bottom left of the screen.
@@ -509,7 +513,11 @@ public class GoogleServiceManager : MonoBehaviour
     public void AdmobMainBannerDestory()
     {
         if (Application.platform == RuntimePlatform.Android)
+        {
             MainBannerView.Destroy();
+            // The next AdmobMainBannerShow requests a new banner.
+            MainBannerView = null;
+        }
     }
 
     public void AdmobBannerShow()
@@ -545,6 +553,8 @@ public class GoogleServiceManager : MonoBehaviour
         string adUnitId = "YOUR_ANDROID_INTERSTITIAL_AD_UNIT_ID";
         #elif UNITY_IPHONE
                     string adUnitId = "INSERT_IOS_INTERSTITIAL_AD_UNIT_ID_HERE";
+        #else
+                    string adUnitId = "unexpected_platform";
         #endif
 
         // Initialize an InterstitialAd.

@@ -34,7 +34,9 @@ public class MicControlC : MonoBehaviour
         GetComponent<AudioSource>().loop = true;
         GetComponent<AudioSource>().mute = true;
 
-        // Requires at least one microphone; an empty device list throws here.
+        // With no microphone nothing is selected yet; MicDeviceGUI selects one once it is connected.
+        if (Microphone.devices.Length == 0)
+            return;
         selectedDevice = Microphone.devices[0].ToString();
         Debug.Log("Mic Device" + selectedDevice);
         micSelected = true;
@@ -77,7 +79,7 @@ public class MicControlC : MonoBehaviour
             }
         }
         // With one device, the device is chosen without showing buttons.
-        if (Microphone.devices.Length < 2 && !micSelected)
+        if (Microphone.devices.Length == 1 && !micSelected)
         {
             selectedDevice = Microphone.devices[0].ToString();
             GetMicCaps();

@@ -59,6 +59,7 @@ public class MicHandle : MonoBehaviour
 
     public void DestroyAudio()
     {
+        Microphone.End(selectedDevice);
         Destroy(GetComponent<AudioSource>());
     }
 
@@ -84,7 +85,7 @@ public class MicHandle : MonoBehaviour
     {
         // Records a 60-second looping clip at the output sample rate, so AnalyzeSound reads it
         // back through the muted AudioSource.
-        GetComponent<AudioSource>().clip = Microphone.Start("Built-in Microphone", true, 60, AudioSettings.outputSampleRate);
+        GetComponent<AudioSource>().clip = Microphone.Start(selectedDevice, true, 60, AudioSettings.outputSampleRate);
         GetComponent<AudioSource>().Play(); // Play the audio source!
     }
 

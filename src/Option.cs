@@ -90,6 +90,8 @@ public class Option
 		}
 		catch (Exception e)
 		{
+			// A file that did not open is not saved to.
+			this._filePath = string.Empty;
 			if (create == true)
 			{
 				Debug.LogWarning("Open option error : " + e.ToString());
@@ -112,7 +114,8 @@ public class Option
 		object obj = null;
 
 		string txt = SaveData;
-		Dictionary<string, object> dic = Json.Deserialize(txt) as Dictionary<string, object>;
+		// Data that is not a JSON object reads as empty.
+		Dictionary<string, object> dic = Json.Deserialize(txt) as Dictionary<string, object> ?? new Dictionary<string, object>();
 		
 		// MiniJSON doesn't affect Dictionary key case to upper or lower.
 		dic.TryGetValue(key, out obj);
@@ -197,7 +200,7 @@ public class Option
 		else
 		{
 			string txt = SaveData;
-			dic = Json.Deserialize(txt) as Dictionary<string, object>;
+			dic = Json.Deserialize(txt) as Dictionary<string, object> ?? new Dictionary<string, object>();
 		}
 
 		// Removing first lets Add work as an overwrite, so setting an existing key does not throw.
@@ -214,8 +217,8 @@ public class Option
 	
 	public void Save()
 	{
-		// Save does nothing until Open has set _filePath; Truncate needs the file to already
-		// exist, which Open with create ensures.
+		// Save does nothing until an Open has succeeded and kept _filePath; Truncate needs the
+		// file to already exist, which that Open ensures.
 		if(SaveData != null && !string.IsNullOrEmpty(_filePath))
 		{
 			FileStream fs = new FileStream(_filePath, FileMode.Truncate, FileAccess.Write);

@@ -121,15 +121,19 @@ public class UserDefaultDataDesc  {
             }
         }
 
-        // Counts are matched to items by raw split index, so a skipped empty item name shifts the
-        // pairing. More counts than items throws ArgumentOutOfRange. Items without a count keep
-        // the default value.
+        // Counts are matched to items by raw split index; the count at an empty item name is
+        // skipped and the others go to the items in the order they were added. More counts than
+        // items throws ArgumentOutOfRange. Items without a count keep the default value.
         string giftcntstring = rewardcnt;
         string[] arraygiftcnt = giftcntstring.Split("|"[0]);
+        int item = 0;
         for (int i = 0; i < arraygiftcnt.Length; ++i)
         {
+            if (i < array.Length && array[i].Equals(string.Empty))
+                continue;
             if (!arraygiftcnt[i].Equals(string.Empty))
-                DefaultItemDataList[i].Count = System.Convert.ToInt32(arraygiftcnt[i]);
+                DefaultItemDataList[item].Count = System.Convert.ToInt32(arraygiftcnt[i]);
+            item++;
         }
     }
 
