@@ -335,6 +335,8 @@ public class GoogleServiceManager : MonoBehaviour
         SavedGameMetadataUpdate updatedMetadata = builder.Build();
 
         ((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(game, updatedMetadata, data, SavedGameWritten);
+        // The save stays open until its commit reports success in SavedGameWritten.
+        CloudState = SharedData.CloudState.CloudOpenState;
     }
 
     /// <summary>
