@@ -136,5 +136,9 @@ public class HelperCompListUI : MonoBehaviour
 		// Throws if TweenList is empty.
 		TweenList[CurCompListIndex ].gameObject.SetActive(true);
 
+		// A PingPong first step loops and has no finish callback, so the next step starts too.
+		if(TweenList[CurCompListIndex ].TriggerStyle == UITweener.Style.PingPong )
+			NextStepEvent();
+
 	}
 }

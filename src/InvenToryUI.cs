@@ -728,7 +728,7 @@ public class InvenToryUI : MonoBehaviour
                 tScale = qbtn.EtcSpr.gameObject.GetComponent<TweenScale>();
                 if (tScale != null)
                 {
-                    qbtn.EtcSpr.transform.localEulerAngles = Vector3.one;
+                    qbtn.EtcSpr.transform.localScale = Vector3.one;
                     Destroy(tScale);
                 }
             }
@@ -772,7 +772,7 @@ public class InvenToryUI : MonoBehaviour
                 {
                     // A second pick of the blowing item cancels it. The method then keeps scanning
                     // and returns false.
-                    if (invenItem.ItemIndex == INVEN_ITEM_TYPE.BlowingItem)
+                    if (invenItem.ItemIndex == INVEN_ITEM_TYPE.BlowingItem && SelectSkill == INVEN_ITEM_TYPE.BlowingItem)
                     {
                         //취소
                         ResetBallTypeItem(INVEN_GROUP.SKILLITEMGROUP, INVEN_ITEM_TYPE.BlowingItem);
@@ -836,7 +836,7 @@ public class InvenToryUI : MonoBehaviour
                         tScale = qbtn.EtcSpr.gameObject.GetComponent<TweenScale>();
                         if (tScale != null)
                         {
-                            qbtn.EtcSpr.transform.localEulerAngles = Vector3.one;
+                            qbtn.EtcSpr.transform.localScale = Vector3.one;
                             Destroy(tScale);
                         }
                     }

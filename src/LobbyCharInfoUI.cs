@@ -34,11 +34,11 @@ public class LobbyCharInfoUI : MonoBehaviour
 		public LobbyHistoryTab LobbyTabHistory = null;
 
 		/// <summary>
-		/// The history and decal panels are always set to the same visibility.
+		/// The history and decal panels are the two tabs: showing one hides the other.
 		/// </summary>
 		public void DecalTabShow(bool show = false)
 		{
-			LobbyTabHistory.OwnObject.SetActive(show);
+			LobbyTabHistory.OwnObject.SetActive(!show);
 			LobbyTabDecal.OwnObject.SetActive(show);
 		}
 	}

@@ -816,7 +816,7 @@ public class LobbyCourseUI : MonoBehaviour
         dragview.enabled = false;
 
 
-        // Old entries are destroyed and the drag handlers detached before rebuilding, so the
+        // Old entries are destroyed and the drag and press handlers detached before rebuilding, so the
         // handlers added below are not stacked onto the old ones.
         StageListClear();
 
@@ -1150,7 +1150,7 @@ public class LobbyCourseUI : MonoBehaviour
         return "Ball D Small";
     }
     /// <summary>
-    /// Destroys every hole entry and detaches the stage drag handlers, leaving an empty list for
+    /// Destroys every hole entry and detaches the stage drag and press handlers, leaving an empty list for
     /// StageListFactor to refill.
     /// </summary>
     void StageListClear()
@@ -1166,6 +1166,10 @@ public class LobbyCourseUI : MonoBehaviour
         if (null != CourseUIGroup.StageFactor.ScrollView.onDragFinished)
         {
             CourseUIGroup.StageFactor.ScrollView.onDragFinished -= OnStageDragFinish;
+        }
+        if (null != CourseUIGroup.StageFactor.ScrollView.onPress)
+        {
+            CourseUIGroup.StageFactor.ScrollView.onPress -= OnStagePress;
         }
 
 

@@ -140,6 +140,11 @@ public class LobbySceneUI : MonoBehaviour
         	GetFreeButton.isEnabled = false;
         }
 	}
+
+	void OnDestroy()
+	{
+		TapjoyUnity.TJPlacement.OnRequestSuccess -= HandlePlacementRequestSuccess;
+	}
 	
 	public void HandlePlacementRequestSuccess(TapjoyUnity.TJPlacement placement)
     {
@@ -293,8 +298,13 @@ public class LobbySceneUI : MonoBehaviour
 					}
 					else
 					{
-						GetFreeButton.isEnabled = true;
-						GetFreeButton.target.color = Color.white;
+						// A reward's cooldown still running keeps the button off: the countdown
+						// below enables it when it ends.
+						if (GameManager.Instance.GetFreeRemainTime == 0)
+						{
+							GetFreeButton.isEnabled = true;
+							GetFreeButton.target.color = Color.white;
+						}
 						LobbySceneGroup.AdsNoReady.gameObject.SetActive(false);
 						FreeReadyCheckValue = false;
 						FreeReadyCheckTime = 0.0f;
@@ -341,8 +351,8 @@ public class LobbySceneUI : MonoBehaviour
     	}
     	else
     	{
-    		// ActiveAds is set only when this screen starts an ad. Without it, a finish flag
-    		// raised elsewhere would pay a reward here.
+    		// ActiveAds is set only when this screen starts an ad, and cleared when its reward is
+    		// paid. Without it, a finish flag raised elsewhere would pay a reward here.
     		if (ActiveAds == false)
     			return;
 
@@ -355,6 +365,7 @@ public class LobbySceneUI : MonoBehaviour
         			// The finish flag is cleared before the reward is paid, so one finished ad
         			// pays out only once.
         			Singleton<GameUnityAds>.Instance.UnityAdsFinish = false;
+        			ActiveAds = false;
 
 					AdRewardItemActive();
 					

@@ -463,8 +463,7 @@ public class LobbyShopUI : MonoBehaviour
     //--------------------------------------------------------------------------
     public void CreateItemData( GameObject resource, int slot, UiButtonHandlerWithSender OnEvent, Transform parent, List<QuickButtonInfo> list, bool cash = false )
     {
-        // desc can be null here: the skill checks are skipped in that case, but every line after
-        // them dereferences desc.
+        // An item type with no description gets no slot, like the skill items.
         GameItemDesc desc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc(slot);
 
         if ( desc != null )
@@ -475,6 +474,8 @@ public class LobbyShopUI : MonoBehaviour
             if (desc.ItemType == INVEN_ITEM_TYPE.SkillRechargeItem)
                 return;
         }
+        else
+            return;
 
         GameObject node = Instantiate(resource, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
 

@@ -307,7 +307,7 @@ public class MessagBoxUI : MonoBehaviour
 
 	public void ShowBigWindowShow(bool show = false)
 	{
-		BoxUIGroups.NormalWindowBG.SetActive(show);
+		BoxUIGroups.BigWindowBG.SetActive(show);
 	}
 
 	public void MessageBoxTitle(string title)
@@ -1148,6 +1148,8 @@ public class MessagBoxUI : MonoBehaviour
 		// matches the balance check below, which uses Cristal for goods and Gold for the rest.
 		CostData = Desc.ItemCostDataList.Find(data
 						=> (int)data.costtype == (Desc.InvenGroupType == SharedData.INVEN_GROUP.GOODSITEMGROUP ? 1 : 0));
+		// An item with no price of that type is not sold here: its slots show as unaffordable.
+		int unitCost = (CostData != null) ? (int)CostData.cost : 0;
 
 		string LocalTextName = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(Desc.ItemName);
 		BoxUIGroups.ShopStateUI.ICon.spriteName = Desc.IConName;
@@ -1194,7 +1196,7 @@ public class MessagBoxUI : MonoBehaviour
                 if (CostData != null)
                     info.EtcInt2 = (int)CostData.cost;
 
-				cost = (int)CostData.cost;
+				cost = unitCost;
 			}
 			else
 			{
@@ -1209,11 +1211,11 @@ public class MessagBoxUI : MonoBehaviour
 				int bouns = (int)(addCount * Count * (Desc.SaleCount / 100.0f));
 				UIHelper.SetLabelText(info.Etc1, "x" + addCount + "[ff0000] + " + bouns);
 				
-				int newCost = addCount * (int)CostData.cost;
+				int newCost = addCount * unitCost;
 				// The discount is a flat SaleCost percent of the full price, the same for every
 				// pack. With a unit cost of 100, addCount 10 and SaleCost 20: newCost 1000,
 				// saleCost 200, so cost is 800.
-				int saleCost = (int)(addCount *(int)CostData.cost * (Desc.SaleCost/ 100.0f));
+				int saleCost = (int)(addCount * unitCost * (Desc.SaleCost/ 100.0f));
 				cost = newCost - saleCost;
 				// The percent shown grows per slot (Count * SaleCount). The items actually added
 				// come from the truncated bouns, so the label and the real bonus can differ.
@@ -1245,7 +1247,7 @@ public class MessagBoxUI : MonoBehaviour
 
 			// The balance is cast to int before comparing, so balances above int range do not
 			// compare as their real value.
-			if ((int)GoldCristal < cost)
+			if (CostData == null || (int)GoldCristal < cost)
 			{
 				info.DisSpr.color = Color.gray;
 				// EtcBool marks an unaffordable slot. OnSelectInfoButton reads it to open the cash

@@ -383,8 +383,8 @@ public class ResultUI : MonoBehaviour
 
     /// <summary>
     /// Ignored while the count-up runs; otherwise it adds the bonus points to the score and
-    /// restarts the count-up only when there are bonus points, then clears the bonus flags so they
-    /// are not counted twice.
+    /// restarts the count-up when there are bonus points or it waits on the bonuses, then clears
+    /// the bonus flags so they are not counted twice.
     /// </summary>
     public void PlugShowEndEvent()
     {
@@ -403,7 +403,7 @@ public class ResultUI : MonoBehaviour
         ResultUIGroups.Bonus.gameObject.SetActive(true);
 
         PlayTimeDesc = null;
-        StartProgress = PlugPoint != 0;
+        StartProgress = PlugPoint != 0 || bNearPin || !bNogreen || ShotComboCount != 0;
         CurPoint += PlugPoint;
 
         bLevelUp = false;
@@ -630,13 +630,16 @@ public class ResultUI : MonoBehaviour
     {
         ButtonEnableTime += Time.deltaTime;
 
-        // Safety timeout: after ten seconds the buttons enable even if the animation events never
-        // arrive.
+        // Safety timeout: after ten seconds the retry and menu buttons show and the buttons enable
+        // even if the animation events never arrive.
         if ((ButtonEnableTime >= 10.0f) && (!ResultUIGroups.NextHole.isEnabled))
         {
             ResultUIGroups.NextHole.isEnabled = true;
             ResultUIGroups.MainMenu.isEnabled = true;
             ResultUIGroups.NewNextHoleButton.isEnabled = true;
+
+            ResultUIGroups.NextHole.gameObject.SetActive(true);
+            ResultUIGroups.MainMenu.gameObject.SetActive(true);
 
             if (!ResultUIGroups.GradeSpr.gameObject.activeSelf) {
                 ResultUIGroups.GradeSpr.gameObject.SetActive(true);

@@ -32,6 +32,10 @@ namespace UnityEngine.Advertisements
 
 		public static bool isInitialized { get; private set; }
 
+		// The host's side: how many more ads the network fills (no limit while negative); with none
+		// left, no placement is ready, as Unity Ads answers when it has no ad to show.
+		public static int Fill = -1;
+
 		public static void Initialize(string gameId, bool testMode)
 		{
 			GameId = gameId;
@@ -41,7 +45,7 @@ namespace UnityEngine.Advertisements
 
 		public static bool IsReady(string placementId = null)
 		{
-			return isInitialized;
+			return isInitialized && Fill != 0;
 		}
 
 		public static void Show(string placementId = null, ShowOptions options = null)
@@ -50,6 +54,8 @@ namespace UnityEngine.Advertisements
 			if (IsReady(placementId))
 			{
 				Shown.Add(placementId);
+				if (Fill > 0)
+					Fill--;
 				result = ShowResult.Finished;
 			}
 			if (options != null && options.resultCallback != null)

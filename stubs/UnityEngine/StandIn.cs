@@ -112,6 +112,7 @@ namespace UnityEngine.StandIn
 			exceptions.Clear();
 			AndroidBridge.Clear();
 			MicrophoneFeed.Reset();
+			UnityEngine.Advertisements.Advertisement.Fill = -1;
 			GuiInput.Clear();
 			Physics.gravity = new Vector3(0f, -9.81f, 0f);
 		}
