@@ -257,7 +257,7 @@ public class PlatformTests
 	/// <summary>
 	/// A whistle of pitch hz on the microphone for this many seconds (mono, at the output rate).
 	/// </summary>
-	static void Blow(float hz, float seconds)
+	internal static void Blow(float hz, float seconds)
 	{
 		int rate = AudioSettings.outputSampleRate;
 		float[] samples = new float[(int)(rate * seconds)];

@@ -132,17 +132,6 @@ public class ServiceTests
 		Assert.NotEqual(SharedData.CloudState.CloudSuccState, google.CloudState);
 	}
 
-	static void Blow(float hz, float seconds)
-	{
-		int rate = AudioSettings.outputSampleRate;
-		float[] samples = new float[(int)(rate * seconds)];
-		for (int i = 0; i < samples.Length; i++)
-		{
-			samples[i] = 0.5f * Mathf.Sin(2f * Mathf.PI * hz * i / rate);
-		}
-		MicrophoneFeed.Feed(samples);
-	}
-
 	[Fact]
 	public void BlowingListensOnTheDevicesOwnMicrophone()
 	{
@@ -158,7 +147,7 @@ public class ServiceTests
 		Host.Step();
 		Assert.True(Microphone.IsRecording("USB Microphone"));
 
-		Blow(2000f, 0.1f);
+		PlatformTests.Blow(2000f, 0.1f);
 		Host.Step(3);
 		Assert.Equal(GameBall.eGAMEBALL_STATE.eGAMEBALL_FLY, ball.CurBallState);
 	}
