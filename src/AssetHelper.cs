@@ -28,7 +28,7 @@ public static class AssetHelper
 		return GetStreamingAssetPath() + "/" + path;
 	}
 
-	public static string GetAssertBoundleTargetPath(string path)
+	public static string GetAssetBundleTargetPath(string path)
 	{
 		return PatchServerUrl + path;
 	}

@@ -117,14 +117,14 @@ public class AssetLoadManager {
     /// </summary>
     public void ResourceLoadAsync(SharedData.ResourceAsyncData data , OnAssetLoading onLoading, OnBoolLoaded onLoaded)
     {
-        Runner.StartCoroutine(ResourceLoadAsyncCorutine(data, onLoading, onLoaded));
+        Runner.StartCoroutine(ResourceLoadAsyncCoroutine(data, onLoading, onLoaded));
     }
 
     /// <summary>
     /// Sends a final progress of 1 before onLoaded(true), and only when onLoaded is set, so a
     /// progress bar can finish at 100%.
     /// </summary>
-    public IEnumerator ResourceLoadAsyncCorutine(SharedData.ResourceAsyncData data, OnAssetLoading onLoading , OnBoolLoaded onLoaded)
+    public IEnumerator ResourceLoadAsyncCoroutine(SharedData.ResourceAsyncData data, OnAssetLoading onLoading , OnBoolLoaded onLoaded)
     {
         while (!data.isDone)
         {
@@ -348,7 +348,7 @@ public class AssetLoadManager {
     }
 
     // 텍스쳐 로드 (https 통신) for UITexture(NGUI)
-    public void LoadTextureFromWww(UITexture uiTexture, string url, int Vesion, OnAssetLoading onLoading, OnTextureLoaded onLoaded = null)
+    public void LoadTextureFromWww(UITexture uiTexture, string url, int Version, OnAssetLoading onLoading, OnTextureLoaded onLoaded = null)
     {
         if (null == uiTexture)
         {
@@ -357,7 +357,7 @@ public class AssetLoadManager {
 
         uiTexture.enabled = false;
 
-        uiTexture.material = LoadTextureFromWww(url, Vesion, onLoading, (Texture texture) =>
+        uiTexture.material = LoadTextureFromWww(url, Version, onLoading, (Texture texture) =>
         {
             if (null != onLoaded)
             {

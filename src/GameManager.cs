@@ -483,13 +483,13 @@ public class GameManager : Singleton<GameManager>
 	{
 	}
 
-    public static void IntegersToLongConvert(long Value, ref int score, ref int country)
+    public static void LongToIntegersConvert(long Value, ref int score, ref int country)
     {
         score = (int)(Value >> 32);
         country = (int)((int)Value);
     }
 
-    public static long GetLongTypeFromIntergers(long score, int country)
+    public static long GetLongTypeFromIntegers(long score, int country)
     {
         long value = (score << 32 | (int)country);
         return value;
@@ -599,7 +599,7 @@ public class GameManager : Singleton<GameManager>
 
         if (Singleton<GameManager>.Instance.InitTablePatchFlag)
         {
-            Singleton<GameManager>.Instance.DataAssetBundle.LoadAssetBundle(AssetHelper.GetAssertBoundleTargetPath(Singleton<GameManager>.Instance.IsDebugUI ? "GolfTrix/Dev_Table/TableData" : "GolfTrix/Table_Global_Live/TableData"));
+            Singleton<GameManager>.Instance.DataAssetBundle.LoadAssetBundle(AssetHelper.GetAssetBundleTargetPath(Singleton<GameManager>.Instance.IsDebugUI ? "GolfTrix/Dev_Table/TableData" : "GolfTrix/Table_Global_Live/TableData"));
 			
 			yield return Singleton<GameManager>.Instance.StartCoroutine(WaitForAsyncLoadFinished(new DataAssetBundle[] { Singleton<GameManager>.Instance.DataAssetBundle }, null));
         }
@@ -871,8 +871,8 @@ public class GameManager : Singleton<GameManager>
 			return;
 		}
 		
-		System.DateTime AfterCoinPoccessTime = new System.DateTime(LastTeeTime);
-		double pastTime = AfterCoinPoccessTime.Subtract(System.DateTime.Now).TotalSeconds;
+		System.DateTime AfterCoinPossessTime = new System.DateTime(LastTeeTime);
+		double pastTime = AfterCoinPossessTime.Subtract(System.DateTime.Now).TotalSeconds;
 		
 		if(pastTime < 0)
 		{
@@ -921,7 +921,7 @@ public class GameManager : Singleton<GameManager>
         string Data = Singleton<GameManager>.Instance.Config.GetValueString("EnterCourseMode");
 
         string ModeList = Data;
-        string[] temparry = ModeList.Split('|');
+        string[] tempArray = ModeList.Split('|');
 
         if (Data.Equals(string.Empty))
         {
@@ -930,9 +930,9 @@ public class GameManager : Singleton<GameManager>
         }
         else
         {
-            for (int i = 0; i < temparry.Length; i++)
+            for (int i = 0; i < tempArray.Length; i++)
 			{
-                Singleton<GameManager>.Instance.UserPlayerData.UserRankTitleList.Add(temparry[i]);
+                Singleton<GameManager>.Instance.UserPlayerData.UserRankTitleList.Add(tempArray[i]);
             }
         }
 
@@ -1003,7 +1003,7 @@ public class GameManager : Singleton<GameManager>
         {
             foreach (PatchDesc desc in list)
             {
-                manager.LoadAssetBundle(AssetHelper.GetAssertBoundleTargetPath(typename + desc.PrefabName), version ? desc.Version : -1);
+                manager.LoadAssetBundle(AssetHelper.GetAssetBundleTargetPath(typename + desc.PrefabName), version ? desc.Version : -1);
             }
 
 			yield return Singleton<GameManager>.Instance.StartCoroutine(WaitForAsyncLoadFinished(manager, func, curprog, lastprog, curprog, false));        
@@ -1090,9 +1090,9 @@ public class GameManager : Singleton<GameManager>
             if (Singleton<GameManager>.Instance.Config != null)
             {
                 tempstate = (gamemapdesc.StageNumber == 1) ? SharedData.CourseState.Open : SharedData.CourseState.Close;
-                string temppoppus = gamemapdesc.CourseNumber + "_" + gamemapdesc.StageNumber + "_" + gamemapdesc.MapID + "_State";
+                string stateKey = gamemapdesc.CourseNumber + "_" + gamemapdesc.StageNumber + "_" + gamemapdesc.MapID + "_State";
 
-                string datastate = Singleton<GameManager>.Instance.Config.GetValueString(temppoppus);
+                string datastate = Singleton<GameManager>.Instance.Config.GetValueString(stateKey);
                 if (!datastate.Equals(string.Empty))
                 {
                     tempstate = (SharedData.CourseState)System.Enum.Parse(typeof(SharedData.CourseState), datastate);
@@ -1104,7 +1104,7 @@ public class GameManager : Singleton<GameManager>
                         tempstate = SharedData.CourseState.Open;
                     }
 
-                    Singleton<GameManager>.Instance.Config.SetValue(temppoppus, tempstate, false);
+                    Singleton<GameManager>.Instance.Config.SetValue(stateKey, tempstate, false);
                 }
 
                 tempstage = new SharedData.PlayerData.CourseData.StageData(tempstate, gamemapdesc.StageNumber, gamemapdesc.MapID);
@@ -1240,7 +1240,7 @@ public class GameManager : Singleton<GameManager>
 
             data.Rank = list[i].rank;
             data.UserName = list[i].userID;
-            IntegersToLongConvert(list[i].value, ref data.Score, ref data.Country);
+            LongToIntegersConvert(list[i].value, ref data.Score, ref data.Country);
 
             leaderboard.List.Add(data);
         }
@@ -1389,7 +1389,7 @@ public class GameManager : Singleton<GameManager>
         return false;
 	}
 
-    public void CircleAlgorithm(int width, int height, ref Texture2D texture)
+    public void CircleAlgorithm(int centerX, int centerY, ref Texture2D texture)
     {
         int cy;
         int cx;
@@ -1402,8 +1402,8 @@ public class GameManager : Singleton<GameManager>
             {
                 if (((cx + 0.5 - r) * (cx + 0.5 - r) + (cy + 0.5 - r) * (cy + 0.5 - r)) <= r * r)
                 {
-                    int X = width + (cx - r);
-                    int Y = height + (cy - r);
+                    int X = centerX + (cx - r);
+                    int Y = centerY + (cy - r);
 
                     if (X >= 0 && Y >= 0 && X < texture.width && Y < texture.height)
                     {
@@ -1646,12 +1646,12 @@ public class GameManager : Singleton<GameManager>
 		}
 	}
 
-	public static bool IsDevelopementBuild()
+	public static bool IsDevelopmentBuild()
 	{
 		return false;
 	}
 
-    public static void MatchStartedEvent(bool succ, TurnBasedMatch match)
+    public static void MatchStartedEvent(bool success, TurnBasedMatch match)
     {
        
     }

@@ -117,13 +117,13 @@ public class GameMapManager : Data.DataManager, IAsyncLoader
         else
         {
             Singleton<GameManager>.Instance.AssetLoadManager.LoadPrefabFromAssetBundle(AssetBundleData, bundlepath, (progress) => { this.LoadProgress = progress; },
-                                                                                   (preafab) =>
+                                                                                   (prefab) =>
                                                                                    {
-                                                                                       if (preafab != null)
+                                                                                       if (prefab != null)
                                                                                        {
                                                                                            // Stored by key, so a second request for the same path
                                                                                            // before this callback returns keeps the later prefab.
-                                                                                           this.MapList[filePath] = preafab;
+                                                                                           this.MapList[filePath] = prefab;
                                                                                        }
                                                                                    });
         }

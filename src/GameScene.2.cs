@@ -518,7 +518,7 @@ public partial class GameScene : MonoBehaviour
             PatchDesc Down = MapPatchList.Find((PatchDesc path) => desc.PrefabName.Equals(path.PrefabName + "_Prefab"));
             if (Down != null)
             {
-                GameManager.Instance.GameMapManager.LoadAssetBundle(AssetHelper.GetAssertBoundleTargetPath("GolfTrix/World/" + Down.PrefabName), Down.Version);
+                GameManager.Instance.GameMapManager.LoadAssetBundle(AssetHelper.GetAssetBundleTargetPath("GolfTrix/World/" + Down.PrefabName), Down.Version);
                 yield return GameManager.Instance.StartCoroutine(GameManager.WaitForAsyncLoadFinished(new GameMapManager[]
 				{
                     GameManager.Instance.GameMapManager

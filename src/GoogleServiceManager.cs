@@ -197,9 +197,9 @@ public class GoogleServiceManager : MonoBehaviour
         GoogleState = eGoogleState.eGoogle_AuthCall;
 
         Singleton<GameManager>.Instance.LoadingComment = "Authenticate...";
-        Social.localUser.Authenticate((bool sucess) =>
+        Social.localUser.Authenticate((bool success) =>
         {
-            if(sucess == false)
+            if(success == false)
             {
                 GoogleState = eGoogleState.eGoogle_AuthCallFailed;
                 return;
@@ -300,8 +300,8 @@ public class GoogleServiceManager : MonoBehaviour
 
         if (Snap == null)
         {
-            UnityEngine.Object pizzaPrefab = Resources.Load("GUI/InGameUI/Source/icon");
-            Snap = Instantiate(pizzaPrefab) as Texture2D;
+            UnityEngine.Object iconSource = Resources.Load("GUI/InGameUI/Source/icon");
+            Snap = Instantiate(iconSource) as Texture2D;
         }
 
         Singleton<GameManager>.Instance.LoadingComment = "UserSaveDataOpen ... ";
@@ -512,7 +512,7 @@ public class GoogleServiceManager : MonoBehaviour
             MainBannerView.Hide();
     }
 
-    public void AdmobMainBannerDestory()
+    public void AdmobMainBannerDestroy()
     {
         if (Application.platform == RuntimePlatform.Android)
         {
@@ -544,7 +544,7 @@ public class GoogleServiceManager : MonoBehaviour
             bannerView.Hide();
     }
 
-    public void AdmobBannerDestory()
+    public void AdmobBannerDestroy()
     {
     }
 
@@ -654,7 +654,7 @@ public class GoogleServiceManager : MonoBehaviour
     public void HandleMainAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         Debug.Log("HandleFailedToReceiveAd event received with message: " + args.Message);
-        AdmobMainBannerDestory();
+        AdmobMainBannerDestroy();
     }
 
     public void HandleMainAdOpened(object sender, EventArgs args)

@@ -29,7 +29,7 @@ public class MicHandle : MonoBehaviour
 
     public int recordedLength = 50;
 
-    protected int requiedBlowTime = 1;
+    protected int requiredBlowTime = 1;
     public int clamp = 160;
     public delegate void OnBoolEvent(bool result);
     public event OnBoolEvent OnBlowSuccEventHandler;
@@ -138,12 +138,12 @@ public class MicHandle : MonoBehaviour
         // 1219 Hz.
         pitchValue = maxN * (AudioSettings.outputSampleRate / 2) / SAMPLECOUNT; // get pitch
 
-        // The callback fires only after more than requiedBlowTime consecutive frames at 1200 Hz or
+        // The callback fires only after more than requiredBlowTime consecutive frames at 1200 Hz or
         // above. It then fires again every frame while the pitch stays high.
         if (pitchValue >= 1200)
         {
             blowingTime++;
-            if (blowingTime > requiedBlowTime && OnBlowSuccEventHandler != null)
+            if (blowingTime > requiredBlowTime && OnBlowSuccEventHandler != null)
             {
                 OnBlowSuccEventHandler(true);
             }
@@ -183,7 +183,7 @@ public class MicHandle : MonoBehaviour
             blowingTime = 0;
         }
 
-        if (blowingTime > requiedBlowTime && OnBlowSuccEventHandler != null)
+        if (blowingTime > requiredBlowTime && OnBlowSuccEventHandler != null)
         {
             OnBlowSuccEventHandler(true);
         }

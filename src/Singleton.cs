@@ -5,22 +5,22 @@ using UnityEngine;
 /// after the type and adds the component.
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
-	static T Static;
+	static T instance;
 
 	public static T Instance {
 		get {
-			if (Static == null) {
-				Static = (T)FindObjectOfType (typeof(T));
+			if (instance == null) {
+				instance = (T)FindObjectOfType (typeof(T));
 			}
-			if (Static == null) {
+			if (instance == null) {
 				GameObject g = GameObject.Find (typeof(T).ToString ());
 				if (g == null) {
 					g = new GameObject ();
 					g.name = typeof(T).ToString ();
 				}
-				Static = g.AddComponent<T> ();
+				instance = g.AddComponent<T> ();
 			}
-			return Static;
+			return instance;
 		}
 	}
 	/// <summary>
@@ -28,6 +28,6 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 	/// destroyed instance.
 	/// </summary>
 	protected virtual void OnApplicationQuit() {
-		Static = null;	
+		instance = null;	
 	}
 }
