@@ -104,7 +104,7 @@ public class AndroidManager : MonoBehaviour
 	{
 		if (OnNetWorkStateEventHandler != null)
 		{
-			OnNetWorkStateEventHandler( ( connect != "null") ? true : false );
+			OnNetWorkStateEventHandler( connect != "null" );
 		}
 	}
 

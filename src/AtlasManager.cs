@@ -91,7 +91,7 @@ public class AtlasManager : DataManager, IAsyncLoader
                     }
                 }
 
-                this.IsLoaded = flag ? true : false;
+                this.IsLoaded = flag;
             }
         }
         );

@@ -369,7 +369,7 @@ public class GameManager : Singleton<GameManager>
 			return;
 		}
 
-		int Count = (int)(pastTime / (float)GameTee.RechargeTime);
+		int Count = (int)(pastTime / GameTee.RechargeTime);
 		int Temp = MaxTeeCount - (Count + 1);
 		
 		if(Temp > MaxTeeCount)
@@ -423,7 +423,7 @@ public class GameManager : Singleton<GameManager>
 				return;
 			}
 			
-			NewTime -= ((long)count * ((long)GameTee.RechargeTime * 10000000));
+			NewTime -= ((long)count * ((long)GameTee.RechargeTime * System.TimeSpan.TicksPerSecond));
 			
 			if(LastTeeTime != 0)
 			{
@@ -486,12 +486,12 @@ public class GameManager : Singleton<GameManager>
     public static void LongToIntegersConvert(long Value, ref int score, ref int country)
     {
         score = (int)(Value >> 32);
-        country = (int)((int)Value);
+        country = (int)Value;
     }
 
     public static long GetLongTypeFromIntegers(long score, int country)
     {
-        long value = (score << 32 | (int)country);
+        long value = (score << 32 | country);
         return value;
     }
 
@@ -785,7 +785,7 @@ public class GameManager : Singleton<GameManager>
 
 		foreach(SharedData.RewardItemData Temp in UserDefaultData.DefaultItemDataList)
 		{
-            Singleton<GameManager>.Instance.Config.SetValue(Temp.Rewarditem.ToString(), (int)Temp.Rewarditem == 0 ? -1 : Temp.Count, false);
+            Singleton<GameManager>.Instance.Config.SetValue(Temp.Rewarditem.ToString(), Temp.Rewarditem == SharedData.INVEN_ITEM_TYPE.IronBall ? -1 : Temp.Count, false);
 		}
     }
 
@@ -840,7 +840,7 @@ public class GameManager : Singleton<GameManager>
         }
 
         Singleton<GameManager>.Instance.Config.SetValue("[LEVEL_UP_COUNT]", nLevel, false);
-    AddGamePlayerInfo(strUserID, name, PlayerID, nGender, nGrade, (long)nGameMoney, nCountry, Singleton<GameManager>.Instance.SkinColorList[nSkin], Singleton<GameManager>.Instance.PartsColorList[nCap], Singleton<GameManager>.Instance.PartsColorList[nUpBody], Singleton<GameManager>.Instance.PartsColorList[nDownBody], Singleton<GameManager>.Instance.PartsColorList[nFoot], (long)nCristal, (long)nHearts);
+    AddGamePlayerInfo(strUserID, name, PlayerID, nGender, nGrade, nGameMoney, nCountry, Singleton<GameManager>.Instance.SkinColorList[nSkin], Singleton<GameManager>.Instance.PartsColorList[nCap], Singleton<GameManager>.Instance.PartsColorList[nUpBody], Singleton<GameManager>.Instance.PartsColorList[nDownBody], Singleton<GameManager>.Instance.PartsColorList[nFoot], nCristal, nHearts);
 
         UserExpTableDesc expdata = Singleton<GameManager>.Instance.UserExpTableManager.GetUserExpDesc(nLevel);
 
@@ -954,10 +954,10 @@ public class GameManager : Singleton<GameManager>
 
                 if (nCount == 0)
                 {
-                    Singleton<GameManager>.Instance.Config.SetValue(Type.ToString(), (int)Type == 0 ? -1 : nCount, false);
+                    Singleton<GameManager>.Instance.Config.SetValue(Type.ToString(), Type == SharedData.INVEN_ITEM_TYPE.IronBall ? -1 : nCount, false);
                 }
 
-				UpdateInvenData(GameItem.InvenGroupType,(SharedData.INVEN_SLOT)i,Type,(int)Type == 0 ? -1 : nCount);
+				UpdateInvenData(GameItem.InvenGroupType,(SharedData.INVEN_SLOT)i,Type,Type == SharedData.INVEN_ITEM_TYPE.IronBall ? -1 : nCount);
 			}
 		}
 	}
@@ -1076,10 +1076,8 @@ public class GameManager : Singleton<GameManager>
 
         temp = Singleton<GameManager>.Instance.GamePlayerManager.FindTitleCourseList(charid, ModeName);
 
-        foreach (GameMapDesc gamemapmanager in Singleton<GameManager>.Instance.GameMapDescManager)
+        foreach (GameMapDesc gamemapdesc in Singleton<GameManager>.Instance.GameMapDescManager)
         {
-            GameMapDesc gamemapdesc = gamemapmanager;
-
             SharedData.PlayerData.CourseData tempcourse = null;
             SharedData.PlayerData.CourseData.StageData tempstage = null;
 
@@ -1211,8 +1209,6 @@ public class GameManager : Singleton<GameManager>
 
 	public static void UpdateInvenData(SharedData.INVEN_GROUP group, SharedData.INVEN_SLOT slot, SharedData.INVEN_ITEM_TYPE index, int count)
 	{
-        int InvenGroup = (int)index;
-
         SharedData.InvenData data = new SharedData.InvenData(slot, index, count);
 		Singleton<GameManager>.Instance.GameInvenManager.UpdateInventoryData(group, data);
 	}
@@ -1275,8 +1271,8 @@ public class GameManager : Singleton<GameManager>
 				
 				Texture2D tex  = render.material.mainTexture as Texture2D;
 				
-				int X = (int)((float)tex.width * (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x);
-				int Y = (int)((float)tex.height * (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y);
+				int X = (int)(tex.width * (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x);
+				int Y = (int)(tex.height * (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y);
 
                 Color col = tex.GetPixel(X, Y);
 
@@ -1377,8 +1373,8 @@ public class GameManager : Singleton<GameManager>
 
 				Texture2D tex  = render.material.mainTexture as Texture2D;
 				
-				int X = (int)((float)tex.width * (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x);
-				int Y = (int)((float)tex.height * (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y);
+				int X = (int)(tex.width * (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x);
+				int Y = (int)(tex.height * (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y);
 				
                 CircleAlgorithm(X, Y, ref tex);
 
@@ -1471,7 +1467,6 @@ public class GameManager : Singleton<GameManager>
 
         float tooltiptime = startTime + 3.0f;
 
-        int loadCount = 0;
         float oneManagerProgress = 0;
 
         if (Manager.datalist == null)
@@ -1488,8 +1483,6 @@ public class GameManager : Singleton<GameManager>
 
         while (true)
         {
-            float totalProgress = 0.0f;
-
             if (Time.time > endTime)
             {
                 allLoaded = false;
@@ -1562,8 +1555,6 @@ public class GameManager : Singleton<GameManager>
 		}
 
         oneManagerProgress = progressvalue == 0 ? 100.0f : (100.0f - progressvalue) / loadCount;
-
-        float tempvalue = 0;
 
         if (Singleton<GameManager>.Instance.LoadingTipComment == null)
         {

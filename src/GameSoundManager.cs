@@ -44,7 +44,7 @@ public class GameSoundManager : Data.DataManager, IAsyncLoader
     {
         string serverurl = url.Substring(0, url.LastIndexOf('/') + 1);
 
-        string path = url.Replace(serverurl, string.Empty); ;
+        string path = url.Replace(serverurl, string.Empty);
         path = path.Replace(".unity3D", string.Empty);
 
         Data.DataManager.LoadData assetdata = new Data.DataManager.LoadData(path, false);
@@ -95,7 +95,7 @@ public class GameSoundManager : Data.DataManager, IAsyncLoader
                     }
                 }
 
-                IsLoaded = check == true ? true : false;
+                IsLoaded = check;
             }
 
         });

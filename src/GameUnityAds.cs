@@ -55,7 +55,7 @@ public class GameUnityAds : Singleton<GameUnityAds>
                         case ShowResult.Skipped:
                             // With NoneSkip set, a skipped ad still counts as finished and earns
                             // the reward.
-                            UnityAdsFinish = NoneSkip ? true : false;                           
+                            UnityAdsFinish = NoneSkip;                           
                             break;                      
                     }
                     

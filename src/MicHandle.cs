@@ -170,7 +170,7 @@ public class MicHandle : MonoBehaviour
         }
         // pitchValues always holds at least one entry here, because UpdateRecords adds before this
         // division.
-        avgPitchValue = avgPitchValue / (float)pitchValues.Count;
+        avgPitchValue = avgPitchValue / pitchValues.Count;
 
         lowPassResults = LowPassFilter(dbValue);
 

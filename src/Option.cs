@@ -113,9 +113,8 @@ public class Option
 		
 		object obj = null;
 
-		string txt = SaveData;
 		// Data that is not a JSON object reads as empty.
-		Dictionary<string, object> dic = Json.Deserialize(txt) as Dictionary<string, object> ?? new Dictionary<string, object>();
+		Dictionary<string, object> dic = Json.Deserialize(SaveData) as Dictionary<string, object> ?? new Dictionary<string, object>();
 		
 		// MiniJSON doesn't affect Dictionary key case to upper or lower.
 		dic.TryGetValue(key, out obj);
@@ -199,8 +198,7 @@ public class Option
 		}
 		else
 		{
-			string txt = SaveData;
-			dic = Json.Deserialize(txt) as Dictionary<string, object> ?? new Dictionary<string, object>();
+			dic = Json.Deserialize(SaveData) as Dictionary<string, object> ?? new Dictionary<string, object>();
 		}
 
 		// Removing first lets Add work as an overwrite, so setting an existing key does not throw.
@@ -224,9 +222,7 @@ public class Option
 			FileStream fs = new FileStream(_filePath, FileMode.Truncate, FileAccess.Write);
 			StreamWriter sw = new StreamWriter(fs);
 			
-			string saveData = SaveData;
-			
-			sw.Write( (Application.platform == RuntimePlatform.WindowsEditor) ? saveData : SaveData);
+			sw.Write(SaveData);
 			sw.Close();
 			fs.Close();
 		}		
