@@ -120,22 +120,21 @@ public class AtlasManager : DataManager, IAsyncLoader
         }
         else
         {
-            LoadFrombundle(filename);
+            LoadFromBundle(filename);
         }
     }
 
-    public void LoadFrombundle(string filePath)
+    public void LoadFromBundle(string filePath)
     {
         // Returns with IsLoaded still false when the bundle isn't loaded.
         if (AssetBundleDataList.Count == 0)
             return;
         AssetBundle abundle = null;
-        string filename = filePath;
         IsLoaded = false;
         if (!AssetBundleDataList.TryGetValue(filePath, out abundle))
             return;
 
-        Singleton<GameManager>.Instance.AssetLoadManager.LoadPrefabFromAssetBundle(abundle, filename, delegate(float progress)
+        Singleton<GameManager>.Instance.AssetLoadManager.LoadPrefabFromAssetBundle(abundle, filePath, delegate(float progress)
         {
             this.LoadProgress = progress;
         },

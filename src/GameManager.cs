@@ -1167,8 +1167,8 @@ public class GameManager : Singleton<GameManager>
 	{		
 		GamePlayerDesc PlayerDesc = Singleton<GameManager>.Instance.GamePlayerDescManager.GetPlayerDesc(gender);
 		
-		GameObject testobj = Resources.Load("Prefab/GamePlayObject/GamePlayer") as GameObject;
-		GameObject root = GameObject.Instantiate(testobj) as GameObject;
+		GameObject rootPrefab = Resources.Load("Prefab/GamePlayObject/GamePlayer") as GameObject;
+		GameObject root = GameObject.Instantiate(rootPrefab) as GameObject;
 
         
 

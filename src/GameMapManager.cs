@@ -20,7 +20,7 @@ public class GameMapManager : Data.DataManager, IAsyncLoader
     public float PastProgress { get; set; }
 
     /// <summary>
-    /// Downloads the bundle that LoadFrombundle needs. IsLoaded stays false if the download returns
+    /// Downloads the bundle that LoadFromBundle needs. IsLoaded stays false if the download returns
     /// null.
     /// </summary>
     public override void LoadAssetBundle(string url,int Version=-1)
@@ -68,7 +68,7 @@ public class GameMapManager : Data.DataManager, IAsyncLoader
             {
                 // The bundle load runs asynchronously, so the prefab may not be in MapList when
                 // the following LoadingAsync starts.
-                LoadFrombundle(filename);
+                LoadFromBundle(filename);
             }
             LoadingAsync();
         }
@@ -98,7 +98,7 @@ public class GameMapManager : Data.DataManager, IAsyncLoader
                                                         });
     }
 
-    public void LoadFrombundle(string filePath)
+    public void LoadFromBundle(string filePath)
     {
         // Without a downloaded bundle, nothing is loaded and IsLoaded is left unchanged.
         if (AssetBundleData == null)
@@ -107,7 +107,6 @@ public class GameMapManager : Data.DataManager, IAsyncLoader
         }
 
         GameObject prefabdata = null;
-        string bundlepath = filePath;
         IsLoaded = false;
 
         if (MapList.TryGetValue(filePath, out prefabdata))
@@ -116,7 +115,7 @@ public class GameMapManager : Data.DataManager, IAsyncLoader
         }
         else
         {
-            Singleton<GameManager>.Instance.AssetLoadManager.LoadPrefabFromAssetBundle(AssetBundleData, bundlepath, (progress) => { this.LoadProgress = progress; },
+            Singleton<GameManager>.Instance.AssetLoadManager.LoadPrefabFromAssetBundle(AssetBundleData, filePath, (progress) => { this.LoadProgress = progress; },
                                                                                    (prefab) =>
                                                                                    {
                                                                                        if (prefab != null)

@@ -105,14 +105,13 @@ public class GameSoundManager : Data.DataManager, IAsyncLoader
     /// Does nothing when no bundle is registered or the path is unknown; IsLoaded is cleared only
     /// after the registry check passes.
     /// </summary>
-    public void LoadFrombundle(string filePath)
+    public void LoadFromBundle(string filePath)
     {
         if (AssetBundleDataList.Count == 0)
         {
             return;
         }
 
-        GameObject objResource = null;
         AssetBundle asset = null;
 
         IsLoaded = false;

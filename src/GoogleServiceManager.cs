@@ -97,13 +97,13 @@ public class GoogleServiceManager : MonoBehaviour
         }
     }
 
-    public void OnApplicationPause(bool boolean)
+    public void OnApplicationPause(bool pause)
     {
     }
 
-    public void OnApplicationFocus(bool boolean)
+    public void OnApplicationFocus(bool focus)
     {
-        if (boolean)
+        if (focus)
         {
             
         }

@@ -43,7 +43,7 @@ public class MicControlC : MonoBehaviour
         GetMicCaps();
     }
 
-    // GUI Fucntion
+    // GUI Function
     void OnGUI()
     {
         // Call function for GUI controls
