@@ -369,7 +369,7 @@ public class GameManager : Singleton<GameManager>
 			return;
 		}
 
-		int Count = (int)(pastTime / (float)GameTee.RechargeTime);
+		int Count = (int)(pastTime / GameTee.RechargeTime);
 		int Temp = MaxTeeCount - (Count + 1);
 		
 		if(Temp > MaxTeeCount)
@@ -423,7 +423,7 @@ public class GameManager : Singleton<GameManager>
 				return;
 			}
 			
-			NewTime -= ((long)count * ((long)GameTee.RechargeTime * 10000000));
+			NewTime -= ((long)count * ((long)GameTee.RechargeTime * System.TimeSpan.TicksPerSecond));
 			
 			if(LastTeeTime != 0)
 			{
@@ -483,15 +483,15 @@ public class GameManager : Singleton<GameManager>
 	{
 	}
 
-    public static void IntegersToLongConvert(long Value, ref int score, ref int country)
+    public static void LongToIntegersConvert(long Value, ref int score, ref int country)
     {
         score = (int)(Value >> 32);
-        country = (int)((int)Value);
+        country = (int)Value;
     }
 
-    public static long GetLongTypeFromIntergers(long score, int country)
+    public static long GetLongTypeFromIntegers(long score, int country)
     {
-        long value = (score << 32 | (int)country);
+        long value = (score << 32 | country);
         return value;
     }
 
@@ -599,7 +599,7 @@ public class GameManager : Singleton<GameManager>
 
         if (Singleton<GameManager>.Instance.InitTablePatchFlag)
         {
-            Singleton<GameManager>.Instance.DataAssetBundle.LoadAssetBundle(AssetHelper.GetAssertBoundleTargetPath(Singleton<GameManager>.Instance.IsDebugUI ? "GolfTrix/Dev_Table/TableData" : "GolfTrix/Table_Global_Live/TableData"));
+            Singleton<GameManager>.Instance.DataAssetBundle.LoadAssetBundle(AssetHelper.GetAssetBundleTargetPath(Singleton<GameManager>.Instance.IsDebugUI ? "GolfTrix/Dev_Table/TableData" : "GolfTrix/Table_Global_Live/TableData"));
 			
 			yield return Singleton<GameManager>.Instance.StartCoroutine(WaitForAsyncLoadFinished(new DataAssetBundle[] { Singleton<GameManager>.Instance.DataAssetBundle }, null));
         }
@@ -785,7 +785,7 @@ public class GameManager : Singleton<GameManager>
 
 		foreach(SharedData.RewardItemData Temp in UserDefaultData.DefaultItemDataList)
 		{
-            Singleton<GameManager>.Instance.Config.SetValue(Temp.Rewarditem.ToString(), (int)Temp.Rewarditem == 0 ? -1 : Temp.Count, false);
+            Singleton<GameManager>.Instance.Config.SetValue(Temp.Rewarditem.ToString(), Temp.Rewarditem == SharedData.INVEN_ITEM_TYPE.IronBall ? -1 : Temp.Count, false);
 		}
     }
 
@@ -840,7 +840,7 @@ public class GameManager : Singleton<GameManager>
         }
 
         Singleton<GameManager>.Instance.Config.SetValue("[LEVEL_UP_COUNT]", nLevel, false);
-    AddGamePlayerInfo(strUserID, name, PlayerID, nGender, nGrade, (long)nGameMoney, nCountry, Singleton<GameManager>.Instance.SkinColorList[nSkin], Singleton<GameManager>.Instance.PartsColorList[nCap], Singleton<GameManager>.Instance.PartsColorList[nUpBody], Singleton<GameManager>.Instance.PartsColorList[nDownBody], Singleton<GameManager>.Instance.PartsColorList[nFoot], (long)nCristal, (long)nHearts);
+    AddGamePlayerInfo(strUserID, name, PlayerID, nGender, nGrade, nGameMoney, nCountry, Singleton<GameManager>.Instance.SkinColorList[nSkin], Singleton<GameManager>.Instance.PartsColorList[nCap], Singleton<GameManager>.Instance.PartsColorList[nUpBody], Singleton<GameManager>.Instance.PartsColorList[nDownBody], Singleton<GameManager>.Instance.PartsColorList[nFoot], nCristal, nHearts);
 
         UserExpTableDesc expdata = Singleton<GameManager>.Instance.UserExpTableManager.GetUserExpDesc(nLevel);
 
@@ -871,8 +871,8 @@ public class GameManager : Singleton<GameManager>
 			return;
 		}
 		
-		System.DateTime AfterCoinPoccessTime = new System.DateTime(LastTeeTime);
-		double pastTime = AfterCoinPoccessTime.Subtract(System.DateTime.Now).TotalSeconds;
+		System.DateTime AfterCoinPossessTime = new System.DateTime(LastTeeTime);
+		double pastTime = AfterCoinPossessTime.Subtract(System.DateTime.Now).TotalSeconds;
 		
 		if(pastTime < 0)
 		{
@@ -921,7 +921,7 @@ public class GameManager : Singleton<GameManager>
         string Data = Singleton<GameManager>.Instance.Config.GetValueString("EnterCourseMode");
 
         string ModeList = Data;
-        string[] temparry = ModeList.Split('|');
+        string[] tempArray = ModeList.Split('|');
 
         if (Data.Equals(string.Empty))
         {
@@ -930,9 +930,9 @@ public class GameManager : Singleton<GameManager>
         }
         else
         {
-            for (int i = 0; i < temparry.Length; i++)
+            for (int i = 0; i < tempArray.Length; i++)
 			{
-                Singleton<GameManager>.Instance.UserPlayerData.UserRankTitleList.Add(temparry[i]);
+                Singleton<GameManager>.Instance.UserPlayerData.UserRankTitleList.Add(tempArray[i]);
             }
         }
 
@@ -954,10 +954,10 @@ public class GameManager : Singleton<GameManager>
 
                 if (nCount == 0)
                 {
-                    Singleton<GameManager>.Instance.Config.SetValue(Type.ToString(), (int)Type == 0 ? -1 : nCount, false);
+                    Singleton<GameManager>.Instance.Config.SetValue(Type.ToString(), Type == SharedData.INVEN_ITEM_TYPE.IronBall ? -1 : nCount, false);
                 }
 
-				UpdateInvenData(GameItem.InvenGroupType,(SharedData.INVEN_SLOT)i,Type,(int)Type == 0 ? -1 : nCount);
+				UpdateInvenData(GameItem.InvenGroupType,(SharedData.INVEN_SLOT)i,Type,Type == SharedData.INVEN_ITEM_TYPE.IronBall ? -1 : nCount);
 			}
 		}
 	}
@@ -1003,7 +1003,7 @@ public class GameManager : Singleton<GameManager>
         {
             foreach (PatchDesc desc in list)
             {
-                manager.LoadAssetBundle(AssetHelper.GetAssertBoundleTargetPath(typename + desc.PrefabName), version ? desc.Version : -1);
+                manager.LoadAssetBundle(AssetHelper.GetAssetBundleTargetPath(typename + desc.PrefabName), version ? desc.Version : -1);
             }
 
 			yield return Singleton<GameManager>.Instance.StartCoroutine(WaitForAsyncLoadFinished(manager, func, curprog, lastprog, curprog, false));        
@@ -1076,10 +1076,8 @@ public class GameManager : Singleton<GameManager>
 
         temp = Singleton<GameManager>.Instance.GamePlayerManager.FindTitleCourseList(charid, ModeName);
 
-        foreach (GameMapDesc gamemapmanager in Singleton<GameManager>.Instance.GameMapDescManager)
+        foreach (GameMapDesc gamemapdesc in Singleton<GameManager>.Instance.GameMapDescManager)
         {
-            GameMapDesc gamemapdesc = gamemapmanager;
-
             SharedData.PlayerData.CourseData tempcourse = null;
             SharedData.PlayerData.CourseData.StageData tempstage = null;
 
@@ -1090,9 +1088,9 @@ public class GameManager : Singleton<GameManager>
             if (Singleton<GameManager>.Instance.Config != null)
             {
                 tempstate = (gamemapdesc.StageNumber == 1) ? SharedData.CourseState.Open : SharedData.CourseState.Close;
-                string temppoppus = gamemapdesc.CourseNumber + "_" + gamemapdesc.StageNumber + "_" + gamemapdesc.MapID + "_State";
+                string stateKey = gamemapdesc.CourseNumber + "_" + gamemapdesc.StageNumber + "_" + gamemapdesc.MapID + "_State";
 
-                string datastate = Singleton<GameManager>.Instance.Config.GetValueString(temppoppus);
+                string datastate = Singleton<GameManager>.Instance.Config.GetValueString(stateKey);
                 if (!datastate.Equals(string.Empty))
                 {
                     tempstate = (SharedData.CourseState)System.Enum.Parse(typeof(SharedData.CourseState), datastate);
@@ -1104,7 +1102,7 @@ public class GameManager : Singleton<GameManager>
                         tempstate = SharedData.CourseState.Open;
                     }
 
-                    Singleton<GameManager>.Instance.Config.SetValue(temppoppus, tempstate, false);
+                    Singleton<GameManager>.Instance.Config.SetValue(stateKey, tempstate, false);
                 }
 
                 tempstage = new SharedData.PlayerData.CourseData.StageData(tempstate, gamemapdesc.StageNumber, gamemapdesc.MapID);
@@ -1169,8 +1167,8 @@ public class GameManager : Singleton<GameManager>
 	{		
 		GamePlayerDesc PlayerDesc = Singleton<GameManager>.Instance.GamePlayerDescManager.GetPlayerDesc(gender);
 		
-		GameObject testobj = Resources.Load("Prefab/GamePlayObject/GamePlayer") as GameObject;
-		GameObject root = GameObject.Instantiate(testobj) as GameObject;
+		GameObject rootPrefab = Resources.Load("Prefab/GamePlayObject/GamePlayer") as GameObject;
+		GameObject root = GameObject.Instantiate(rootPrefab) as GameObject;
 
         
 
@@ -1211,8 +1209,6 @@ public class GameManager : Singleton<GameManager>
 
 	public static void UpdateInvenData(SharedData.INVEN_GROUP group, SharedData.INVEN_SLOT slot, SharedData.INVEN_ITEM_TYPE index, int count)
 	{
-        int InvenGroup = (int)index;
-
         SharedData.InvenData data = new SharedData.InvenData(slot, index, count);
 		Singleton<GameManager>.Instance.GameInvenManager.UpdateInventoryData(group, data);
 	}
@@ -1240,7 +1236,7 @@ public class GameManager : Singleton<GameManager>
 
             data.Rank = list[i].rank;
             data.UserName = list[i].userID;
-            IntegersToLongConvert(list[i].value, ref data.Score, ref data.Country);
+            LongToIntegersConvert(list[i].value, ref data.Score, ref data.Country);
 
             leaderboard.List.Add(data);
         }
@@ -1275,8 +1271,8 @@ public class GameManager : Singleton<GameManager>
 				
 				Texture2D tex  = render.material.mainTexture as Texture2D;
 				
-				int X = (int)((float)tex.width * (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x);
-				int Y = (int)((float)tex.height * (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y);
+				int X = (int)(tex.width * (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x);
+				int Y = (int)(tex.height * (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y);
 
                 Color col = tex.GetPixel(X, Y);
 
@@ -1377,8 +1373,8 @@ public class GameManager : Singleton<GameManager>
 
 				Texture2D tex  = render.material.mainTexture as Texture2D;
 				
-				int X = (int)((float)tex.width * (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x);
-				int Y = (int)((float)tex.height * (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y);
+				int X = (int)(tex.width * (hit.point.x - hit.collider.bounds.min.x) / hit.collider.bounds.size.x);
+				int Y = (int)(tex.height * (hit.point.y - hit.collider.bounds.min.y) / hit.collider.bounds.size.y);
 				
                 CircleAlgorithm(X, Y, ref tex);
 
@@ -1389,7 +1385,7 @@ public class GameManager : Singleton<GameManager>
         return false;
 	}
 
-    public void CircleAlgorithm(int width, int height, ref Texture2D texture)
+    public void CircleAlgorithm(int centerX, int centerY, ref Texture2D texture)
     {
         int cy;
         int cx;
@@ -1402,8 +1398,8 @@ public class GameManager : Singleton<GameManager>
             {
                 if (((cx + 0.5 - r) * (cx + 0.5 - r) + (cy + 0.5 - r) * (cy + 0.5 - r)) <= r * r)
                 {
-                    int X = width + (cx - r);
-                    int Y = height + (cy - r);
+                    int X = centerX + (cx - r);
+                    int Y = centerY + (cy - r);
 
                     if (X >= 0 && Y >= 0 && X < texture.width && Y < texture.height)
                     {
@@ -1471,7 +1467,6 @@ public class GameManager : Singleton<GameManager>
 
         float tooltiptime = startTime + 3.0f;
 
-        int loadCount = 0;
         float oneManagerProgress = 0;
 
         if (Manager.datalist == null)
@@ -1488,8 +1483,6 @@ public class GameManager : Singleton<GameManager>
 
         while (true)
         {
-            float totalProgress = 0.0f;
-
             if (Time.time > endTime)
             {
                 allLoaded = false;
@@ -1562,8 +1555,6 @@ public class GameManager : Singleton<GameManager>
 		}
 
         oneManagerProgress = progressvalue == 0 ? 100.0f : (100.0f - progressvalue) / loadCount;
-
-        float tempvalue = 0;
 
         if (Singleton<GameManager>.Instance.LoadingTipComment == null)
         {
@@ -1646,12 +1637,12 @@ public class GameManager : Singleton<GameManager>
 		}
 	}
 
-	public static bool IsDevelopementBuild()
+	public static bool IsDevelopmentBuild()
 	{
 		return false;
 	}
 
-    public static void MatchStartedEvent(bool succ, TurnBasedMatch match)
+    public static void MatchStartedEvent(bool success, TurnBasedMatch match)
     {
        
     }
