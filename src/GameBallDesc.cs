@@ -39,7 +39,7 @@ public class GameBallDesc
 	{
 	}
 	
-	public virtual void LaodFromXmlNode(XmlNode node)
+	public virtual void LoadFromXmlNode(XmlNode node)
 	{
 		BallID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
 		BallType = Util.Xml.GetXmlNodeValueEnum<SharedData.INVEN_ITEM_TYPE>(node, ".//Type");

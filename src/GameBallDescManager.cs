@@ -62,7 +62,7 @@ public class GameBallDescManager : DataManager , IAsyncLoader
 		foreach(XmlNode node in xmlNodeList)
 		{
 			GameBallDesc ballDesc = new GameBallDesc();
-			ballDesc.LaodFromXmlNode(node);
+			ballDesc.LoadFromXmlNode(node);
 			// The key is the type rather than BallID, so two nodes sharing a Type collide in
 			// AddData.
 			AddData((int)(ballDesc.BallType), ballDesc);

@@ -12,7 +12,7 @@ public class GameCashShopSlotDesc
 	public int TempID{get;protected set;}
 	public int MaxSlotCount{get;protected set;}
 	
-	public virtual void LaodFromXmlNode(XmlNode node)
+	public virtual void LoadFromXmlNode(XmlNode node)
 	{
 		TempID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
 		MaxSlotCount = Util.Xml.GetXmlNodeValueInt(node, ".//MaxSlot");

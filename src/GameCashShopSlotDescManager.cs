@@ -46,7 +46,7 @@ public class GameCashShopSlotDescManager : DataManager, IAsyncLoader
 		XmlNodeList xmlNodeList = Util.Xml.GetXmlNodes(xmlDocument, "xml/GameCashShopSlot");
 		foreach(XmlNode node in xmlNodeList) {
 			GameCashShopSlotDesc ItemDesc = new GameCashShopSlotDesc();
-			ItemDesc.LaodFromXmlNode(node);
+			ItemDesc.LoadFromXmlNode(node);
 			AddData(ItemDesc.TempID, ItemDesc);
 		}
 		

@@ -44,7 +44,7 @@ public class GameInvenSlotDescManager : DataManager, IAsyncLoader
 		XmlNodeList xmlNodeList = Util.Xml.GetXmlNodes(xmlDocument, "xml/GameInvenSlot");
 		foreach(XmlNode node in xmlNodeList) {
 			GameInvenSlotDesc ItemDesc = new GameInvenSlotDesc();
-			ItemDesc.LaodFromXmlNode(node);
+			ItemDesc.LoadFromXmlNode(node);
 			AddData(ItemDesc.TempID, ItemDesc);
 		}
 		

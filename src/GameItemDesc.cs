@@ -33,7 +33,7 @@ public class GameItemDesc
 	/// <summary>
 	/// Cost parsing runs last, so an unknown cost type throws only after the plain fields are set.
 	/// </summary>
-	public virtual void LaodFromXmlNode(XmlNode node)
+	public virtual void LoadFromXmlNode(XmlNode node)
 	{
 		ID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
 		ItemType = Util.Xml.GetXmlNodeValueEnum<SharedData.INVEN_ITEM_TYPE>(node, ".//ItemType");

@@ -64,7 +64,7 @@ public class GameItemDescManager : DataManager , IAsyncLoader
 		foreach(XmlNode node in xmlNodeList)
 		{
 			GameItemDesc itemDesc = new GameItemDesc();
-			itemDesc.LaodFromXmlNode(node);
+			itemDesc.LoadFromXmlNode(node);
 			AddData((int)(itemDesc.ItemType), itemDesc);
 		}
 		IsLoaded = true;

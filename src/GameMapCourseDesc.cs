@@ -59,7 +59,7 @@ public class GameMapCourseDesc
     /// Every field is read first, and the unlock and reward strings are split afterwards; the
     /// reward tables depend on all four reward strings being present.
     /// </summary>
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         CourseNumber = Util.Xml.GetXmlNodeValueInt(node, ".//CourseNumber");
         Name = Util.Xml.GetXmlNodeValue(node, ".//Name");

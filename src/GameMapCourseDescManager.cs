@@ -64,7 +64,7 @@ public class GameMapCourseDescManager : Data.DataManager ,IAsyncLoader
         foreach (XmlNode node in nodes)
         {
             GameMapCourseDesc data = new GameMapCourseDesc();
-            data.LaodFromXmlNode(node);
+            data.LoadFromXmlNode(node);
 
             // The course number is the key, so two nodes with the same number collide inside
             // AddData.

@@ -56,7 +56,7 @@ public class GameMapDesc
     /// <summary>
     /// String fields are read first and converted into enums and lists afterwards.
     /// </summary>
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         MapID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
         CourseNumber = Util.Xml.GetXmlNodeValueInt(node, ".//CourseNumber");

@@ -87,7 +87,7 @@ public class GameMapDescManager : Data.DataManager, IAsyncLoader
         foreach (XmlNode node in nodes)
         {
             GameMapDesc data = new GameMapDesc();
-            data.LaodFromXmlNode(node);
+            data.LoadFromXmlNode(node);
 
             // The map is registered before its stage and episode index entries, so lookups through
             // the indexes always find a stored description.

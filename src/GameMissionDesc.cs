@@ -38,7 +38,7 @@ public class GameMissionDesc
     /// <summary>
     /// A mission row from XML. The target, color and link fields are '|'-separated lists.
     /// </summary>
-    public virtual void LaodFromXmlNode(System.Xml.XmlNode node)
+    public virtual void LoadFromXmlNode(System.Xml.XmlNode node)
     {
         MissionID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
         MissionType = Util.Xml.GetXmlNodeValueEnum<eMISSION_TYPE>(node, ".//Type");

@@ -62,7 +62,7 @@ public class GameMissionDescManager : Data.DataManager, IAsyncLoader
         foreach (System.Xml.XmlNode node in nodeList)
         {
             GameMissionDesc pd = new GameMissionDesc();
-            pd.LaodFromXmlNode(node);
+            pd.LoadFromXmlNode(node);
             // Rows are stored under MissionID, so every row needs a distinct ID.
             AddData(pd.MissionID, pd);
         }

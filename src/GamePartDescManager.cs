@@ -23,7 +23,7 @@ public class GamePartDesc
 	/// Id is read from a child node while Type, Name and Description come from attributes of the
 	/// same node.
 	/// </summary>
-	public virtual void LaodFromXmlNode(XmlNode node)
+	public virtual void LoadFromXmlNode(XmlNode node)
 	{
 		Id = Xml.GetXmlNodeValueInt(node, "ID");
 		Type = Xml.LoadAttributeEnum<PartType>(node, "Type");
@@ -90,7 +90,7 @@ public class GamePartDescManager : DataManager, IAsyncLoader
 		foreach (XmlNode node in list)
 		{
 			GamePartDesc desc = new GamePartDesc();
-			desc.LaodFromXmlNode(node);
+			desc.LoadFromXmlNode(node);
 			AddData(desc.Id, desc);
 		}
 		// Set even when the list is empty.

@@ -38,7 +38,7 @@ public class GamePlayerDesc
     /// </summary>
     public string PlayerPrefabName { get; protected set; }
 
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         PlayerID = node.GetXmlNodeValueInt(@".//ID");
         // Type must spell an eGAME_PLAYER_TYPE member name.

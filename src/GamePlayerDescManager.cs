@@ -57,7 +57,7 @@ public class GamePlayerDescManager : Data.DataManager, IAsyncLoader
         foreach (XmlNode node in nodeList)
         {
             GamePlayerDesc desc = new GamePlayerDesc();
-            desc.LaodFromXmlNode(node);
+            desc.LoadFromXmlNode(node);
 
             AddData(desc.PlayerID, desc);
         }

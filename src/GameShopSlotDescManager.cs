@@ -44,7 +44,7 @@ public class GameShopSlotDescManager : DataManager, IAsyncLoader
 		XmlNodeList xmlNodeList = Util.Xml.GetXmlNodes(xmlDocument, "xml/GameShopSlot");
 		foreach(XmlNode node in xmlNodeList) {
 			GameShopSlotDesc ItemDesc = new GameShopSlotDesc();
-			ItemDesc.LaodFromXmlNode(node);
+			ItemDesc.LoadFromXmlNode(node);
 			AddData(ItemDesc.TempID, ItemDesc);
 		}
 		

@@ -19,7 +19,7 @@ public class ParPlayTimeDesc  {
     public int PlayTimeAdvantage { get; protected set; }
     public string PlayTimeMsg { get; protected set; }
 
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         ID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
         

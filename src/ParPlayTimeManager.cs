@@ -74,7 +74,7 @@ public class ParPlayTimeManager : Data.DataManager  , IAsyncLoader{
         foreach (XmlNode node in nodes)
         {
             ParPlayTimeDesc Desc = new ParPlayTimeDesc();
-            Desc.LaodFromXmlNode(node);
+            Desc.LoadFromXmlNode(node);
             AddBalanceList(Desc);
 
         }

@@ -19,7 +19,7 @@ public class ParTable  {
     public int Score { get; protected set; }
     public string StringID { get; protected set; }
 
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         ID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
         

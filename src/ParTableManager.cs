@@ -78,7 +78,7 @@ public class ParTableManager : Data.DataManager  , IAsyncLoader{
         foreach (XmlNode node in nodes)
         {
             ParTable table = new ParTable();
-            table.LaodFromXmlNode(node);
+            table.LoadFromXmlNode(node);
             AddBalanceList(table);
 
         }

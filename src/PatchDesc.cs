@@ -20,7 +20,7 @@ public class PatchDesc
     public string PrefabName { get; protected set; }
     public int Version { get; protected set; }
 
-    public virtual void LaodFromXmlNode(System.Xml.XmlNode node)
+    public virtual void LoadFromXmlNode(System.Xml.XmlNode node)
     {
         ID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
         Type = Util.Xml.GetXmlNodeValueEnum<PatchType>(node, ".//Type");

@@ -63,7 +63,7 @@ public class PatchDescManager : Data.DataManager, IAsyncLoader
         foreach (System.Xml.XmlNode node in nodeList)
         {
             PatchDesc pd = new PatchDesc();
-            pd.LaodFromXmlNode(node);
+            pd.LoadFromXmlNode(node);
 
             AddPatchTableData(pd, pd.Type);
         }

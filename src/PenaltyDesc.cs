@@ -63,7 +63,7 @@ public class PenaltyDesc
     /// Each value is found with a descendant XPath (".//"), so the first matching element anywhere
     /// under the node wins, not only a direct child.
     /// </summary>
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         // The ID becomes the manager's key; a second row with the same ID is handed to AddData
         // again, and what happens then depends on DataManager.

@@ -62,7 +62,7 @@ public class PenaltyDescManager : Data.DataManager, IAsyncLoader
         foreach (XmlNode node in nodeList)
         {
             PenaltyDesc penaltyDesc = new PenaltyDesc();
-            penaltyDesc.LaodFromXmlNode(node);
+            penaltyDesc.LoadFromXmlNode(node);
 
             AddData(penaltyDesc.ID, penaltyDesc);
         }

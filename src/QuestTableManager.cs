@@ -32,7 +32,7 @@ public class QuestTableDesc {
 	/// <summary>
 	/// Paths start with .//, so each field matches any descendant, not only a direct child.
 	/// </summary>
-	public virtual void LaodFromXmlNode(XmlNode node) {
+	public virtual void LoadFromXmlNode(XmlNode node) {
 		QuestID				= Xml.GetXmlNodeValueInt(node, ".//ID");
 		QuestType 			= Xml.GetXmlNodeValueEnum<SharedData.QUEST_TYPE>(node, ".//QuestType");
 		StartQuestType 		= Xml.GetXmlNodeValueEnum<SharedData.STARTQUEST_TYPE>(node, ".//StartQuestType");
@@ -126,11 +126,11 @@ public class QuestTableManager : DataManager, IAsyncLoader
 		foreach (XmlNode node in list)
 		{
 			QuestTableDesc desc = new QuestTableDesc();
-			desc.LaodFromXmlNode(node);
+			desc.LoadFromXmlNode(node);
 			// QuestID is the key, and NextQuestID values should point at other keys in this table.
 			AddData(desc.QuestID, desc);
 		}
-		// A throw in LaodFromXmlNode stops the loop before this, so IsLoaded stays false.
+		// A throw in LoadFromXmlNode stops the loop before this, so IsLoaded stays false.
 		IsLoaded = true;
 	}
 

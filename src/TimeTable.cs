@@ -18,7 +18,7 @@ public class TimeTable  {
     public int CompleState { get; protected set; }
     public int Score { get; protected set; }
 
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         ID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
                 

@@ -66,7 +66,7 @@ public class TimeTableManager : Data.DataManager  , IAsyncLoader{
         foreach (XmlNode node in nodes)
         {
             TimeTable Desc = new TimeTable();
-            Desc.LaodFromXmlNode(node);                        
+            Desc.LoadFromXmlNode(node);                        
             // Rows are stored by CompleState; what happens with a duplicate key depends on
             // DataManager.AddData.
             AddData(Desc.CompleState, Desc);

@@ -57,7 +57,7 @@ public class UserDefaultDataDesc  {
     public long MaxExp { get; protected set; }
 
     public string LeaderBoardID { get; protected set; }
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         ID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
 

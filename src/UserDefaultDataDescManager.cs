@@ -79,7 +79,7 @@ public class UserDefaultDataDescManager : Data.DataManager  , IAsyncLoader{
         foreach (XmlNode node in nodes)
         {
             UserDefaultDataDesc Desc = new UserDefaultDataDesc();
-            Desc.LaodFromXmlNode(node);
+            Desc.LoadFromXmlNode(node);
             // Rows are stored by their ID.
             AddData(Desc.ID, Desc);
         }

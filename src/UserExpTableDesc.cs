@@ -22,7 +22,7 @@ public class UserExpTableDesc  {
     /// </summary>
     public int TeeCount { get; protected set; }
 
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         ID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
 

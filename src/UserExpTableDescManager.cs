@@ -49,7 +49,7 @@ public class UserExpTableDescManager : Data.DataManager, IAsyncLoader
 
 		foreach (XmlNode node in nodeList) {
 			UserExpTableDesc data = new UserExpTableDesc();
-			data.LaodFromXmlNode(node);
+			data.LoadFromXmlNode(node);
 			AddData(data.Level, data);
 		}
 		IsLoaded = true;
