@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class GameInvenManager
 {
-	public Dictionary<INVEN_GROUP, List<InvenData>> InVentoryList = new Dictionary<INVEN_GROUP, List<InvenData>>();
+	public Dictionary<INVEN_GROUP, List<InvenData>> InventoryList = new Dictionary<INVEN_GROUP, List<InvenData>>();
 
 	public GameInvenManager()
 	{
@@ -17,11 +17,11 @@ public class GameInvenManager
 		
 		InvenData findinvenitem = null ;
 
-		if( !InVentoryList.TryGetValue( group, out inventorydata ) )
+		if( !InventoryList.TryGetValue( group, out inventorydata ) )
 		{
 			inventorydata = new List<InvenData>();
 			
-			InVentoryList.Add( group , inventorydata );
+			InventoryList.Add( group , inventorydata );
 		}
 		
 		findinvenitem = inventorydata.Find (invendata => invendata.itemindex.Equals (data.itemindex));
@@ -36,9 +36,9 @@ public class GameInvenManager
 		}
 	}
 
-	public void FindInventorylist ( INVEN_GROUP group, out List<InvenData> list )
+	public void FindInventoryList ( INVEN_GROUP group, out List<InvenData> list )
 	{
-		if( !InVentoryList.TryGetValue( group, out list ) )	
+		if( !InventoryList.TryGetValue( group, out list ) )	
 		{
 			list = null;		
 		}
@@ -48,7 +48,7 @@ public class GameInvenManager
 	{
 		List<InvenData> inventorydata = null;
 
-		if( !InVentoryList.TryGetValue( group, out inventorydata ) )
+		if( !InventoryList.TryGetValue( group, out inventorydata ) )
 		{
 			data = null;
 		}
@@ -62,7 +62,7 @@ public class GameInvenManager
 	{
 		List<InvenData> inventorydata = null;
 		
-		if( !InVentoryList.TryGetValue( group, out inventorydata ) )
+		if( !InventoryList.TryGetValue( group, out inventorydata ) )
 		{
 			data = null;
 		}

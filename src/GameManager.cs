@@ -984,7 +984,7 @@ public class GameManager : Singleton<GameManager>
 	{
         float progressvalue = progress;
         
-        List<PatchDesc> list = Singleton<GameManager>.Instance.GamePatchDescManager.GetPathTypeList(PatchDesc.PatchType.Effect);
+        List<PatchDesc> list = Singleton<GameManager>.Instance.GamePatchDescManager.GetPatchTypeList(PatchDesc.PatchType.Effect);
 
         foreach (PatchDesc desc in list)
         {
@@ -997,7 +997,7 @@ public class GameManager : Singleton<GameManager>
 
     public static IEnumerator TypePatchListLoad(string typename, PatchDesc.PatchType type, Data.DataManager manager, IAsyncLoader loader, GameManager.CallBackFunc func, float curprog, float lastprog, bool version = false)
     {
-		List<PatchDesc> list = Singleton<GameManager>.Instance.GamePatchDescManager.GetPathTypeList(type);
+		List<PatchDesc> list = Singleton<GameManager>.Instance.GamePatchDescManager.GetPatchTypeList(type);
 
         if (list != null)
         {

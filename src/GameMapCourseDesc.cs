@@ -50,7 +50,7 @@ public class GameMapCourseDesc
     
     public UnLock CourseUnLockCondition = new UnLock();
 
-    public List<int> RewardCounditionList = new List<int>();
+    public List<int> RewardConditionList = new List<int>();
     public List<RewardData> RewardDataList = new List<RewardData>();
 
     public int NewCourseValue { get; protected set; }
@@ -91,14 +91,14 @@ public class GameMapCourseDesc
         }
 
         // Reward items are built only when conditions exist, since RewardConditionItemData walks
-        // RewardCounditionList to index the other strings.
+        // RewardConditionList to index the other strings.
         if (!RewardConditionString.Equals(string.Empty))
         {
             strings = GetStringDivision(RewardConditionString);
 
             for (int i = 0; i < strings.Length; i++)
             {
-                RewardCounditionList.Add(System.Convert.ToInt32(strings[i]));
+                RewardConditionList.Add(System.Convert.ToInt32(strings[i]));
             }
 
             RewardConditionItemData(RewardCountString, RewardItemString, RewardItemCountString);
@@ -120,12 +120,12 @@ public class GameMapCourseDesc
         // condition and item 2 to the second.
         int itemlistCount = 0;
 
-        for (int conditionindex = 0; conditionindex < RewardCounditionList.Count; conditionindex++)
+        for (int conditionindex = 0; conditionindex < RewardConditionList.Count; conditionindex++)
         {
             RewardData data = null;
             RewardItemData itemdata = null;
 
-            int condition = RewardCounditionList[conditionindex];
+            int condition = RewardConditionList[conditionindex];
 
             // A repeated condition value reuses its RewardData. Its RewardCount is then
             // overwritten and its item list is extended.
@@ -169,15 +169,15 @@ public class GameMapCourseDesc
     /// Maps a percentage to a grade index using the inclusive ranges between successive conditions.
     /// With conditions 50|80|100, 60 gives 1 and 100 gives 2. Returns -1 above the last condition.
     /// </summary>
-    public int GetGradFromPersent(float persent)
+    public int GetGradeFromPercent(float percent)
     {
         int prev = 0;
 
-        for (int i = 0; i < RewardCounditionList.Count; i++)
+        for (int i = 0; i < RewardConditionList.Count; i++)
         {
-            int condition = RewardCounditionList[i];
+            int condition = RewardConditionList[i];
             // The fraction is truncated before comparing, so 50.9 counts as 50.
-            if (prev <= (int)persent && (int)persent <= condition)
+            if (prev <= (int)percent && (int)percent <= condition)
             {
                 return i;
             }

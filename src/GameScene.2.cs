@@ -509,7 +509,7 @@ public partial class GameScene : MonoBehaviour
     {
         GameMapDesc desc = GameManager.Instance.GameMapDescManager.GetMapDesc(mapid);
         GameObject mapdata = null;
-        List<PatchDesc> MapPatchList = GameManager.Instance.GamePatchDescManager.GetPathTypeList(PatchDesc.PatchType.World);
+        List<PatchDesc> MapPatchList = GameManager.Instance.GamePatchDescManager.GetPatchTypeList(PatchDesc.PatchType.World);
 
         bool ResoursesLoad = GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
 

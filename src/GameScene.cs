@@ -165,7 +165,7 @@ public partial class GameScene : MonoBehaviour
 			GameManager.InitCoroutine(
 			() =>
 		{
-			List<PatchDesc> list = Singleton<GameManager>.Instance.GamePatchDescManager.GetPathTypeList(PatchDesc.PatchType.Effect);
+			List<PatchDesc> list = Singleton<GameManager>.Instance.GamePatchDescManager.GetPatchTypeList(PatchDesc.PatchType.Effect);
 			foreach (PatchDesc temp in list)
 				Singleton<GameManager>.Instance.GameEffectManager.FindEffect(temp.PrefabName);
 

@@ -136,7 +136,7 @@ public class InvenToryUI : MonoBehaviour
         List<InvenData> list = null;
 
 
-        Singleton<GameManager>.Instance.GameInvenManager.FindInventorylist(INVEN_GROUP.SKILLITEMGROUP, out list);
+        Singleton<GameManager>.Instance.GameInvenManager.FindInventoryList(INVEN_GROUP.SKILLITEMGROUP, out list);
         
         int slot = 0;
         foreach (InvenData data in list)
@@ -298,8 +298,8 @@ public class InvenToryUI : MonoBehaviour
         if (Singleton<GameManager>.Instance.GameInvenManager == null)
             return;
 
-        Singleton<GameManager>.Instance.GameInvenManager.FindInventorylist(INVEN_GROUP.BALLITEMGROUP, out BallList);
-        Singleton<GameManager>.Instance.GameInvenManager.FindInventorylist(INVEN_GROUP.ACTIVEITEMGROUP, out ItemList);
+        Singleton<GameManager>.Instance.GameInvenManager.FindInventoryList(INVEN_GROUP.BALLITEMGROUP, out BallList);
+        Singleton<GameManager>.Instance.GameInvenManager.FindInventoryList(INVEN_GROUP.ACTIVEITEMGROUP, out ItemList);
 
         SetInVentoryItem(BallList);
         SetInVentoryItem(ItemList);
@@ -371,7 +371,7 @@ public class InvenToryUI : MonoBehaviour
         // Skill items have no per-item stock here and skip straight to the label update.
         if (group != INVEN_GROUP.SKILLITEMGROUP)
         {
-            Singleton<GameManager>.Instance.GameInvenManager.FindInventorylist(group, out list);
+            Singleton<GameManager>.Instance.GameInvenManager.FindInventoryList(group, out list);
             if (list == null)
                 return;
             data = list.Find((InvenData temp) => { return temp.itemindex == slot; });

@@ -1134,7 +1134,7 @@ public class LobbyCourseUI : MonoBehaviour
         if (null == desc)
             return;
         float targetvalue = course.CurPoint / desc.MaxScore;
-        int grade = desc.GetGradFromPersent(targetvalue * 100);
+        int grade = desc.GetGradeFromPercent(targetvalue * 100);
     }
     string GetQuickStateSpriteName(MapGrade State)
     {

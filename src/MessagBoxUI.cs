@@ -171,10 +171,10 @@ public class MessagBoxUI : MonoBehaviour
                 GameMapCourseDesc.RewardData RewardData = null;
 
                 int StarCondition = BoxUIGroups.RewardStateUI.ReturnCondition;
-                // ReturnCondition is used as an index into RewardCounditionList. It must come from
+                // ReturnCondition is used as an index into RewardConditionList. It must come from
                 // a prior RewardSlotShow on the same CourseDesc, or this lookup can go out of
                 // range.
-                int Condition = BoxUIGroups.RewardStateUI.CourseDesc.RewardCounditionList[StarCondition];
+                int Condition = BoxUIGroups.RewardStateUI.CourseDesc.RewardConditionList[StarCondition];
                 RewardData = BoxUIGroups.RewardStateUI.CourseDesc.RewardDataList.Find(item => item.Condition == Condition);
 
                 // Returning here leaves the box open and the state unchanged, and skips the hide
@@ -528,12 +528,12 @@ public class MessagBoxUI : MonoBehaviour
             return;
 
         float score = (float)data.CurPoint / BoxUIGroups.RewardStateUI.CourseDesc.MaxScore;
-        BoxUIGroups.RewardStateUI.ReturnCondition = BoxUIGroups.RewardStateUI.CourseDesc.GetGradFromPersent(score * 100);
+        BoxUIGroups.RewardStateUI.ReturnCondition = BoxUIGroups.RewardStateUI.CourseDesc.GetGradeFromPercent(score * 100);
 
 
         string commentstr = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Course_Reward_Description");
         // The number shown is how many grades remain above the player's grade.
-        commentstr = string.Format(commentstr, BoxUIGroups.RewardStateUI.CourseDesc.RewardCounditionList.Count - BoxUIGroups.RewardStateUI.ReturnCondition);
+        commentstr = string.Format(commentstr, BoxUIGroups.RewardStateUI.CourseDesc.RewardConditionList.Count - BoxUIGroups.RewardStateUI.ReturnCondition);
 
         GameObject RewardItemResource = Resources.Load("Prefab/UI/UIComponent/RewardItem") as GameObject;
 
@@ -544,10 +544,10 @@ public class MessagBoxUI : MonoBehaviour
             t_Sprite.color = Color.gray;
         }
 
-        for (int i = 0; i < BoxUIGroups.RewardStateUI.CourseDesc.RewardCounditionList.Count; i++)
+        for (int i = 0; i < BoxUIGroups.RewardStateUI.CourseDesc.RewardConditionList.Count; i++)
         {
             GameMapCourseDesc.RewardData RewardData = null;
-            int Condition = BoxUIGroups.RewardStateUI.CourseDesc.RewardCounditionList[i];
+            int Condition = BoxUIGroups.RewardStateUI.CourseDesc.RewardConditionList[i];
             RewardData = BoxUIGroups.RewardStateUI.CourseDesc.RewardDataList.Find(item => item.Condition == Condition);
 
             if (RewardData == null)
@@ -556,7 +556,7 @@ public class MessagBoxUI : MonoBehaviour
 
             // GetConditionGrid returns null for an index it has no slot for. DetachChildren then
             // runs before the null check in the loop below.
-            UIGrid TargetGrid = GetConditionGrid(i, BoxUIGroups.RewardStateUI.CourseDesc.RewardCounditionList.Count);
+            UIGrid TargetGrid = GetConditionGrid(i, BoxUIGroups.RewardStateUI.CourseDesc.RewardConditionList.Count);
             // Old children are only detached, not destroyed. Icons from earlier opens are
             // destroyed through itemlist instead.
             TargetGrid.transform.DetachChildren();

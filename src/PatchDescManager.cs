@@ -112,7 +112,7 @@ public class PatchDescManager : Data.DataManager, IAsyncLoader
         return ispatch;
     }
 
-    public List<PatchDesc> GetPathTypeList( PatchDesc.PatchType type)
+    public List<PatchDesc> GetPatchTypeList( PatchDesc.PatchType type)
     {
         List<PatchDesc> list = null;
         // A type with no rows yields null, not an empty list.
