@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DescInfo  {
     public string Name = null;
-    public int Helth = 0;
+    public int Health = 0;
     public float Speed = 0f;
     public float Power = 0f;
 

@@ -68,11 +68,10 @@ public class GameBallDesc
 	/// </summary>
 	public void SelectBallColor(string color)
 	{
-		string str = color;
-		string[] balloutsolor = str.Split ('|');
-		float r = float.Parse(balloutsolor [0], System.Globalization.CultureInfo.InvariantCulture);
-		float g = float.Parse(balloutsolor [1], System.Globalization.CultureInfo.InvariantCulture);
-		float b = float.Parse(balloutsolor [2], System.Globalization.CultureInfo.InvariantCulture);
+		string[] colorParts = color.Split ('|');
+		float r = float.Parse(colorParts [0], System.Globalization.CultureInfo.InvariantCulture);
+		float g = float.Parse(colorParts [1], System.Globalization.CultureInfo.InvariantCulture);
+		float b = float.Parse(colorParts [2], System.Globalization.CultureInfo.InvariantCulture);
 		selectballcolor = new Color(r, g, b);
 	}
 }

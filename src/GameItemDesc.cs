@@ -11,7 +11,7 @@ public class GameItemDesc
 	
 	public int ID { get; protected set; }
 	public SharedData.INVEN_ITEM_TYPE ItemType { get; protected set; }
-	public string CostTypStr { get; protected set;}
+	public string CostTypeStr { get; protected set;}
 	public SharedData.ITEM_PROPERTY PropertyType { get; protected set;}
 	public string CostStr { get; protected set;}	
 	public int MaxCount { get; protected set;}	
@@ -38,7 +38,7 @@ public class GameItemDesc
 		ID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
 		ItemType = Util.Xml.GetXmlNodeValueEnum<SharedData.INVEN_ITEM_TYPE>(node, ".//ItemType");
 		PropertyType = Util.Xml.GetXmlNodeValueEnum<SharedData.ITEM_PROPERTY>(node, ".//Property");
-		CostTypStr = Util.Xml.GetXmlNodeValue(node, ".//CostType");
+		CostTypeStr = Util.Xml.GetXmlNodeValue(node, ".//CostType");
 		CostStr = Util.Xml.GetXmlNodeValue(node, ".//Cost");
 		MaxCount = Util.Xml.GetXmlNodeValueInt(node, ".//MaxCount");
 		InvenGroupType = Util.Xml.GetXmlNodeValueEnum<SharedData.INVEN_GROUP>(node, ".//InvenGroup");
@@ -50,7 +50,7 @@ public class GameItemDesc
 		SaleCost = Util.Xml.GetXmlNodeValueInt(node, ".//SaleCost");
 		SaleCount = Util.Xml.GetXmlNodeValueInt(node, ".//SaleCount");
 	
-		AddItemCostDataList(CostTypStr,CostStr);
+		AddItemCostDataList(CostTypeStr,CostStr);
 				
 	}
 	
@@ -65,8 +65,7 @@ public class GameItemDesc
 			ItemCostDataList = new List<SharedData.ItemCostData>();
 		}
 		
-		string str1 = costtype;
-		string[] asplit = str1.Split('|');
+		string[] asplit = costtype.Split('|');
 		for(int i = 0; i < asplit.Length; ++i)
 		{
 			if( !asplit[i].Equals(string.Empty) )
@@ -79,8 +78,7 @@ public class GameItemDesc
 			
 		}
 		
-		string str2 = cost;
-		string[] bsplit = str2.Split('|');
+		string[] bsplit = cost.Split('|');
 		int added = 0;
 		for(int i = 0; i < bsplit.Length; ++i)
 		{

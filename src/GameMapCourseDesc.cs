@@ -158,9 +158,8 @@ public class GameMapCourseDesc
 
     public string[] GetStringDivision(string target)
     {
-        string value = target;
         // Splitting an empty string yields one empty element, not an empty array.
-        string[] strings = value.Split('|');
+        string[] strings = target.Split('|');
 
         return strings;
     }

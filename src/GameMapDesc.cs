@@ -36,7 +36,7 @@ public class GameMapDesc
     public int UseTeeCount { get; protected set; }
     public int UseSkillCount { get; protected set; }
     public long HoleExp { get; protected set; }
-    public string AdsRewardtype { get; protected set; }
+    public string AdsRewardType { get; protected set; }
     public int AdsRewardItemCount { get; protected set; }
 
     public bool TutorialValue;
@@ -84,14 +84,14 @@ public class GameMapDesc
         HoleExp = Util.Xml.GetXmlNodeValueLong(node, ".//HoleExp");
 
         StartMapComment = Util.Xml.GetXmlNodeValue(node, ".//StartMapComment");
-        AdsRewardtype = Util.Xml.GetXmlNodeValue(node, ".//AdsRewardItem");
+        AdsRewardType = Util.Xml.GetXmlNodeValue(node, ".//AdsRewardItem");
         AdsRewardItemCount = Util.Xml.GetXmlNodeValueInt(node, ".//AdsRewardItemCount");
         QuestID = Util.Xml.GetXmlNodeValueInt(node, ".//QuestID");
         EpisodeNumber = Util.Xml.GetXmlNodeValueInt(node, ".//EpisodeNumber");
 
         // AdsRewardItem must name an INVEN_ITEM_TYPE member; a missing or empty value makes
         // Enum.Parse throw and aborts this node.
-        AdsRewardItem = (SharedData.INVEN_ITEM_TYPE)System.Enum.Parse(typeof(SharedData.INVEN_ITEM_TYPE), AdsRewardtype);
+        AdsRewardItem = (SharedData.INVEN_ITEM_TYPE)System.Enum.Parse(typeof(SharedData.INVEN_ITEM_TYPE), AdsRewardType);
 
         // These lists are created lazily and appended to, so calling this method twice on one
         // instance duplicates their entries.
@@ -112,8 +112,7 @@ public class GameMapDesc
             list = new List<T>();
         }
 
-        string value = typelist;
-        string[] strings = value.Split('|');
+        string[] strings = typelist.Split('|');
 
         for (int i = 0; i < strings.Length; i++)
         {
@@ -136,8 +135,7 @@ public class GameMapDesc
             RewardDataList = new List<SharedData.RewardItemData>();
         }
 
-        string value = reward;
-        string[] rewarditem = value.Split('|');
+        string[] rewarditem = reward.Split('|');
 
         for (int i = 0; i < rewarditem.Length; i++)
         {
@@ -150,8 +148,7 @@ public class GameMapDesc
             }
         }
 
-        string value1 = rewardcnt;
-        string[] rewardItemCount = value1.Split('|');
+        string[] rewardItemCount = rewardcnt.Split('|');
 
         for (int i = 0; i < rewardItemCount.Length; i++)
         {

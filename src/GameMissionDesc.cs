@@ -65,15 +65,14 @@ public class GameMissionDesc
             list = new List<string>();
         }
 
-        string targetstring = targetvalue;
         // Empty pieces are skipped, so "A||B|" gives A and B, and an empty string gives an empty
         // list.
-        string[] Chars = targetstring.Split('|');
-        for (int i = 0; i < Chars.Length; i++)
+        string[] parts = targetvalue.Split('|');
+        for (int i = 0; i < parts.Length; i++)
         {
-            if (!Chars[i].Equals(string.Empty))
+            if (!parts[i].Equals(string.Empty))
             {
-                list.Add(Chars[i]);
+                list.Add(parts[i]);
             }
         }
     }
@@ -85,15 +84,14 @@ public class GameMissionDesc
             list = new List<int>();
         }
 
-        string targetstring = targetvalue;
-        string[] Chars = targetstring.Split('|');
-        for (int i = 0 ; i < Chars.Length ; i++)
+        string[] parts = targetvalue.Split('|');
+        for (int i = 0 ; i < parts.Length ; i++)
         {
-            if (Chars[i].Equals(string.Empty) == false)
+            if (parts[i].Equals(string.Empty) == false)
             {
                 // Each non-empty piece must parse as an integer, otherwise Convert throws a
                 // FormatException.
-                list.Add(System.Convert.ToInt32(Chars[i]));
+                list.Add(System.Convert.ToInt32(parts[i]));
             }
         }
     }

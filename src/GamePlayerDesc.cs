@@ -42,7 +42,7 @@ public class GamePlayerDesc
     {
         PlayerID = node.GetXmlNodeValueInt(@".//ID");
         // Type must spell an eGAME_PLAYER_TYPE member name.
-        PlayerType = node.GetXmlNodeValueEnum<eGAME_PLAYER_TYPE>(@".//Type"); ;
+        PlayerType = node.GetXmlNodeValueEnum<eGAME_PLAYER_TYPE>(@".//Type");
         PlayerName = node.GetXmlNodeValue(@".//Name");
         Description = node.GetXmlNodeValue(@".//Description");
         // PlayerPrefabName holds the prefab name used to spawn this golfer.

@@ -118,9 +118,9 @@ public class ParPlayTimeManager : Data.DataManager  , IAsyncLoader{
 
             if (datamin <= CondPercent && CondPercent <= datamax)
             {
-                per = (float)desc.PlayTimeAdvantage / 100.0f;
+                per = desc.PlayTimeAdvantage / 100.0f;
                 Desc = desc;
-                return score * (float)per;                
+                return score * per;                
             }
             else
             {
@@ -129,6 +129,6 @@ public class ParPlayTimeManager : Data.DataManager  , IAsyncLoader{
                 datamin = datamax;
             }
         }
-        return score * (float)per;
+        return score * per;
     }
 }

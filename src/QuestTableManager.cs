@@ -46,17 +46,17 @@ public class QuestTableDesc {
 		// Reward and RewardCount are parallel pipe lists: "A|B" with "3|5" gives two items, A x3
 		// and B x5.
 		if(RewardItemString.Equals(string.Empty) == false){
-			string[] temp_no 	= GetStringDivision(RewardItemString);
-			string[] temp_count = GetStringDivision(RewardItemCountString);
+			string[] rewardNames 	= GetStringDivision(RewardItemString);
+			string[] rewardCounts = GetStringDivision(RewardItemCountString);
 			
-			for(int i=0; i < temp_no.Length; i++)
+			for(int i=0; i < rewardNames.Length; i++)
 			{
 				var quest_reward_item = new QuestRewardItem();
 				// Each name must match an INVEN_ITEM_TYPE member exactly; Enum.Parse throws
 				// otherwise.
-				quest_reward_item.RewardItemType = (SharedData.INVEN_ITEM_TYPE)System.Enum.Parse(typeof(SharedData.INVEN_ITEM_TYPE),  temp_no[i]);
+				quest_reward_item.RewardItemType = (SharedData.INVEN_ITEM_TYPE)System.Enum.Parse(typeof(SharedData.INVEN_ITEM_TYPE),  rewardNames[i]);
 				// RewardCount must have at least as many entries as Reward, or indexing throws.
-				quest_reward_item.Count = System.Convert.ToInt32(temp_count[i]);
+				quest_reward_item.Count = System.Convert.ToInt32(rewardCounts[i]);
 				
 				RewardItemList.Add(quest_reward_item);
 			}
@@ -65,11 +65,10 @@ public class QuestTableDesc {
 	
 	public string[] GetStringDivision(string target)
 	{
-		var temp = target;
 		// Empty segments from "A||B" or a trailing pipe are kept and will fail to parse.
-		var temp_devision = temp.Split('|');
+		var division = target.Split('|');
 		
-		return temp_devision;
+		return division;
 	}
 };
 

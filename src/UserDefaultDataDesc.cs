@@ -96,8 +96,7 @@ public class UserDefaultDataDesc  {
 
     public string[] GetStringDivision(string target)
     {
-        string temp = target;
-        string[] array = temp.Split("|"[0]);
+        string[] array = target.Split('|');
         return array;
     }
 
@@ -107,8 +106,7 @@ public class UserDefaultDataDesc  {
         {
             DefaultItemDataList = new List<SharedData.RewardItemData>();
         }
-        string temp = reward;
-        string[] array = temp.Split("|"[0]);
+        string[] array = reward.Split('|');
         for (int i = 0; i < array.Length; ++i)
         {
             if (!(array[i].Equals(string.Empty)))
@@ -124,8 +122,7 @@ public class UserDefaultDataDesc  {
         // Counts are matched to items by raw split index; the count at an empty item name is
         // skipped and the others go to the items in the order they were added. More counts than
         // items throws ArgumentOutOfRange. Items without a count keep the default value.
-        string giftcntstring = rewardcnt;
-        string[] arraygiftcnt = giftcntstring.Split("|"[0]);
+        string[] arraygiftcnt = rewardcnt.Split('|');
         int item = 0;
         for (int i = 0; i < arraygiftcnt.Length; ++i)
         {
