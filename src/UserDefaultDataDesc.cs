@@ -84,11 +84,11 @@ public class UserDefaultDataDesc  {
         
         // DefaultQuestList must be present; Split on null throws. Empty pieces, such as from a
         // trailing "|", are skipped. A non-numeric piece throws FormatException.
-        string[] l = GetStringDivision(DefaultQuestList);
-        for(int i =0 ; i < l.Length ; ++i)
+        string[] questIds = GetStringDivision(DefaultQuestList);
+        for(int i =0 ; i < questIds.Length ; ++i)
         {
-            if (!(l[i].Equals(string.Empty)))
-                DefaultQuestIDList.Add(System.Convert.ToInt32(l[i]));
+            if (!(questIds[i].Equals(string.Empty)))
+                DefaultQuestIDList.Add(System.Convert.ToInt32(questIds[i]));
         }
 
         AddDefaultItemDataList(DefaultInvenItem, DefaultInvenItemCnt);
