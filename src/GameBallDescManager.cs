@@ -63,8 +63,8 @@ public class GameBallDescManager : DataManager , IAsyncLoader
 		{
 			GameBallDesc ballDesc = new GameBallDesc();
 			ballDesc.LoadFromXmlNode(node);
-			// The key is the type rather than BallID, so two nodes sharing a Type collide in
-			// AddData.
+			// The key is the type rather than BallID, so of two nodes sharing a Type the later
+			// replaces the earlier in AddData.
 			AddData((int)(ballDesc.BallType), ballDesc);
 		}
 		IsLoaded = true;

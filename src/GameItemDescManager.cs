@@ -5,7 +5,7 @@ using System.Xml;
 using Data;
 
 /// <summary>
-/// Keys GameItem descriptions by ItemType, so duplicate types collide in AddData.
+/// Keys GameItem descriptions by ItemType, so of duplicate types AddData keeps the last.
 /// </summary>
 public class GameItemDescManager : DataManager , IAsyncLoader
 {

@@ -66,8 +66,8 @@ public class GameMapCourseDescManager : Data.DataManager ,IAsyncLoader
             GameMapCourseDesc data = new GameMapCourseDesc();
             data.LoadFromXmlNode(node);
 
-            // The course number is the key, so two nodes with the same number collide inside
-            // AddData.
+            // The course number is the key, so of two nodes with the same number AddData keeps
+            // the later.
             AddData(data.CourseNumber, data);
         }
         // Set after every node is parsed; the flag does not say whether any courses were found.

@@ -52,7 +52,7 @@ public class GamePlayerDescManager : Data.DataManager, IAsyncLoader
 
     public void LoadFromXml(XmlDocument xmlDocument)
     {
-        // Each GamePlayer element is keyed by PlayerID, so duplicate IDs reach AddData twice.
+        // Each GamePlayer element is keyed by PlayerID, so of duplicate IDs AddData keeps the last.
         XmlNodeList nodeList = xmlDocument.GetXmlNodes(@"xml/GamePlayer");
         foreach (XmlNode node in nodeList)
         {
@@ -67,7 +67,7 @@ public class GamePlayerDescManager : Data.DataManager, IAsyncLoader
     #region Getter
     public GamePlayerDesc GetPlayerDesc(int playerID)
     {
-        // The result depends on how DataManager handles an unknown ID.
+        // An unknown ID gives null.
         return GetData<GamePlayerDesc>(playerID);
     }
 

@@ -65,8 +65,8 @@ public class PenaltyDesc
     /// </summary>
     public virtual void LoadFromXmlNode(XmlNode node)
     {
-        // The ID becomes the manager's key; a second row with the same ID is handed to AddData
-        // again, and what happens then depends on DataManager.
+        // The ID becomes the manager's key; a later row with the same ID replaces the earlier one
+        // in AddData.
         ID = node.GetXmlNodeValueInt(@".//ID");
         ThunderPenalty = node.GetXmlNodeValueFloat(@".//Thunder");
         RainPenalty = node.GetXmlNodeValueFloat(@".//Rain");

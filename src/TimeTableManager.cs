@@ -67,8 +67,8 @@ public class TimeTableManager : Data.DataManager  , IAsyncLoader{
         {
             TimeTable Desc = new TimeTable();
             Desc.LoadFromXmlNode(node);                        
-            // Rows are stored by CompleState; what happens with a duplicate key depends on
-            // DataManager.AddData.
+            // Rows are stored by CompleState; a later row with the same key replaces the earlier
+            // one in DataManager.AddData.
             AddData(Desc.CompleState, Desc);
         }
 
