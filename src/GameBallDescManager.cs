@@ -62,9 +62,9 @@ public class GameBallDescManager : DataManager , IAsyncLoader
 		foreach(XmlNode node in xmlNodeList)
 		{
 			GameBallDesc ballDesc = new GameBallDesc();
-			ballDesc.LaodFromXmlNode(node);
-			// The key is the type rather than BallID, so two nodes sharing a Type collide in
-			// AddData.
+			ballDesc.LoadFromXmlNode(node);
+			// The key is the type rather than BallID, so of two nodes sharing a Type the later
+			// replaces the earlier in AddData.
 			AddData((int)(ballDesc.BallType), ballDesc);
 		}
 		IsLoaded = true;

@@ -38,11 +38,11 @@ public class GamePlayerDesc
     /// </summary>
     public string PlayerPrefabName { get; protected set; }
 
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         PlayerID = node.GetXmlNodeValueInt(@".//ID");
         // Type must spell an eGAME_PLAYER_TYPE member name.
-        PlayerType = node.GetXmlNodeValueEnum<eGAME_PLAYER_TYPE>(@".//Type"); ;
+        PlayerType = node.GetXmlNodeValueEnum<eGAME_PLAYER_TYPE>(@".//Type");
         PlayerName = node.GetXmlNodeValue(@".//Name");
         Description = node.GetXmlNodeValue(@".//Description");
         // PlayerPrefabName holds the prefab name used to spawn this golfer.

@@ -66,9 +66,9 @@ public class TimeTableManager : Data.DataManager  , IAsyncLoader{
         foreach (XmlNode node in nodes)
         {
             TimeTable Desc = new TimeTable();
-            Desc.LaodFromXmlNode(node);                        
-            // Rows are stored by CompleState; what happens with a duplicate key depends on
-            // DataManager.AddData.
+            Desc.LoadFromXmlNode(node);                        
+            // Rows are stored by CompleState; a later row with the same key replaces the earlier
+            // one in DataManager.AddData.
             AddData(Desc.CompleState, Desc);
         }
 

@@ -57,7 +57,7 @@ public class UserDefaultDataDesc  {
     public long MaxExp { get; protected set; }
 
     public string LeaderBoardID { get; protected set; }
-    public virtual void LaodFromXmlNode(XmlNode node)
+    public virtual void LoadFromXmlNode(XmlNode node)
     {
         ID = Util.Xml.GetXmlNodeValueInt(node, ".//ID");
 
@@ -84,11 +84,11 @@ public class UserDefaultDataDesc  {
         
         // DefaultQuestList must be present; Split on null throws. Empty pieces, such as from a
         // trailing "|", are skipped. A non-numeric piece throws FormatException.
-        string[] l = GetStringDivision(DefaultQuestList);
-        for(int i =0 ; i < l.Length ; ++i)
+        string[] questIds = GetStringDivision(DefaultQuestList);
+        for(int i =0 ; i < questIds.Length ; ++i)
         {
-            if (!(l[i].Equals(string.Empty)))
-                DefaultQuestIDList.Add(System.Convert.ToInt32(l[i]));
+            if (!(questIds[i].Equals(string.Empty)))
+                DefaultQuestIDList.Add(System.Convert.ToInt32(questIds[i]));
         }
 
         AddDefaultItemDataList(DefaultInvenItem, DefaultInvenItemCnt);
@@ -96,8 +96,7 @@ public class UserDefaultDataDesc  {
 
     public string[] GetStringDivision(string target)
     {
-        string temp = target;
-        string[] array = temp.Split("|"[0]);
+        string[] array = target.Split('|');
         return array;
     }
 
@@ -107,8 +106,7 @@ public class UserDefaultDataDesc  {
         {
             DefaultItemDataList = new List<SharedData.RewardItemData>();
         }
-        string temp = reward;
-        string[] array = temp.Split("|"[0]);
+        string[] array = reward.Split('|');
         for (int i = 0; i < array.Length; ++i)
         {
             if (!(array[i].Equals(string.Empty)))
@@ -124,8 +122,7 @@ public class UserDefaultDataDesc  {
         // Counts are matched to items by raw split index; the count at an empty item name is
         // skipped and the others go to the items in the order they were added. More counts than
         // items throws ArgumentOutOfRange. Items without a count keep the default value.
-        string giftcntstring = rewardcnt;
-        string[] arraygiftcnt = giftcntstring.Split("|"[0]);
+        string[] arraygiftcnt = rewardcnt.Split('|');
         int item = 0;
         for (int i = 0; i < arraygiftcnt.Length; ++i)
         {
