@@ -106,7 +106,7 @@ public class LobbyCharInfoUI : MonoBehaviour
 	public event OnNormalVoidEvent OnSubMessageBoxOpen;
 
 	public delegate void OnNormalStringEvent(string name);
-	public event OnNormalStringEvent OnCenterViewTitleEventHander;
+	public event OnNormalStringEvent OnCenterViewTitleEventHandler;
 
 	public delegate void OnNormalIntEvent(int temp);
 	public event OnNormalIntEvent OnGenderEventHandler;
@@ -178,10 +178,10 @@ public class LobbyCharInfoUI : MonoBehaviour
 		InitHistoryList(CharInfoGroups.LobbyTabHistory.HistoryList.transform, 5);
 
 		// The history rows are made once here; later updates fill these five slots.
-		InitColldierData(CharInfoGroups.LobbyTabDecal, ColorDragStart, ColorDragFinish);
+		InitColliderData(CharInfoGroups.LobbyTabDecal, ColorDragStart, ColorDragFinish);
 	}
 
-	public void InitColldierData(SharedData.DragViewData data, UIScrollView.OnDragStart startevent = null, UIScrollView.OnDragFinished endevent = null)
+	public void InitColliderData(SharedData.DragViewData data, UIScrollView.OnDragStart startevent = null, UIScrollView.OnDragFinished endevent = null)
 	{
 		BoxCollider col = data.DragView.GetComponent<BoxCollider>();
 		
@@ -227,9 +227,9 @@ public class LobbyCharInfoUI : MonoBehaviour
 
 		CharInfoGroups.DecalTabShow(true);
 
-		if (OnCenterViewTitleEventHander != null)
+		if (OnCenterViewTitleEventHandler != null)
 		{
-			OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("CharInfo"));
+			OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("CharInfo"));
 		}
 		
 	}
@@ -292,7 +292,7 @@ public class LobbyCharInfoUI : MonoBehaviour
 
 		col.enabled = true;
 		
-		// The sizes saved by InitColldierData are restored here, so InitColldierData must run
+		// The sizes saved by InitColliderData are restored here, so InitColliderData must run
 		// before the first drag.
 		temp.Collider.size = temp.ColliderOrgSize;
 		temp.Collider.center = temp.ColliderOrgCenter;

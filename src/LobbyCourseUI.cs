@@ -103,7 +103,7 @@ public class LobbyCourseUI : MonoBehaviour
     public List<UISprite> StageQuickList = null;
 
     public delegate void OnNormalStringEvent(string name);
-    public event OnNormalStringEvent OnCenterViewTitleEventHander = null;
+    public event OnNormalStringEvent OnCenterViewTitleEventHandler = null;
 
     
     public event OnNormalIntEvent OnRewardEventHandler = null;
@@ -155,9 +155,9 @@ public class LobbyCourseUI : MonoBehaviour
         // The title shown for an episode is the name of the first course in that episode.
         List<int> episodelist = Singleton<GameManager>.Instance.GameMapDescManager.GetEpisodeCourseList(SelectEpisodeNumber);
         GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(episodelist[0]);
-        if (null != OnCenterViewTitleEventHander)
+        if (null != OnCenterViewTitleEventHandler)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
         }
     }
     /// <summary>
@@ -169,9 +169,9 @@ public class LobbyCourseUI : MonoBehaviour
         if(show)
             gameObject.SetActive(true);
 
-        if (null != OnCenterViewTitleEventHander)
+        if (null != OnCenterViewTitleEventHandler)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("MODE_SELECT"));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("MODE_SELECT"));
         }
 
         CourseUIGroup.CourseFactor.OwnObject.SetActive(false);
@@ -332,9 +332,9 @@ public class LobbyCourseUI : MonoBehaviour
         {
             List<int> episodelist = Singleton<GameManager>.Instance.GameMapDescManager.GetEpisodeCourseList(SelectEpisodeNumber);
             GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(episodelist[0]);
-            if (null != OnCenterViewTitleEventHander)
+            if (null != OnCenterViewTitleEventHandler)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
             }
         }
     }
@@ -360,9 +360,9 @@ public class LobbyCourseUI : MonoBehaviour
 
         List<int> episodelist = Singleton<GameManager>.Instance.GameMapDescManager.GetEpisodeCourseList(SelectEpisodeNumber);
         GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(episodelist[0]);
-        if (null != OnCenterViewTitleEventHander)
+        if (null != OnCenterViewTitleEventHandler)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
         }
     }
 
@@ -1432,9 +1432,9 @@ public class LobbyCourseUI : MonoBehaviour
     /// </summary>
     public void StageCenterMove(GameMapDesc desc, bool lobby = false)
     {
-        if (null != OnCenterViewTitleEventHander)
+        if (null != OnCenterViewTitleEventHandler)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Course") + " " + desc.CourseNumber);
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Course") + " " + desc.CourseNumber);
         }
 
         CourseUIGroup.CourseUIShow(false);

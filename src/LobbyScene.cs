@@ -18,7 +18,7 @@ public class LobbyScene : MonoBehaviour
         StartCoroutine(GameManager.InitCoroutine(() =>
         {
             this.LobbyUI.LoadingUIShow(false);
-            this.LobbyUI.InitalizeUI();
+            this.LobbyUI.InitializeUI();
 
             //사운드 로딩
             if(BgSound != null)

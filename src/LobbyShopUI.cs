@@ -112,7 +112,7 @@ public class LobbyShopUI : MonoBehaviour
     public delegate void    OnNormalVoidEvent   ();
     public delegate void    OnNormalIntEvent    (int index, BuyItemData data);
 
-    public event OnNormalStringEvent    OnCenterViewTitleEventHander;
+    public event OnNormalStringEvent    OnCenterViewTitleEventHandler;
     public event OnNormalVoidEvent      UpdateGameFactorEventHandler;
     public event OnNormalIntEvent       BuyItemEventHandler;
     public event OnNormalVoidEvent      CloseEventHandler;
@@ -153,9 +153,9 @@ public class LobbyShopUI : MonoBehaviour
     {
         ShopUIGroup.GM_ShopUI.SetActive(true);
 
-        if (OnCenterViewTitleEventHander != null)
+        if (OnCenterViewTitleEventHandler != null)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
         }
     }
 
@@ -163,9 +163,9 @@ public class LobbyShopUI : MonoBehaviour
     {
         ShopUIGroup.GM_ShopUI.SetActive(false);
 
-        if (OnCenterViewTitleEventHander != null)
+        if (OnCenterViewTitleEventHandler != null)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
         }
     }
 
@@ -183,9 +183,9 @@ public class LobbyShopUI : MonoBehaviour
         }
         else
         {
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Shop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Shop"));
             }
 
             ShopUIGroup.GM_ShopUI.SetActive(false);
@@ -208,9 +208,9 @@ public class LobbyShopUI : MonoBehaviour
 
             ShopUIGroup.GM_ShopUI.SetActive(false);
 
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
             }
 
             if (ShopUIGroup.CashShopData.ShopCenterUI != null)
@@ -239,9 +239,9 @@ public class LobbyShopUI : MonoBehaviour
         }
         else
         {
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
             }
 
             ShopUIGroup.CashShopUI.SetActive(false);
@@ -1000,9 +1000,9 @@ public class LobbyShopUI : MonoBehaviour
             InitCashShopTabGroup();
             ShopItemReset();
             
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
             }
 
         }
@@ -1011,9 +1011,9 @@ public class LobbyShopUI : MonoBehaviour
             InitShopTabGroup();
             ShopItemReset();
 
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
             }
         }
 

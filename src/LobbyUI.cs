@@ -5,7 +5,7 @@ using SharedData;
 
 /// <summary>
 /// The lobby's controller: the loading bar that LobbyScene drives, and the wiring of the lobby
-/// screens. InitalizeUI subscribes the screens' events, as GameScene does in a hole, and each
+/// screens. InitializeUI subscribes the screens' events, as GameScene does in a hole, and each
 /// handler switches GameManager.CurLobbyState and the screen on show.
 /// </summary>
 public class LobbyUI : MonoBehaviour
@@ -37,7 +37,7 @@ public class LobbyUI : MonoBehaviour
 
 	void Awake()
 	{
-		// The scene holds every screen hidden until InitalizeUI: their Awake and Start read the
+		// The scene holds every screen hidden until InitializeUI: their Awake and Start read the
 		// tables that LobbyScene loads first.
 		foreach (MonoBehaviour screen in new MonoBehaviour[] { StateUI, CharInfoUI, CourseUI, ShopUI, InvenUI, MessageBox, SubMessageBox, GoogleUI, SceneUI })
 		{
@@ -80,7 +80,7 @@ public class LobbyUI : MonoBehaviour
 	}
 	#endregion
 
-	public void InitalizeUI()
+	public void InitializeUI()
 	{
 		GameManager.Instance.CurGolftrixGameState = GameState.LobbyState;
 
@@ -96,12 +96,12 @@ public class LobbyUI : MonoBehaviour
 		StateUI.OnSceneChangeEventHandler += OnSceneChange;
 
 		CharInfoUI.OnSubMessageBoxOpen += OnCharSaveMessage;
-		CharInfoUI.OnCenterViewTitleEventHander += OnCenterViewTitle;
+		CharInfoUI.OnCenterViewTitleEventHandler += OnCenterViewTitle;
 		CharInfoUI.OnGenderEventHandler += OnGender;
 		CharInfoUI.OnPartsColorChangeEventHandler += OnPartsColorChange;
 		CharInfoUI.OnCharFromDummyCharEventHandler += OnCharSaved;
 
-		CourseUI.OnCenterViewTitleEventHander += OnCenterViewTitle;
+		CourseUI.OnCenterViewTitleEventHandler += OnCenterViewTitle;
 		CourseUI.OnCourseSelectEventHandler += OnCourseSelect;
 		CourseUI.OnQuickSlotEventHandler += OnQuickSlot;
 		CourseUI.OnRewardEventHandler += OnCourseReward;
@@ -109,7 +109,7 @@ public class LobbyUI : MonoBehaviour
 		CourseUI.CourseBuyMessageBoxOpenEventHandler += OnCourseBuyMessage;
 		CourseUI.OnStartGameSceneEventHandler += OnStartGameScene;
 
-		ShopUI.OnCenterViewTitleEventHander += OnCenterViewTitle;
+		ShopUI.OnCenterViewTitleEventHandler += OnCenterViewTitle;
 		ShopUI.BuyItemEventHandler += OnBuyItem;
 		ShopUI.UpdateGameFactorEventHandler += RefreshGameFactor;
 		ShopUI.CloseEventHandler += OnShopClose;
