@@ -1621,7 +1621,7 @@ public class LobbyCourseUI : MonoBehaviour
         // The recharge time per tee comes from this item description. If it is absent, the method
         // returns here, after the start event has fired and the panel is hidden, but before any
         // tee is spent.
-        GameItemDesc itemdesc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc(16384);
+        GameItemDesc itemdesc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((int)INVEN_ITEM_TYPE.TeeItem);
         if (null == itemdesc)
             return;
         

@@ -521,7 +521,7 @@ public class LobbySceneUI : MonoBehaviour
 			
 			if (timeStr.Equals(string.Empty))
 				timeStr = "0";
-			GameItemDesc gameItemDesc = GameManager.Instance.GameItemDescManager.GetItemDesc(16384);
+			GameItemDesc gameItemDesc = GameManager.Instance.GameItemDescManager.GetItemDesc((int)SharedData.INVEN_ITEM_TYPE.TeeItem);
 			if (gameItemDesc == null)
 				return;
 			
