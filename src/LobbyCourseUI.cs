@@ -393,8 +393,8 @@ public class LobbyCourseUI : MonoBehaviour
         // course points are read back.
         Singleton<GameManager>.Instance.Config.SetValue("Course = " + CourseNumber + "_Point", "0", false);
       
-        List<GameMapDescManager.StageData> stagezdata = Singleton<GameManager>.Instance.GameMapDescManager.GetCourseStageData(CourseNumber);
-        int stagecount = stagezdata.Count;
+        List<GameMapDescManager.StageData> stagedata = Singleton<GameManager>.Instance.GameMapDescManager.GetCourseStageData(CourseNumber);
+        int stagecount = stagedata.Count;
         int index = 0;
         //스테이지 가져오기
         for (int i = 0; i < stagecount + 4; i++)
@@ -402,7 +402,7 @@ public class LobbyCourseUI : MonoBehaviour
             GridMemberInfo info1 = CourseUIGroup.StageFactor.StageInfoList[i];
             if (info1.BtnIndex < 0)
                 continue;
-            GameMapDesc desc2 = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(stagezdata[index].mapdescID);
+            GameMapDesc desc2 = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(stagedata[index].mapdescID);
             PlayerData.CourseData.StageData stage = null;
             stage = Singleton<GameManager>.Instance.GamePlayerManager.GetStageData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, desc2.CourseNumber, desc2.StageNumber, Singleton<GameManager>.Instance.CurGameMode.ToString());
             FactorDataState(stage.State, info1,desc2);
@@ -584,7 +584,7 @@ public class LobbyCourseUI : MonoBehaviour
                 if(1== cdesc.NewCourseValue)
                 {
                     if(0 == newcourse)
-                        info.ClearSpr.gameObject.SetActive(!false);
+                        info.ClearSpr.gameObject.SetActive(true);
                     else
                         info.ClearSpr.gameObject.SetActive(false);
                 }
@@ -638,9 +638,9 @@ public class LobbyCourseUI : MonoBehaviour
             // least one real course besides the four blanks.
             if (4 < CourseUIGroup.CourseFactor.CourseInfoList.Count)
             {
-                CourseUIGroup.CourseFactor.Center.onLeftSpringEvent += OnShopLeftEvent;
-                CourseUIGroup.CourseFactor.Center.onRightSpringEvent += OnShopRightEvent;
-                CourseUIGroup.CourseFactor.Center.onAllSpringEvent += OnShopSideAllEvent;
+                CourseUIGroup.CourseFactor.Center.onLeftSpringEvent += OnCourseLeftEvent;
+                CourseUIGroup.CourseFactor.Center.onRightSpringEvent += OnCourseRightEvent;
+                CourseUIGroup.CourseFactor.Center.onAllSpringEvent += OnCourseSideAllEvent;
             }
 
             CourseUIGroup.CourseFactor.ScrollView.onDragStart += OnCourseDragStart;
@@ -652,37 +652,37 @@ public class LobbyCourseUI : MonoBehaviour
         }
 
 
-        GridMemberInfo fist = null;
+        GridMemberInfo centerinfo = null;
         // Course n sits at its episode-list position + 2. For example, the third course of the
         // episode is at index 4.
         if (0 == CourseNumber)
         {
-            fist = CourseUIGroup.CourseFactor.CourseInfoList[2];
+            centerinfo = CourseUIGroup.CourseFactor.CourseInfoList[2];
         }
         else
         {
             int val = episodelist.IndexOf(CourseNumber);
-            fist = CourseUIGroup.CourseFactor.CourseInfoList[val + 2];
+            centerinfo = CourseUIGroup.CourseFactor.CourseInfoList[val + 2];
         }
-        CourseUIGroup.CourseFactor.Center.CenterOn(fist.gameObject.transform);
+        CourseUIGroup.CourseFactor.Center.CenterOn(centerinfo.gameObject.transform);
 
         return true;
     }
     /// <summary>
-    /// True when the course after CurseNumber exists and the player's gold-grade count on
-    /// CurseNumber meets that course's GoldGradeCount. Outside NormalMode, the count is looked up
+    /// True when the course after courseNumber exists and the player's gold-grade count on
+    /// courseNumber meets that course's GoldGradeCount. Outside NormalMode, the count is looked up
     /// under the championship name instead of the mode name.
     /// </summary>
-    public bool NextCourseUnLockCheck(int CurseNumber)
+    public bool NextCourseUnLockCheck(int courseNumber)
     {
         GameMode Current = Singleton<GameManager>.Instance.CurGameMode;
         MapGrade ClearGrade = MapGrade.None;
         string ChampionShipName = Singleton<GameManager>.Instance.SelectChampionShipName;
         int gradecount = Singleton<GameManager>.Instance.GamePlayerManager.GetCurCourseGoldGradeCount(Singleton<GameManager>.Instance.GamePlayerChar.UserID,
                                                                                     Current == GameMode.NormalMode ? 
-                                                                                    Current.ToString() : ChampionShipName, CurseNumber);
+                                                                                    Current.ToString() : ChampionShipName, courseNumber);
 
-        GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(CurseNumber + 1);
+        GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(courseNumber + 1);
         if(null == desc)
         {
             // Returns false for the last course, which has no successor description.
@@ -697,7 +697,7 @@ public class LobbyCourseUI : MonoBehaviour
         return false;
     }
 
-    void OnShopLeftEvent()
+    void OnCourseLeftEvent()
     {
         // Four or fewer entries means the list holds only the blank padding, so there is nothing
         // to spring to.
@@ -707,7 +707,7 @@ public class LobbyCourseUI : MonoBehaviour
         }
         CourseUIGroup.CourseFactor.LeftButton = true;
     }
-    void OnShopRightEvent()
+    void OnCourseRightEvent()
     {
         if (CourseUIGroup.CourseFactor.CourseInfoList.Count <= 4)
         {
@@ -715,7 +715,7 @@ public class LobbyCourseUI : MonoBehaviour
         }
         CourseUIGroup.CourseFactor.RightButton = true;
     }
-    void OnShopSideAllEvent()
+    void OnCourseSideAllEvent()
     {
         if (CourseUIGroup.CourseFactor.CourseInfoList.Count <= 4)
         {
@@ -826,8 +826,8 @@ public class LobbyCourseUI : MonoBehaviour
         BlankSlotAdd(blank, CourseUIGroup.StageFactor.StageGrid.transform, 2, CourseUIGroup.StageFactor.StageInfoList);
 
 
-        List<GameMapDescManager.StageData> stagezdata = Singleton<GameManager>.Instance.GameMapDescManager.GetCourseStageData(courseid);
-        int count = stagezdata.Count;
+        List<GameMapDescManager.StageData> stagedata = Singleton<GameManager>.Instance.GameMapDescManager.GetCourseStageData(courseid);
+        int count = stagedata.Count;
 
 
         PlayerData.CourseData course = null;
@@ -849,7 +849,7 @@ public class LobbyCourseUI : MonoBehaviour
             group.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
             GridMemberInfo info = group.GetComponent<GridMemberInfo>();
-            GameMapDesc desc = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(stagezdata[i].mapdescID);
+            GameMapDesc desc = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(stagedata[i].mapdescID);
             // The name prefix is (index in the course's stage data), while the title shows
             // desc.StageNumber. StageCenterMove and OnSelectStage assume the two agree: hole n is
             // named "n-1.StageInfo".
@@ -972,11 +972,11 @@ public class LobbyCourseUI : MonoBehaviour
     /// -1. Trailing slots (last true) get -2 and a "Z_" name prefix so the grid sorts them after
     /// the numbered entries.
     /// </summary>
-    void BlankSlotAdd(GameObject temp,Transform parent,int Count,List<GridMemberInfo> list,bool last = false)
+    void BlankSlotAdd(GameObject prefab,Transform parent,int Count,List<GridMemberInfo> list,bool last = false)
     {
         for (int i = 0; i < Count; ++i)
         {
-            var blank = Instantiate(temp, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            var blank = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
             if(last)
             {
                 blank.name = "Z_" + blank.name;
@@ -1364,11 +1364,11 @@ public class LobbyCourseUI : MonoBehaviour
         string[] arrData = Name.Split('.');
         // The name prefix is (course number - 1), so 1 is added back.
         int course = Convert.ToInt32(arrData[0]) + 1;
-        PlayerData.CourseData tempdate = null;
-        tempdate = Singleton<GameManager>.Instance.GamePlayerManager.GetCourseData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, Singleton<GameManager>.Instance.CurGameMode.ToString(), course);
-        if (null != tempdate)
+        PlayerData.CourseData coursedata = null;
+        coursedata = Singleton<GameManager>.Instance.GamePlayerManager.GetCourseData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, Singleton<GameManager>.Instance.CurGameMode.ToString(), course);
+        if (null != coursedata)
         {
-            if(CourseState.Close == tempdate.CourseState)
+            if(CourseState.Close == coursedata.CourseState)
             {
                 GameMapCourseDesc desc1 = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(course);
                 if(null != CourseBuyMessageBoxOpenEventHandler)
@@ -1391,7 +1391,7 @@ public class LobbyCourseUI : MonoBehaviour
             StageNumber = 1;
         }
         CourseNumber = course;
-        GameMapDesc midesc = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(CourseNumber, StageNumber);
+        GameMapDesc mapdesc = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(CourseNumber, StageNumber);
         GridMemberInfo temp = CourseUIGroup.CourseFactor.CourseInfoList.Find(delegate (GridMemberInfo data)
                                                                             {
                                                                                 return data.name.Equals(CourseNumber - 1 + ".CourseInfo");
@@ -1402,7 +1402,7 @@ public class LobbyCourseUI : MonoBehaviour
             CourseUIGroup.CourseFactor.Center.CenterOn(temp.transform, true);
         }
 
-        StageCenterMove(midesc);
+        StageCenterMove(mapdesc);
         return;
     }
 

@@ -299,12 +299,12 @@ public class LobbyShopUI : MonoBehaviour
         {
             GameObject Blank = Resources.Load("Prefab/UI/UIComponent/BlankSmallCommontInfo") as GameObject;
             BlankSlotAdd(Blank, ShopUIGroup.ShopData.GMShopTabGrid.transform, 2, ShopUIGroup.ShopData.GMShopItemList);
-            foreach ( INVEN_ITEM_TYPE temp in shopdesc.ItemList )
+            foreach ( INVEN_ITEM_TYPE itemtype in shopdesc.ItemList )
             {
                 // An item type of 0 is skipped, so it never takes a slot.
-                if ((int)temp == 0) continue;
+                if ((int)itemtype == 0) continue;
 
-                CreateItemData( resource, (int)temp, OnBuyItem, 
+                CreateItemData( resource, (int)itemtype, OnBuyItem, 
                                 ShopUIGroup.ShopData.GMShopTabGrid.transform, 
                                 ShopUIGroup.ShopData.GMShopItemList );
             }
@@ -341,11 +341,11 @@ public class LobbyShopUI : MonoBehaviour
     /// Leading blanks get BtnIndex -1 and trailing ones -2, which the drag-finish handlers use to
     /// snap back.
     /// </summary>
-    private void BlankSlotAdd(GameObject temp, Transform parent, int Count, List<QuickButtonInfo> list, bool last = false)
+    private void BlankSlotAdd(GameObject prefab, Transform parent, int Count, List<QuickButtonInfo> list, bool last = false)
     {
         for (int i = 0; i < Count; i++)
         {
-            GameObject node = Instantiate(temp, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+            GameObject node = Instantiate(prefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
             if(last == true)
                 node.name = "Z_" + node.name;
             node.transform.parent = parent;
@@ -425,11 +425,11 @@ public class LobbyShopUI : MonoBehaviour
         {
             GameObject Blank = Resources.Load("Prefab/UI/UIComponent/BlankSmallCommontInfo") as GameObject;
             BlankSlotAdd(Blank, ShopUIGroup.CashShopData.CashShopTabGrid.transform, 2, ShopUIGroup.CashShopData.CashShopItemList);
-            foreach ( INVEN_ITEM_TYPE temp in shopdesc.ItemList )
+            foreach ( INVEN_ITEM_TYPE itemtype in shopdesc.ItemList )
             {
-                if ((int)temp == 0) continue;
+                if ((int)itemtype == 0) continue;
 
-                CreateItemData( resource, (int)temp, OnBuyItem, 
+                CreateItemData( resource, (int)itemtype, OnBuyItem, 
                                 ShopUIGroup.CashShopData.CashShopTabGrid.transform, 
                                 ShopUIGroup.CashShopData.CashShopItemList, true );
             }
