@@ -339,9 +339,9 @@ public class LobbySceneUI : MonoBehaviour
 	
 				// Minutes and seconds of what is left, e.g. 125 s becomes "02:05". Minutes are not
 				// capped at 99.
-				int temp = (int)time/60;
-				int left = (int)time%60;
-				timeStr = string.Format("{0:00}:{1:00}", temp, left);
+				int minutes = (int)time/60;
+				int seconds = (int)time%60;
+				timeStr = string.Format("{0:00}:{1:00}", minutes, seconds);
 				
 				if (LobbySceneGroup.GetFreeTime.gameObject.activeSelf == false)
 					LobbySceneGroup.GetFreeTime.gameObject.SetActive(true);
@@ -529,9 +529,9 @@ public class LobbySceneUI : MonoBehaviour
 			// and 700 s left it shows 01:40.
 			time %= gameItemDesc.RechargeTime;
 			
-			int temp = (int)time/60;
-			int left = (int)time%60;
-			timeStr = string.Format( "{0:00}:{1:00}", temp, left );
+			int minutes = (int)time/60;
+			int seconds = (int)time%60;
+			timeStr = string.Format( "{0:00}:{1:00}", minutes, seconds );
 			UIHelper.SetLabelText(LobbySceneGroup.RemainTime, timeStr);
 			
 			// Each whole RechargeTime still ahead is one heart still missing, plus the one now
@@ -614,7 +614,7 @@ public class LobbySceneUI : MonoBehaviour
 
 		// A positive value means Exp is still short of this level's threshold, so the animation
 		// stops inside this level. Zero or less means it passes through the level.
-		var okayToLevelUp = userExptableDesc.NextLevelExp - GameManager.Instance.UserPlayerData.Exp;
+		var expToNextLevel = userExptableDesc.NextLevelExp - GameManager.Instance.UserPlayerData.Exp;
 
 		if (level != 1)
 		{
@@ -622,7 +622,7 @@ public class LobbySceneUI : MonoBehaviour
 
 			if (prevLvInfo != null)
 			{
-				if (okayToLevelUp > 0)
+				if (expToNextLevel > 0)
 				{
 					currentExp -= prevLvInfo.NextLevelExp;
 				}
@@ -635,7 +635,7 @@ public class LobbySceneUI : MonoBehaviour
 		else
 		{
 			//1레벨인데 다음 레벨에 도달 한 경우
-			if (okayToLevelUp < 0)
+			if (expToNextLevel < 0)
 			{
 				currentExp = (userExptableDesc.NextLevelExp - ((prevLvInfo == null) ? 0 : prevLvInfo.NextLevelExp));
 			}
@@ -649,16 +649,16 @@ public class LobbySceneUI : MonoBehaviour
 		currentExp -= pastCheck;
 
 		float totalTime = currentExp / 1.0f; //획득 시간
-		float MyValue = 0f;
+		float animatedExp = 0f;
 
 		// Progress grows with accumulated time, so the bar spans one level in about one second.
 		// With currentExp 200, 0.5 s gives 100.
-		MyValue += totalTime * (LevelDirectionTime += Time.deltaTime);
+		animatedExp += totalTime * (LevelDirectionTime += Time.deltaTime);
 
-		if (okayToLevelUp > 0 && MyValue >= currentExp)
-			MyValue = currentExp;
+		if (expToNextLevel > 0 && animatedExp >= currentExp)
+			animatedExp = currentExp;
 		
-		result = (pastCheck + MyValue) / remainExp;
+		result = (pastCheck + animatedExp) / remainExp;
 
 		if (result >= 1.0f)
 		{
@@ -678,7 +678,7 @@ public class LobbySceneUI : MonoBehaviour
 
 		// The animation ends only when the final level reaches current Exp. PastLevel and PastExp
 		// go back to zero, which marks nothing pending.
-		if (okayToLevelUp > 0 && currentExp == MyValue)
+		if (expToNextLevel > 0 && currentExp == animatedExp)
 		{
 			LevelDirectionTime = 0f;
 			LevelDirection = false;
@@ -716,15 +716,15 @@ public class LobbySceneUI : MonoBehaviour
 			return;
 		}
 
-		var okayToPurchaseCristal = GameManager.Instance.UserPlayerData.Cristal - GameManager.Instance.PastCoin;
-		float totalTime = okayToPurchaseCristal / 1.0f; //획득 시간
+		var cristalDifference = GameManager.Instance.UserPlayerData.Cristal - GameManager.Instance.PastCoin;
+		float totalTime = cristalDifference / 1.0f; //획득 시간
 		// The cast truncates, so small differences can add zero for the first frames until
 		// CoinDirectionTime grows.
 		GameManager.Instance.PastCoin += (long)(totalTime * (CoinDirectionTime += Time.deltaTime));
 		
 		// This clamps to the target from either direction, which ends the animation without
 		// overshooting on the last frame.
-		if ((okayToPurchaseCristal < 0 && GameManager.Instance.PastCoin <= GameManager.Instance.UserPlayerData.Cristal) || (okayToPurchaseCristal > 0 && GameManager.Instance.PastCoin >= GameManager.Instance.UserPlayerData.Cristal))
+		if ((cristalDifference < 0 && GameManager.Instance.PastCoin <= GameManager.Instance.UserPlayerData.Cristal) || (cristalDifference > 0 && GameManager.Instance.PastCoin >= GameManager.Instance.UserPlayerData.Cristal))
 		{
 			GameManager.Instance.PastCoin = GameManager.Instance.UserPlayerData.Cristal;
 			CoinDirectionTime = 0f;
@@ -762,11 +762,11 @@ public class LobbySceneUI : MonoBehaviour
 			return;
 		}
 
-		var okayToPurchasePoint = GameManager.Instance.UserPlayerData.Gold - GameManager.Instance.PastPoint;
-		float totalTime = okayToPurchasePoint / 1.0f; //획득 시간
+		var pointDifference = GameManager.Instance.UserPlayerData.Gold - GameManager.Instance.PastPoint;
+		float totalTime = pointDifference / 1.0f; //획득 시간
 		GameManager.Instance.PastPoint += (long)(totalTime * (PointDirectionTime += Time.deltaTime));
 		
-		if ((okayToPurchasePoint < 0 && GameManager.Instance.PastPoint <= GameManager.Instance.UserPlayerData.Gold) || (okayToPurchasePoint > 0 && GameManager.Instance.PastPoint >= GameManager.Instance.UserPlayerData.Gold))
+		if ((pointDifference < 0 && GameManager.Instance.PastPoint <= GameManager.Instance.UserPlayerData.Gold) || (pointDifference > 0 && GameManager.Instance.PastPoint >= GameManager.Instance.UserPlayerData.Gold))
 		{
 			GameManager.Instance.PastPoint = GameManager.Instance.UserPlayerData.Gold;
 			PointDirectionTime = 0f;
@@ -832,7 +832,7 @@ public class LobbySceneUI : MonoBehaviour
 		if (OnSceneChangeEventHandler != null)
 			OnSceneChangeEventHandler(SceneState);
 	}
-	public void ChangSceneToggle(SharedData.LobbyState state)
+	public void ChangeSceneToggle(SharedData.LobbyState state)
 	{
 	}
 	
