@@ -280,9 +280,9 @@ public class LobbyCharInfoUI : MonoBehaviour
 
 	void ColorDragFinish()
 	{
-		SharedData.DragViewData temp = CharInfoGroups.LobbyTabDecal;
+		SharedData.DragViewData dragdata = CharInfoGroups.LobbyTabDecal;
 
-		BoxCollider col = temp.DragView.GetComponent<BoxCollider>();
+		BoxCollider col = dragdata.DragView.GetComponent<BoxCollider>();
 		col.enabled = false;
 
 		foreach (QuickButtonInfo info in CharInfoGroups.LobbyTabDecal.ColorList)
@@ -294,8 +294,8 @@ public class LobbyCharInfoUI : MonoBehaviour
 		
 		// The sizes saved by InitColliderData are restored here, so InitColliderData must run
 		// before the first drag.
-		temp.Collider.size = temp.ColliderOrgSize;
-		temp.Collider.center = temp.ColliderOrgCenter;
+		dragdata.Collider.size = dragdata.ColliderOrgSize;
+		dragdata.Collider.center = dragdata.ColliderOrgCenter;
 	}
 	
 	public void PartsDecalList()
@@ -374,18 +374,18 @@ public class LobbyCharInfoUI : MonoBehaviour
 	{
 		// Clicks are matched to a slot by button object; a click on an object not in ColorList is
 		// ignored.
-		QuickButtonInfo temp = CharInfoGroups.LobbyTabDecal.ColorList.Find (data => data.Btn.gameObject == obj);
+		QuickButtonInfo slot = CharInfoGroups.LobbyTabDecal.ColorList.Find (data => data.Btn.gameObject == obj);
 
-		if(temp != null)
+		if(slot != null)
 		{
-			SelectColor = temp.BtnIndex;
+			SelectColor = slot.BtnIndex;
 			
 			// Only the first entry for the current gender and part is updated; with no matching
 			// entry the color is still reported through the event but not kept for saving.
 			DummyCharPartsColorData data = CharInfoGroups.LobbyTabDecal.DummyPartsColorList.Find(
-				delegate(DummyCharPartsColorData temp1)
+				delegate(DummyCharPartsColorData entry)
 				{
-					return ((temp1.gender == SelectGender)&&(temp1.parts == SelectParts));
+					return ((entry.gender == SelectGender)&&(entry.parts == SelectParts));
 				}
 			);
 			
@@ -430,10 +430,10 @@ public class LobbyCharInfoUI : MonoBehaviour
 
 		// Toggle names are expected as "prefix.PartName", with the part after the first dot
 		// matching a PartsName member exactly; otherwise the index or Enum.Parse throws.
-		string[] temp = objname.Split('.');
+		string[] nameparts = objname.Split('.');
 
 
-		SelectParts = (PartsName)System.Enum.Parse(typeof(PartsName),temp[1]);
+		SelectParts = (PartsName)System.Enum.Parse(typeof(PartsName),nameparts[1]);
 		
 		PartsDecalList();
 
@@ -471,9 +471,9 @@ public class LobbyCharInfoUI : MonoBehaviour
 		PartsName partsname = (PartsName)System.Enum.Parse(typeof(PartsName),parts);
 		
 		DummyCharPartsColorData data = CharInfoGroups.LobbyTabDecal.DummyPartsColorList.Find(
-			delegate(DummyCharPartsColorData temp)
+			delegate(DummyCharPartsColorData entry)
 			{
-				return ((temp.gender == gender)&&(temp.parts == partsname));
+				return ((entry.gender == gender)&&(entry.parts == partsname));
 			}
 		);
 

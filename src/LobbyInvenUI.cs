@@ -116,14 +116,14 @@ public class LobbyInvenUI : MonoBehaviour
             return;
         }
         
-        GameInvenSlotDesc SltData = Singleton<GameManager>.Instance.GameInvenSlotManager.GetItemDesc( InvenUIGroup.InvenData.CurrentInvenSlot() );
+        GameInvenSlotDesc slotdesc = Singleton<GameManager>.Instance.GameInvenSlotManager.GetItemDesc( InvenUIGroup.InvenData.CurrentInvenSlot() );
         
 		GameObject resource = Resources.Load("Prefab/UI/UIComponent/InvenItem" ) as GameObject;
 		
         // Unparents the old grid children without destroying them before the slot's item list is
         // built.
-        InvenUIGroup.InvenData.InvenTabGrid.transform.DetachChildren();;
-        foreach( SharedData.INVEN_ITEM_TYPE slot in SltData.ItemList )
+        InvenUIGroup.InvenData.InvenTabGrid.transform.DetachChildren();
+        foreach( SharedData.INVEN_ITEM_TYPE slot in slotdesc.ItemList )
         {
             CreateItemData( resource, (int)slot, new UiButtonHandlerWithSender(OnSelectItem), 
                             InvenUIGroup.InvenData.InvenTabGrid.transform, InvenUIGroup.InvenData.InvenItemList);
@@ -175,33 +175,33 @@ public class LobbyInvenUI : MonoBehaviour
     
     public void InvenSlotRefresh()
     {
-        foreach( QuickButtonInfo btnBack in InvenUIGroup.InvenData.InvenItemList )
+        foreach( QuickButtonInfo itembutton in InvenUIGroup.InvenData.InvenItemList )
         {
             SharedData.InvenData InvenDataInfo;
-            GameItemDesc table = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc( btnBack.BtnIndex );
+            GameItemDesc table = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc( itembutton.BtnIndex );
 		    Singleton<GameManager>.Instance.GameInvenManager.FindInventoryData( table.InvenGroupType, table.ItemType, out InvenDataInfo );
 		    
             // A count of -1 or 0 shows "-"; only a count of exactly 0 is dimmed to 0.7 alpha
             // below.
             if( InvenDataInfo.itemcount == -1 || InvenDataInfo.itemcount == 0 )
             {
-                UIHelper.SetLabelText( btnBack.Label, "-" );
+                UIHelper.SetLabelText( itembutton.Label, "-" );
             }
             else
             {
-                UIHelper.SetLabelText( btnBack.Label, "x"+InvenDataInfo.itemcount );
+                UIHelper.SetLabelText( itembutton.Label, "x"+InvenDataInfo.itemcount );
             }
             
             if( InvenDataInfo.itemcount == 0 )
             {
-                btnBack.Btn.target.alpha = 0.7f;
+                itembutton.Btn.target.alpha = 0.7f;
             }
             else
             {
-                btnBack.Btn.target.alpha = 1f;
+                itembutton.Btn.target.alpha = 1f;
             }
             
-            btnBack.Btn.enabled = true;
+            itembutton.Btn.enabled = true;
         }
         
         // After a refresh no item is selected, so the detail panel is cleared.
@@ -269,12 +269,12 @@ public class LobbyInvenUI : MonoBehaviour
         string strItemName  = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(table.ItemName);
         UIHelper.SetLabelText( InvenUIGroup.InvenData.ItemName, strItemName );
         
-        string s1 = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Item_Description");
+        string heading = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Item_Description");
         string strItemComment = string.Empty;
         strItemComment = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(table.Description);
         // The localized "Item_Description" heading goes above the item's text, with a blank line
         // between them.
-        UIHelper.SetLabelText( InvenUIGroup.InvenData.ItemComment, s1 + "\n\n" + strItemComment );
+        UIHelper.SetLabelText( InvenUIGroup.InvenData.ItemComment, heading + "\n\n" + strItemComment );
     }
     
     public void OnSelectTab(GameObject obj)
