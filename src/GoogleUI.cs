@@ -30,8 +30,8 @@ public class GoogleUI : MonoBehaviour {
 		UIHelper.RegisterUIButtonHandler( GoogleGroup.LeaderBoardButton, gameObject, OnLeaderBoardEvent, UIButtonMessage.Trigger.OnRelease);
 		UIHelper.RegisterUIButtonHandler( GoogleGroup.Close, gameObject, OnCloseEvent, UIButtonMessage.Trigger.OnRelease);
 
-		string temp = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Close");
-		UIHelper.SetLabelText( GoogleGroup.CloseName, temp );
+		string closeText = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Close");
+		UIHelper.SetLabelText( GoogleGroup.CloseName, closeText );
 	}
 
 	public void	GoogleUIShow( bool show = false)

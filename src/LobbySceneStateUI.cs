@@ -165,10 +165,10 @@ public class LobbySceneStateUI : MonoBehaviour
 			else
 			{
 				// 다음퀘스트로 넘어가기..다음퀘스트가 완료가 아니라면 플래그 설정하고...
-				string NextQuestDate = Singleton<GameManager>.Instance.Config.GetValueString("[LOBBY_QUEST_" + count + "_CLEAR_FLAG]" );
+				string clearFlag = Singleton<GameManager>.Instance.Config.GetValueString("[LOBBY_QUEST_" + count + "_CLEAR_FLAG]" );
 				// A flag of "ALL_CLEAR" on this row is set back to "ING" so the row counts as
 				// active again for the next quest.
-				if( NextQuestDate.Equals("ALL_CLEAR") ) 
+				if( clearFlag.Equals("ALL_CLEAR") ) 
                     Singleton<GameManager>.Instance.Config.SetValue("[LOBBY_QUEST_" + count + "_CLEAR_FLAG]", "ING", true);
                 
                 //리스트에서 지금 완료된 퀘스트를 다음퀘스트로 교체해준다.
