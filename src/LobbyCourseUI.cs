@@ -217,7 +217,7 @@ public class LobbyCourseUI : MonoBehaviour
         {
             bool First = false;
             GameObject blank = null;
-            UnityEngine.Object temp = null;
+            UnityEngine.Object prefab = null;
             // A list that is not empty means the entries already exist. They are reused by index,
             // no new handlers are registered, and only the leading lock slot is refreshed.
             if (CourseUIGroup.ModeFactor.ModeInfoList.Count != 0)
@@ -227,7 +227,7 @@ public class LobbyCourseUI : MonoBehaviour
             }
             else
             {
-                temp = Resources.Load("Prefab/UI/UIComponent/ModeInfo");
+                prefab = Resources.Load("Prefab/UI/UIComponent/ModeInfo");
                 // The grid is emptied before the two leading blanks are added, so the child order
                 // matches the list order.
                 CourseUIGroup.ModeFactor.ModeGrid.transform.DetachChildren();
@@ -243,7 +243,7 @@ public class LobbyCourseUI : MonoBehaviour
                 //처음 했을때
                 if (!First)
                 {
-                    group = Instantiate(temp, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                    group = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
                     group.transform.parent = CourseUIGroup.ModeFactor.ModeGrid.transform;
                     group.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                 }
@@ -355,8 +355,8 @@ public class LobbyCourseUI : MonoBehaviour
             StageNumber = 1;
         CourseUIGroup.CourseUIShow(true);
         
-        GameMapDesc temp = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(CourseNumber, StageNumber);
-        CourseCenterMove(temp);
+        GameMapDesc stagedesc = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(CourseNumber, StageNumber);
+        CourseCenterMove(stagedesc);
 
         List<int> episodelist = Singleton<GameManager>.Instance.GameMapDescManager.GetEpisodeCourseList(SelectEpisodeNumber);
         GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(episodelist[0]);
@@ -496,7 +496,7 @@ public class LobbyCourseUI : MonoBehaviour
 
         bool First = false;
         GameObject blank = null;
-        UnityEngine.Object temp = null;
+        UnityEngine.Object prefab = null;
         if (CourseUIGroup.CourseFactor.CourseInfoList.Count != 0)
         {
             BlankRefresh(CourseUIGroup.CourseFactor.CourseInfoList, true);
@@ -504,7 +504,7 @@ public class LobbyCourseUI : MonoBehaviour
         }
         else
         {
-            temp = Resources.Load("Prefab/UI/UIComponent/CourseInfo");
+            prefab = Resources.Load("Prefab/UI/UIComponent/CourseInfo");
             CourseUIGroup.CourseFactor.CourseGrid.transform.DetachChildren();
             blank = Resources.Load("Prefab/UI/UIComponent/BlankCourseInfo") as GameObject;
             BlankSlotAdd(blank, CourseUIGroup.CourseFactor.CourseGrid.transform, 2, CourseUIGroup.CourseFactor.CourseInfoList);
@@ -529,7 +529,7 @@ public class LobbyCourseUI : MonoBehaviour
             //처음 했을때
             if (!First)
             {
-                group = Instantiate(temp, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                group = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
                 group.transform.parent = CourseUIGroup.CourseFactor.CourseGrid.transform;
                 group.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             }
@@ -568,14 +568,14 @@ public class LobbyCourseUI : MonoBehaviour
                 {
                     if (NextCourseUnLockCheck(desc.CourseNumber))
                     {
-                        int Tmpnextcourse = desc.CourseNumber + 1;
-                        PlayerData.CourseData TmpCourse = null;
-                        TmpCourse = Singleton<GameManager>.Instance.GamePlayerManager.GetCourseData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, Singleton<GameManager>.Instance.CurGameMode.ToString(), Tmpnextcourse);
+                        int nextcourse = desc.CourseNumber + 1;
+                        PlayerData.CourseData nextcoursedata = null;
+                        nextcoursedata = Singleton<GameManager>.Instance.GamePlayerManager.GetCourseData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, Singleton<GameManager>.Instance.CurGameMode.ToString(), nextcourse);
 
-                        if (null != TmpCourse && CourseState.Close == TmpCourse.CourseState)
+                        if (null != nextcoursedata && CourseState.Close == nextcoursedata.CourseState)
                         {
-                            TmpCourse.CourseState = CourseState.Open;
-                            Singleton<GameManager>.Instance.Config.SetValue("Course = " + Tmpnextcourse, CourseState.Open, false);
+                            nextcoursedata.CourseState = CourseState.Open;
+                            Singleton<GameManager>.Instance.Config.SetValue("Course = " + nextcourse, CourseState.Open, false);
                         }
                     }
                     newcourse = 1;
@@ -820,7 +820,7 @@ public class LobbyCourseUI : MonoBehaviour
         // handlers added below are not stacked onto the old ones.
         StageListClear();
 
-        UnityEngine.Object temp = Resources.Load("Prefab/UI/UIComponent/StageInfo");
+        UnityEngine.Object prefab = Resources.Load("Prefab/UI/UIComponent/StageInfo");
         CourseUIGroup.StageFactor.StageGrid.transform.DetachChildren();
         GameObject blank = Resources.Load("Prefab/UI/UIComponent/BlankCourseInfo") as GameObject;
         BlankSlotAdd(blank, CourseUIGroup.StageFactor.StageGrid.transform, 2, CourseUIGroup.StageFactor.StageInfoList);
@@ -844,7 +844,7 @@ public class LobbyCourseUI : MonoBehaviour
 
         for (int i = 0; i < count; i++)
         {
-            GameObject group = Instantiate(temp, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            GameObject group = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
             group.transform.parent = CourseUIGroup.StageFactor.StageGrid.transform;
             group.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
@@ -1226,8 +1226,8 @@ public class LobbyCourseUI : MonoBehaviour
         {
             if (CourseUIGroup.CourseFactor.LeftButton)
             {
-                GridMemberInfo temp = CourseUIGroup.CourseFactor.CourseInfoList[2];
-                CourseUIGroup.CourseFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.CourseFactor.CourseInfoList[2];
+                CourseUIGroup.CourseFactor.Center.CenterOn(target.gameObject.transform);
             }
             if (CourseUIGroup.CourseFactor.RightButton)
             {
@@ -1235,8 +1235,8 @@ public class LobbyCourseUI : MonoBehaviour
                 // This uses the active count because hidden entries from a longer episode remain
                 // in the list. For example, with 3 courses and 4 blanks active, 7 - 3 = 4 is the
                 // last real course.
-                GridMemberInfo temp = CourseUIGroup.CourseFactor.CourseInfoList[Count - 3];
-                CourseUIGroup.CourseFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.CourseFactor.CourseInfoList[Count - 3];
+                CourseUIGroup.CourseFactor.Center.CenterOn(target.gameObject.transform);
             }
 
             CourseUIGroup.CourseFactor.LeftButton = false;
@@ -1244,15 +1244,15 @@ public class LobbyCourseUI : MonoBehaviour
         }
         else
         {
-            GridMemberInfo temp = CourseUIGroup.CourseFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
+            GridMemberInfo centered = CourseUIGroup.CourseFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
             // If a blank slot ended up centred, the view jumps back to the nearest real entry: the
             // first for a leading blank, the last for a trailing one.
-            if (-1 == temp.BtnIndex)
+            if (-1 == centered.BtnIndex)
             {
                 GridMemberInfo centerobj = CourseUIGroup.CourseFactor.CourseInfoList[2];
                 CourseUIGroup.CourseFactor.Center.CenterOn(centerobj.gameObject.transform);
             }
-            if (-2 == temp.BtnIndex)
+            if (-2 == centered.BtnIndex)
             {
                 int Count = ActiveCourseListCount();
                 GridMemberInfo centerobj = CourseUIGroup.CourseFactor.CourseInfoList[Count - 3];
@@ -1296,14 +1296,14 @@ public class LobbyCourseUI : MonoBehaviour
         {
             if (CourseUIGroup.ModeFactor.LeftButton)
             {
-                GridMemberInfo temp = CourseUIGroup.ModeFactor.ModeInfoList[2];
-                CourseUIGroup.ModeFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.ModeFactor.ModeInfoList[2];
+                CourseUIGroup.ModeFactor.Center.CenterOn(target.gameObject.transform);
             }
             if (CourseUIGroup.ModeFactor.RightButton)
             {
                 int Count = ActiveModeListCount();
-                GridMemberInfo temp = CourseUIGroup.ModeFactor.ModeInfoList[Count - 3];
-                CourseUIGroup.ModeFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.ModeFactor.ModeInfoList[Count - 3];
+                CourseUIGroup.ModeFactor.Center.CenterOn(target.gameObject.transform);
             }
 
             CourseUIGroup.ModeFactor.LeftButton = false;
@@ -1311,13 +1311,13 @@ public class LobbyCourseUI : MonoBehaviour
         }
         else
         {
-            GridMemberInfo temp = CourseUIGroup.ModeFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
-            if (-1 == temp.BtnIndex)
+            GridMemberInfo centered = CourseUIGroup.ModeFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
+            if (-1 == centered.BtnIndex)
             {
                 GridMemberInfo centerobj = CourseUIGroup.ModeFactor.ModeInfoList[2];
                 CourseUIGroup.ModeFactor.Center.CenterOn(centerobj.gameObject.transform);
             }
-            if (-2 == temp.BtnIndex)
+            if (-2 == centered.BtnIndex)
             {
                 int Count = ActiveModeListCount();
                 GridMemberInfo centerobj = CourseUIGroup.ModeFactor.ModeInfoList[Count - 3];
@@ -1392,14 +1392,14 @@ public class LobbyCourseUI : MonoBehaviour
         }
         CourseNumber = course;
         GameMapDesc mapdesc = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(CourseNumber, StageNumber);
-        GridMemberInfo temp = CourseUIGroup.CourseFactor.CourseInfoList.Find(delegate (GridMemberInfo data)
+        GridMemberInfo entry = CourseUIGroup.CourseFactor.CourseInfoList.Find(delegate (GridMemberInfo data)
                                                                             {
                                                                                 return data.name.Equals(CourseNumber - 1 + ".CourseInfo");
                                                                             });
 
-        if(null != temp)
+        if(null != entry)
         {
-            CourseUIGroup.CourseFactor.Center.CenterOn(temp.transform, true);
+            CourseUIGroup.CourseFactor.Center.CenterOn(entry.transform, true);
         }
 
         StageCenterMove(mapdesc);
@@ -1416,14 +1416,14 @@ public class LobbyCourseUI : MonoBehaviour
             return;
         CourseNumber = desc.CourseNumber;
 
-        GridMemberInfo temp = CourseUIGroup.CourseFactor.CourseInfoList.Find(delegate (GridMemberInfo data)
+        GridMemberInfo entry = CourseUIGroup.CourseFactor.CourseInfoList.Find(delegate (GridMemberInfo data)
                                                                                 {
                                                                                     return data.name.Equals(CourseNumber - 1 + ".CourseInfo");
                                                                                 });
 
-        if (null != temp)
+        if (null != entry)
         {
-            CourseUIGroup.CourseFactor.Center.CenterOn(temp.transform);
+            CourseUIGroup.CourseFactor.Center.CenterOn(entry.transform);
         }
     }
     /// <summary>
@@ -1446,14 +1446,14 @@ public class LobbyCourseUI : MonoBehaviour
 
         int stagenumber = desc.StageNumber;
 
-        GridMemberInfo temp = CourseUIGroup.StageFactor.StageInfoList.Find(delegate (GridMemberInfo data)
+        GridMemberInfo entry = CourseUIGroup.StageFactor.StageInfoList.Find(delegate (GridMemberInfo data)
                                                                                 {
                                                                                     return data.name.Equals(stagenumber - 1 + ".StageInfo" );
                                                                                 });
 
-        if(null != temp)
+        if(null != entry)
         {
-            CourseUIGroup.StageFactor.Center.CenterOn(temp.transform, true);
+            CourseUIGroup.StageFactor.Center.CenterOn(entry.transform, true);
         }
     }
     void OnStageDragStart()
@@ -1483,15 +1483,15 @@ public class LobbyCourseUI : MonoBehaviour
         {
             if (CourseUIGroup.StageFactor.LeftButton)
             {
-                GridMemberInfo temp = CourseUIGroup.StageFactor.StageInfoList[2];
-                CourseUIGroup.StageFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.StageFactor.StageInfoList[2];
+                CourseUIGroup.StageFactor.Center.CenterOn(target.gameObject.transform);
             }
             if (CourseUIGroup.StageFactor.RightButton)
             {
                 // The stage list is rebuilt per course with no hidden entries, so Count - 3 is
                 // always the last real hole.
-                GridMemberInfo temp = CourseUIGroup.StageFactor.StageInfoList[CourseUIGroup.StageFactor.StageInfoList.Count - 3];
-                CourseUIGroup.StageFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.StageFactor.StageInfoList[CourseUIGroup.StageFactor.StageInfoList.Count - 3];
+                CourseUIGroup.StageFactor.Center.CenterOn(target.gameObject.transform);
             }
 
             CourseUIGroup.StageFactor.LeftButton = false;
@@ -1499,13 +1499,13 @@ public class LobbyCourseUI : MonoBehaviour
         }
         else
         {
-            GridMemberInfo temp = CourseUIGroup.StageFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
-            if (-1 == temp.BtnIndex)
+            GridMemberInfo centered = CourseUIGroup.StageFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
+            if (-1 == centered.BtnIndex)
             {
                 GridMemberInfo centerobj = CourseUIGroup.StageFactor.StageInfoList[2];
                 CourseUIGroup.StageFactor.Center.CenterOn(centerobj.gameObject.transform);
             }
-            if (-2 == temp.BtnIndex)
+            if (-2 == centered.BtnIndex)
             {
                 GridMemberInfo centerobj = CourseUIGroup.StageFactor.StageInfoList[CourseUIGroup.StageFactor.StageInfoList.Count - 3];
                 CourseUIGroup.StageFactor.Center.CenterOn(centerobj.gameObject.transform);
@@ -1527,17 +1527,17 @@ public class LobbyCourseUI : MonoBehaviour
         string[] arrData = Name.Split('.');
         int stage = Convert.ToInt32(arrData[0]) + 1;
         StageNumber = stage;
-        GridMemberInfo temp = CourseUIGroup.StageFactor.StageInfoList.Find(delegate (GridMemberInfo data)
+        GridMemberInfo entry = CourseUIGroup.StageFactor.StageInfoList.Find(delegate (GridMemberInfo data)
                                                                             {
                                                                                 return data.name.Equals(StageNumber - 1 + ".StageInfo");
                                                                             });
-        if(null != temp)
+        if(null != entry)
         {
-            if (temp.CloseObject.gameObject.activeSelf)
+            if (entry.CloseObject.gameObject.activeSelf)
             {
                 return;
             }
-            CourseUIGroup.StageFactor.Center.CenterOn(temp.transform, true);
+            CourseUIGroup.StageFactor.Center.CenterOn(entry.transform, true);
         }
 
         if (null != OnQuickSlotEventHandler)
