@@ -842,7 +842,7 @@ public class LobbyShopUI : MonoBehaviour
     }
     //--------------------------------------------------------------------------
     // UI부분이니 클래스에서 분리 ㅇㅇ
-    private void BuyButtonEnable(UIImageButton btn, UILabel Str, bool enable = false)
+    private void BuyButtonEnable(UIImageButton btn, UILabel label, bool enable = false)
     {
         if (Singleton<GameManager>.Instance.GameLocalTextManager == null) return;
 
@@ -852,7 +852,7 @@ public class LobbyShopUI : MonoBehaviour
         // second when disabled); the button's own enabled state is not touched here.
         sampleText = ( enable == true ) ? "[e4ff00]" + sampleText : "[878787]" + sampleText;
 
-        UIHelper.SetLabelText( Str, sampleText );
+        UIHelper.SetLabelText( label, sampleText );
     }
 
     private void OnItemListDragStart()
@@ -921,8 +921,8 @@ public class LobbyShopUI : MonoBehaviour
             }
             if (info.BtnIndex == -2)
             {
-                QuickButtonInfo firstitem = ShopUIGroup.ShopData.GMShopItemList[ShopUIGroup.ShopData.GMShopItemList.Count - 3];
-                ShopUIGroup.ShopData.Center.CenterOn(firstitem.gameObject.transform, false);
+                QuickButtonInfo lastitem = ShopUIGroup.ShopData.GMShopItemList[ShopUIGroup.ShopData.GMShopItemList.Count - 3];
+                ShopUIGroup.ShopData.Center.CenterOn(lastitem.gameObject.transform, false);
             }
         }
     }
@@ -981,8 +981,8 @@ public class LobbyShopUI : MonoBehaviour
             }
             if (info.BtnIndex == -2)
             {
-                QuickButtonInfo firstitem = ShopUIGroup.CashShopData.CashShopItemList[ShopUIGroup.CashShopData.CashShopItemList.Count - 3];
-                ShopUIGroup.CashShopData.Center.CenterOn(firstitem.gameObject.transform, false);
+                QuickButtonInfo lastitem = ShopUIGroup.CashShopData.CashShopItemList[ShopUIGroup.CashShopData.CashShopItemList.Count - 3];
+                ShopUIGroup.CashShopData.Center.CenterOn(lastitem.gameObject.transform, false);
             }
         }
     }
