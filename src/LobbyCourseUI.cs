@@ -103,7 +103,7 @@ public class LobbyCourseUI : MonoBehaviour
     public List<UISprite> StageQuickList = null;
 
     public delegate void OnNormalStringEvent(string name);
-    public event OnNormalStringEvent OnCenterViewTitleEventHander = null;
+    public event OnNormalStringEvent OnCenterViewTitleEventHandler = null;
 
     
     public event OnNormalIntEvent OnRewardEventHandler = null;
@@ -155,9 +155,9 @@ public class LobbyCourseUI : MonoBehaviour
         // The title shown for an episode is the name of the first course in that episode.
         List<int> episodelist = Singleton<GameManager>.Instance.GameMapDescManager.GetEpisodeCourseList(SelectEpisodeNumber);
         GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(episodelist[0]);
-        if (null != OnCenterViewTitleEventHander)
+        if (null != OnCenterViewTitleEventHandler)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
         }
     }
     /// <summary>
@@ -169,9 +169,9 @@ public class LobbyCourseUI : MonoBehaviour
         if(show)
             gameObject.SetActive(true);
 
-        if (null != OnCenterViewTitleEventHander)
+        if (null != OnCenterViewTitleEventHandler)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("MODE_SELECT"));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("MODE_SELECT"));
         }
 
         CourseUIGroup.CourseFactor.OwnObject.SetActive(false);
@@ -217,7 +217,7 @@ public class LobbyCourseUI : MonoBehaviour
         {
             bool First = false;
             GameObject blank = null;
-            UnityEngine.Object temp = null;
+            UnityEngine.Object prefab = null;
             // A list that is not empty means the entries already exist. They are reused by index,
             // no new handlers are registered, and only the leading lock slot is refreshed.
             if (CourseUIGroup.ModeFactor.ModeInfoList.Count != 0)
@@ -227,7 +227,7 @@ public class LobbyCourseUI : MonoBehaviour
             }
             else
             {
-                temp = Resources.Load("Prefab/UI/UIComponent/ModeInfo");
+                prefab = Resources.Load("Prefab/UI/UIComponent/ModeInfo");
                 // The grid is emptied before the two leading blanks are added, so the child order
                 // matches the list order.
                 CourseUIGroup.ModeFactor.ModeGrid.transform.DetachChildren();
@@ -243,7 +243,7 @@ public class LobbyCourseUI : MonoBehaviour
                 //처음 했을때
                 if (!First)
                 {
-                    group = Instantiate(temp, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                    group = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
                     group.transform.parent = CourseUIGroup.ModeFactor.ModeGrid.transform;
                     group.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                 }
@@ -332,9 +332,9 @@ public class LobbyCourseUI : MonoBehaviour
         {
             List<int> episodelist = Singleton<GameManager>.Instance.GameMapDescManager.GetEpisodeCourseList(SelectEpisodeNumber);
             GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(episodelist[0]);
-            if (null != OnCenterViewTitleEventHander)
+            if (null != OnCenterViewTitleEventHandler)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
             }
         }
     }
@@ -355,14 +355,14 @@ public class LobbyCourseUI : MonoBehaviour
             StageNumber = 1;
         CourseUIGroup.CourseUIShow(true);
         
-        GameMapDesc temp = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(CourseNumber, StageNumber);
-        CourseCenterMove(temp);
+        GameMapDesc stagedesc = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(CourseNumber, StageNumber);
+        CourseCenterMove(stagedesc);
 
         List<int> episodelist = Singleton<GameManager>.Instance.GameMapDescManager.GetEpisodeCourseList(SelectEpisodeNumber);
         GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(episodelist[0]);
-        if (null != OnCenterViewTitleEventHander)
+        if (null != OnCenterViewTitleEventHandler)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc(desc.Name));
         }
     }
 
@@ -393,8 +393,8 @@ public class LobbyCourseUI : MonoBehaviour
         // course points are read back.
         Singleton<GameManager>.Instance.Config.SetValue("Course = " + CourseNumber + "_Point", "0", false);
       
-        List<GameMapDescManager.StageData> stagezdata = Singleton<GameManager>.Instance.GameMapDescManager.GetCourseStageData(CourseNumber);
-        int stagecount = stagezdata.Count;
+        List<GameMapDescManager.StageData> stagedata = Singleton<GameManager>.Instance.GameMapDescManager.GetCourseStageData(CourseNumber);
+        int stagecount = stagedata.Count;
         int index = 0;
         //스테이지 가져오기
         for (int i = 0; i < stagecount + 4; i++)
@@ -402,7 +402,7 @@ public class LobbyCourseUI : MonoBehaviour
             GridMemberInfo info1 = CourseUIGroup.StageFactor.StageInfoList[i];
             if (info1.BtnIndex < 0)
                 continue;
-            GameMapDesc desc2 = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(stagezdata[index].mapdescID);
+            GameMapDesc desc2 = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(stagedata[index].mapdescID);
             PlayerData.CourseData.StageData stage = null;
             stage = Singleton<GameManager>.Instance.GamePlayerManager.GetStageData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, desc2.CourseNumber, desc2.StageNumber, Singleton<GameManager>.Instance.CurGameMode.ToString());
             FactorDataState(stage.State, info1,desc2);
@@ -496,7 +496,7 @@ public class LobbyCourseUI : MonoBehaviour
 
         bool First = false;
         GameObject blank = null;
-        UnityEngine.Object temp = null;
+        UnityEngine.Object prefab = null;
         if (CourseUIGroup.CourseFactor.CourseInfoList.Count != 0)
         {
             BlankRefresh(CourseUIGroup.CourseFactor.CourseInfoList, true);
@@ -504,7 +504,7 @@ public class LobbyCourseUI : MonoBehaviour
         }
         else
         {
-            temp = Resources.Load("Prefab/UI/UIComponent/CourseInfo");
+            prefab = Resources.Load("Prefab/UI/UIComponent/CourseInfo");
             CourseUIGroup.CourseFactor.CourseGrid.transform.DetachChildren();
             blank = Resources.Load("Prefab/UI/UIComponent/BlankCourseInfo") as GameObject;
             BlankSlotAdd(blank, CourseUIGroup.CourseFactor.CourseGrid.transform, 2, CourseUIGroup.CourseFactor.CourseInfoList);
@@ -529,7 +529,7 @@ public class LobbyCourseUI : MonoBehaviour
             //처음 했을때
             if (!First)
             {
-                group = Instantiate(temp, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                group = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
                 group.transform.parent = CourseUIGroup.CourseFactor.CourseGrid.transform;
                 group.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             }
@@ -568,14 +568,14 @@ public class LobbyCourseUI : MonoBehaviour
                 {
                     if (NextCourseUnLockCheck(desc.CourseNumber))
                     {
-                        int Tmpnextcourse = desc.CourseNumber + 1;
-                        PlayerData.CourseData TmpCourse = null;
-                        TmpCourse = Singleton<GameManager>.Instance.GamePlayerManager.GetCourseData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, Singleton<GameManager>.Instance.CurGameMode.ToString(), Tmpnextcourse);
+                        int nextcourse = desc.CourseNumber + 1;
+                        PlayerData.CourseData nextcoursedata = null;
+                        nextcoursedata = Singleton<GameManager>.Instance.GamePlayerManager.GetCourseData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, Singleton<GameManager>.Instance.CurGameMode.ToString(), nextcourse);
 
-                        if (null != TmpCourse && CourseState.Close == TmpCourse.CourseState)
+                        if (null != nextcoursedata && CourseState.Close == nextcoursedata.CourseState)
                         {
-                            TmpCourse.CourseState = CourseState.Open;
-                            Singleton<GameManager>.Instance.Config.SetValue("Course = " + Tmpnextcourse, CourseState.Open, false);
+                            nextcoursedata.CourseState = CourseState.Open;
+                            Singleton<GameManager>.Instance.Config.SetValue("Course = " + nextcourse, CourseState.Open, false);
                         }
                     }
                     newcourse = 1;
@@ -584,7 +584,7 @@ public class LobbyCourseUI : MonoBehaviour
                 if(1== cdesc.NewCourseValue)
                 {
                     if(0 == newcourse)
-                        info.ClearSpr.gameObject.SetActive(!false);
+                        info.ClearSpr.gameObject.SetActive(true);
                     else
                         info.ClearSpr.gameObject.SetActive(false);
                 }
@@ -638,9 +638,9 @@ public class LobbyCourseUI : MonoBehaviour
             // least one real course besides the four blanks.
             if (4 < CourseUIGroup.CourseFactor.CourseInfoList.Count)
             {
-                CourseUIGroup.CourseFactor.Center.onLeftSpringEvent += OnShopLeftEvent;
-                CourseUIGroup.CourseFactor.Center.onRightSpringEvent += OnShopRightEvent;
-                CourseUIGroup.CourseFactor.Center.onAllSpringEvent += OnShopSideAllEvent;
+                CourseUIGroup.CourseFactor.Center.onLeftSpringEvent += OnCourseLeftEvent;
+                CourseUIGroup.CourseFactor.Center.onRightSpringEvent += OnCourseRightEvent;
+                CourseUIGroup.CourseFactor.Center.onAllSpringEvent += OnCourseSideAllEvent;
             }
 
             CourseUIGroup.CourseFactor.ScrollView.onDragStart += OnCourseDragStart;
@@ -652,37 +652,37 @@ public class LobbyCourseUI : MonoBehaviour
         }
 
 
-        GridMemberInfo fist = null;
+        GridMemberInfo centerinfo = null;
         // Course n sits at its episode-list position + 2. For example, the third course of the
         // episode is at index 4.
         if (0 == CourseNumber)
         {
-            fist = CourseUIGroup.CourseFactor.CourseInfoList[2];
+            centerinfo = CourseUIGroup.CourseFactor.CourseInfoList[2];
         }
         else
         {
             int val = episodelist.IndexOf(CourseNumber);
-            fist = CourseUIGroup.CourseFactor.CourseInfoList[val + 2];
+            centerinfo = CourseUIGroup.CourseFactor.CourseInfoList[val + 2];
         }
-        CourseUIGroup.CourseFactor.Center.CenterOn(fist.gameObject.transform);
+        CourseUIGroup.CourseFactor.Center.CenterOn(centerinfo.gameObject.transform);
 
         return true;
     }
     /// <summary>
-    /// True when the course after CurseNumber exists and the player's gold-grade count on
-    /// CurseNumber meets that course's GoldGradeCount. Outside NormalMode, the count is looked up
+    /// True when the course after courseNumber exists and the player's gold-grade count on
+    /// courseNumber meets that course's GoldGradeCount. Outside NormalMode, the count is looked up
     /// under the championship name instead of the mode name.
     /// </summary>
-    public bool NextCourseUnLockCheck(int CurseNumber)
+    public bool NextCourseUnLockCheck(int courseNumber)
     {
         GameMode Current = Singleton<GameManager>.Instance.CurGameMode;
         MapGrade ClearGrade = MapGrade.None;
         string ChampionShipName = Singleton<GameManager>.Instance.SelectChampionShipName;
         int gradecount = Singleton<GameManager>.Instance.GamePlayerManager.GetCurCourseGoldGradeCount(Singleton<GameManager>.Instance.GamePlayerChar.UserID,
                                                                                     Current == GameMode.NormalMode ? 
-                                                                                    Current.ToString() : ChampionShipName, CurseNumber);
+                                                                                    Current.ToString() : ChampionShipName, courseNumber);
 
-        GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(CurseNumber + 1);
+        GameMapCourseDesc desc = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(courseNumber + 1);
         if(null == desc)
         {
             // Returns false for the last course, which has no successor description.
@@ -697,7 +697,7 @@ public class LobbyCourseUI : MonoBehaviour
         return false;
     }
 
-    void OnShopLeftEvent()
+    void OnCourseLeftEvent()
     {
         // Four or fewer entries means the list holds only the blank padding, so there is nothing
         // to spring to.
@@ -707,7 +707,7 @@ public class LobbyCourseUI : MonoBehaviour
         }
         CourseUIGroup.CourseFactor.LeftButton = true;
     }
-    void OnShopRightEvent()
+    void OnCourseRightEvent()
     {
         if (CourseUIGroup.CourseFactor.CourseInfoList.Count <= 4)
         {
@@ -715,7 +715,7 @@ public class LobbyCourseUI : MonoBehaviour
         }
         CourseUIGroup.CourseFactor.RightButton = true;
     }
-    void OnShopSideAllEvent()
+    void OnCourseSideAllEvent()
     {
         if (CourseUIGroup.CourseFactor.CourseInfoList.Count <= 4)
         {
@@ -820,14 +820,14 @@ public class LobbyCourseUI : MonoBehaviour
         // handlers added below are not stacked onto the old ones.
         StageListClear();
 
-        UnityEngine.Object temp = Resources.Load("Prefab/UI/UIComponent/StageInfo");
+        UnityEngine.Object prefab = Resources.Load("Prefab/UI/UIComponent/StageInfo");
         CourseUIGroup.StageFactor.StageGrid.transform.DetachChildren();
         GameObject blank = Resources.Load("Prefab/UI/UIComponent/BlankCourseInfo") as GameObject;
         BlankSlotAdd(blank, CourseUIGroup.StageFactor.StageGrid.transform, 2, CourseUIGroup.StageFactor.StageInfoList);
 
 
-        List<GameMapDescManager.StageData> stagezdata = Singleton<GameManager>.Instance.GameMapDescManager.GetCourseStageData(courseid);
-        int count = stagezdata.Count;
+        List<GameMapDescManager.StageData> stagedata = Singleton<GameManager>.Instance.GameMapDescManager.GetCourseStageData(courseid);
+        int count = stagedata.Count;
 
 
         PlayerData.CourseData course = null;
@@ -844,12 +844,12 @@ public class LobbyCourseUI : MonoBehaviour
 
         for (int i = 0; i < count; i++)
         {
-            GameObject group = Instantiate(temp, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            GameObject group = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
             group.transform.parent = CourseUIGroup.StageFactor.StageGrid.transform;
             group.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
             GridMemberInfo info = group.GetComponent<GridMemberInfo>();
-            GameMapDesc desc = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(stagezdata[i].mapdescID);
+            GameMapDesc desc = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(stagedata[i].mapdescID);
             // The name prefix is (index in the course's stage data), while the title shows
             // desc.StageNumber. StageCenterMove and OnSelectStage assume the two agree: hole n is
             // named "n-1.StageInfo".
@@ -972,11 +972,11 @@ public class LobbyCourseUI : MonoBehaviour
     /// -1. Trailing slots (last true) get -2 and a "Z_" name prefix so the grid sorts them after
     /// the numbered entries.
     /// </summary>
-    void BlankSlotAdd(GameObject temp,Transform parent,int Count,List<GridMemberInfo> list,bool last = false)
+    void BlankSlotAdd(GameObject prefab,Transform parent,int Count,List<GridMemberInfo> list,bool last = false)
     {
         for (int i = 0; i < Count; ++i)
         {
-            var blank = Instantiate(temp, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            var blank = Instantiate(prefab, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
             if(last)
             {
                 blank.name = "Z_" + blank.name;
@@ -1226,8 +1226,8 @@ public class LobbyCourseUI : MonoBehaviour
         {
             if (CourseUIGroup.CourseFactor.LeftButton)
             {
-                GridMemberInfo temp = CourseUIGroup.CourseFactor.CourseInfoList[2];
-                CourseUIGroup.CourseFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.CourseFactor.CourseInfoList[2];
+                CourseUIGroup.CourseFactor.Center.CenterOn(target.gameObject.transform);
             }
             if (CourseUIGroup.CourseFactor.RightButton)
             {
@@ -1235,8 +1235,8 @@ public class LobbyCourseUI : MonoBehaviour
                 // This uses the active count because hidden entries from a longer episode remain
                 // in the list. For example, with 3 courses and 4 blanks active, 7 - 3 = 4 is the
                 // last real course.
-                GridMemberInfo temp = CourseUIGroup.CourseFactor.CourseInfoList[Count - 3];
-                CourseUIGroup.CourseFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.CourseFactor.CourseInfoList[Count - 3];
+                CourseUIGroup.CourseFactor.Center.CenterOn(target.gameObject.transform);
             }
 
             CourseUIGroup.CourseFactor.LeftButton = false;
@@ -1244,15 +1244,15 @@ public class LobbyCourseUI : MonoBehaviour
         }
         else
         {
-            GridMemberInfo temp = CourseUIGroup.CourseFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
+            GridMemberInfo centered = CourseUIGroup.CourseFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
             // If a blank slot ended up centred, the view jumps back to the nearest real entry: the
             // first for a leading blank, the last for a trailing one.
-            if (-1 == temp.BtnIndex)
+            if (-1 == centered.BtnIndex)
             {
                 GridMemberInfo centerobj = CourseUIGroup.CourseFactor.CourseInfoList[2];
                 CourseUIGroup.CourseFactor.Center.CenterOn(centerobj.gameObject.transform);
             }
-            if (-2 == temp.BtnIndex)
+            if (-2 == centered.BtnIndex)
             {
                 int Count = ActiveCourseListCount();
                 GridMemberInfo centerobj = CourseUIGroup.CourseFactor.CourseInfoList[Count - 3];
@@ -1296,14 +1296,14 @@ public class LobbyCourseUI : MonoBehaviour
         {
             if (CourseUIGroup.ModeFactor.LeftButton)
             {
-                GridMemberInfo temp = CourseUIGroup.ModeFactor.ModeInfoList[2];
-                CourseUIGroup.ModeFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.ModeFactor.ModeInfoList[2];
+                CourseUIGroup.ModeFactor.Center.CenterOn(target.gameObject.transform);
             }
             if (CourseUIGroup.ModeFactor.RightButton)
             {
                 int Count = ActiveModeListCount();
-                GridMemberInfo temp = CourseUIGroup.ModeFactor.ModeInfoList[Count - 3];
-                CourseUIGroup.ModeFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.ModeFactor.ModeInfoList[Count - 3];
+                CourseUIGroup.ModeFactor.Center.CenterOn(target.gameObject.transform);
             }
 
             CourseUIGroup.ModeFactor.LeftButton = false;
@@ -1311,13 +1311,13 @@ public class LobbyCourseUI : MonoBehaviour
         }
         else
         {
-            GridMemberInfo temp = CourseUIGroup.ModeFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
-            if (-1 == temp.BtnIndex)
+            GridMemberInfo centered = CourseUIGroup.ModeFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
+            if (-1 == centered.BtnIndex)
             {
                 GridMemberInfo centerobj = CourseUIGroup.ModeFactor.ModeInfoList[2];
                 CourseUIGroup.ModeFactor.Center.CenterOn(centerobj.gameObject.transform);
             }
-            if (-2 == temp.BtnIndex)
+            if (-2 == centered.BtnIndex)
             {
                 int Count = ActiveModeListCount();
                 GridMemberInfo centerobj = CourseUIGroup.ModeFactor.ModeInfoList[Count - 3];
@@ -1364,11 +1364,11 @@ public class LobbyCourseUI : MonoBehaviour
         string[] arrData = Name.Split('.');
         // The name prefix is (course number - 1), so 1 is added back.
         int course = Convert.ToInt32(arrData[0]) + 1;
-        PlayerData.CourseData tempdate = null;
-        tempdate = Singleton<GameManager>.Instance.GamePlayerManager.GetCourseData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, Singleton<GameManager>.Instance.CurGameMode.ToString(), course);
-        if (null != tempdate)
+        PlayerData.CourseData coursedata = null;
+        coursedata = Singleton<GameManager>.Instance.GamePlayerManager.GetCourseData(Singleton<GameManager>.Instance.GamePlayerChar.UserID, Singleton<GameManager>.Instance.CurGameMode.ToString(), course);
+        if (null != coursedata)
         {
-            if(CourseState.Close == tempdate.CourseState)
+            if(CourseState.Close == coursedata.CourseState)
             {
                 GameMapCourseDesc desc1 = Singleton<GameManager>.Instance.GameCourseManager.GetCourseDesc(course);
                 if(null != CourseBuyMessageBoxOpenEventHandler)
@@ -1391,18 +1391,18 @@ public class LobbyCourseUI : MonoBehaviour
             StageNumber = 1;
         }
         CourseNumber = course;
-        GameMapDesc midesc = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(CourseNumber, StageNumber);
-        GridMemberInfo temp = CourseUIGroup.CourseFactor.CourseInfoList.Find(delegate (GridMemberInfo data)
+        GameMapDesc mapdesc = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(CourseNumber, StageNumber);
+        GridMemberInfo entry = CourseUIGroup.CourseFactor.CourseInfoList.Find(delegate (GridMemberInfo data)
                                                                             {
                                                                                 return data.name.Equals(CourseNumber - 1 + ".CourseInfo");
                                                                             });
 
-        if(null != temp)
+        if(null != entry)
         {
-            CourseUIGroup.CourseFactor.Center.CenterOn(temp.transform, true);
+            CourseUIGroup.CourseFactor.Center.CenterOn(entry.transform, true);
         }
 
-        StageCenterMove(midesc);
+        StageCenterMove(mapdesc);
         return;
     }
 
@@ -1416,14 +1416,14 @@ public class LobbyCourseUI : MonoBehaviour
             return;
         CourseNumber = desc.CourseNumber;
 
-        GridMemberInfo temp = CourseUIGroup.CourseFactor.CourseInfoList.Find(delegate (GridMemberInfo data)
+        GridMemberInfo entry = CourseUIGroup.CourseFactor.CourseInfoList.Find(delegate (GridMemberInfo data)
                                                                                 {
                                                                                     return data.name.Equals(CourseNumber - 1 + ".CourseInfo");
                                                                                 });
 
-        if (null != temp)
+        if (null != entry)
         {
-            CourseUIGroup.CourseFactor.Center.CenterOn(temp.transform);
+            CourseUIGroup.CourseFactor.Center.CenterOn(entry.transform);
         }
     }
     /// <summary>
@@ -1432,9 +1432,9 @@ public class LobbyCourseUI : MonoBehaviour
     /// </summary>
     public void StageCenterMove(GameMapDesc desc, bool lobby = false)
     {
-        if (null != OnCenterViewTitleEventHander)
+        if (null != OnCenterViewTitleEventHandler)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Course") + " " + desc.CourseNumber);
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Course") + " " + desc.CourseNumber);
         }
 
         CourseUIGroup.CourseUIShow(false);
@@ -1446,14 +1446,14 @@ public class LobbyCourseUI : MonoBehaviour
 
         int stagenumber = desc.StageNumber;
 
-        GridMemberInfo temp = CourseUIGroup.StageFactor.StageInfoList.Find(delegate (GridMemberInfo data)
+        GridMemberInfo entry = CourseUIGroup.StageFactor.StageInfoList.Find(delegate (GridMemberInfo data)
                                                                                 {
                                                                                     return data.name.Equals(stagenumber - 1 + ".StageInfo" );
                                                                                 });
 
-        if(null != temp)
+        if(null != entry)
         {
-            CourseUIGroup.StageFactor.Center.CenterOn(temp.transform, true);
+            CourseUIGroup.StageFactor.Center.CenterOn(entry.transform, true);
         }
     }
     void OnStageDragStart()
@@ -1483,15 +1483,15 @@ public class LobbyCourseUI : MonoBehaviour
         {
             if (CourseUIGroup.StageFactor.LeftButton)
             {
-                GridMemberInfo temp = CourseUIGroup.StageFactor.StageInfoList[2];
-                CourseUIGroup.StageFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.StageFactor.StageInfoList[2];
+                CourseUIGroup.StageFactor.Center.CenterOn(target.gameObject.transform);
             }
             if (CourseUIGroup.StageFactor.RightButton)
             {
                 // The stage list is rebuilt per course with no hidden entries, so Count - 3 is
                 // always the last real hole.
-                GridMemberInfo temp = CourseUIGroup.StageFactor.StageInfoList[CourseUIGroup.StageFactor.StageInfoList.Count - 3];
-                CourseUIGroup.StageFactor.Center.CenterOn(temp.gameObject.transform);
+                GridMemberInfo target = CourseUIGroup.StageFactor.StageInfoList[CourseUIGroup.StageFactor.StageInfoList.Count - 3];
+                CourseUIGroup.StageFactor.Center.CenterOn(target.gameObject.transform);
             }
 
             CourseUIGroup.StageFactor.LeftButton = false;
@@ -1499,13 +1499,13 @@ public class LobbyCourseUI : MonoBehaviour
         }
         else
         {
-            GridMemberInfo temp = CourseUIGroup.StageFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
-            if (-1 == temp.BtnIndex)
+            GridMemberInfo centered = CourseUIGroup.StageFactor.Center.centeredObject.gameObject.GetComponent<GridMemberInfo>();
+            if (-1 == centered.BtnIndex)
             {
                 GridMemberInfo centerobj = CourseUIGroup.StageFactor.StageInfoList[2];
                 CourseUIGroup.StageFactor.Center.CenterOn(centerobj.gameObject.transform);
             }
-            if (-2 == temp.BtnIndex)
+            if (-2 == centered.BtnIndex)
             {
                 GridMemberInfo centerobj = CourseUIGroup.StageFactor.StageInfoList[CourseUIGroup.StageFactor.StageInfoList.Count - 3];
                 CourseUIGroup.StageFactor.Center.CenterOn(centerobj.gameObject.transform);
@@ -1527,17 +1527,17 @@ public class LobbyCourseUI : MonoBehaviour
         string[] arrData = Name.Split('.');
         int stage = Convert.ToInt32(arrData[0]) + 1;
         StageNumber = stage;
-        GridMemberInfo temp = CourseUIGroup.StageFactor.StageInfoList.Find(delegate (GridMemberInfo data)
+        GridMemberInfo entry = CourseUIGroup.StageFactor.StageInfoList.Find(delegate (GridMemberInfo data)
                                                                             {
                                                                                 return data.name.Equals(StageNumber - 1 + ".StageInfo");
                                                                             });
-        if(null != temp)
+        if(null != entry)
         {
-            if (temp.CloseObject.gameObject.activeSelf)
+            if (entry.CloseObject.gameObject.activeSelf)
             {
                 return;
             }
-            CourseUIGroup.StageFactor.Center.CenterOn(temp.transform, true);
+            CourseUIGroup.StageFactor.Center.CenterOn(entry.transform, true);
         }
 
         if (null != OnQuickSlotEventHandler)
@@ -1621,7 +1621,7 @@ public class LobbyCourseUI : MonoBehaviour
         // The recharge time per tee comes from this item description. If it is absent, the method
         // returns here, after the start event has fired and the panel is hidden, but before any
         // tee is spent.
-        GameItemDesc itemdesc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc(16384);
+        GameItemDesc itemdesc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((int)INVEN_ITEM_TYPE.TeeItem);
         if (null == itemdesc)
             return;
         

@@ -112,7 +112,7 @@ public class LobbyShopUI : MonoBehaviour
     public delegate void    OnNormalVoidEvent   ();
     public delegate void    OnNormalIntEvent    (int index, BuyItemData data);
 
-    public event OnNormalStringEvent    OnCenterViewTitleEventHander;
+    public event OnNormalStringEvent    OnCenterViewTitleEventHandler;
     public event OnNormalVoidEvent      UpdateGameFactorEventHandler;
     public event OnNormalIntEvent       BuyItemEventHandler;
     public event OnNormalVoidEvent      CloseEventHandler;
@@ -153,9 +153,9 @@ public class LobbyShopUI : MonoBehaviour
     {
         ShopUIGroup.GM_ShopUI.SetActive(true);
 
-        if (OnCenterViewTitleEventHander != null)
+        if (OnCenterViewTitleEventHandler != null)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
         }
     }
 
@@ -163,9 +163,9 @@ public class LobbyShopUI : MonoBehaviour
     {
         ShopUIGroup.GM_ShopUI.SetActive(false);
 
-        if (OnCenterViewTitleEventHander != null)
+        if (OnCenterViewTitleEventHandler != null)
         {
-            OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
+            OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
         }
     }
 
@@ -183,9 +183,9 @@ public class LobbyShopUI : MonoBehaviour
         }
         else
         {
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Shop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Shop"));
             }
 
             ShopUIGroup.GM_ShopUI.SetActive(false);
@@ -208,9 +208,9 @@ public class LobbyShopUI : MonoBehaviour
 
             ShopUIGroup.GM_ShopUI.SetActive(false);
 
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
             }
 
             if (ShopUIGroup.CashShopData.ShopCenterUI != null)
@@ -239,9 +239,9 @@ public class LobbyShopUI : MonoBehaviour
         }
         else
         {
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
             }
 
             ShopUIGroup.CashShopUI.SetActive(false);
@@ -299,12 +299,12 @@ public class LobbyShopUI : MonoBehaviour
         {
             GameObject Blank = Resources.Load("Prefab/UI/UIComponent/BlankSmallCommontInfo") as GameObject;
             BlankSlotAdd(Blank, ShopUIGroup.ShopData.GMShopTabGrid.transform, 2, ShopUIGroup.ShopData.GMShopItemList);
-            foreach ( INVEN_ITEM_TYPE temp in shopdesc.ItemList )
+            foreach ( INVEN_ITEM_TYPE itemtype in shopdesc.ItemList )
             {
                 // An item type of 0 is skipped, so it never takes a slot.
-                if ((int)temp == 0) continue;
+                if ((int)itemtype == 0) continue;
 
-                CreateItemData( resource, (int)temp, OnBuyItem, 
+                CreateItemData( resource, (int)itemtype, OnBuyItem, 
                                 ShopUIGroup.ShopData.GMShopTabGrid.transform, 
                                 ShopUIGroup.ShopData.GMShopItemList );
             }
@@ -341,11 +341,11 @@ public class LobbyShopUI : MonoBehaviour
     /// Leading blanks get BtnIndex -1 and trailing ones -2, which the drag-finish handlers use to
     /// snap back.
     /// </summary>
-    private void BlankSlotAdd(GameObject temp, Transform parent, int Count, List<QuickButtonInfo> list, bool last = false)
+    private void BlankSlotAdd(GameObject prefab, Transform parent, int Count, List<QuickButtonInfo> list, bool last = false)
     {
         for (int i = 0; i < Count; i++)
         {
-            GameObject node = Instantiate(temp, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+            GameObject node = Instantiate(prefab, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
             if(last == true)
                 node.name = "Z_" + node.name;
             node.transform.parent = parent;
@@ -425,11 +425,11 @@ public class LobbyShopUI : MonoBehaviour
         {
             GameObject Blank = Resources.Load("Prefab/UI/UIComponent/BlankSmallCommontInfo") as GameObject;
             BlankSlotAdd(Blank, ShopUIGroup.CashShopData.CashShopTabGrid.transform, 2, ShopUIGroup.CashShopData.CashShopItemList);
-            foreach ( INVEN_ITEM_TYPE temp in shopdesc.ItemList )
+            foreach ( INVEN_ITEM_TYPE itemtype in shopdesc.ItemList )
             {
-                if ((int)temp == 0) continue;
+                if ((int)itemtype == 0) continue;
 
-                CreateItemData( resource, (int)temp, OnBuyItem, 
+                CreateItemData( resource, (int)itemtype, OnBuyItem, 
                                 ShopUIGroup.CashShopData.CashShopTabGrid.transform, 
                                 ShopUIGroup.CashShopData.CashShopItemList, true );
             }
@@ -842,7 +842,7 @@ public class LobbyShopUI : MonoBehaviour
     }
     //--------------------------------------------------------------------------
     // UI부분이니 클래스에서 분리 ㅇㅇ
-    private void BuyButtonEnable(UIImageButton btn, UILabel Str, bool enable = false)
+    private void BuyButtonEnable(UIImageButton btn, UILabel label, bool enable = false)
     {
         if (Singleton<GameManager>.Instance.GameLocalTextManager == null) return;
 
@@ -852,7 +852,7 @@ public class LobbyShopUI : MonoBehaviour
         // second when disabled); the button's own enabled state is not touched here.
         sampleText = ( enable == true ) ? "[e4ff00]" + sampleText : "[878787]" + sampleText;
 
-        UIHelper.SetLabelText( Str, sampleText );
+        UIHelper.SetLabelText( label, sampleText );
     }
 
     private void OnItemListDragStart()
@@ -921,8 +921,8 @@ public class LobbyShopUI : MonoBehaviour
             }
             if (info.BtnIndex == -2)
             {
-                QuickButtonInfo firstitem = ShopUIGroup.ShopData.GMShopItemList[ShopUIGroup.ShopData.GMShopItemList.Count - 3];
-                ShopUIGroup.ShopData.Center.CenterOn(firstitem.gameObject.transform, false);
+                QuickButtonInfo lastitem = ShopUIGroup.ShopData.GMShopItemList[ShopUIGroup.ShopData.GMShopItemList.Count - 3];
+                ShopUIGroup.ShopData.Center.CenterOn(lastitem.gameObject.transform, false);
             }
         }
     }
@@ -981,8 +981,8 @@ public class LobbyShopUI : MonoBehaviour
             }
             if (info.BtnIndex == -2)
             {
-                QuickButtonInfo firstitem = ShopUIGroup.CashShopData.CashShopItemList[ShopUIGroup.CashShopData.CashShopItemList.Count - 3];
-                ShopUIGroup.CashShopData.Center.CenterOn(firstitem.gameObject.transform, false);
+                QuickButtonInfo lastitem = ShopUIGroup.CashShopData.CashShopItemList[ShopUIGroup.CashShopData.CashShopItemList.Count - 3];
+                ShopUIGroup.CashShopData.Center.CenterOn(lastitem.gameObject.transform, false);
             }
         }
     }
@@ -1000,9 +1000,9 @@ public class LobbyShopUI : MonoBehaviour
             InitCashShopTabGroup();
             ShopItemReset();
             
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GoldShop"));
             }
 
         }
@@ -1011,9 +1011,9 @@ public class LobbyShopUI : MonoBehaviour
             InitShopTabGroup();
             ShopItemReset();
 
-            if (OnCenterViewTitleEventHander != null)
+            if (OnCenterViewTitleEventHandler != null)
             {
-                OnCenterViewTitleEventHander(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
+                OnCenterViewTitleEventHandler(Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PointShop"));
             }
         }
 
