@@ -35,7 +35,7 @@ public class HelpUI : MonoBehaviour
 	{
 		foreach(HelperCompListUI helpers in AllHelperList)
 		{
-			helpers.CovertTweenControl();
+			helpers.ConvertTweenControl();
 		}
 	}
 
@@ -83,7 +83,7 @@ public class HelpUI : MonoBehaviour
 		if(finder != default(HelperCompListUI))
 		{
 			// Rebuilding its tweens resets the helper to step 0 before it is queued.
-			finder.CovertTweenControl();
+			finder.ConvertTweenControl();
 			InGameHelperList.Add(finder);
 		}
 	}

@@ -52,14 +52,14 @@ public class HelperCompListUI : MonoBehaviour
 	/// Replaces each step's tween with a fresh one built from its TweenControl settings, then hides
 	/// every step and rewinds to step 0.
 	/// </summary>
-	public void CovertTweenControl()
+	public void ConvertTweenControl()
 	{
 		foreach(TweenControl control in TweenList)
 		{
 			switch(control.CompTweenType)
 			{
 			case TweenControl.TweenType.TweenAlpha_Type:
-				TweenAlpha tweenAlpha  = control.gameObject.GetComponent<TweenAlpha>() as TweenAlpha;
+				TweenAlpha tweenAlpha  = control.gameObject.GetComponent<TweenAlpha>();
 				if(tweenAlpha != default(TweenAlpha))
 					Destroy(tweenAlpha);
 
@@ -78,7 +78,7 @@ public class HelperCompListUI : MonoBehaviour
 				break;
 
 			case TweenControl.TweenType.TweenScale_Type:
-				TweenScale tweenScale  = control.gameObject.GetComponent<TweenScale>() as TweenScale ;
+				TweenScale tweenScale  = control.gameObject.GetComponent<TweenScale>();
 				if(tweenScale != default(TweenScale))
 					Destroy(tweenScale);
 
@@ -94,7 +94,7 @@ public class HelperCompListUI : MonoBehaviour
 				break;
 
 			case TweenControl.TweenType.TweenMove_Type:
-				TweenPosition tweenPosition  = control.gameObject.GetComponent<TweenPosition>() as TweenPosition ;
+				TweenPosition tweenPosition  = control.gameObject.GetComponent<TweenPosition>();
 				if(tweenPosition != default(TweenPosition))
 					Destroy(tweenPosition);
 				
@@ -118,7 +118,7 @@ public class HelperCompListUI : MonoBehaviour
 			control.gameObject.SetActive(false);
 
 			// Label의 다국어 적용
-			UILabel tempLabel = control.gameObject.GetComponent<UILabel>() as UILabel;
+			UILabel tempLabel = control.gameObject.GetComponent<UILabel>();
 			// The text is replaced only for labels with a string ID, and only when the text
 			// manager exists.
 			if( tempLabel != default(UILabel)

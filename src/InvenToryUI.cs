@@ -592,7 +592,7 @@ public class InvenToryUI : MonoBehaviour
             if (qbtn.EtcSpr == null)
                 return;
 
-            TweenScale tScale = qbtn.EtcSpr.gameObject.GetComponent<TweenScale>() as TweenScale;
+            TweenScale tScale = qbtn.EtcSpr.gameObject.GetComponent<TweenScale>();
 
             if (tScale != null)
                 Destroy(tScale);
@@ -706,7 +706,7 @@ public class InvenToryUI : MonoBehaviour
             return false;
 
         InVentoryGroup.InvenItem invenItem = null;
-        UIToggle SelectBtn = obj.GetComponent<UIToggle>() as UIToggle;
+        UIToggle SelectBtn = obj.GetComponent<UIToggle>();
         UpdateInVenData();
         for (int i = 0; i < InVentoryGroups.InvenItemList.Count; ++i)
         {
