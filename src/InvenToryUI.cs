@@ -915,7 +915,7 @@ public class InvenToryUI : MonoBehaviour
                     GameHistory.HistoryData playerdata = null;
                     GameHistory.GameItemHistoryData itemdata = null;
                     GameHistory.GameBlockPropertyHistoryData blockdata = null;
-                    GameHistory.GameElectronicHistoryData electroicdata = null;
+                    GameHistory.GameElectronicHistoryData electronicdata = null;
                     GameHistory.GameStoolTriggerHistoryData scriptdata = null;
                     // DetachHistoryData removes the last entry, so each mulligan goes one shot
                     // further back. Each record type is taken once, as the first match of its
@@ -927,7 +927,7 @@ public class InvenToryUI : MonoBehaviour
                         balldata = (GameHistory.GameBallHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameBallType; });
                         itemdata = (GameHistory.GameItemHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameItemType; });
                         blockdata = (GameHistory.GameBlockPropertyHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameBrokenType; });
-                        electroicdata = (GameHistory.GameElectronicHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameElectroicType; });
+                        electronicdata = (GameHistory.GameElectronicHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameElectroicType; });
                         scriptdata = (GameHistory.GameStoolTriggerHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameStoolTriggerType; });
 
                         playerdata = list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GamePlayerType; });
@@ -955,9 +955,9 @@ public class InvenToryUI : MonoBehaviour
                         }
                     }
 
-                    if(electroicdata != null)
+                    if(electronicdata != null)
                     {
-                        electroicdata.moveObject.ResetMoveObject();
+                        electronicdata.moveObject.ResetMoveObject();
                     }
 
                     if(blockdata != null)

@@ -693,12 +693,12 @@ public class MessagBoxUI : MonoBehaviour
     {
         // The drag view's collider stays disabled while the list is built. OnInvenDragFinish turns
         // it back on.
-        BoxCollider CachecCollider = BoxUIGroups.QuickStateUI.DragView.GetComponent<BoxCollider>();
-        if (CachecCollider == null)
+        BoxCollider CachedCollider = BoxUIGroups.QuickStateUI.DragView.GetComponent<BoxCollider>();
+        if (CachedCollider == null)
         {
-            CachecCollider = BoxUIGroups.QuickStateUI.DragView.gameObject.AddComponent<BoxCollider>();
+            CachedCollider = BoxUIGroups.QuickStateUI.DragView.gameObject.AddComponent<BoxCollider>();
         }
-        CachecCollider.enabled = false;
+        CachedCollider.enabled = false;
 
         //Dragview의 점유율을 체크하기위해서
         BoxUIGroups.QuickStateUI.ColliderOrgSize = BoxUIGroups.QuickStateUI.Collider.size;
@@ -763,13 +763,13 @@ public class MessagBoxUI : MonoBehaviour
             if (slot == SharedData.INVEN_ITEM_TYPE.NoneItem || slot == SharedData.INVEN_ITEM_TYPE.BlowingItem)
                 continue;
 
-            bool recommened = false;
+            bool recommended = false;
             if (gamemap != null)
             {
-                recommened = gamemap.RecommendItem.Contains(slot);
+                recommended = gamemap.RecommendItem.Contains(slot);
             }
 
-            CreateItemData(obj, (int)slot, this.OnSelectItem, BoxUIGroups.QuickStateUI.InvenGrid.transform, BoxUIGroups.QuickStateUI.InvenList, recommened);
+            CreateItemData(obj, (int)slot, this.OnSelectItem, BoxUIGroups.QuickStateUI.InvenGrid.transform, BoxUIGroups.QuickStateUI.InvenList, recommended);
         }
     }
 
@@ -1104,8 +1104,8 @@ public class MessagBoxUI : MonoBehaviour
 	{
 		// The collider is sized in a 720-high reference space so it covers the whole screen while
 		// dragging. On a 1440x720 screen the ratio is 1 and the size is 1440x720.
-		float HeihghtRatio = 720.0f/Screen.height;
-		BoxUIGroups.QuickStateUI.Collider.size = new Vector3(Screen.width*HeihghtRatio, Screen.height*HeihghtRatio, 1.0f);
+		float HeightRatio = 720.0f/Screen.height;
+		BoxUIGroups.QuickStateUI.Collider.size = new Vector3(Screen.width*HeightRatio, Screen.height*HeightRatio, 1.0f);
 		BoxUIGroups.QuickStateUI.Collider.center = Vector3.zero;
 
 		foreach (QuickButtonInfo info in BoxUIGroups.QuickStateUI.InvenList)
@@ -1208,8 +1208,8 @@ public class MessagBoxUI : MonoBehaviour
 				// Bonus scales with both pack size and slot position. With SaleCount 10, Count 2
 				// gives addCount 10 and bonus (int)(10 * 2 * 0.1) = 2; the cast truncates, so
 				// small packs can get a bonus of 0.
-				int bouns = (int)(addCount * Count * (Desc.SaleCount / 100.0f));
-				UIHelper.SetLabelText(info.Etc1, "x" + addCount + "[ff0000] + " + bouns);
+				int bonus = (int)(addCount * Count * (Desc.SaleCount / 100.0f));
+				UIHelper.SetLabelText(info.Etc1, "x" + addCount + "[ff0000] + " + bonus);
 				
 				int newCost = addCount * unitCost;
 				// The discount is a flat SaleCost percent of the full price, the same for every
@@ -1218,7 +1218,7 @@ public class MessagBoxUI : MonoBehaviour
 				int saleCost = (int)(addCount * unitCost * (Desc.SaleCost/ 100.0f));
 				cost = newCost - saleCost;
 				// The percent shown grows per slot (Count * SaleCount). The items actually added
-				// come from the truncated bouns, so the label and the real bonus can differ.
+				// come from the truncated bonus, so the label and the real bonus can differ.
 				int per = Count*Desc.SaleCount;
 				
 				string packargestring = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("BUY_BONUS");
@@ -1228,7 +1228,7 @@ public class MessagBoxUI : MonoBehaviour
 
 				// EtcInt1 holds the bonus-inclusive total, so the buy event receives pack plus
 				// bonus. Etc1 above shows them apart.
-				addCount = addCount + bouns;
+				addCount = addCount + bonus;
 
                 info.EtcInt1 = addCount;
 

@@ -277,9 +277,9 @@ public class ResultUI : MonoBehaviour
         UIHelper.SetLabelText(ResultUIGroups.PlayTimeValue, (((CurPoint == 0L) ? "0" : playtime) + "sec"));
         if (TimeMission != null && TimeMission != null)
         {
-            string NoOfShotsstr = ((CurPoint == 0L) ? "0" : playtime);
+            string playTimeStr = ((CurPoint == 0L) ? "0" : playtime);
             string shotTitle = Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("Time");
-            UIHelper.SetLabelText(ResultUIGroups.ResultValue, shotTitle + " " + NoOfShotsstr + "sec / " + ((int)TimeMission.Desc.MissionValue).ToString()+"sec");
+            UIHelper.SetLabelText(ResultUIGroups.ResultValue, shotTitle + " " + playTimeStr + "sec / " + ((int)TimeMission.Desc.MissionValue).ToString()+"sec");
             UIHelper.SetLabelText(ResultUIGroups.MissionTypeValue, Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("TimeMission"));
         }
 
