@@ -454,7 +454,7 @@ public partial class GameScene : MonoBehaviour
 		if (InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION) != null) {
 			InGamePlayUI.MissionTypeValue(InGameMission, GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION, GameManager.Instance.CurShotCount, false);
 		}
-		InVenToryGameUI.InitalizeUI(CurMapDesc);
+		InVenToryGameUI.InitializeUI(CurMapDesc);
 		InVenToryGameUI.UpdateInVenData(false);
 		if (CurMapDesc == null) {
 			MapUseSkillCount = 0;

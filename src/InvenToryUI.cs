@@ -81,7 +81,7 @@ public class InvenToryUI : MonoBehaviour
     /// Registers the button handlers, builds every slot and stores the map description. The map
     /// description is used later to tag analytics screens when an item is consumed.
     /// </summary>
-    public void InitalizeUI(GameMapDesc Desc)
+    public void InitializeUI(GameMapDesc Desc)
     {
         UIHelper.RegisterUIButtonHandler(InVentoryGroups.OpenImgButton, this.gameObject, OnShowButton, UIButtonMessage.Trigger.OnClick);
         UIHelper.RegisterUIButtonHandler(InVentoryGroups.CloseImgButton, this.gameObject, OnShowButton, UIButtonMessage.Trigger.OnClick);
@@ -226,7 +226,7 @@ public class InvenToryUI : MonoBehaviour
             // back on while it is still the selected skill.
             if(slot == (int)INVEN_ITEM_TYPE.TrackingItem)
             {
-                InItem.Itembtn.onChange.Add(new EventDelegate(OnTrakingChange));
+                InItem.Itembtn.onChange.Add(new EventDelegate(OnTrackingChange));
             }
         }
         info.Toggle.enabled = true;
@@ -236,7 +236,7 @@ public class InvenToryUI : MonoBehaviour
     /// Runs on every change of the tracking toggle. If tracking is still SelectSkill, this sets the
     /// toggle back on, so the toggle alone cannot switch it off.
     /// </summary>
-    void OnTrakingChange()
+    void OnTrackingChange()
     {
         if(SelectSkill == INVEN_ITEM_TYPE.TrackingItem)
         {

@@ -104,7 +104,7 @@ public class ResultUI : MonoBehaviour
     protected float LevelUpEnableTime = 0.0f;
     protected float ButtonEnableTime = 0.0f;
 
-    protected GameMapDesc CurMaPDesc = null;
+    protected GameMapDesc CurMapDesc = null;
     protected ResultState CurResultState = ResultState.eStartResultState;
 
     protected MapGrade ResultGrade = MapGrade.None;
@@ -156,7 +156,7 @@ public class ResultUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Must run before RewardItemData, which reads CurMaPDesc; a curpoint of zero is treated as a
+    /// Must run before RewardItemData, which reads CurMapDesc; a curpoint of zero is treated as a
     /// failed hole throughout the screen.
     /// </summary>
     public void ClearFactor(GameMapDesc desc, long curpoint, GameMission mission, string TitleName, bool recording, bool levelup = false)
@@ -236,7 +236,7 @@ public class ResultUI : MonoBehaviour
         }
         ResultUIGroups.ReplayButton.isEnabled = bRecording;
         bLevelUp = levelup;
-        CurMaPDesc = desc;
+        CurMapDesc = desc;
 
         ResultUIGroups.ReplayButton.gameObject.SetActive(false);
     }
@@ -268,7 +268,7 @@ public class ResultUI : MonoBehaviour
         }
 
         ResultGrade = curgrade;
-        RewardItem = ((curgrade == MapGrade.None) ? null : CurMaPDesc.RewardDataList[(int)(curgrade - 1)]);
+        RewardItem = ((curgrade == MapGrade.None) ? null : CurMapDesc.RewardDataList[(int)(curgrade - 1)]);
     }
 
     public void PlayTimeData(string playtime)
@@ -287,7 +287,7 @@ public class ResultUI : MonoBehaviour
         if (CurPoint != 0L)
         {
             // Analytics: hole complete
-            GoogleServiceManager.GetInstance().GoogleAnalyticsScreen( CurMaPDesc.CourseNumber + "_" + CurMaPDesc.StageNumber + "_" + playtime + "sec" );
+            GoogleServiceManager.GetInstance().GoogleAnalyticsScreen( CurMapDesc.CourseNumber + "_" + CurMapDesc.StageNumber + "_" + playtime + "sec" );
         }
     }
 
@@ -486,14 +486,14 @@ public class ResultUI : MonoBehaviour
     /// </summary>
     private void AdRewardItemActive() {
         
-        GameItemDesc item_desc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((int)CurMaPDesc.AdsRewardItem);
+        GameItemDesc item_desc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc((int)CurMapDesc.AdsRewardItem);
         if (item_desc == null)
         {
             return;
         }
 
         ResultUIGroups.AdsRewardItem.spriteName = item_desc.IConName;
-        UIHelper.SetLabelText(ResultUIGroups.AdsRewardItemCount, "x" + CurMaPDesc.AdsRewardItemCount.ToString());
+        UIHelper.SetLabelText(ResultUIGroups.AdsRewardItemCount, "x" + CurMapDesc.AdsRewardItemCount.ToString());
 
         if (item_desc.ItemType == INVEN_ITEM_TYPE.PointItem || item_desc.ItemType == INVEN_ITEM_TYPE.TeeItem || item_desc.ItemType == INVEN_ITEM_TYPE.golftrix_10coins)
         {
@@ -501,18 +501,18 @@ public class ResultUI : MonoBehaviour
             {
                 // The old balance is stored before adding so other screens can animate the change.
                 Singleton<GameManager>.Instance.PastPoint = Singleton<GameManager>.Instance.UserPlayerData.Gold;
-                Singleton<GameManager>.Instance.UserPlayerData.Gold += CurMaPDesc.AdsRewardItemCount;
+                Singleton<GameManager>.Instance.UserPlayerData.Gold += CurMapDesc.AdsRewardItemCount;
                 Singleton<GameManager>.Instance.Config.SetValue("GameMoney", Singleton<GameManager>.Instance.UserPlayerData.Gold, true); 
             }
             else if (item_desc.ItemType == INVEN_ITEM_TYPE.golftrix_10coins)
             {
                 Singleton<GameManager>.Instance.PastCoin = Singleton<GameManager>.Instance.UserPlayerData.Cristal;
-                Singleton<GameManager>.Instance.UserPlayerData.Cristal += CurMaPDesc.AdsRewardItemCount;
+                Singleton<GameManager>.Instance.UserPlayerData.Cristal += CurMapDesc.AdsRewardItemCount;
                 Singleton<GameManager>.Instance.Config.SetValue("Cristal", Singleton<GameManager>.Instance.UserPlayerData.Cristal, true);
             }
             else if (item_desc.ItemType == INVEN_ITEM_TYPE.TeeItem)
             {
-                Singleton<GameManager>.Instance.AddTeeCount(CurMaPDesc.AdsRewardItemCount);
+                Singleton<GameManager>.Instance.AddTeeCount(CurMapDesc.AdsRewardItemCount);
             }
         }
         else
@@ -521,7 +521,7 @@ public class ResultUI : MonoBehaviour
              
             Singleton<GameManager>.Instance.GameInvenManager.FindInventoryData(item_desc.InvenGroupType, item_desc.ItemType, out src_info);
 
-            src_info.itemcount += CurMaPDesc.AdsRewardItemCount;
+            src_info.itemcount += CurMapDesc.AdsRewardItemCount;
         
             Singleton<GameManager>.Instance.Config.SetValue(item_desc.ItemType.ToString(), src_info.itemcount, true);
         }
@@ -608,7 +608,7 @@ public class ResultUI : MonoBehaviour
         ResultUIGroups.MainMenu.gameObject.SetActive(true);
 
         // No next hole button after stage 9 or on a failed hole.
-        if (CurMaPDesc != null && CurMaPDesc.StageNumber >= 9 || CurPoint == 0L)
+        if (CurMapDesc != null && CurMapDesc.StageNumber >= 9 || CurPoint == 0L)
         {
             ResultUIGroups.NewNextHoleButton.gameObject.SetActive(false);
         }

@@ -72,7 +72,7 @@ public class SubMessageBoxUI : MonoBehaviour
 
     public event OnNormalVoidEvent OnGoogleLogOut;
 
-    public event OnNormalVoidEvent OnCashItemTabeMoveCancel;
+    public event OnNormalVoidEvent OnCashItemTabMoveCancel;
 
     public event OnNormalVoidEvent OnNewPatchEvent;
 
@@ -323,8 +323,8 @@ public class SubMessageBoxUI : MonoBehaviour
             OnDownloadFailEvent();
 
         if (CurSubMessageState == SharedData.SubMessageBoxState.eCashShopInduceState
-            && OnCashItemTabeMoveCancel != null)
-            OnCashItemTabeMoveCancel();
+            && OnCashItemTabMoveCancel != null)
+            OnCashItemTabMoveCancel();
 
         // Unlike OnOkButton, the events fire first and the box is hidden afterwards.
         gameObject.SetActive(false);
