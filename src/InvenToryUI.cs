@@ -166,7 +166,7 @@ public class InvenToryUI : MonoBehaviour
     /// </summary>
     public void CreateItemData(GameObject resource, int slot, Transform parent, int Groups = 10)
     {
-        GameObject InVenItemObject = Instantiate(resource) as GameObject;
+        GameObject InVenItemObject = Instantiate(resource);
         InVenItemObject.transform.parent = parent;
         InVenItemObject.transform.localScale = new Vector3(1, 1, 1);
 

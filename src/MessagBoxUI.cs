@@ -645,7 +645,7 @@ public class MessagBoxUI : MonoBehaviour
 
         GameObject ItemObj = Instantiate(resource,
             new Vector3(0, 0, 0),
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
 
         ItemObj.transform.parent = parent;
         ItemObj.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -654,7 +654,6 @@ public class MessagBoxUI : MonoBehaviour
 
         ItemInfo.Btn.enabled = false;
 
-        SharedData.InvenData iData;
         string SpriteName = "NoIcon";
 
         ItemInfo.BtnIndex = slot;
@@ -793,13 +792,12 @@ public class MessagBoxUI : MonoBehaviour
 
         GameObject ItemObj = Instantiate(resource,
             new Vector3(0, 0, 0),
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
 
         ItemObj.transform.parent = parent;
         ItemObj.transform.localScale = new Vector3(1f, 1f, 1f);
 
         QuickButtonInfo ItemInfo = ItemObj.GetComponent<QuickButtonInfo>();
-        SharedData.InvenData iData;
 
         string SpriteName = string.Empty;
 
@@ -1025,7 +1023,6 @@ public class MessagBoxUI : MonoBehaviour
         ButtonInfo.Btn.enabled = false;
 
         int ItemType = (int)Singleton<GameManager>.Instance.QuickItemList[index];
-        SharedData.InvenData iData;
 		GameItemDesc ItemDesc = Singleton<GameManager>.Instance.GameItemDescManager.GetItemDesc(ItemType);
         string SpriteName = "NoIcon";
 

@@ -208,7 +208,7 @@ public class ResultUI : MonoBehaviour
             UIHelper.SetLabelText(ResultUIGroups.MissionTypeValue, Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("ParMission"));
         }
 
-        MaxScore = (long)desc.MaxScore;
+        MaxScore = desc.MaxScore;
         CurPoint = curpoint;
         UIHelper.SetLabelText(ResultUIGroups.ExpValue, (CurPoint == 0L) ? "0" : desc.HoleExp.ToString());
 
@@ -225,7 +225,7 @@ public class ResultUI : MonoBehaviour
         ResultUIGroups.LevelUpObj.SetActive(false);
         ResultUIGroups.AdsRewardItemObj.SetActive(false);
 
-        UIHelper.SetLabelText(ResultUIGroups.LevelLabel, ((int)Singleton<GameManager>.Instance.UserPlayerData.Level).ToString());
+        UIHelper.SetLabelText(ResultUIGroups.LevelLabel, Singleton<GameManager>.Instance.UserPlayerData.Level.ToString());
 
         bRecording = recording;
         // Without a recording the replay button is greyed and disabled; it stays hidden until the
