@@ -108,7 +108,7 @@ public class InvenToryUI : MonoBehaviour
         if (init)
         {
             InVentoryGroups.ItemList.transform.DetachChildren();
-            CreateItemData(resource, 0, InVentoryGroups.ItemList.transform);
+            CreateItemData(resource, (int)INVEN_ITEM_TYPE.IronBall, InVentoryGroups.ItemList.transform);
         }
 
         // NoneItem entries mark empty quick slots and get no button.
@@ -432,7 +432,7 @@ public class InvenToryUI : MonoBehaviour
 
         foreach(InVentoryGroup.InvenItem item in InVentoryGroups.InvenItemList)
         {
-            item.Itembtn.enabled = (state == eINPUT_UIEVENT.eDONT_ENABLE_EVENT) ? false : true;
+            item.Itembtn.enabled = state != eINPUT_UIEVENT.eDONT_ENABLE_EVENT;
         }
     }
 
