@@ -107,7 +107,7 @@ public class MessagBoxUI : MonoBehaviour
     public event OnNormalVoidEvent OnCashTabOpenEventHandler;
 	public event OnNormalVoidEvent OnCourseResetEventHandler;
 
-    public delegate void OnNormalTwoEvent(int Etc1, int Etc);
+    public delegate void OnNormalTwoEvent(int Etc1, int Etc2);
     public event OnNormalTwoEvent OnItemBuyEventHandler;
 	public event OnNormalTwoEvent OnItemBuyResultHandler;
 
