@@ -81,7 +81,7 @@ public class InvenToryUI : MonoBehaviour
     /// Registers the button handlers, builds every slot and stores the map description. The map
     /// description is used later to tag analytics screens when an item is consumed.
     /// </summary>
-    public void InitalizeUI(GameMapDesc Desc)
+    public void InitializeUI(GameMapDesc Desc)
     {
         UIHelper.RegisterUIButtonHandler(InVentoryGroups.OpenImgButton, this.gameObject, OnShowButton, UIButtonMessage.Trigger.OnClick);
         UIHelper.RegisterUIButtonHandler(InVentoryGroups.CloseImgButton, this.gameObject, OnShowButton, UIButtonMessage.Trigger.OnClick);
@@ -108,7 +108,7 @@ public class InvenToryUI : MonoBehaviour
         if (init)
         {
             InVentoryGroups.ItemList.transform.DetachChildren();
-            CreateItemData(resource, 0, InVentoryGroups.ItemList.transform);
+            CreateItemData(resource, (int)INVEN_ITEM_TYPE.IronBall, InVentoryGroups.ItemList.transform);
         }
 
         // NoneItem entries mark empty quick slots and get no button.
@@ -166,7 +166,7 @@ public class InvenToryUI : MonoBehaviour
     /// </summary>
     public void CreateItemData(GameObject resource, int slot, Transform parent, int Groups = 10)
     {
-        GameObject InVenItemObject = Instantiate(resource) as GameObject;
+        GameObject InVenItemObject = Instantiate(resource);
         InVenItemObject.transform.parent = parent;
         InVenItemObject.transform.localScale = new Vector3(1, 1, 1);
 
@@ -226,7 +226,7 @@ public class InvenToryUI : MonoBehaviour
             // back on while it is still the selected skill.
             if(slot == (int)INVEN_ITEM_TYPE.TrackingItem)
             {
-                InItem.Itembtn.onChange.Add(new EventDelegate(OnTrakingChange));
+                InItem.Itembtn.onChange.Add(new EventDelegate(OnTrackingChange));
             }
         }
         info.Toggle.enabled = true;
@@ -236,7 +236,7 @@ public class InvenToryUI : MonoBehaviour
     /// Runs on every change of the tracking toggle. If tracking is still SelectSkill, this sets the
     /// toggle back on, so the toggle alone cannot switch it off.
     /// </summary>
-    void OnTrakingChange()
+    void OnTrackingChange()
     {
         if(SelectSkill == INVEN_ITEM_TYPE.TrackingItem)
         {
@@ -432,7 +432,7 @@ public class InvenToryUI : MonoBehaviour
 
         foreach(InVentoryGroup.InvenItem item in InVentoryGroups.InvenItemList)
         {
-            item.Itembtn.enabled = (state == eINPUT_UIEVENT.eDONT_ENABLE_EVENT) ? false : true;
+            item.Itembtn.enabled = state != eINPUT_UIEVENT.eDONT_ENABLE_EVENT;
         }
     }
 
@@ -592,7 +592,7 @@ public class InvenToryUI : MonoBehaviour
             if (qbtn.EtcSpr == null)
                 return;
 
-            TweenScale tScale = qbtn.EtcSpr.gameObject.GetComponent<TweenScale>() as TweenScale;
+            TweenScale tScale = qbtn.EtcSpr.gameObject.GetComponent<TweenScale>();
 
             if (tScale != null)
                 Destroy(tScale);
@@ -706,7 +706,7 @@ public class InvenToryUI : MonoBehaviour
             return false;
 
         InVentoryGroup.InvenItem invenItem = null;
-        UIToggle SelectBtn = obj.GetComponent<UIToggle>() as UIToggle;
+        UIToggle SelectBtn = obj.GetComponent<UIToggle>();
         UpdateInVenData();
         for (int i = 0; i < InVentoryGroups.InvenItemList.Count; ++i)
         {
@@ -915,7 +915,7 @@ public class InvenToryUI : MonoBehaviour
                     GameHistory.HistoryData playerdata = null;
                     GameHistory.GameItemHistoryData itemdata = null;
                     GameHistory.GameBlockPropertyHistoryData blockdata = null;
-                    GameHistory.GameElectronicHistoryData electroicdata = null;
+                    GameHistory.GameElectronicHistoryData electronicdata = null;
                     GameHistory.GameStoolTriggerHistoryData scriptdata = null;
                     // DetachHistoryData removes the last entry, so each mulligan goes one shot
                     // further back. Each record type is taken once, as the first match of its
@@ -927,7 +927,7 @@ public class InvenToryUI : MonoBehaviour
                         balldata = (GameHistory.GameBallHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameBallType; });
                         itemdata = (GameHistory.GameItemHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameItemType; });
                         blockdata = (GameHistory.GameBlockPropertyHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameBrokenType; });
-                        electroicdata = (GameHistory.GameElectronicHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameElectroicType; });
+                        electronicdata = (GameHistory.GameElectronicHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameElectroicType; });
                         scriptdata = (GameHistory.GameStoolTriggerHistoryData)list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GameStoolTriggerType; });
 
                         playerdata = list.Find((GameHistory.HistoryData data) => { return data.type == GameHistory.HistoryDataType.GamePlayerType; });
@@ -955,9 +955,9 @@ public class InvenToryUI : MonoBehaviour
                         }
                     }
 
-                    if(electroicdata != null)
+                    if(electronicdata != null)
                     {
-                        electroicdata.moveObject.ResetMoveObject();
+                        electronicdata.moveObject.ResetMoveObject();
                     }
 
                     if(blockdata != null)
