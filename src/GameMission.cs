@@ -70,7 +70,7 @@ public class GameMission : MonoBehaviour
 
     public bool GameStart;
 
-    public void InitialzeMission(int missionid)
+    public void InitializeMission(int missionid)
     {
         int iMissionID = 0;
 

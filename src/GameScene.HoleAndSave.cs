@@ -35,14 +35,14 @@ public partial class GameScene : MonoBehaviour {
             // NearPinValue from the penalty table is used as the radius. If that value is 0, the
             // default radius of 20 applies. The flag is only ever set here, never cleared, so it
             // stays true for the rest of the hole.
-            if(CheckHolipointLength(Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinValue)) {
+            if(CheckHolePointLength(Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinValue)) {
                 NearPintValue = true;
             }
 
             // The blow controls are offered once per approach, only near a hole and only when the
             // player owns the blowing item. In every other stop case, any leftover MicHandle is
             // torn down so the microphone is released.
-            if(CheckHolipointLength() && !BlowingUIShow && InVenToryGameUI.FindInventoryData(SharedData.INVEN_GROUP.SKILLITEMGROUP, SharedData.INVEN_ITEM_TYPE.BlowingItem)) {
+            if(CheckHolePointLength() && !BlowingUIShow && InVenToryGameUI.FindInventoryData(SharedData.INVEN_GROUP.SKILLITEMGROUP, SharedData.INVEN_ITEM_TYPE.BlowingItem)) {
                 InGamePlayUI.BlowingControllerShow(true);
                 InVenToryGameUI.SkillEnable((int)SharedData.INVEN_ITEM_TYPE.BlowingItem, true);
                 BlowingUIShow = true;
@@ -79,8 +79,8 @@ public partial class GameScene : MonoBehaviour {
         if(Handler)
             Handler.OnBlowSuccEventHandler += OnBlowSuccEvent;
 
-        if(TargetHolPoint) {
-            Vector3 ChangeCodi = TargetHolPoint.transform.position;
+        if(TargetHolePoint) {
+            Vector3 ChangeCodi = TargetHolePoint.transform.position;
             // The camera keeps its own z so it centres on the hole in x and y without changing its
             // depth.
             ChangeCodi.z = BlowCamera.gameObject.transform.position.z;
@@ -204,7 +204,7 @@ public partial class GameScene : MonoBehaviour {
 
         InGameMap.WaterListActiveTrigger(true);
 
-        GameSceneEffectDestory();
+        GameSceneEffectDestroy();
 
         InGamePlayUI.FallBallControllerShow(false);
         FallUIActive = true;
@@ -261,12 +261,12 @@ public partial class GameScene : MonoBehaviour {
         else {
 
             // On success the microphone component is removed before the ball starts tracking
-            // toward TargetHolPoint. This relies on CheckHolipointLength having set TargetHolPoint
+            // toward TargetHolePoint. This relies on CheckHolePointLength having set TargetHolePoint
             // earlier.
             this.gameObject.GetComponent<MicHandle>().DestroyAudio();
             Destroy(this.gameObject.GetComponent<MicHandle>());
 
-            InGamePlayGroups.InGameBall.AutoTracking(TargetHolPoint.transform.position);
+            InGamePlayGroups.InGameBall.AutoTracking(TargetHolePoint.transform.position);
         }
 
         DeviceSystemVolumeReset();
@@ -284,21 +284,21 @@ public partial class GameScene : MonoBehaviour {
         InGamePlayUI.MissionTypeValue(InGameMission, GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION, Singleton<GameManager>.Instance.CurShotCount);
     }
 
-    public bool CheckHolipointLength(float Check = 0.0f) {
+    public bool CheckHolePointLength(float Check = 0.0f) {
         // An argument of 0 means "use the default radius of 20". A caller cannot ask for an exact
         // radius of 0.
         float CheckLenth = Check == 0.0f ? 20.0f : Check;
 
-        if(HolPoint == null)
+        if(HolePoint == null)
             return false;
 
-        // The first hole point within range wins, not the nearest one. TargetHolPoint is set as a
+        // The first hole point within range wins, not the nearest one. TargetHolePoint is set as a
         // side effect, and the blow camera and AutoTracking use it later.
-        for(int i = 0; i < HolPoint.Length; i++) {
+        for(int i = 0; i < HolePoint.Length; i++) {
 
-            float Point = Vector3.Distance(InGamePlayGroups.InGameBall.transform.position, HolPoint[i].transform.position);
+            float Point = Vector3.Distance(InGamePlayGroups.InGameBall.transform.position, HolePoint[i].transform.position);
             if(Point <= CheckLenth) {
-                TargetHolPoint = HolPoint[i];
+                TargetHolePoint = HolePoint[i];
                 return true;
             }
         }
@@ -306,9 +306,9 @@ public partial class GameScene : MonoBehaviour {
         return false;
     }
 
-    public GameObject CheckPlayerNearHolPoint() {
+    public GameObject CheckPlayerNearHolePoint() {
 
-        if(HolPoint == null)
+        if(HolePoint == null)
             return null;
 
         GameObject result = null;
@@ -316,16 +316,16 @@ public partial class GameScene : MonoBehaviour {
 
         // Linear search for the nearest hole point. Ties keep the earlier entry because the
         // comparison is strict. An empty array returns null.
-        for(int i = 0; i < HolPoint.Length; i++) {
+        for(int i = 0; i < HolePoint.Length; i++) {
             
-            float Point = Vector3.Distance(InGamePlayGroups.InGameBall.transform.position, HolPoint[i].transform.position);
+            float Point = Vector3.Distance(InGamePlayGroups.InGameBall.transform.position, HolePoint[i].transform.position);
             if(result == null) {
-                result = HolPoint[i];
+                result = HolePoint[i];
                 total = Point;
             }
             else {
                 if(total > Point) {
-                    result = HolPoint[i];
+                    result = HolePoint[i];
                     total = Point;
                 }
             }

@@ -222,7 +222,7 @@ public partial class GameScene : MonoBehaviour
 			// Restores the shot count kept from before the undone shot.
 			FullShotCount = PastShotCount;
 			
-			if(!CheckHolipointLength())
+			if(!CheckHolePointLength())
 			{
 				InGamePlayUI.BlowingControllerShow(false);
 				 

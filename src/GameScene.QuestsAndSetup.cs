@@ -356,7 +356,7 @@ public partial class GameScene : MonoBehaviour
 					InGamePlayUI.WeatherPlaneAlphaShow();
 				}
 				if ((GameManager.Instance.CurWeather == SharedData.eWeatherType.eWeatherRain || GameManager.Instance.CurWeather == SharedData.eWeatherType.eWeatherSnow || GameManager.Instance.CurWeather == SharedData.eWeatherType.eWeatherThunder) && EvnWeatherList[1].weather == SharedData.eWeatherType.eWeatherNormal) {
-					InGamePlayUI.WeatherPlanAlphaHide();
+					InGamePlayUI.WeatherPlaneAlphaHide();
 				}
 			}
 			// At WeatherActiveTime the queued entry becomes CurWeather, and the head is removed so
@@ -574,7 +574,7 @@ public partial class GameScene : MonoBehaviour
 		InGamePlayUI.InGameUIGroups.MessageBoxPopupWindow.SetActive(show);
 	}
 
-	public void BuyMassgeBoxOpen(int itemindex, LobbyShopUI.BuyItemData data)
+	public void BuyMessageBoxOpen(int itemindex, LobbyShopUI.BuyItemData data)
 	{
 		// Null data falls back to the point-shop box. The gold and in-app paths read data and need
 		// it to be set.

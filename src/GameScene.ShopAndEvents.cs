@@ -109,7 +109,7 @@ public partial class GameScene : MonoBehaviour
 				(int)InGameUIShop.SelectItemData.Cost);
 		}
 		else //해당 이벤트가 발생된 곳에서 구매를 누를 경우.
-			BuyMassgeBoxOpen(itemindex, null);
+			BuyMessageBoxOpen(itemindex, null);
 	}
 	
 	public void OnShopMessageSucc()
@@ -167,7 +167,7 @@ public partial class GameScene : MonoBehaviour
 			
 			if(em != null)
 			{
-				GameObject HoleObj = CheckPlayerNearHolPoint();
+				GameObject HoleObj = CheckPlayerNearHolePoint();
 				em.emit = false;
 				
 				if(HoleObj != null)
@@ -422,7 +422,7 @@ public partial class GameScene : MonoBehaviour
 		InGamePlayUI.OnRecordingEventHandler -= new InGameUI.OnNormalVoidEvent(OnRecEvent);
 
 		//SHOP 이벤트 해제
-		InGameUIShop.BuyItemEventHandler -= new LobbyShopUI.OnNormalIntEvent(BuyMassgeBoxOpen);
+		InGameUIShop.BuyItemEventHandler -= new LobbyShopUI.OnNormalIntEvent(BuyMessageBoxOpen);
 		InGameUIShop.CloseEventHandler -= new LobbyShopUI.OnNormalVoidEvent(OnShopCloseEvent);
 
 		//MessageBox 이벤트 해제
@@ -481,7 +481,7 @@ public partial class GameScene : MonoBehaviour
 		
 		ball.OnGameBallStopEventHandler 	-= new GameBall.OnNormalEvent(OnGamePlayStopEvent);
 		ball.OnAttachEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnAttachBallEvent);
-		ball.OnFreezeEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnFreezWaterEvent);
+		ball.OnFreezeEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnFreezeWaterEvent);
 		ball.OnDetachParentEventHandler 	-= new GameBall.OnNormalEvent(OnDetachEvent);
 		
 		ball.OnPointItemEventHandler 		-= new GameBall.OnItemTakeEvent(OnPointItemEvent);
@@ -513,7 +513,7 @@ public partial class GameScene : MonoBehaviour
 		
 		ball.OnGameBallStopEventHandler 	+= new GameBall.OnNormalEvent(OnGamePlayStopEvent);
 		ball.OnAttachEventHandler 			+= new GameBall.OnCollisionAttachEvent(OnAttachBallEvent);
-		ball.OnFreezeEventHandler 			+= new GameBall.OnCollisionAttachEvent(OnFreezWaterEvent);
+		ball.OnFreezeEventHandler 			+= new GameBall.OnCollisionAttachEvent(OnFreezeWaterEvent);
 		ball.OnDetachParentEventHandler 	+= new GameBall.OnNormalEvent(OnDetachEvent);
 		
 		ball.OnPointItemEventHandler 		+= new GameBall.OnItemTakeEvent(OnPointItemEvent);

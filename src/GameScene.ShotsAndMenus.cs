@@ -92,19 +92,19 @@ public partial class GameScene : MonoBehaviour {
 	
 	public void OnTriggerStartEvent()
 	{
-		GameBillboard HolBillboard = HolFlag.GetComponent<GameBillboard>();
-		if(HolBillboard)
+		GameBillboard HoleBillboard = HoleFlag.GetComponent<GameBillboard>();
+		if(HoleBillboard)
 		{
-			HolBillboard.SetTargetCamera(Singleton<GameManager>.Instance.GameCamera);
-			if(HolBillboard.DirectionEnable == false)
+			HoleBillboard.SetTargetCamera(Singleton<GameManager>.Instance.GameCamera);
+			if(HoleBillboard.DirectionEnable == false)
 			{
-				HolFlag.SetActive(false);
+				HoleFlag.SetActive(false);
 			}
 		}
 	}
 	public void OnTriggerEndEvent()
 	{
-		HolFlag.SetActive(true);
+		HoleFlag.SetActive(true);
 		OnQuestCheck(SharedData.QUEST_TYPE.QUEST_TYPE_TRIGGER);
 	}
 
@@ -250,7 +250,7 @@ public partial class GameScene : MonoBehaviour {
 		ThunderActive = false;
 	}
 
-	public void GameSceneEffectDestory()
+	public void GameSceneEffectDestroy()
 	{
 		if(MapEffect != null)
 		{
@@ -332,7 +332,7 @@ public partial class GameScene : MonoBehaviour {
 			// still showing, which means the ball rolled onto the green.
 			if(InGamePlayUI.InGameUIGroups.ShotButton.gameObject.activeSelf)
 			{//그린에서 공이 굴러 들어 왔을 시,, 퍼팅의 방향에 따라 화살표 방향도 변경 해야댐.
-				foreach(GameObject value in HolPoint)
+				foreach(GameObject value in HolePoint)
 				{
 					Vector3 pos = value.transform.position;
 					pos.z = InGamePlayGroups.InGameBall.transform.position.z;
@@ -342,7 +342,7 @@ public partial class GameScene : MonoBehaviour {
 				UIAlarmDirectionState("[00ff00]"+Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GreenComment"), 1.5f, false);
 				//초록색이면 이제 방향을 강제로 정해주자.. 
 			}
-			GameObject CurObject = CheckPlayerNearHolPoint();
+			GameObject CurObject = CheckPlayerNearHolePoint();
 			if(CurObject != null)
 			{
 				// Passes -1 or 1 only for its sign; on the green OnBallAngleEvent turns the sign
@@ -410,7 +410,7 @@ public partial class GameScene : MonoBehaviour {
 	}
 	#endregion MapTrigger Event
 	#region ItemCollision Event
-	public void OnFreezWaterEvent(Collision collision)
+	public void OnFreezeWaterEvent(Collision collision)
 	{
 		ItemUseAfterQuestCheck(SharedData.INVEN_ITEM_TYPE.IceBall);
 
@@ -829,7 +829,7 @@ public partial class GameScene : MonoBehaviour {
 			InVenToryGameUI.ResetBallTypeItem(SharedData.INVEN_GROUP.BALLITEMGROUP, SharedData.INVEN_ITEM_TYPE.IronBall);	//갱신..
 			InVenToryGameUI.ResetBallTypeItem(SharedData.INVEN_GROUP.SKILLITEMGROUP, SharedData.INVEN_ITEM_TYPE.IronBall);	//갱신..
 			
-			GameSceneEffectDestory();
+			GameSceneEffectDestroy();
 			InGamePlayUI.ResetGuageBar();
 			InGamePlayGroups.InGamePlayer.ResetAni();
 			

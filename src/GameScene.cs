@@ -126,9 +126,9 @@ public partial class GameScene : MonoBehaviour
 
 	protected bool HoleQuestSucc;
 
-	protected GameObject[] HolPoint;
-	protected GameObject TargetHolPoint;
-	protected GameObject HolFlag;
+	protected GameObject[] HolePoint;
+	protected GameObject TargetHolePoint;
+	protected GameObject HoleFlag;
 
 	public GamePlayGroup InGamePlayGroups = new GamePlayGroup();
 
@@ -144,7 +144,7 @@ public partial class GameScene : MonoBehaviour
 	{
 		GoogleServiceManager.GetInstance().AdmobBannerHide();
 
-		GameSceneInialize();
+		GameSceneInitialize();
 
 		// The parts color list is filled only in the Windows editor, for when the scene is started
 		// directly and the list is still empty.
@@ -197,7 +197,7 @@ public partial class GameScene : MonoBehaviour
 		InGamePlayUI.QuestCompleteUI.OnQuestCloseEventHandler += new QuestUI.OnNormalVoidEvent(OnQuestCloseEvent);
 		InGamePlayUI.OnRecordingEventHandler += new InGameUI.OnNormalVoidEvent(OnRecEvent);
 
-		InGameUIShop.BuyItemEventHandler += new LobbyShopUI.OnNormalIntEvent(BuyMassgeBoxOpen);
+		InGameUIShop.BuyItemEventHandler += new LobbyShopUI.OnNormalIntEvent(BuyMessageBoxOpen);
 		InGameUIShop.CloseEventHandler += new LobbyShopUI.OnNormalVoidEvent(OnShopCloseEvent);
 		InGameUIShop.UpdateGameFactorEventHandler += new LobbyShopUI.OnNormalVoidEvent(OnGameFactorUpdateEvent);
 
@@ -266,9 +266,9 @@ public partial class GameScene : MonoBehaviour
 		yield return StartCoroutine(GameStartCameraDirection());
 	}
 
-	public void GameSceneInialize()
+	public void GameSceneInitialize()
 	{
-		InGamePlayUI.InitalizeUI();
+		InGamePlayUI.InitializeUI();
 
 		InGamePlayUI.OnBallDirectionEventHandle += new InGameUI.OnGameShotEvent(OnBallAngleEvent);
 		InGamePlayUI.OnBallAngleDragEventHandler += new InGameUI.OnGameShotEvent(OnBallAngleDragEvent);
@@ -286,7 +286,7 @@ public partial class GameScene : MonoBehaviour
 
 		// With no map description the mission id keeps its current value (1 by default); the
 		// assignment inside the call also stores the chosen id.
-		InGameMission.InitialzeMission(CurMissionID = (CurMapDesc == null ? CurMissionID : CurMapDesc.MissionID));
+		InGameMission.InitializeMission(CurMissionID = (CurMapDesc == null ? CurMissionID : CurMapDesc.MissionID));
 
 		GameMission.MissionData StringDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eSTRING_MISSION);
 		if (StringDesc != null)
@@ -378,10 +378,10 @@ public partial class GameScene : MonoBehaviour
 
 		// Hole points go into DirectionList ahead of the map's own direction objects, so they
 		// always come first in that list.
-		HolPoint = GameObject.FindGameObjectsWithTag("Cell_HolIn");
-		HolFlag = GameObject.FindGameObjectWithTag("Obj_Flag");
+		HolePoint = GameObject.FindGameObjectsWithTag("Cell_HolIn");
+		HoleFlag = GameObject.FindGameObjectWithTag("Obj_Flag");
 
-		foreach (GameObject obj in HolPoint)
+		foreach (GameObject obj in HolePoint)
 			DirectionList.Add(obj);
 		if (InGameMap.MapDirectionList != null)
 			foreach (GameObject temp in InGameMap.MapDirectionList)

@@ -22,7 +22,7 @@ public class HelpUI : MonoBehaviour
 		UIHelper.RegisterUIButtonHandler(ExitButton, gameObject,OnExitEvent, UIButtonMessage.Trigger.OnClick );
 	}
 
-	public int InGameHelperListCout()
+	public int InGameHelperListCount()
 	{
 		// Never true as initialised here, but returns 0 if the list was set to null.
 		if(InGameHelperList == default(List<HelperCompListUI>))

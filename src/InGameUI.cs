@@ -134,11 +134,11 @@ public class InGameUI : MonoBehaviour, ITouchListener
 	public List<UIAtlas> TutorialAtlas; 
 	public int MapTutorialCount()
 	{
-		return HelperUI.InGameHelperListCout();
+		return HelperUI.InGameHelperListCount();
 	}
 
 	public SharedData.eINPUT_UIEVENT InputEvent = SharedData.eINPUT_UIEVENT.eENABLE_EVENT;
-	public void InitalizeUI()
+	public void InitializeUI()
 	{
 		TweenRotation tween = InGameUIGroups.GuageBar.GetComponent<TweenRotation>();
 		// The gauge's full range comes from the span of the tween set in the editor. The tween is
@@ -277,7 +277,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         tweenAlpha.duration = 3.0f;
     }
 
-    public void WeatherPlanAlphaHide()
+    public void WeatherPlaneAlphaHide()
     {
         UISprite uisprite = InGameUIGroups.TimeWeatherPlane.gameObject.GetComponent<UISprite>();
         if (uisprite == null)
@@ -1105,14 +1105,14 @@ public class InGameUI : MonoBehaviour, ITouchListener
 
 		GameManager.Instance.CurGameSate = SharedData.InGameState.PauseState;
 
-		ButtonChangImg(InGameUIGroups.TutorialUIBtn,CurMapTutorialList[0]);
+		ButtonChangeImage(InGameUIGroups.TutorialUIBtn,CurMapTutorialList[0]);
 		
 		if(CurMapTutorialList.Count != 0)
 			CurMapTutorialList.RemoveAt(0);
 		InGameUIGroups.TutorialUIBtn.enabled = true;
 	}
 
-	private void ButtonChangImg(UIImageButton button,string sprname)
+	private void ButtonChangeImage(UIImageButton button,string sprname)
 	{
 		if(button == null)
 		{
