@@ -18,7 +18,7 @@ public class GameDesignScene : MonoBehaviour
 	protected MeshCollider	MapCollider ;
 	
 	protected string		TitleName = string.Empty ;
-	protected float			BallPosHieght ;
+	protected float			BallPosHeight ;
 	protected float			BallPosX ;
 	protected string		ballheight = "0" ;
 	protected string		ballposx = "0" ;
@@ -85,10 +85,10 @@ public class GameDesignScene : MonoBehaviour
 		
 		// Scales button sizes with screen height. The multiply runs before the integer divide, so
 		// 50 on a 600-pixel screen gives 100 pixels instead of rounding to zero first.
-		System.Func<int,int> cellular = ( int a ) => { return a * Screen.height / 300  ; } ;
+		System.Func<int,int> scaled = ( int a ) => { return a * Screen.height / 300  ; } ;
 		
 		GUILayout.BeginHorizontal(  ) ;
-		if(GUILayout.Button("ResetPostion", GUILayout.Width(cellular(50)), GUILayout.Height(cellular(20)))) 
+		if(GUILayout.Button("ResetPostion", GUILayout.Width(scaled(50)), GUILayout.Height(scaled(20)))) 
 		{
 			foreach (GameObject item in TrackingList)
 			{
@@ -98,7 +98,7 @@ public class GameDesignScene : MonoBehaviour
 			
 			Vector3 pos = Vector3.zero ; 
 			
-			// The text fields must be parsed before BallPosX and BallPosHieght are read below.
+			// The text fields must be parsed before BallPosX and BallPosHeight are read below.
 			GUIConvertFactor() ;
 			if(MapCollider != null)
 			{
@@ -111,7 +111,7 @@ public class GameDesignScene : MonoBehaviour
 				pos = TestBall.transform.position ;
 			
 				pos.x = BallPosX ;
-				pos.y += BallPosHieght ;
+				pos.y += BallPosHeight ;
 				
 				TestBall.transform.position = pos;
 			}
@@ -123,7 +123,7 @@ public class GameDesignScene : MonoBehaviour
 		GUILayout.EndHorizontal( ) ;
 		
 		GUILayout.BeginHorizontal(  ) ;
-		if(GUILayout.Button("PlayBall", GUILayout.Width(cellular(50)), GUILayout.Height(cellular(20)))) 
+		if(GUILayout.Button("PlayBall", GUILayout.Width(scaled(50)), GUILayout.Height(scaled(20)))) 
 		{
 			foreach (GameObject item in TrackingList)
 			{
@@ -149,7 +149,7 @@ public class GameDesignScene : MonoBehaviour
 		GUILayout.EndHorizontal( ) ;
 		
 		GUILayout.BeginHorizontal(  ) ;
-		if(GUILayout.Button("Simulation", GUILayout.Width(cellular(50)), GUILayout.Height(cellular(20)))) 
+		if(GUILayout.Button("Simulation", GUILayout.Width(scaled(50)), GUILayout.Height(scaled(20)))) 
 		{
 			// The list is not cleared here, so repeated previews pile up. Each trace gets its own
 			// random colour, and the traces are removed by ResetPostion or PlayBall.
@@ -163,7 +163,7 @@ public class GameDesignScene : MonoBehaviour
 		GUILayout.EndHorizontal() ;
 		
 		GUILayout.BeginHorizontal(  ) ;
-		if(GUILayout.Button("Save As..", GUILayout.Width(cellular(50)), GUILayout.Height(cellular(20)))) 
+		if(GUILayout.Button("Save As..", GUILayout.Width(scaled(50)), GUILayout.Height(scaled(20)))) 
 		{
 			GUIConvertFactor() ;
 			// A new Option is opened on every click that has a title. With an empty title, values
@@ -302,8 +302,8 @@ public class GameDesignScene : MonoBehaviour
 		BallCollider = instanceBall.GetComponent<SphereCollider>() ;
 		BallRigid = instanceBall.GetComponent<Rigidbody>() ;
 		
-		GameObject tInstance = Resources.Load("Prefab/Effect/DefaultTrail") as GameObject ;
-		GameObject trail = Instantiate(tInstance) as GameObject ; 
+		GameObject trailPrefab = Resources.Load("Prefab/Effect/DefaultTrail") as GameObject ;
+		GameObject trail = Instantiate(trailPrefab) as GameObject ; 
 		trail.transform.parent = TestBall.transform ;
 		
 		TestBall.ResetBallData() ;
@@ -433,7 +433,7 @@ public class GameDesignScene : MonoBehaviour
 	/// </summary>
 	void GUIConvertFactor()
 	{
-		BallPosHieght = float.Parse(ballheight) ;
+		BallPosHeight = float.Parse(ballheight) ;
 		BallPosX = float.Parse(ballposx) ;
 		BallFactorGroup.Angle = float.Parse(ballgroupangle) ;
 		BallFactorGroup.Bounciness = float.Parse(ballgroupbounciness) ;

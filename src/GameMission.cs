@@ -561,15 +561,15 @@ public class GameMission : MonoBehaviour
 
     bool IsSymbolValue(int numbervalue)
     {
-        int Dot = '*';
+        int Multiply = '*';
         int Plus = '+';
         int Minus = '-';
-        int div = '/';
+        int Divide = '/';
 
-        if (numbervalue == Dot ||
+        if (numbervalue == Multiply ||
             numbervalue == Plus ||
             numbervalue == Minus ||
-            numbervalue == div)
+            numbervalue == Divide)
         {
             return true;
         }

@@ -28,7 +28,7 @@ public partial class GameScene : MonoBehaviour {
 
         // Atan2(-x, y) gives the angle from the local up axis, in degrees. Example: local (1, 0)
         // gives -90.
-        float Lodegree = Mathf.Atan2(-localPos.x, localPos.y) * Mathf.Rad2Deg;
+        float LocalDegree = Mathf.Atan2(-localPos.x, localPos.y) * Mathf.Rad2Deg;
 
         if(InGamePlayGroups.InGameBall.CurBallState == GameBall.eGAMEBALL_STATE.eGAMEBALL_STOP) {
 
@@ -36,7 +36,7 @@ public partial class GameScene : MonoBehaviour {
             // default radius of 20 applies. The flag is only ever set here, never cleared, so it
             // stays true for the rest of the hole.
             if(CheckHolePointLength(Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinValue)) {
-                NearPintValue = true;
+                NearPinValue = true;
             }
 
             // The blow controls are offered once per approach, only near a hole and only when the
@@ -55,7 +55,7 @@ public partial class GameScene : MonoBehaviour {
             BlowCamera.gameObject.SetActive(false);
 
             InGamePlayUI.ResetGuageBar();
-            PlayerGroupsStopEvent(localPos, Lodegree, collision.gameObject);
+            PlayerGroupsStopEvent(localPos, LocalDegree, collision.gameObject);
             return;
         }
 
@@ -64,7 +64,7 @@ public partial class GameScene : MonoBehaviour {
             // A trigger state only ends the shot when the trigger asks the ball to attach.
             // Otherwise the ball keeps moving.
             if(InGamePlayGroups.InGameBall.AfterTrigger != null && InGamePlayGroups.InGameBall.AfterTrigger.AttachValue) {
-                PlayerGroupsStopEvent(localPos, Lodegree, collision.gameObject);
+                PlayerGroupsStopEvent(localPos, LocalDegree, collision.gameObject);
             }
         }
     }
@@ -80,12 +80,12 @@ public partial class GameScene : MonoBehaviour {
             Handler.OnBlowSuccEventHandler += OnBlowSuccEvent;
 
         if(TargetHolePoint) {
-            Vector3 ChangeCodi = TargetHolePoint.transform.position;
+            Vector3 CameraPos = TargetHolePoint.transform.position;
             // The camera keeps its own z so it centres on the hole in x and y without changing its
             // depth.
-            ChangeCodi.z = BlowCamera.gameObject.transform.position.z;
+            CameraPos.z = BlowCamera.gameObject.transform.position.z;
 
-            BlowCamera.gameObject.transform.position = ChangeCodi;
+            BlowCamera.gameObject.transform.position = CameraPos;
         }
 
         InGamePlayUI.PauseUIShow(true, false);
@@ -287,7 +287,7 @@ public partial class GameScene : MonoBehaviour {
     public bool CheckHolePointLength(float Check = 0.0f) {
         // An argument of 0 means "use the default radius of 20". A caller cannot ask for an exact
         // radius of 0.
-        float CheckLenth = Check == 0.0f ? 20.0f : Check;
+        float CheckLength = Check == 0.0f ? 20.0f : Check;
 
         if(HolePoint == null)
             return false;
@@ -297,7 +297,7 @@ public partial class GameScene : MonoBehaviour {
         for(int i = 0; i < HolePoint.Length; i++) {
 
             float Point = Vector3.Distance(InGamePlayGroups.InGameBall.transform.position, HolePoint[i].transform.position);
-            if(Point <= CheckLenth) {
+            if(Point <= CheckLength) {
                 TargetHolePoint = HolePoint[i];
                 return true;
             }
@@ -383,7 +383,7 @@ public partial class GameScene : MonoBehaviour {
         //Update Grade
         long Score = CurMapDesc.MaxScore;
 
-        string ResulString = null;
+        string ParResultString = null;
 
         // For a course that is already Open or Perfect, the mission's GameStart flag is cleared
         // before scoring.
@@ -393,7 +393,7 @@ public partial class GameScene : MonoBehaviour {
 
         GameMission.MissionData MissionData = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
         if(MissionData != null) {
-            int ResultPercent = Singleton<GameManager>.Instance.DesignParTableManager.GetParBalanceDataScore((int)MissionData.Desc.MissionValue, Singleton<GameManager>.Instance.CurShotCount, out ResulString);
+            int ResultPercent = Singleton<GameManager>.Instance.DesignParTableManager.GetParBalanceDataScore((int)MissionData.Desc.MissionValue, Singleton<GameManager>.Instance.CurShotCount, out ParResultString);
 
             // Reaching the fail limit zeroes the score and the percent. A zero Score later blocks
             // the level-up and the next-stage unlock.
@@ -507,17 +507,17 @@ public partial class GameScene : MonoBehaviour {
             InGameMission.GameStart = false;
             Singleton<GameManager>.Instance.Config.SetValue(CurMapDesc.CourseNumber + "_" + CurMapDesc.StageNumber + "_" + CurMapDesc.MapID + "_CurPlayTime", ResultString);
 
-            InGamePlayUI.ResultUIGroups.ClearFactor(CurMapDesc, Score + GemScore, InGameMission, ResulString != null ? ResulString : null, IsEveryPlay, IsLevelUp);
+            InGamePlayUI.ResultUIGroups.ClearFactor(CurMapDesc, Score + GemScore, InGameMission, ParResultString != null ? ParResultString : null, IsEveryPlay, IsLevelUp);
 
             if(MissionData != null) {
                 // The bonus rate adds together the full-shot, near-pin and off-green terms. The
                 // off-green term reuses NearPinPenalty. Example: Score 800 with a total rate of
                 // 0.15 gives a SebValue of 120.
                 float FullShotValue = FullShotCount * (Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().FullShotPenalty / 100.0f);
-                float NearPintValueResult = NearPintValue ? Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinPenalty / 100.0f : 0.0f;
+                float NearPinValueResult = NearPinValue ? Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinPenalty / 100.0f : 0.0f;
                 float OnGreenValue = !OnGreen ? Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinPenalty / 100.0f : 0.0f;
 
-                float TotalValue = FullShotValue + NearPintValueResult + OnGreenValue;
+                float TotalValue = FullShotValue + NearPinValueResult + OnGreenValue;
                 float SebValue = (float)Score * TotalValue;
 
                 ParPlayTimeDesc ResultDesc = null;
@@ -543,7 +543,7 @@ public partial class GameScene : MonoBehaviour {
                 pStageData.Grade = GameResultGrade(CurMapDesc, ResultPercent);
                 PrevGolfGrade = GameResultGrade(CurMapDesc, ResultPercent, true);
 
-                InGamePlayUI.ResultUIGroups.ClearFactor2(ResultDesc, (int)SebValue + (int)TimeScore, NearPintValue, OnGreen, FullShotCount);
+                InGamePlayUI.ResultUIGroups.ClearFactor2(ResultDesc, (int)SebValue + (int)TimeScore, NearPinValue, OnGreen, FullShotCount);
 
             }
             else {
@@ -717,9 +717,9 @@ public partial class GameScene : MonoBehaviour {
 
         // The shot count is read before the ball is hidden. EndTime is taken last, and it closes
         // the play time that SaveData reports.
-        int BullitCount = Singleton<GameManager>.Instance.CurShotCount;
+        int ShotCount = Singleton<GameManager>.Instance.CurShotCount;
 
-        InGameMission.MissionTypeCheck(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION, null, BullitCount);
+        InGameMission.MissionTypeCheck(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION, null, ShotCount);
         InGameMission.CheckMissionListClearValue();
 
         InGamePlayGroups.InGameBall.DeleteBallEffect();

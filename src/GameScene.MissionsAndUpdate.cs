@@ -103,17 +103,17 @@ public partial class GameScene : MonoBehaviour
 			curgrade = (SharedData.MapGrade)((int)Enum.Parse(typeof(SharedData.MapGrade),valueString));
 		}
 
-		PenaltyDesc desc1 = Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc();
+		PenaltyDesc penaltyDesc = Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc();
 
-		if(Score >= 50 && Score <= desc1.BronzeValue)
+		if(Score >= 50 && Score <= penaltyDesc.BronzeValue)
 		{
 			mapgrade = SharedData.MapGrade.Bronze;
 		}
-		else if(Score >= (desc1.BronzeValue + 1) && Score <= desc1.SilverValue)
+		else if(Score >= (penaltyDesc.BronzeValue + 1) && Score <= penaltyDesc.SilverValue)
 		{
 			mapgrade = SharedData.MapGrade.Silver;
 		}
-		else if(Score >= desc1.GoldValue)
+		else if(Score >= penaltyDesc.GoldValue)
 		{
 			mapgrade = SharedData.MapGrade.Gold;
 		}
@@ -217,7 +217,7 @@ public partial class GameScene : MonoBehaviour
 			
 			OnGreen = false;
 			
-			NearPintValue = false;
+			NearPinValue = false;
 			
 			// Restores the shot count kept from before the undone shot.
 			FullShotCount = PastShotCount;

@@ -511,9 +511,9 @@ public partial class GameScene : MonoBehaviour
         GameObject mapdata = null;
         List<PatchDesc> MapPatchList = GameManager.Instance.GamePatchDescManager.GetPathTypeList(PatchDesc.PatchType.World);
 
-        bool ResoursesLoad = GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
+        bool ResourcesLoad = GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
 
-        if (MapPatchList != null && ResoursesLoad == false)
+        if (MapPatchList != null && ResourcesLoad == false)
         {
             PatchDesc Down = MapPatchList.Find((PatchDesc path) => desc.PrefabName.Equals(path.PrefabName + "_Prefab"));
             if (Down != null)
@@ -527,7 +527,7 @@ public partial class GameScene : MonoBehaviour
         }
         GameManager.Instance.GameMapManager.WorldMapLoad(desc.PrefabName);
 
-        if (ResoursesLoad)
+        if (ResourcesLoad)
         {
             GameObject prefab = UnityEngine.Object.Instantiate(mapdata) as GameObject;
             InGameMap = prefab.GetComponent<GameMap>();
@@ -538,13 +538,13 @@ public partial class GameScene : MonoBehaviour
             GameManager.Instance.GameMapManager
 		}, new GameManager.CallBackFunc(ProgressCallBack), desc.PrefabName, 0f, 10f, false));
 
-        if (ResoursesLoad == false)
+        if (ResourcesLoad == false)
         {
             GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
             if (mapdata == null)
             {
-                string DownFaileString = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_NETWORK_FAILCOMMENT");
-                InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eDownFailedState, DownFaileString, -1, -1, -1);
+                string DownFailString = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_NETWORK_FAILCOMMENT");
+                InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eDownFailedState, DownFailString, -1, -1, -1);
                 DownLoadFailed = true;
                 yield return null;
             }
@@ -606,8 +606,8 @@ public partial class GameScene : MonoBehaviour
 			return false;
 		}
 		GameObject mapdata = null;
-		bool ResoursesLoad = GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
-		if (ResoursesLoad == true) {
+		bool ResourcesLoad = GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
+		if (ResourcesLoad == true) {
 			return false;
 		}
 		if ((int)GameManager.Instance.UserPlayerData.Hearts < desc.UseTeeCount) {
@@ -658,9 +658,9 @@ public partial class GameScene : MonoBehaviour
 			} else {
 				// When tees run short, time is set back to normal speed so the shop prompt can
 				// run, and the prompt is pointed at TeeItem.
-				string ffamrr = GameManager.Instance.GameLocalTextManager.GetTextDesc("TeeLack_Comment");
+				string teeLackComment = GameManager.Instance.GameLocalTextManager.GetTextDesc("TeeLack_Comment");
 				Time.timeScale = 1.0f;
-				InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eCashShopInduceState, ffamrr, -1, -1, -1);
+				InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eCashShopInduceState, teeLackComment, -1, -1, -1);
 				GameManager.Instance.SelectGoodsItemType =  SharedData.INVEN_ITEM_TYPE.TeeItem;
 			}
 		}
@@ -694,16 +694,16 @@ public partial class GameScene : MonoBehaviour
 		if (mItemDesc != null) {
 			mItemName = GameManager.Instance.GameLocalTextManager.GetTextDesc(mItemDesc.ItemName);
 		}
-		string ffaml1 = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_BUY_COMMENT1");
-		string ffamrr1 = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_BUY_COMMENT2");
+		string buyComment1 = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_BUY_COMMENT1");
+		string buyComment2 = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_BUY_COMMENT2");
 		string value;
 		// The "en" text takes its format arguments in the opposite order and adds a leading line
 		// break, so the same placeholders get the cost and the count swapped.
 		if (AndroidManager.GetInstance().Country.Equals("en")) {
-			value = "\n[ff0000]" + mItemName + ffaml1;
+			value = "\n[ff0000]" + mItemName + buyComment1;
 			value = string.Format(value, Etc2, Etc1);
 		} else {
-			value = "[ff0000]" + mItemName + ffaml1;
+			value = "[ff0000]" + mItemName + buyComment1;
 			value = string.Format(value, Etc1, Etc2);
 		}
 		string gameCostCountComment = string.Empty;
@@ -715,9 +715,9 @@ public partial class GameScene : MonoBehaviour
 			gameCostCountComment = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_GOLD_COST");
 		}
 		if (!AndroidManager.GetInstance().Country.Equals("en")) {
-			value = value + gameCostCountComment + ffamrr1;
+			value = value + gameCostCountComment + buyComment2;
 		} else {
-			value = ffamrr1 + value + gameCostCountComment + "[666666]?";
+			value = buyComment2 + value + gameCostCountComment + "[666666]?";
 		}
 		InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eShopBuyState, value, -1, -1, -1);
 	}

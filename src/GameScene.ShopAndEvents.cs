@@ -20,10 +20,10 @@ public partial class GameScene : MonoBehaviour
 			//포인트 부족.
 			if(Singleton<GameManager>.Instance.UserPlayerData.Gold < Etc2)
 			{
-				string pointcommnet = Singleton<GameManager>.Instance.GameLocalTextManager.
+				string pointComment = Singleton<GameManager>.Instance.GameLocalTextManager.
 					GetTextDesc("PointLack_Comment");
 				InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eCashShopInduceState, 
-					pointcommnet, -1, -1, -1);
+					pointComment, -1, -1, -1);
 				//해당 아이템의 번호
 				Singleton<GameManager>.Instance.SelectGoodsItemType = 
 					SharedData.INVEN_ITEM_TYPE.PointItem;
@@ -130,10 +130,10 @@ public partial class GameScene : MonoBehaviour
 	
 	public void OnCashTabOpenEvent()
 	{
-		string pointcommnet = Singleton<GameManager>.Instance.GameLocalTextManager.
+		string pointComment = Singleton<GameManager>.Instance.GameLocalTextManager.
 					GetTextDesc("PointLack_Comment");
 		InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eCashShopInduceState, 
-			pointcommnet, -1, -1, -1);
+			pointComment, -1, -1, -1);
 		//해당 아이템의 번호
 		Singleton<GameManager>.Instance.SelectGoodsItemType = 
 			SharedData.INVEN_ITEM_TYPE.PointItem;

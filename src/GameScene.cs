@@ -79,7 +79,7 @@ public partial class GameScene : MonoBehaviour
 	protected int HoleQuestValue = 0;//현재 홀에서 퀘스트에 사용될 값( 연속성 골프칠 경우, 그 말 그대로 연속으로 골프를 친 회수이다. )
 
 	protected bool OnGreen = false;// 그린 체크용
-	protected bool NearPintValue = false;
+	protected bool NearPinValue = false;
 
 	protected bool IsEveryPlay;
 
@@ -120,7 +120,7 @@ public partial class GameScene : MonoBehaviour
 
 	public GameSceneState CurGameSceneState;
 
-	protected float FogDefaultAlpa;
+	protected float FogDefaultAlpha;
 
 	public List<WeatherData> EvnWeatherList = new List<WeatherData>();
 
@@ -475,8 +475,8 @@ public partial class GameScene : MonoBehaviour
 			// The key is built from course, hole and map ids, so each map keeps its own
 			// tutorial-clear flag; 0 means not cleared, and any other value suppresses the
 			// tutorial quest.
-			int questturtorialbool = Singleton<GameManager>.Instance.Config.GetValueInt("[COURSE_" + CurMapDesc.CourseNumber + "_HOLE_" + CurMapDesc.StageNumber + "_MAPID_" + CurMapDesc.MapID + "_QUEST_CLEAR]");
-			if (questturtorialbool != 0)
+			int questTutorialClear = Singleton<GameManager>.Instance.Config.GetValueInt("[COURSE_" + CurMapDesc.CourseNumber + "_HOLE_" + CurMapDesc.StageNumber + "_MAPID_" + CurMapDesc.MapID + "_QUEST_CLEAR]");
+			if (questTutorialClear != 0)
 				QuestTableDesc = null;
 		}
 
@@ -615,8 +615,8 @@ public partial class GameScene : MonoBehaviour
 
 		if (QuestTableDesc.StartQuestType == SharedData.STARTQUEST_TYPE.TURTORIAL_QUEST)
 		{
-			int questturtorialbool = Singleton<GameManager>.Instance.Config.GetValueInt("[COURSE_" + CurMapDesc.CourseNumber + "_HOLE_" + CurMapDesc.StageNumber + "_MAPID_" + CurMapDesc.MapID + "_QUEST_CLEAR]");
-			if (questturtorialbool != 0)
+			int questTutorialClear = Singleton<GameManager>.Instance.Config.GetValueInt("[COURSE_" + CurMapDesc.CourseNumber + "_HOLE_" + CurMapDesc.StageNumber + "_MAPID_" + CurMapDesc.MapID + "_QUEST_CLEAR]");
+			if (questTutorialClear != 0)
 				return;
 		}
 

@@ -51,19 +51,19 @@ public class GameSubScene : MonoBehaviour
         // next map is missing, it returns without loading the scene.
         if (Singleton<GameManager>.Instance.ConsecutivelyStageCount != 0)
         {
-            GameMapDesc mapdata2 = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(Singleton<GameManager>.Instance.SelectMapID);
-            if (mapdata2 == null) {
+            GameMapDesc mapdata = Singleton<GameManager>.Instance.GameMapDescManager.GetMapDesc(Singleton<GameManager>.Instance.SelectMapID);
+            if (mapdata == null) {
                 return;
             }
 
-            int courseNumber2 = mapdata2.CourseNumber;
-            int stageNumber2 = mapdata2.StageNumber;
-            mapdata2 = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(courseNumber2, stageNumber2+1);
-            if (mapdata2 == null) {
+            int courseNumber = mapdata.CourseNumber;
+            int stageNumber = mapdata.StageNumber;
+            mapdata = Singleton<GameManager>.Instance.GameMapDescManager.GetStageDesc(courseNumber, stageNumber+1);
+            if (mapdata == null) {
                 return;
             }
 
-            Singleton<GameManager>.Instance.SelectMapID = mapdata2.MapID;
+            Singleton<GameManager>.Instance.SelectMapID = mapdata.MapID;
         }
 
         GoogleServiceManager.GetInstance().AdmobBannerHide();

@@ -491,15 +491,15 @@ public class InGameUI : MonoBehaviour, ITouchListener
         // 0.45. At 100 or more, the label is fixed at "100".
         float progressValue = progressvalue / 100;
 
-        string sting = "( " + comment + "/ 100% )";
+        string progressText = "( " + comment + "/ 100% )";
 
         if(progressvalue >= 100.0f)
         {
-            sting = "( 100 / 100% )";
+            progressText = "( 100 / 100% )";
         }
 
-        if(sting != null)
-            UIHelper.SetLabelText(InGameUIGroups.LoadingLabel, sting);
+        if(progressText != null)
+            UIHelper.SetLabelText(InGameUIGroups.LoadingLabel, progressText);
 
         InGameUIGroups.LoadingProgress.value = progressValue;
 
