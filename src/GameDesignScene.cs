@@ -272,18 +272,17 @@ public class GameDesignScene : MonoBehaviour
 	/// </summary>
 	float PowerRevision(float power)
 	{
-		float value = 0f ;
 		if(power >= 0f && power <= 60f)
 		{
-			return value = power + lowrevision ;
+			return power + lowrevision ;
 		}
 		else if(power > 60f && power <= 80f)
 		{
-			return value = power + middlerevision ;
+			return power + middlerevision ;
 		}
 		else if(power > 80f && power <= maxrevision)
 		{
-			return value = power + 5f ;
+			return power + 5f ;
 		}
 		else if(power > 90f && power <= maxrevision + highrevision)
 		{

@@ -72,11 +72,7 @@ public class GameMission : MonoBehaviour
 
     public void InitializeMission(int missionid)
     {
-        int iMissionID = 0;
-
-        iMissionID = missionid;
-
-        AddMission(iMissionID, true);
+        AddMission(missionid, true);
     }
 
     private bool CheckFactorData(string factor)
@@ -275,7 +271,7 @@ public class GameMission : MonoBehaviour
                         {
                             if (list1.ItemValue == (int)missionvalue)
                             {
-                                itemhistory = (GameHistory.GameItemHistoryData)list1;
+                                itemhistory = list1;
                             }
                         }
                         if (itemhistory != null)

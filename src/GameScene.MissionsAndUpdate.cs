@@ -100,7 +100,7 @@ public partial class GameScene : MonoBehaviour
 		// text is not a MapGrade name.
 		if(!valueString.Equals(String.Empty))
 		{
-			curgrade = (SharedData.MapGrade)((int)Enum.Parse(typeof(SharedData.MapGrade),valueString));
+			curgrade = (SharedData.MapGrade)Enum.Parse(typeof(SharedData.MapGrade),valueString);
 		}
 
 		PenaltyDesc penaltyDesc = Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc();
@@ -178,7 +178,7 @@ public partial class GameScene : MonoBehaviour
 		{
 			bool alarmvaluecheck = false;
 			
-			GameMission.MissionData data = (GameMission.MissionData)InGameMission.FindMissionData
+			GameMission.MissionData data = InGameMission.FindMissionData
 				(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
 			
 			if(data != null)
@@ -438,7 +438,7 @@ public partial class GameScene : MonoBehaviour
 	{
 		bool alarmvaluecheck = false;
 		
-		GameMission.MissionData data = (GameMission.MissionData)InGameMission.FindMissionData
+		GameMission.MissionData data = InGameMission.FindMissionData
 			(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
 		
 		if(data != null)
@@ -651,7 +651,7 @@ public partial class GameScene : MonoBehaviour
 	{
 		bool alarmvaluecheck = false;
 		
-		GameMission.MissionData data = (GameMission.MissionData)InGameMission.FindMissionData
+		GameMission.MissionData data = InGameMission.FindMissionData
 			(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
 		
 		if(data != null)
@@ -705,7 +705,7 @@ public partial class GameScene : MonoBehaviour
 	public void OnStringItemEvent(int itemvalue,bool noalarm)
 	{
 		GameMission.MissionData data = 
-			(GameMission.MissionData)InGameMission.FindMissionData
+			InGameMission.FindMissionData
 				(GameMissionDesc.eMISSION_TYPE.eSTRING_MISSION);
 		
 		// The mission list is only re-checked for a full clear when this value was accepted.
@@ -717,7 +717,7 @@ public partial class GameScene : MonoBehaviour
 	
 	public void OnAlphabetEvent(GameMission.ValueData data)
 	{
-		GameMission.MissionData mdata = (GameMission.MissionData)InGameMission.FindMissionData
+		GameMission.MissionData mdata = InGameMission.FindMissionData
 			(GameMissionDesc.eMISSION_TYPE.eSTRING_MISSION);
 		
 		if(mdata != null)
@@ -739,7 +739,7 @@ public partial class GameScene : MonoBehaviour
 	public void OnCalcItemEvent(int itemvalue,bool noalarm)
 	{
 		GameMission.MissionData data = 
-			(GameMission.MissionData)InGameMission.FindMissionData
+			InGameMission.FindMissionData
 				(GameMissionDesc.eMISSION_TYPE.eCALC_MISSION);
 		
 		bool check = false;
@@ -754,7 +754,7 @@ public partial class GameScene : MonoBehaviour
 	public void OnCalcEvent(List<GameMission.NumberData> list)
 	{
 		GameMission.MissionData data = 
-			(GameMission.MissionData)InGameMission.FindMissionData
+			InGameMission.FindMissionData
 				(GameMissionDesc.eMISSION_TYPE.eCALC_MISSION);
 		
 		if(data != null)
@@ -930,7 +930,7 @@ public partial class GameScene : MonoBehaviour
 		if(CurGameSceneState != GameSceneState.GamePlayEnd && bGameStart)
 		{
 			GameMission.MissionData data = 
-				(GameMission.MissionData)InGameMission.FindMissionData
+				InGameMission.FindMissionData
 					(GameMissionDesc.eMISSION_TYPE.eTIME_MISSION);
 			
 			if(data != null)
@@ -1100,8 +1100,6 @@ public partial class GameScene : MonoBehaviour
 			}
 			else
 			{
-				pos2 = new Vector2(pos2.x,pos2.y);
-				
 				InGameMap.LoadMapEffect("Lightning_Shock1", pos2, false);
 			}
 

@@ -117,8 +117,7 @@ public partial class GameScene : MonoBehaviour
 	{
 		int num = 0;
 		// A copy: a cleared quest puts its next quest in QuestList[num] while this loop runs.
-		foreach (int value in GameManager.Instance.QuestList.ToArray()) {
-            int ID = value;
+		foreach (int ID in GameManager.Instance.QuestList.ToArray()) {
             if (MainQuestFromTypeCheck(ID, num))
             {
                 QuestTableDesc questDesc = GameManager.Instance.GameQuestManager.GetQuestDesc(ID);
@@ -164,32 +163,32 @@ public partial class GameScene : MonoBehaviour
 		}
 		case SharedData.QUEST_TYPE.QUEST_TYPE_COURSE_CLEAR:
 		{
-			long num2 = GameManager.Instance.Config.GetValueLong("[COURSE_CLEAR]");
-			if ((int)num2 == questDesc.QuestValue) {
+			long num = GameManager.Instance.Config.GetValueLong("[COURSE_CLEAR]");
+			if ((int)num == questDesc.QuestValue) {
 				clearQuest = true;
 			}
 			break;
 		}
 		case SharedData.QUEST_TYPE.QUEST_TYPE_GOLD_GRADE:
 		{
-			long num3 = GameManager.Instance.Config.GetValueLong("[GOLD_GRADE_COUNT]");
-			if ((int)num3 == questDesc.QuestValue) {
+			long num = GameManager.Instance.Config.GetValueLong("[GOLD_GRADE_COUNT]");
+			if ((int)num == questDesc.QuestValue) {
 				clearQuest = true;
 			}
 			break;
 		}
 		case SharedData.QUEST_TYPE.QUEST_TYPE_HOLE_CLEAR:
 		{
-			long num4 = GameManager.Instance.Config.GetValueLong("[HOLE_CLEAR_COUNT]");
-			if ((int)num4 == questDesc.QuestValue) {
+			long num = GameManager.Instance.Config.GetValueLong("[HOLE_CLEAR_COUNT]");
+			if ((int)num == questDesc.QuestValue) {
 				clearQuest = true;
 			}
 			break;
 		}
 		case SharedData.QUEST_TYPE.QUEST_TYPE_RETRY:
 		{
-			long num5 = GameManager.Instance.Config.GetValueLong("[RETRY_COUNT]");
-			if ((int)num5 == questDesc.QuestValue) {
+			long num = GameManager.Instance.Config.GetValueLong("[RETRY_COUNT]");
+			if ((int)num == questDesc.QuestValue) {
 				clearQuest = true;
 			}
 			break;
@@ -469,8 +468,8 @@ public partial class GameScene : MonoBehaviour
 		// width. For example, 1440x1080 gives 1280/960 ≈ 1.333. Half of the 0.333 excess, about
 		// 0.167, is taken off BlowCamera's viewport height. A screen at 16:9 or wider gives 1 or
 		// less and is left as it is.
-		float per_height = 720f / (float)Screen.height;
-		float view_width = 1280f / ((float)Screen.width * per_height);
+		float per_height = 720f / Screen.height;
+		float view_width = 1280f / (Screen.width * per_height);
 		if (view_width > 1f) {
 			view_width -= 1f;
 			view_width *= 0.5f;

@@ -268,19 +268,18 @@ public partial class GameScene : MonoBehaviour {
 	/// </summary>
 	private float PowerRevision(float power)
 	{
-		float value = 0; 
 		if(power >= 0 && power <= 60.0f)
 		{
-			return value = power + 15.0f;
+			return power + 15.0f;
 		}
 		if(power > 60.0f && power <= 80.0f)
 		{
-			return value = power + 10.0f;
+			return power + 10.0f;
 		}
 		
 		if(power > 80.0f && power <= 90.0f)
 		{
-			return value = power + 5.0f;
+			return power + 5.0f;
 		}
 		if(power > 90.0f && power <= 95.0f)
 		{

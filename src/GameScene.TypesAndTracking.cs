@@ -361,8 +361,6 @@ public partial class GameScene : MonoBehaviour
                 return;
             }
 
-            TrackinItem trackingitem = TrackingDummy.GetComponent<TrackinItem>();
-
             OnPhysicBallTracking(Angle, Power);
         }
     }

@@ -143,7 +143,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
 		TweenRotation tween = InGameUIGroups.GuageBar.GetComponent<TweenRotation>();
 		// The gauge's full range comes from the span of the tween set in the editor. The tween is
 		// then destroyed so it cannot rotate the bar by itself; Update drives the bar instead.
-		MaxShotPower = Mathf.Abs((float)tween.from.z - (float)tween.to.z);
+		MaxShotPower = Mathf.Abs(tween.from.z - tween.to.z);
 
 		Destroy(tween);
 
@@ -668,8 +668,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         InGameUIGroups.AlarmObject.SetActive(true);
         InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>().duration = duration;
 
-        string text = msg;
-        UIHelper.SetLabelText(InGameUIGroups.AlarmMessageLabel, text);
+        UIHelper.SetLabelText(InGameUIGroups.AlarmMessageLabel, msg);
         InGameUIGroups.AlarmMessageLabel.AssumeNaturalSize();
     }
     
