@@ -226,7 +226,7 @@ public partial class GameScene : MonoBehaviour
 			{
 				InGamePlayUI.BlowingControllerShow(false);
 				 
-				InVenToryGameUI.SkillEnable(512,false);
+				InVenToryGameUI.SkillEnable((int)SharedData.INVEN_ITEM_TYPE.BlowingItem,false);
 				
 				BlowingUIShow = false;
 			}

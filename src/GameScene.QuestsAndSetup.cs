@@ -706,9 +706,9 @@ public partial class GameScene : MonoBehaviour
 			value = string.Format(value, Etc1, Etc2);
 		}
 		string gameCostCountComment = string.Empty;
-		// Cost type 0 is shown as a point cost. GAME_GOLD is shown as a gold cost, and any other
+		// GAME_POINT is shown as a point cost. GAME_GOLD is shown as a gold cost, and any other
 		// type, or an item with no desc, adds no cost wording.
-		if (mItemDesc != null && (int)mItemDesc.ItemCostDataList[0].costtype == 0) {
+		if (mItemDesc != null && mItemDesc.ItemCostDataList[0].costtype == SharedData.GAME_COSTTYPE.GAME_POINT) {
 			gameCostCountComment = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_POINT_COST");
 		} else if (mItemDesc != null && mItemDesc.ItemCostDataList[0].costtype == SharedData.GAME_COSTTYPE.GAME_GOLD) {
 			gameCostCountComment = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_GOLD_COST");

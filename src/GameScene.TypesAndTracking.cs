@@ -70,7 +70,7 @@ public partial class GameScene : MonoBehaviour
             // radians, from -pi to pi.
             float angle = cameradirection.x * playerdirection.y - cameradirection.y * playerdirection.x >= 0 ? Mathf.Acos(length) : -Mathf.Acos(length);
             // Converts radians to degrees, for example pi/2 becomes 90.
-            angle = 180 * angle / 3.1415927f;
+            angle = 180 * angle / Mathf.PI;
 
             //화면에서의 상태로 플레이어의 각도변경
             if (angle > 0)
@@ -441,7 +441,7 @@ public partial class GameScene : MonoBehaviour
         PointAngle = angle;
 
         // Converts degrees to radians.
-        Degree = 0.0174532924f * angle;
+        Degree = Mathf.Deg2Rad * angle;
 
         Vector3 Mag = new Vector3(1, 1, 0);
 

@@ -972,8 +972,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
 	{
 		GameMission.MissionData Data = mission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
 
-		// A state of 0 is read here as the normal (par) mission.
-		if(Data != null && state == 0)
+		if(Data != null && state == GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION)
 		{
 			bool MissionApply = false;
 
