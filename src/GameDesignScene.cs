@@ -8,7 +8,7 @@ public class GameDesignScene : MonoBehaviour
 	protected GameBall	TestBall ;
 	protected GameMap	TestMap ;
 	
-	protected float		MultyShotPower = 350f ;
+	protected float		MultiShotPower = 350f ;
 	
 	protected PhysicMaterial	MapPhysic ;
 	protected PhysicMaterial	BallPhysic ;
@@ -144,7 +144,7 @@ public class GameDesignScene : MonoBehaviour
 			TestBall.SetShotAngle(BallFactorGroup.Angle) ;
 			// Uses the same force formula as TrackingLoad, so the fired ball should follow the
 			// previewed trace.
-			TestBall.OnShotBallAction(PowerRevision(BallFactorGroup.Power) * MultyShotPower, false) ;
+			TestBall.OnShotBallAction(PowerRevision(BallFactorGroup.Power) * MultiShotPower, false) ;
 		}
 		GUILayout.EndHorizontal( ) ;
 		
@@ -264,7 +264,7 @@ public class GameDesignScene : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Maps the typed power to a boosted value before the caller scales it by MultyShotPower. 0–60
+	/// Maps the typed power to a boosted value before the caller scales it by MultiShotPower. 0–60
 	/// adds lowrevision (50 becomes 65), above 60 to 80 adds middlerevision (70 becomes 80), above
 	/// 80 to maxrevision adds 5 (85 becomes 90), and above 90 to 95 is clamped to 95. Negative
 	/// values and values above 95 are returned unchanged. With the defaults, a power of 50 ends up
@@ -372,7 +372,7 @@ public class GameDesignScene : MonoBehaviour
 		item.LimitCount = 100 ;
 		item.DummyRigidData(BallFactorGroup.Mass, BallFactorGroup.Drag, BallFactorGroup.AngularDrag) ;
 		item.DummyAddForce(TestBall.transform.position, BallFactorGroup.Angle, 
-												PowerRevision(BallFactorGroup.Power) * MultyShotPower) ;
+												PowerRevision(BallFactorGroup.Power) * MultiShotPower) ;
 		// Overwrites the real ball's OriginalDrag with the dummy's drag, which comes from the same
 		// Drag value.
 		TestBall.OriginalDrag = item.DummyRigid.drag ;

@@ -67,10 +67,10 @@ public partial class GameScene : MonoBehaviour
 			}
 		}
 
-		if(SuccEffectPrefab != null)
+		if(SuccessEffectPrefab != null)
 		{
-			SuccEffectPrefab.transform.position = new Vector3(pos.x,pos.y,SuccEffectPrefab.transform.position.z);
-			SuccEffectPrefab.SetActive(true);
+			SuccessEffectPrefab.transform.position = new Vector3(pos.x,pos.y,SuccessEffectPrefab.transform.position.z);
+			SuccessEffectPrefab.SetActive(true);
 		}
 		
 		Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay("success");
@@ -969,11 +969,11 @@ public partial class GameScene : MonoBehaviour
 			}
 			else
 			{
-				FogFadInOutTimer += Time.deltaTime;
+				FogFadeInOutTimer += Time.deltaTime;
 				
-				if(FogFadInOutTimer >= 5.0f)
+				if(FogFadeInOutTimer >= 5.0f)
 				{
-					FogFadInOutTimer = 0.0f;
+					FogFadeInOutTimer = 0.0f;
 					
 					Singleton<GameManager>.Instance.UpdateFogTexture(0.5f);
 					

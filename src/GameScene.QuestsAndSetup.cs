@@ -61,14 +61,14 @@ public partial class GameScene : MonoBehaviour
 
 	/// <summary>
 	/// Shows "progress/target" in the quest comment until the target is reached. After that it
-	/// grants the reward once. HoleQuestSucc blocks any further rewards for this hole.
+	/// grants the reward once. HoleQuestSuccess blocks any further rewards for this hole.
 	/// </summary>
 	private bool CheckInGameUseQuest(int usevalue)
 	{
 		if (QuestTableDesc == null) {
 			return false;
 		}
-		if (HoleQuestSucc == true) {
+		if (HoleQuestSuccess == true) {
 			return false;
 		}
 		if (ZeroValueCheck(usevalue) == false) {
@@ -84,7 +84,7 @@ public partial class GameScene : MonoBehaviour
 		InVenToryGameUI.UpdateInVenData(true);
 		OnGameFactorUpdateEvent();
 		GameManager.Instance.GameSoundManager.EffSoundPlay("success");
-		HoleQuestSucc = true;
+		HoleQuestSuccess = true;
 		return true;
 	}
 
@@ -259,7 +259,7 @@ public partial class GameScene : MonoBehaviour
 	/// </summary>
 	private void AddNextWeather()
 	{
-		GameScene.WeatherData evnNewWeather = new GameScene.WeatherData();
+		GameScene.WeatherData newWeather = new GameScene.WeatherData();
 		SharedData.eWeatherType weatherResult = SharedData.eWeatherType.eWeatherNone;
 		for (;;) {
 			// The int overload of Random.Range excludes the upper bound, so weatherNum is always
@@ -314,10 +314,10 @@ public partial class GameScene : MonoBehaviour
 			// This break leaves the for loop. The breaks inside the switch only leave the switch.
 			break;
 		}
-		evnNewWeather.weather = weatherResult;
-		evnNewWeather.checkflag = false;
-		evnNewWeather.activeTime = 0f;
-		EvnWeatherList.Add(evnNewWeather);
+		newWeather.weather = weatherResult;
+		newWeather.checkflag = false;
+		newWeather.activeTime = 0f;
+		EvnWeatherList.Add(newWeather);
 	}
 
 	private void DeleteWeatherZeroData()

@@ -156,7 +156,7 @@ public partial class GameScene : MonoBehaviour
 	//Shop region----------------------------------------------//
 	
 	//Gameplayer Controll Function-------------------------------------//
-	public void LoadSuccEffect()
+	public void LoadSuccessEffect()
 	{
 		Vector3 pos = InGamePlayGroups.InGameBall.transform.position;
 		pos.y += 100;
@@ -179,12 +179,12 @@ public partial class GameScene : MonoBehaviour
 		
 		if(Singleton<GameManager>.Instance.SelectMapID == -1 ||
 			CurMapDesc.FireCracker.Equals(string.Empty) == true)
-			SuccEffectPrefab = InGameMap.LoadMapEffect("Firecracker", new Vector2(pos.x, pos.y));
+			SuccessEffectPrefab = InGameMap.LoadMapEffect("Firecracker", new Vector2(pos.x, pos.y));
 		else
-			SuccEffectPrefab = InGameMap.LoadMapEffect(CurMapDesc.FireCracker, new Vector2(pos.x, pos.y));
+			SuccessEffectPrefab = InGameMap.LoadMapEffect(CurMapDesc.FireCracker, new Vector2(pos.x, pos.y));
 		
-		if(SuccEffectPrefab != null)
-			SuccEffectPrefab.SetActive(false);
+		if(SuccessEffectPrefab != null)
+			SuccessEffectPrefab.SetActive(false);
 	}
 	
 	public void LoadThunderPrefab()

@@ -10,7 +10,7 @@ public partial class GameScene : MonoBehaviour {
 			return;
 		}
 		
-		if(HoleQuestSucc){
+		if(HoleQuestSuccess){
 			return;
 		}
 		

@@ -45,7 +45,7 @@ public partial class GameScene : MonoBehaviour
 	protected float SpasticityTimer = 0.0f;
 	protected float FallActiveTimer = 0.0f;
 	protected float BlowActiveTimer = 0.0f;
-	protected float FogFadInOutTimer = 0.0f;
+	protected float FogFadeInOutTimer = 0.0f;
 	protected float ActiveFogTimer = 0.0f;
 	protected float EnviValueTimer;
 
@@ -69,7 +69,7 @@ public partial class GameScene : MonoBehaviour
 
 	protected GameObject EveryPlayPrefab;
 
-	protected GameObject SuccEffectPrefab;
+	protected GameObject SuccessEffectPrefab;
 
 	protected bool bGameStart;//FixedUpdate 에서 실행되는것들을 Update에서 체크하게 하기 위한 bool변수
 
@@ -124,7 +124,7 @@ public partial class GameScene : MonoBehaviour
 
 	public List<WeatherData> EvnWeatherList = new List<WeatherData>();
 
-	protected bool HoleQuestSucc;
+	protected bool HoleQuestSuccess;
 
 	protected GameObject[] HolePoint;
 	protected GameObject TargetHolePoint;
@@ -259,7 +259,7 @@ public partial class GameScene : MonoBehaviour
 		InGamePlayGroups.InDirection.SetActive(false);
 		CurBallAttachEvent(InGamePlayGroups.InGameBall);
 
-		LoadSuccEffect();
+		LoadSuccessEffect();
 		// The value 101 is passed as the final progress step after every init call has finished.
 		ProgressCallBack("100", 101.0f);
 
@@ -606,7 +606,7 @@ public partial class GameScene : MonoBehaviour
 			return;
 
 		// Once the hole quest has succeeded, later events are ignored.
-		if (HoleQuestSucc)
+		if (HoleQuestSuccess)
 			return;
 
 		// Only events of the active quest type are counted.
@@ -625,7 +625,7 @@ public partial class GameScene : MonoBehaviour
 		if (QuestTableDesc.QuestValue == 0)
 		{
 			HoleQuestValue++;
-			HoleQuestSucc = false;
+			HoleQuestSuccess = false;
 			return;
 		}
 

@@ -317,7 +317,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         GameItemDesc SelectItemdesc = null;
         // The first reward entry is read directly, so a quest table must have at least one reward.
         itemDesc = GameManager.Instance.GameItemDescManager.GetItemDesc((int)table.RewardItemList[0].RewardItemType);
-        SelectItemdesc = ItemSprNameFromQuestTable(table.QuestType);
+        SelectItemdesc = ItemDescFromQuestTable(table.QuestType);
         
         InGameUIGroups.QuestUseItemSpr.spriteName = SelectItemdesc.IConName;
         
@@ -389,7 +389,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         GameItemDesc itemdesc = null;
         GameItemDesc selectitemdesc = null;
         itemdesc = GameManager.Instance.GameItemDescManager.GetItemDesc((int)table.RewardItemList[0].RewardItemType);
-        selectitemdesc = ItemSprNameFromQuestTable(table.QuestType);
+        selectitemdesc = ItemDescFromQuestTable(table.QuestType);
 
         InGameUIGroups.QuestUseItemSpr.spriteName = itemdesc.IConName;
 
@@ -412,7 +412,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         UIHelper.SetLabelText(InGameUIGroups.QuestComment, questinfo);
     }
 
-    public GameItemDesc ItemSprNameFromQuestTable(SharedData.QUEST_TYPE type)
+    public GameItemDesc ItemDescFromQuestTable(SharedData.QUEST_TYPE type)
     {
         SharedData.INVEN_ITEM_TYPE itemtype = SharedData.INVEN_ITEM_TYPE.NoneItem;
         GameItemDesc itemdesc = null;
@@ -478,7 +478,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         return null;
     }
     #endregion
-    #region LodingUIControll
+    #region LoadingUIControll
     public void LoadingUIShow(bool show = true)
     {
         InGameUIGroups.LoadingBg.SetActive(show);
