@@ -336,8 +336,8 @@ public partial class GameScene : MonoBehaviour {
 
     public void MapPropertyCheck() {
 
-        GameBall.eMAP_CELL_TYPE eMAP_TYPE = InGamePlayGroups.InGameBall.CurMapCellType;
-        switch(eMAP_TYPE) {
+        GameBall.eMAP_CELL_TYPE cellType = InGamePlayGroups.InGameBall.CurMapCellType;
+        switch(cellType) {
 
             case GameBall.eMAP_CELL_TYPE.Cell_StoolTrigger:
                 

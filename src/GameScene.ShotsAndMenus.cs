@@ -363,7 +363,7 @@ public partial class GameScene : MonoBehaviour {
 	{
 		// The time mission is looked up first; if there is none, a generic penalty alarm is shown
 		// after the switch instead of the specific message.
-		GameMission.MissionData CalcDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eTIME_MISSION);
+		GameMission.MissionData TimeDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eTIME_MISSION);
 
 		switch(InGamePlayGroups.InGameBall.CurMapCellType)
 		{
@@ -376,7 +376,7 @@ public partial class GameScene : MonoBehaviour {
 
 			GoogleServiceManager.GetInstance().UnLockAchievement("YOUR_ACHIEVEMENT_ID_WATER_HAZARD", 100);//업적 : 물수제비!!
 
-			if(CalcDesc != null)
+			if(TimeDesc != null)
 			{
 				UIAlarmDirectionState("[0091ff]"+Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("WaterComment"), 0.5f, false);
 			}
@@ -395,14 +395,14 @@ public partial class GameScene : MonoBehaviour {
 			
 			GoogleServiceManager.GetInstance().UnLockAchievement("YOUR_ACHIEVEMENT_ID_OUT_OF_BOUNDS", 100);
 			
-			if(CalcDesc != null)
+			if(TimeDesc != null)
 			{
 				UIAlarmDirectionState("[ff412c]"+ Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("OutOfBoundComment"), 0.5f, false);
 			}
 			break;
 		}
 
-		if(CalcDesc == null)
+		if(TimeDesc == null)
 		{
 			UIAlarmDirectionState("[ffffff]"+Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PenaltyComment") , 1.5f, false);
 		}
@@ -787,12 +787,12 @@ public partial class GameScene : MonoBehaviour {
 			InVenToryGameUI.SkillEnable((int)SharedData.INVEN_ITEM_TYPE.BlowingItem, false);
 			
 			bool over = false;
-			GameMission.MissionData CalcDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
-			if(CalcDesc != null)
+			GameMission.MissionData ParDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
+			if(ParDesc != null)
 			{//갱신 될려는 타수 +1
 				// The check compares against the stroke about to be added, so over becomes true as
 				// soon as the new count would pass the mission value.
-				if(CalcDesc.Desc.MissionValue < Singleton<GameManager>.Instance.CurShotCount + 1 )
+				if(ParDesc.Desc.MissionValue < Singleton<GameManager>.Instance.CurShotCount + 1 )
 				{
 					over = true;
 				}
