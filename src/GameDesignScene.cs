@@ -8,7 +8,7 @@ public class GameDesignScene : MonoBehaviour
 	protected GameBall	TestBall ;
 	protected GameMap	TestMap ;
 	
-	protected float		MultyShotPower = 350f ;
+	protected float		MultiShotPower = 350f ;
 	
 	protected PhysicMaterial	MapPhysic ;
 	protected PhysicMaterial	BallPhysic ;
@@ -18,7 +18,7 @@ public class GameDesignScene : MonoBehaviour
 	protected MeshCollider	MapCollider ;
 	
 	protected string		TitleName = string.Empty ;
-	protected float			BallPosHieght ;
+	protected float			BallPosHeight ;
 	protected float			BallPosX ;
 	protected string		ballheight = "0" ;
 	protected string		ballposx = "0" ;
@@ -85,10 +85,10 @@ public class GameDesignScene : MonoBehaviour
 		
 		// Scales button sizes with screen height. The multiply runs before the integer divide, so
 		// 50 on a 600-pixel screen gives 100 pixels instead of rounding to zero first.
-		System.Func<int,int> cellular = ( int a ) => { return a * Screen.height / 300  ; } ;
+		System.Func<int,int> scaled = ( int a ) => { return a * Screen.height / 300  ; } ;
 		
 		GUILayout.BeginHorizontal(  ) ;
-		if(GUILayout.Button("ResetPostion", GUILayout.Width(cellular(50)), GUILayout.Height(cellular(20)))) 
+		if(GUILayout.Button("ResetPostion", GUILayout.Width(scaled(50)), GUILayout.Height(scaled(20)))) 
 		{
 			foreach (GameObject item in TrackingList)
 			{
@@ -98,7 +98,7 @@ public class GameDesignScene : MonoBehaviour
 			
 			Vector3 pos = Vector3.zero ; 
 			
-			// The text fields must be parsed before BallPosX and BallPosHieght are read below.
+			// The text fields must be parsed before BallPosX and BallPosHeight are read below.
 			GUIConvertFactor() ;
 			if(MapCollider != null)
 			{
@@ -111,7 +111,7 @@ public class GameDesignScene : MonoBehaviour
 				pos = TestBall.transform.position ;
 			
 				pos.x = BallPosX ;
-				pos.y += BallPosHieght ;
+				pos.y += BallPosHeight ;
 				
 				TestBall.transform.position = pos;
 			}
@@ -123,7 +123,7 @@ public class GameDesignScene : MonoBehaviour
 		GUILayout.EndHorizontal( ) ;
 		
 		GUILayout.BeginHorizontal(  ) ;
-		if(GUILayout.Button("PlayBall", GUILayout.Width(cellular(50)), GUILayout.Height(cellular(20)))) 
+		if(GUILayout.Button("PlayBall", GUILayout.Width(scaled(50)), GUILayout.Height(scaled(20)))) 
 		{
 			foreach (GameObject item in TrackingList)
 			{
@@ -144,12 +144,12 @@ public class GameDesignScene : MonoBehaviour
 			TestBall.SetShotAngle(BallFactorGroup.Angle) ;
 			// Uses the same force formula as TrackingLoad, so the fired ball should follow the
 			// previewed trace.
-			TestBall.OnShotBallAction(PowerRevision(BallFactorGroup.Power) * MultyShotPower, false) ;
+			TestBall.OnShotBallAction(PowerRevision(BallFactorGroup.Power) * MultiShotPower, false) ;
 		}
 		GUILayout.EndHorizontal( ) ;
 		
 		GUILayout.BeginHorizontal(  ) ;
-		if(GUILayout.Button("Simulation", GUILayout.Width(cellular(50)), GUILayout.Height(cellular(20)))) 
+		if(GUILayout.Button("Simulation", GUILayout.Width(scaled(50)), GUILayout.Height(scaled(20)))) 
 		{
 			// The list is not cleared here, so repeated previews pile up. Each trace gets its own
 			// random colour, and the traces are removed by ResetPostion or PlayBall.
@@ -163,7 +163,7 @@ public class GameDesignScene : MonoBehaviour
 		GUILayout.EndHorizontal() ;
 		
 		GUILayout.BeginHorizontal(  ) ;
-		if(GUILayout.Button("Save As..", GUILayout.Width(cellular(50)), GUILayout.Height(cellular(20)))) 
+		if(GUILayout.Button("Save As..", GUILayout.Width(scaled(50)), GUILayout.Height(scaled(20)))) 
 		{
 			GUIConvertFactor() ;
 			// A new Option is opened on every click that has a title. With an empty title, values
@@ -264,7 +264,7 @@ public class GameDesignScene : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Maps the typed power to a boosted value before the caller scales it by MultyShotPower. 0–60
+	/// Maps the typed power to a boosted value before the caller scales it by MultiShotPower. 0–60
 	/// adds lowrevision (50 becomes 65), above 60 to 80 adds middlerevision (70 becomes 80), above
 	/// 80 to maxrevision adds 5 (85 becomes 90), and above 90 to 95 is clamped to 95. Negative
 	/// values and values above 95 are returned unchanged. With the defaults, a power of 50 ends up
@@ -272,18 +272,17 @@ public class GameDesignScene : MonoBehaviour
 	/// </summary>
 	float PowerRevision(float power)
 	{
-		float value = 0f ;
 		if(power >= 0f && power <= 60f)
 		{
-			return value = power + lowrevision ;
+			return power + lowrevision ;
 		}
 		else if(power > 60f && power <= 80f)
 		{
-			return value = power + middlerevision ;
+			return power + middlerevision ;
 		}
 		else if(power > 80f && power <= maxrevision)
 		{
-			return value = power + 5f ;
+			return power + 5f ;
 		}
 		else if(power > 90f && power <= maxrevision + highrevision)
 		{
@@ -302,8 +301,8 @@ public class GameDesignScene : MonoBehaviour
 		BallCollider = instanceBall.GetComponent<SphereCollider>() ;
 		BallRigid = instanceBall.GetComponent<Rigidbody>() ;
 		
-		GameObject tInstance = Resources.Load("Prefab/Effect/DefaultTrail") as GameObject ;
-		GameObject trail = Instantiate(tInstance) as GameObject ; 
+		GameObject trailPrefab = Resources.Load("Prefab/Effect/DefaultTrail") as GameObject ;
+		GameObject trail = Instantiate(trailPrefab) as GameObject ; 
 		trail.transform.parent = TestBall.transform ;
 		
 		TestBall.ResetBallData() ;
@@ -373,7 +372,7 @@ public class GameDesignScene : MonoBehaviour
 		item.LimitCount = 100 ;
 		item.DummyRigidData(BallFactorGroup.Mass, BallFactorGroup.Drag, BallFactorGroup.AngularDrag) ;
 		item.DummyAddForce(TestBall.transform.position, BallFactorGroup.Angle, 
-												PowerRevision(BallFactorGroup.Power) * MultyShotPower) ;
+												PowerRevision(BallFactorGroup.Power) * MultiShotPower) ;
 		// Overwrites the real ball's OriginalDrag with the dummy's drag, which comes from the same
 		// Drag value.
 		TestBall.OriginalDrag = item.DummyRigid.drag ;
@@ -433,7 +432,7 @@ public class GameDesignScene : MonoBehaviour
 	/// </summary>
 	void GUIConvertFactor()
 	{
-		BallPosHieght = float.Parse(ballheight) ;
+		BallPosHeight = float.Parse(ballheight) ;
 		BallPosX = float.Parse(ballposx) ;
 		BallFactorGroup.Angle = float.Parse(ballgroupangle) ;
 		BallFactorGroup.Bounciness = float.Parse(ballgroupbounciness) ;

@@ -70,13 +70,9 @@ public class GameMission : MonoBehaviour
 
     public bool GameStart;
 
-    public void InitialzeMission(int missionid)
+    public void InitializeMission(int missionid)
     {
-        int iMissionID = 0;
-
-        iMissionID = missionid;
-
-        AddMission(iMissionID, true);
+        AddMission(missionid, true);
     }
 
     private bool CheckFactorData(string factor)
@@ -275,7 +271,7 @@ public class GameMission : MonoBehaviour
                         {
                             if (list1.ItemValue == (int)missionvalue)
                             {
-                                itemhistory = (GameHistory.GameItemHistoryData)list1;
+                                itemhistory = list1;
                             }
                         }
                         if (itemhistory != null)
@@ -561,15 +557,15 @@ public class GameMission : MonoBehaviour
 
     bool IsSymbolValue(int numbervalue)
     {
-        int Dot = '*';
+        int Multiply = '*';
         int Plus = '+';
         int Minus = '-';
-        int div = '/';
+        int Divide = '/';
 
-        if (numbervalue == Dot ||
+        if (numbervalue == Multiply ||
             numbervalue == Plus ||
             numbervalue == Minus ||
-            numbervalue == div)
+            numbervalue == Divide)
         {
             return true;
         }

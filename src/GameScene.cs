@@ -45,7 +45,7 @@ public partial class GameScene : MonoBehaviour
 	protected float SpasticityTimer = 0.0f;
 	protected float FallActiveTimer = 0.0f;
 	protected float BlowActiveTimer = 0.0f;
-	protected float FogFadInOutTimer = 0.0f;
+	protected float FogFadeInOutTimer = 0.0f;
 	protected float ActiveFogTimer = 0.0f;
 	protected float EnviValueTimer;
 
@@ -69,7 +69,7 @@ public partial class GameScene : MonoBehaviour
 
 	protected GameObject EveryPlayPrefab;
 
-	protected GameObject SuccEffectPrefab;
+	protected GameObject SuccessEffectPrefab;
 
 	protected bool bGameStart;//FixedUpdate 에서 실행되는것들을 Update에서 체크하게 하기 위한 bool변수
 
@@ -79,7 +79,7 @@ public partial class GameScene : MonoBehaviour
 	protected int HoleQuestValue = 0;//현재 홀에서 퀘스트에 사용될 값( 연속성 골프칠 경우, 그 말 그대로 연속으로 골프를 친 회수이다. )
 
 	protected bool OnGreen = false;// 그린 체크용
-	protected bool NearPintValue = false;
+	protected bool NearPinValue = false;
 
 	protected bool IsEveryPlay;
 
@@ -120,15 +120,15 @@ public partial class GameScene : MonoBehaviour
 
 	public GameSceneState CurGameSceneState;
 
-	protected float FogDefaultAlpa;
+	protected float FogDefaultAlpha;
 
 	public List<WeatherData> EvnWeatherList = new List<WeatherData>();
 
-	protected bool HoleQuestSucc;
+	protected bool HoleQuestSuccess;
 
-	protected GameObject[] HolPoint;
-	protected GameObject TargetHolPoint;
-	protected GameObject HolFlag;
+	protected GameObject[] HolePoint;
+	protected GameObject TargetHolePoint;
+	protected GameObject HoleFlag;
 
 	public GamePlayGroup InGamePlayGroups = new GamePlayGroup();
 
@@ -144,7 +144,7 @@ public partial class GameScene : MonoBehaviour
 	{
 		GoogleServiceManager.GetInstance().AdmobBannerHide();
 
-		GameSceneInialize();
+		GameSceneInitialize();
 
 		// The parts color list is filled only in the Windows editor, for when the scene is started
 		// directly and the list is still empty.
@@ -197,7 +197,7 @@ public partial class GameScene : MonoBehaviour
 		InGamePlayUI.QuestCompleteUI.OnQuestCloseEventHandler += new QuestUI.OnNormalVoidEvent(OnQuestCloseEvent);
 		InGamePlayUI.OnRecordingEventHandler += new InGameUI.OnNormalVoidEvent(OnRecEvent);
 
-		InGameUIShop.BuyItemEventHandler += new LobbyShopUI.OnNormalIntEvent(BuyMassgeBoxOpen);
+		InGameUIShop.BuyItemEventHandler += new LobbyShopUI.OnNormalIntEvent(BuyMessageBoxOpen);
 		InGameUIShop.CloseEventHandler += new LobbyShopUI.OnNormalVoidEvent(OnShopCloseEvent);
 		InGameUIShop.UpdateGameFactorEventHandler += new LobbyShopUI.OnNormalVoidEvent(OnGameFactorUpdateEvent);
 
@@ -259,16 +259,16 @@ public partial class GameScene : MonoBehaviour
 		InGamePlayGroups.InDirection.SetActive(false);
 		CurBallAttachEvent(InGamePlayGroups.InGameBall);
 
-		LoadSuccEffect();
+		LoadSuccessEffect();
 		// The value 101 is passed as the final progress step after every init call has finished.
 		ProgressCallBack("100", 101.0f);
 
 		yield return StartCoroutine(GameStartCameraDirection());
 	}
 
-	public void GameSceneInialize()
+	public void GameSceneInitialize()
 	{
-		InGamePlayUI.InitalizeUI();
+		InGamePlayUI.InitializeUI();
 
 		InGamePlayUI.OnBallDirectionEventHandle += new InGameUI.OnGameShotEvent(OnBallAngleEvent);
 		InGamePlayUI.OnBallAngleDragEventHandler += new InGameUI.OnGameShotEvent(OnBallAngleDragEvent);
@@ -286,7 +286,7 @@ public partial class GameScene : MonoBehaviour
 
 		// With no map description the mission id keeps its current value (1 by default); the
 		// assignment inside the call also stores the chosen id.
-		InGameMission.InitialzeMission(CurMissionID = (CurMapDesc == null ? CurMissionID : CurMapDesc.MissionID));
+		InGameMission.InitializeMission(CurMissionID = (CurMapDesc == null ? CurMissionID : CurMapDesc.MissionID));
 
 		GameMission.MissionData StringDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eSTRING_MISSION);
 		if (StringDesc != null)
@@ -378,10 +378,10 @@ public partial class GameScene : MonoBehaviour
 
 		// Hole points go into DirectionList ahead of the map's own direction objects, so they
 		// always come first in that list.
-		HolPoint = GameObject.FindGameObjectsWithTag("Cell_HolIn");
-		HolFlag = GameObject.FindGameObjectWithTag("Obj_Flag");
+		HolePoint = GameObject.FindGameObjectsWithTag("Cell_HolIn");
+		HoleFlag = GameObject.FindGameObjectWithTag("Obj_Flag");
 
-		foreach (GameObject obj in HolPoint)
+		foreach (GameObject obj in HolePoint)
 			DirectionList.Add(obj);
 		if (InGameMap.MapDirectionList != null)
 			foreach (GameObject temp in InGameMap.MapDirectionList)
@@ -475,8 +475,8 @@ public partial class GameScene : MonoBehaviour
 			// The key is built from course, hole and map ids, so each map keeps its own
 			// tutorial-clear flag; 0 means not cleared, and any other value suppresses the
 			// tutorial quest.
-			int questturtorialbool = Singleton<GameManager>.Instance.Config.GetValueInt("[COURSE_" + CurMapDesc.CourseNumber + "_HOLE_" + CurMapDesc.StageNumber + "_MAPID_" + CurMapDesc.MapID + "_QUEST_CLEAR]");
-			if (questturtorialbool != 0)
+			int questTutorialClear = Singleton<GameManager>.Instance.Config.GetValueInt("[COURSE_" + CurMapDesc.CourseNumber + "_HOLE_" + CurMapDesc.StageNumber + "_MAPID_" + CurMapDesc.MapID + "_QUEST_CLEAR]");
+			if (questTutorialClear != 0)
 				QuestTableDesc = null;
 		}
 
@@ -606,7 +606,7 @@ public partial class GameScene : MonoBehaviour
 			return;
 
 		// Once the hole quest has succeeded, later events are ignored.
-		if (HoleQuestSucc)
+		if (HoleQuestSuccess)
 			return;
 
 		// Only events of the active quest type are counted.
@@ -615,8 +615,8 @@ public partial class GameScene : MonoBehaviour
 
 		if (QuestTableDesc.StartQuestType == SharedData.STARTQUEST_TYPE.TURTORIAL_QUEST)
 		{
-			int questturtorialbool = Singleton<GameManager>.Instance.Config.GetValueInt("[COURSE_" + CurMapDesc.CourseNumber + "_HOLE_" + CurMapDesc.StageNumber + "_MAPID_" + CurMapDesc.MapID + "_QUEST_CLEAR]");
-			if (questturtorialbool != 0)
+			int questTutorialClear = Singleton<GameManager>.Instance.Config.GetValueInt("[COURSE_" + CurMapDesc.CourseNumber + "_HOLE_" + CurMapDesc.StageNumber + "_MAPID_" + CurMapDesc.MapID + "_QUEST_CLEAR]");
+			if (questTutorialClear != 0)
 				return;
 		}
 
@@ -625,7 +625,7 @@ public partial class GameScene : MonoBehaviour
 		if (QuestTableDesc.QuestValue == 0)
 		{
 			HoleQuestValue++;
-			HoleQuestSucc = false;
+			HoleQuestSuccess = false;
 			return;
 		}
 

@@ -134,16 +134,16 @@ public class InGameUI : MonoBehaviour, ITouchListener
 	public List<UIAtlas> TutorialAtlas; 
 	public int MapTutorialCount()
 	{
-		return HelperUI.InGameHelperListCout();
+		return HelperUI.InGameHelperListCount();
 	}
 
 	public SharedData.eINPUT_UIEVENT InputEvent = SharedData.eINPUT_UIEVENT.eENABLE_EVENT;
-	public void InitalizeUI()
+	public void InitializeUI()
 	{
 		TweenRotation tween = InGameUIGroups.GuageBar.GetComponent<TweenRotation>();
 		// The gauge's full range comes from the span of the tween set in the editor. The tween is
 		// then destroyed so it cannot rotate the bar by itself; Update drives the bar instead.
-		MaxShotPower = Mathf.Abs((float)tween.from.z - (float)tween.to.z);
+		MaxShotPower = Mathf.Abs(tween.from.z - tween.to.z);
 
 		Destroy(tween);
 
@@ -277,7 +277,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         tweenAlpha.duration = 3.0f;
     }
 
-    public void WeatherPlanAlphaHide()
+    public void WeatherPlaneAlphaHide()
     {
         UISprite uisprite = InGameUIGroups.TimeWeatherPlane.gameObject.GetComponent<UISprite>();
         if (uisprite == null)
@@ -317,7 +317,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         GameItemDesc SelectItemdesc = null;
         // The first reward entry is read directly, so a quest table must have at least one reward.
         itemDesc = GameManager.Instance.GameItemDescManager.GetItemDesc((int)table.RewardItemList[0].RewardItemType);
-        SelectItemdesc = ItemSprNameFromQuestTable(table.QuestType);
+        SelectItemdesc = ItemDescFromQuestTable(table.QuestType);
         
         InGameUIGroups.QuestUseItemSpr.spriteName = SelectItemdesc.IConName;
         
@@ -389,7 +389,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         GameItemDesc itemdesc = null;
         GameItemDesc selectitemdesc = null;
         itemdesc = GameManager.Instance.GameItemDescManager.GetItemDesc((int)table.RewardItemList[0].RewardItemType);
-        selectitemdesc = ItemSprNameFromQuestTable(table.QuestType);
+        selectitemdesc = ItemDescFromQuestTable(table.QuestType);
 
         InGameUIGroups.QuestUseItemSpr.spriteName = itemdesc.IConName;
 
@@ -412,7 +412,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         UIHelper.SetLabelText(InGameUIGroups.QuestComment, questinfo);
     }
 
-    public GameItemDesc ItemSprNameFromQuestTable(SharedData.QUEST_TYPE type)
+    public GameItemDesc ItemDescFromQuestTable(SharedData.QUEST_TYPE type)
     {
         SharedData.INVEN_ITEM_TYPE itemtype = SharedData.INVEN_ITEM_TYPE.NoneItem;
         GameItemDesc itemdesc = null;
@@ -478,7 +478,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         return null;
     }
     #endregion
-    #region LodingUIControll
+    #region LoadingUIControll
     public void LoadingUIShow(bool show = true)
     {
         InGameUIGroups.LoadingBg.SetActive(show);
@@ -491,15 +491,15 @@ public class InGameUI : MonoBehaviour, ITouchListener
         // 0.45. At 100 or more, the label is fixed at "100".
         float progressValue = progressvalue / 100;
 
-        string sting = "( " + comment + "/ 100% )";
+        string progressText = "( " + comment + "/ 100% )";
 
         if(progressvalue >= 100.0f)
         {
-            sting = "( 100 / 100% )";
+            progressText = "( 100 / 100% )";
         }
 
-        if(sting != null)
-            UIHelper.SetLabelText(InGameUIGroups.LoadingLabel, sting);
+        if(progressText != null)
+            UIHelper.SetLabelText(InGameUIGroups.LoadingLabel, progressText);
 
         InGameUIGroups.LoadingProgress.value = progressValue;
 
@@ -668,8 +668,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
         InGameUIGroups.AlarmObject.SetActive(true);
         InGameUIGroups.AlarmMessageLabel.GetComponent<TweenAlpha>().duration = duration;
 
-        string text = msg;
-        UIHelper.SetLabelText(InGameUIGroups.AlarmMessageLabel, text);
+        UIHelper.SetLabelText(InGameUIGroups.AlarmMessageLabel, msg);
         InGameUIGroups.AlarmMessageLabel.AssumeNaturalSize();
     }
     
@@ -973,8 +972,7 @@ public class InGameUI : MonoBehaviour, ITouchListener
 	{
 		GameMission.MissionData Data = mission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
 
-		// A state of 0 is read here as the normal (par) mission.
-		if(Data != null && state == 0)
+		if(Data != null && state == GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION)
 		{
 			bool MissionApply = false;
 
@@ -1105,14 +1103,14 @@ public class InGameUI : MonoBehaviour, ITouchListener
 
 		GameManager.Instance.CurGameSate = SharedData.InGameState.PauseState;
 
-		ButtonChangImg(InGameUIGroups.TutorialUIBtn,CurMapTutorialList[0]);
+		ButtonChangeImage(InGameUIGroups.TutorialUIBtn,CurMapTutorialList[0]);
 		
 		if(CurMapTutorialList.Count != 0)
 			CurMapTutorialList.RemoveAt(0);
 		InGameUIGroups.TutorialUIBtn.enabled = true;
 	}
 
-	private void ButtonChangImg(UIImageButton button,string sprname)
+	private void ButtonChangeImage(UIImageButton button,string sprname)
 	{
 		if(button == null)
 		{

@@ -61,14 +61,14 @@ public partial class GameScene : MonoBehaviour
 
 	/// <summary>
 	/// Shows "progress/target" in the quest comment until the target is reached. After that it
-	/// grants the reward once. HoleQuestSucc blocks any further rewards for this hole.
+	/// grants the reward once. HoleQuestSuccess blocks any further rewards for this hole.
 	/// </summary>
 	private bool CheckInGameUseQuest(int usevalue)
 	{
 		if (QuestTableDesc == null) {
 			return false;
 		}
-		if (HoleQuestSucc == true) {
+		if (HoleQuestSuccess == true) {
 			return false;
 		}
 		if (ZeroValueCheck(usevalue) == false) {
@@ -84,7 +84,7 @@ public partial class GameScene : MonoBehaviour
 		InVenToryGameUI.UpdateInVenData(true);
 		OnGameFactorUpdateEvent();
 		GameManager.Instance.GameSoundManager.EffSoundPlay("success");
-		HoleQuestSucc = true;
+		HoleQuestSuccess = true;
 		return true;
 	}
 
@@ -117,8 +117,7 @@ public partial class GameScene : MonoBehaviour
 	{
 		int num = 0;
 		// A copy: a cleared quest puts its next quest in QuestList[num] while this loop runs.
-		foreach (int value in GameManager.Instance.QuestList.ToArray()) {
-            int ID = value;
+		foreach (int ID in GameManager.Instance.QuestList.ToArray()) {
             if (MainQuestFromTypeCheck(ID, num))
             {
                 QuestTableDesc questDesc = GameManager.Instance.GameQuestManager.GetQuestDesc(ID);
@@ -164,32 +163,32 @@ public partial class GameScene : MonoBehaviour
 		}
 		case SharedData.QUEST_TYPE.QUEST_TYPE_COURSE_CLEAR:
 		{
-			long num2 = GameManager.Instance.Config.GetValueLong("[COURSE_CLEAR]");
-			if ((int)num2 == questDesc.QuestValue) {
+			long num = GameManager.Instance.Config.GetValueLong("[COURSE_CLEAR]");
+			if ((int)num == questDesc.QuestValue) {
 				clearQuest = true;
 			}
 			break;
 		}
 		case SharedData.QUEST_TYPE.QUEST_TYPE_GOLD_GRADE:
 		{
-			long num3 = GameManager.Instance.Config.GetValueLong("[GOLD_GRADE_COUNT]");
-			if ((int)num3 == questDesc.QuestValue) {
+			long num = GameManager.Instance.Config.GetValueLong("[GOLD_GRADE_COUNT]");
+			if ((int)num == questDesc.QuestValue) {
 				clearQuest = true;
 			}
 			break;
 		}
 		case SharedData.QUEST_TYPE.QUEST_TYPE_HOLE_CLEAR:
 		{
-			long num4 = GameManager.Instance.Config.GetValueLong("[HOLE_CLEAR_COUNT]");
-			if ((int)num4 == questDesc.QuestValue) {
+			long num = GameManager.Instance.Config.GetValueLong("[HOLE_CLEAR_COUNT]");
+			if ((int)num == questDesc.QuestValue) {
 				clearQuest = true;
 			}
 			break;
 		}
 		case SharedData.QUEST_TYPE.QUEST_TYPE_RETRY:
 		{
-			long num5 = GameManager.Instance.Config.GetValueLong("[RETRY_COUNT]");
-			if ((int)num5 == questDesc.QuestValue) {
+			long num = GameManager.Instance.Config.GetValueLong("[RETRY_COUNT]");
+			if ((int)num == questDesc.QuestValue) {
 				clearQuest = true;
 			}
 			break;
@@ -260,7 +259,7 @@ public partial class GameScene : MonoBehaviour
 	/// </summary>
 	private void AddNextWeather()
 	{
-		GameScene.WeatherData evnNewWeather = new GameScene.WeatherData();
+		GameScene.WeatherData newWeather = new GameScene.WeatherData();
 		SharedData.eWeatherType weatherResult = SharedData.eWeatherType.eWeatherNone;
 		for (;;) {
 			// The int overload of Random.Range excludes the upper bound, so weatherNum is always
@@ -315,10 +314,10 @@ public partial class GameScene : MonoBehaviour
 			// This break leaves the for loop. The breaks inside the switch only leave the switch.
 			break;
 		}
-		evnNewWeather.weather = weatherResult;
-		evnNewWeather.checkflag = false;
-		evnNewWeather.activeTime = 0f;
-		EvnWeatherList.Add(evnNewWeather);
+		newWeather.weather = weatherResult;
+		newWeather.checkflag = false;
+		newWeather.activeTime = 0f;
+		EvnWeatherList.Add(newWeather);
 	}
 
 	private void DeleteWeatherZeroData()
@@ -356,7 +355,7 @@ public partial class GameScene : MonoBehaviour
 					InGamePlayUI.WeatherPlaneAlphaShow();
 				}
 				if ((GameManager.Instance.CurWeather == SharedData.eWeatherType.eWeatherRain || GameManager.Instance.CurWeather == SharedData.eWeatherType.eWeatherSnow || GameManager.Instance.CurWeather == SharedData.eWeatherType.eWeatherThunder) && EvnWeatherList[1].weather == SharedData.eWeatherType.eWeatherNormal) {
-					InGamePlayUI.WeatherPlanAlphaHide();
+					InGamePlayUI.WeatherPlaneAlphaHide();
 				}
 			}
 			// At WeatherActiveTime the queued entry becomes CurWeather, and the head is removed so
@@ -469,8 +468,8 @@ public partial class GameScene : MonoBehaviour
 		// width. For example, 1440x1080 gives 1280/960 ≈ 1.333. Half of the 0.333 excess, about
 		// 0.167, is taken off BlowCamera's viewport height. A screen at 16:9 or wider gives 1 or
 		// less and is left as it is.
-		float per_height = 720f / (float)Screen.height;
-		float view_width = 1280f / ((float)Screen.width * per_height);
+		float per_height = 720f / Screen.height;
+		float view_width = 1280f / (Screen.width * per_height);
 		if (view_width > 1f) {
 			view_width -= 1f;
 			view_width *= 0.5f;
@@ -511,9 +510,9 @@ public partial class GameScene : MonoBehaviour
         GameObject mapdata = null;
         List<PatchDesc> MapPatchList = GameManager.Instance.GamePatchDescManager.GetPatchTypeList(PatchDesc.PatchType.World);
 
-        bool ResoursesLoad = GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
+        bool ResourcesLoad = GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
 
-        if (MapPatchList != null && ResoursesLoad == false)
+        if (MapPatchList != null && ResourcesLoad == false)
         {
             PatchDesc Down = MapPatchList.Find((PatchDesc path) => desc.PrefabName.Equals(path.PrefabName + "_Prefab"));
             if (Down != null)
@@ -527,7 +526,7 @@ public partial class GameScene : MonoBehaviour
         }
         GameManager.Instance.GameMapManager.WorldMapLoad(desc.PrefabName);
 
-        if (ResoursesLoad)
+        if (ResourcesLoad)
         {
             GameObject prefab = UnityEngine.Object.Instantiate(mapdata) as GameObject;
             InGameMap = prefab.GetComponent<GameMap>();
@@ -538,13 +537,13 @@ public partial class GameScene : MonoBehaviour
             GameManager.Instance.GameMapManager
 		}, new GameManager.CallBackFunc(ProgressCallBack), desc.PrefabName, 0f, 10f, false));
 
-        if (ResoursesLoad == false)
+        if (ResourcesLoad == false)
         {
             GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
             if (mapdata == null)
             {
-                string DownFaileString = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_NETWORK_FAILCOMMENT");
-                InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eDownFailedState, DownFaileString, -1, -1, -1);
+                string DownFailString = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_NETWORK_FAILCOMMENT");
+                InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eDownFailedState, DownFailString, -1, -1, -1);
                 DownLoadFailed = true;
                 yield return null;
             }
@@ -574,7 +573,7 @@ public partial class GameScene : MonoBehaviour
 		InGamePlayUI.InGameUIGroups.MessageBoxPopupWindow.SetActive(show);
 	}
 
-	public void BuyMassgeBoxOpen(int itemindex, LobbyShopUI.BuyItemData data)
+	public void BuyMessageBoxOpen(int itemindex, LobbyShopUI.BuyItemData data)
 	{
 		// Null data falls back to the point-shop box. The gold and in-app paths read data and need
 		// it to be set.
@@ -606,8 +605,8 @@ public partial class GameScene : MonoBehaviour
 			return false;
 		}
 		GameObject mapdata = null;
-		bool ResoursesLoad = GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
-		if (ResoursesLoad == true) {
+		bool ResourcesLoad = GameManager.Instance.GameMapManager.MapList.TryGetValue(desc.PrefabName, out mapdata);
+		if (ResourcesLoad == true) {
 			return false;
 		}
 		if ((int)GameManager.Instance.UserPlayerData.Hearts < desc.UseTeeCount) {
@@ -658,9 +657,9 @@ public partial class GameScene : MonoBehaviour
 			} else {
 				// When tees run short, time is set back to normal speed so the shop prompt can
 				// run, and the prompt is pointed at TeeItem.
-				string ffamrr = GameManager.Instance.GameLocalTextManager.GetTextDesc("TeeLack_Comment");
+				string teeLackComment = GameManager.Instance.GameLocalTextManager.GetTextDesc("TeeLack_Comment");
 				Time.timeScale = 1.0f;
-				InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eCashShopInduceState, ffamrr, -1, -1, -1);
+				InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eCashShopInduceState, teeLackComment, -1, -1, -1);
 				GameManager.Instance.SelectGoodsItemType =  SharedData.INVEN_ITEM_TYPE.TeeItem;
 			}
 		}
@@ -694,30 +693,30 @@ public partial class GameScene : MonoBehaviour
 		if (mItemDesc != null) {
 			mItemName = GameManager.Instance.GameLocalTextManager.GetTextDesc(mItemDesc.ItemName);
 		}
-		string ffaml1 = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_BUY_COMMENT1");
-		string ffamrr1 = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_BUY_COMMENT2");
+		string buyComment1 = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_BUY_COMMENT1");
+		string buyComment2 = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_BUY_COMMENT2");
 		string value;
 		// The "en" text takes its format arguments in the opposite order and adds a leading line
 		// break, so the same placeholders get the cost and the count swapped.
 		if (AndroidManager.GetInstance().Country.Equals("en")) {
-			value = "\n[ff0000]" + mItemName + ffaml1;
+			value = "\n[ff0000]" + mItemName + buyComment1;
 			value = string.Format(value, Etc2, Etc1);
 		} else {
-			value = "[ff0000]" + mItemName + ffaml1;
+			value = "[ff0000]" + mItemName + buyComment1;
 			value = string.Format(value, Etc1, Etc2);
 		}
 		string gameCostCountComment = string.Empty;
-		// Cost type 0 is shown as a point cost. GAME_GOLD is shown as a gold cost, and any other
+		// GAME_POINT is shown as a point cost. GAME_GOLD is shown as a gold cost, and any other
 		// type, or an item with no desc, adds no cost wording.
-		if (mItemDesc != null && (int)mItemDesc.ItemCostDataList[0].costtype == 0) {
+		if (mItemDesc != null && mItemDesc.ItemCostDataList[0].costtype == SharedData.GAME_COSTTYPE.GAME_POINT) {
 			gameCostCountComment = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_POINT_COST");
 		} else if (mItemDesc != null && mItemDesc.ItemCostDataList[0].costtype == SharedData.GAME_COSTTYPE.GAME_GOLD) {
 			gameCostCountComment = GameManager.Instance.GameLocalTextManager.GetTextDesc("LOCAL_TYPE_GOLD_COST");
 		}
 		if (!AndroidManager.GetInstance().Country.Equals("en")) {
-			value = value + gameCostCountComment + ffamrr1;
+			value = value + gameCostCountComment + buyComment2;
 		} else {
-			value = ffamrr1 + value + gameCostCountComment + "[666666]?";
+			value = buyComment2 + value + gameCostCountComment + "[666666]?";
 		}
 		InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eShopBuyState, value, -1, -1, -1);
 	}

@@ -67,10 +67,10 @@ public partial class GameScene : MonoBehaviour
 			}
 		}
 
-		if(SuccEffectPrefab != null)
+		if(SuccessEffectPrefab != null)
 		{
-			SuccEffectPrefab.transform.position = new Vector3(pos.x,pos.y,SuccEffectPrefab.transform.position.z);
-			SuccEffectPrefab.SetActive(true);
+			SuccessEffectPrefab.transform.position = new Vector3(pos.x,pos.y,SuccessEffectPrefab.transform.position.z);
+			SuccessEffectPrefab.SetActive(true);
 		}
 		
 		Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay("success");
@@ -100,20 +100,20 @@ public partial class GameScene : MonoBehaviour
 		// text is not a MapGrade name.
 		if(!valueString.Equals(String.Empty))
 		{
-			curgrade = (SharedData.MapGrade)((int)Enum.Parse(typeof(SharedData.MapGrade),valueString));
+			curgrade = (SharedData.MapGrade)Enum.Parse(typeof(SharedData.MapGrade),valueString);
 		}
 
-		PenaltyDesc desc1 = Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc();
+		PenaltyDesc penaltyDesc = Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc();
 
-		if(Score >= 50 && Score <= desc1.BronzeValue)
+		if(Score >= 50 && Score <= penaltyDesc.BronzeValue)
 		{
 			mapgrade = SharedData.MapGrade.Bronze;
 		}
-		else if(Score >= (desc1.BronzeValue + 1) && Score <= desc1.SilverValue)
+		else if(Score >= (penaltyDesc.BronzeValue + 1) && Score <= penaltyDesc.SilverValue)
 		{
 			mapgrade = SharedData.MapGrade.Silver;
 		}
-		else if(Score >= desc1.GoldValue)
+		else if(Score >= penaltyDesc.GoldValue)
 		{
 			mapgrade = SharedData.MapGrade.Gold;
 		}
@@ -178,7 +178,7 @@ public partial class GameScene : MonoBehaviour
 		{
 			bool alarmvaluecheck = false;
 			
-			GameMission.MissionData data = (GameMission.MissionData)InGameMission.FindMissionData
+			GameMission.MissionData data = InGameMission.FindMissionData
 				(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
 			
 			if(data != null)
@@ -217,16 +217,16 @@ public partial class GameScene : MonoBehaviour
 			
 			OnGreen = false;
 			
-			NearPintValue = false;
+			NearPinValue = false;
 			
 			// Restores the shot count kept from before the undone shot.
 			FullShotCount = PastShotCount;
 			
-			if(!CheckHolipointLength())
+			if(!CheckHolePointLength())
 			{
 				InGamePlayUI.BlowingControllerShow(false);
 				 
-				InVenToryGameUI.SkillEnable(512,false);
+				InVenToryGameUI.SkillEnable((int)SharedData.INVEN_ITEM_TYPE.BlowingItem,false);
 				
 				BlowingUIShow = false;
 			}
@@ -438,7 +438,7 @@ public partial class GameScene : MonoBehaviour
 	{
 		bool alarmvaluecheck = false;
 		
-		GameMission.MissionData data = (GameMission.MissionData)InGameMission.FindMissionData
+		GameMission.MissionData data = InGameMission.FindMissionData
 			(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
 		
 		if(data != null)
@@ -651,7 +651,7 @@ public partial class GameScene : MonoBehaviour
 	{
 		bool alarmvaluecheck = false;
 		
-		GameMission.MissionData data = (GameMission.MissionData)InGameMission.FindMissionData
+		GameMission.MissionData data = InGameMission.FindMissionData
 			(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
 		
 		if(data != null)
@@ -705,7 +705,7 @@ public partial class GameScene : MonoBehaviour
 	public void OnStringItemEvent(int itemvalue,bool noalarm)
 	{
 		GameMission.MissionData data = 
-			(GameMission.MissionData)InGameMission.FindMissionData
+			InGameMission.FindMissionData
 				(GameMissionDesc.eMISSION_TYPE.eSTRING_MISSION);
 		
 		// The mission list is only re-checked for a full clear when this value was accepted.
@@ -717,7 +717,7 @@ public partial class GameScene : MonoBehaviour
 	
 	public void OnAlphabetEvent(GameMission.ValueData data)
 	{
-		GameMission.MissionData mdata = (GameMission.MissionData)InGameMission.FindMissionData
+		GameMission.MissionData mdata = InGameMission.FindMissionData
 			(GameMissionDesc.eMISSION_TYPE.eSTRING_MISSION);
 		
 		if(mdata != null)
@@ -739,7 +739,7 @@ public partial class GameScene : MonoBehaviour
 	public void OnCalcItemEvent(int itemvalue,bool noalarm)
 	{
 		GameMission.MissionData data = 
-			(GameMission.MissionData)InGameMission.FindMissionData
+			InGameMission.FindMissionData
 				(GameMissionDesc.eMISSION_TYPE.eCALC_MISSION);
 		
 		bool check = false;
@@ -754,7 +754,7 @@ public partial class GameScene : MonoBehaviour
 	public void OnCalcEvent(List<GameMission.NumberData> list)
 	{
 		GameMission.MissionData data = 
-			(GameMission.MissionData)InGameMission.FindMissionData
+			InGameMission.FindMissionData
 				(GameMissionDesc.eMISSION_TYPE.eCALC_MISSION);
 		
 		if(data != null)
@@ -930,7 +930,7 @@ public partial class GameScene : MonoBehaviour
 		if(CurGameSceneState != GameSceneState.GamePlayEnd && bGameStart)
 		{
 			GameMission.MissionData data = 
-				(GameMission.MissionData)InGameMission.FindMissionData
+				InGameMission.FindMissionData
 					(GameMissionDesc.eMISSION_TYPE.eTIME_MISSION);
 			
 			if(data != null)
@@ -969,11 +969,11 @@ public partial class GameScene : MonoBehaviour
 			}
 			else
 			{
-				FogFadInOutTimer += Time.deltaTime;
+				FogFadeInOutTimer += Time.deltaTime;
 				
-				if(FogFadInOutTimer >= 5.0f)
+				if(FogFadeInOutTimer >= 5.0f)
 				{
-					FogFadInOutTimer = 0.0f;
+					FogFadeInOutTimer = 0.0f;
 					
 					Singleton<GameManager>.Instance.UpdateFogTexture(0.5f);
 					
@@ -1100,8 +1100,6 @@ public partial class GameScene : MonoBehaviour
 			}
 			else
 			{
-				pos2 = new Vector2(pos2.x,pos2.y);
-				
 				InGameMap.LoadMapEffect("Lightning_Shock1", pos2, false);
 			}
 

@@ -20,10 +20,10 @@ public partial class GameScene : MonoBehaviour
 			//포인트 부족.
 			if(Singleton<GameManager>.Instance.UserPlayerData.Gold < Etc2)
 			{
-				string pointcommnet = Singleton<GameManager>.Instance.GameLocalTextManager.
+				string pointComment = Singleton<GameManager>.Instance.GameLocalTextManager.
 					GetTextDesc("PointLack_Comment");
 				InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eCashShopInduceState, 
-					pointcommnet, -1, -1, -1);
+					pointComment, -1, -1, -1);
 				//해당 아이템의 번호
 				Singleton<GameManager>.Instance.SelectGoodsItemType = 
 					SharedData.INVEN_ITEM_TYPE.PointItem;
@@ -109,7 +109,7 @@ public partial class GameScene : MonoBehaviour
 				(int)InGameUIShop.SelectItemData.Cost);
 		}
 		else //해당 이벤트가 발생된 곳에서 구매를 누를 경우.
-			BuyMassgeBoxOpen(itemindex, null);
+			BuyMessageBoxOpen(itemindex, null);
 	}
 	
 	public void OnShopMessageSucc()
@@ -130,10 +130,10 @@ public partial class GameScene : MonoBehaviour
 	
 	public void OnCashTabOpenEvent()
 	{
-		string pointcommnet = Singleton<GameManager>.Instance.GameLocalTextManager.
+		string pointComment = Singleton<GameManager>.Instance.GameLocalTextManager.
 					GetTextDesc("PointLack_Comment");
 		InGameSubMessageBox.ShowSubMessageBox(SharedData.SubMessageBoxState.eCashShopInduceState, 
-			pointcommnet, -1, -1, -1);
+			pointComment, -1, -1, -1);
 		//해당 아이템의 번호
 		Singleton<GameManager>.Instance.SelectGoodsItemType = 
 			SharedData.INVEN_ITEM_TYPE.PointItem;
@@ -156,7 +156,7 @@ public partial class GameScene : MonoBehaviour
 	//Shop region----------------------------------------------//
 	
 	//Gameplayer Controll Function-------------------------------------//
-	public void LoadSuccEffect()
+	public void LoadSuccessEffect()
 	{
 		Vector3 pos = InGamePlayGroups.InGameBall.transform.position;
 		pos.y += 100;
@@ -167,7 +167,7 @@ public partial class GameScene : MonoBehaviour
 			
 			if(em != null)
 			{
-				GameObject HoleObj = CheckPlayerNearHolPoint();
+				GameObject HoleObj = CheckPlayerNearHolePoint();
 				em.emit = false;
 				
 				if(HoleObj != null)
@@ -179,12 +179,12 @@ public partial class GameScene : MonoBehaviour
 		
 		if(Singleton<GameManager>.Instance.SelectMapID == -1 ||
 			CurMapDesc.FireCracker.Equals(string.Empty) == true)
-			SuccEffectPrefab = InGameMap.LoadMapEffect("Firecracker", new Vector2(pos.x, pos.y));
+			SuccessEffectPrefab = InGameMap.LoadMapEffect("Firecracker", new Vector2(pos.x, pos.y));
 		else
-			SuccEffectPrefab = InGameMap.LoadMapEffect(CurMapDesc.FireCracker, new Vector2(pos.x, pos.y));
+			SuccessEffectPrefab = InGameMap.LoadMapEffect(CurMapDesc.FireCracker, new Vector2(pos.x, pos.y));
 		
-		if(SuccEffectPrefab != null)
-			SuccEffectPrefab.SetActive(false);
+		if(SuccessEffectPrefab != null)
+			SuccessEffectPrefab.SetActive(false);
 	}
 	
 	public void LoadThunderPrefab()
@@ -422,7 +422,7 @@ public partial class GameScene : MonoBehaviour
 		InGamePlayUI.OnRecordingEventHandler -= new InGameUI.OnNormalVoidEvent(OnRecEvent);
 
 		//SHOP 이벤트 해제
-		InGameUIShop.BuyItemEventHandler -= new LobbyShopUI.OnNormalIntEvent(BuyMassgeBoxOpen);
+		InGameUIShop.BuyItemEventHandler -= new LobbyShopUI.OnNormalIntEvent(BuyMessageBoxOpen);
 		InGameUIShop.CloseEventHandler -= new LobbyShopUI.OnNormalVoidEvent(OnShopCloseEvent);
 
 		//MessageBox 이벤트 해제
@@ -481,7 +481,7 @@ public partial class GameScene : MonoBehaviour
 		
 		ball.OnGameBallStopEventHandler 	-= new GameBall.OnNormalEvent(OnGamePlayStopEvent);
 		ball.OnAttachEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnAttachBallEvent);
-		ball.OnFreezeEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnFreezWaterEvent);
+		ball.OnFreezeEventHandler 			-= new GameBall.OnCollisionAttachEvent(OnFreezeWaterEvent);
 		ball.OnDetachParentEventHandler 	-= new GameBall.OnNormalEvent(OnDetachEvent);
 		
 		ball.OnPointItemEventHandler 		-= new GameBall.OnItemTakeEvent(OnPointItemEvent);
@@ -513,7 +513,7 @@ public partial class GameScene : MonoBehaviour
 		
 		ball.OnGameBallStopEventHandler 	+= new GameBall.OnNormalEvent(OnGamePlayStopEvent);
 		ball.OnAttachEventHandler 			+= new GameBall.OnCollisionAttachEvent(OnAttachBallEvent);
-		ball.OnFreezeEventHandler 			+= new GameBall.OnCollisionAttachEvent(OnFreezWaterEvent);
+		ball.OnFreezeEventHandler 			+= new GameBall.OnCollisionAttachEvent(OnFreezeWaterEvent);
 		ball.OnDetachParentEventHandler 	+= new GameBall.OnNormalEvent(OnDetachEvent);
 		
 		ball.OnPointItemEventHandler 		+= new GameBall.OnItemTakeEvent(OnPointItemEvent);

@@ -10,7 +10,7 @@ public partial class GameScene : MonoBehaviour {
 			return;
 		}
 		
-		if(HoleQuestSucc){
+		if(HoleQuestSuccess){
 			return;
 		}
 		
@@ -92,19 +92,19 @@ public partial class GameScene : MonoBehaviour {
 	
 	public void OnTriggerStartEvent()
 	{
-		GameBillboard HolBillboard = HolFlag.GetComponent<GameBillboard>();
-		if(HolBillboard)
+		GameBillboard HoleBillboard = HoleFlag.GetComponent<GameBillboard>();
+		if(HoleBillboard)
 		{
-			HolBillboard.SetTargetCamera(Singleton<GameManager>.Instance.GameCamera);
-			if(HolBillboard.DirectionEnable == false)
+			HoleBillboard.SetTargetCamera(Singleton<GameManager>.Instance.GameCamera);
+			if(HoleBillboard.DirectionEnable == false)
 			{
-				HolFlag.SetActive(false);
+				HoleFlag.SetActive(false);
 			}
 		}
 	}
 	public void OnTriggerEndEvent()
 	{
-		HolFlag.SetActive(true);
+		HoleFlag.SetActive(true);
 		OnQuestCheck(SharedData.QUEST_TYPE.QUEST_TYPE_TRIGGER);
 	}
 
@@ -250,7 +250,7 @@ public partial class GameScene : MonoBehaviour {
 		ThunderActive = false;
 	}
 
-	public void GameSceneEffectDestory()
+	public void GameSceneEffectDestroy()
 	{
 		if(MapEffect != null)
 		{
@@ -268,19 +268,18 @@ public partial class GameScene : MonoBehaviour {
 	/// </summary>
 	private float PowerRevision(float power)
 	{
-		float value = 0; 
 		if(power >= 0 && power <= 60.0f)
 		{
-			return value = power + 15.0f;
+			return power + 15.0f;
 		}
 		if(power > 60.0f && power <= 80.0f)
 		{
-			return value = power + 10.0f;
+			return power + 10.0f;
 		}
 		
 		if(power > 80.0f && power <= 90.0f)
 		{
-			return value = power + 5.0f;
+			return power + 5.0f;
 		}
 		if(power > 90.0f && power <= 95.0f)
 		{
@@ -332,7 +331,7 @@ public partial class GameScene : MonoBehaviour {
 			// still showing, which means the ball rolled onto the green.
 			if(InGamePlayUI.InGameUIGroups.ShotButton.gameObject.activeSelf)
 			{//그린에서 공이 굴러 들어 왔을 시,, 퍼팅의 방향에 따라 화살표 방향도 변경 해야댐.
-				foreach(GameObject value in HolPoint)
+				foreach(GameObject value in HolePoint)
 				{
 					Vector3 pos = value.transform.position;
 					pos.z = InGamePlayGroups.InGameBall.transform.position.z;
@@ -342,7 +341,7 @@ public partial class GameScene : MonoBehaviour {
 				UIAlarmDirectionState("[00ff00]"+Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("GreenComment"), 1.5f, false);
 				//초록색이면 이제 방향을 강제로 정해주자.. 
 			}
-			GameObject CurObject = CheckPlayerNearHolPoint();
+			GameObject CurObject = CheckPlayerNearHolePoint();
 			if(CurObject != null)
 			{
 				// Passes -1 or 1 only for its sign; on the green OnBallAngleEvent turns the sign
@@ -364,7 +363,7 @@ public partial class GameScene : MonoBehaviour {
 	{
 		// The time mission is looked up first; if there is none, a generic penalty alarm is shown
 		// after the switch instead of the specific message.
-		GameMission.MissionData CalcDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eTIME_MISSION);
+		GameMission.MissionData TimeDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eTIME_MISSION);
 
 		switch(InGamePlayGroups.InGameBall.CurMapCellType)
 		{
@@ -377,7 +376,7 @@ public partial class GameScene : MonoBehaviour {
 
 			GoogleServiceManager.GetInstance().UnLockAchievement("YOUR_ACHIEVEMENT_ID_WATER_HAZARD", 100);//업적 : 물수제비!!
 
-			if(CalcDesc != null)
+			if(TimeDesc != null)
 			{
 				UIAlarmDirectionState("[0091ff]"+Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("WaterComment"), 0.5f, false);
 			}
@@ -396,21 +395,21 @@ public partial class GameScene : MonoBehaviour {
 			
 			GoogleServiceManager.GetInstance().UnLockAchievement("YOUR_ACHIEVEMENT_ID_OUT_OF_BOUNDS", 100);
 			
-			if(CalcDesc != null)
+			if(TimeDesc != null)
 			{
 				UIAlarmDirectionState("[ff412c]"+ Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("OutOfBoundComment"), 0.5f, false);
 			}
 			break;
 		}
 
-		if(CalcDesc == null)
+		if(TimeDesc == null)
 		{
 			UIAlarmDirectionState("[ffffff]"+Singleton<GameManager>.Instance.GameLocalTextManager.GetTextDesc("PenaltyComment") , 1.5f, false);
 		}
 	}
 	#endregion MapTrigger Event
 	#region ItemCollision Event
-	public void OnFreezWaterEvent(Collision collision)
+	public void OnFreezeWaterEvent(Collision collision)
 	{
 		ItemUseAfterQuestCheck(SharedData.INVEN_ITEM_TYPE.IceBall);
 
@@ -788,12 +787,12 @@ public partial class GameScene : MonoBehaviour {
 			InVenToryGameUI.SkillEnable((int)SharedData.INVEN_ITEM_TYPE.BlowingItem, false);
 			
 			bool over = false;
-			GameMission.MissionData CalcDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
-			if(CalcDesc != null)
+			GameMission.MissionData ParDesc = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
+			if(ParDesc != null)
 			{//갱신 될려는 타수 +1
 				// The check compares against the stroke about to be added, so over becomes true as
 				// soon as the new count would pass the mission value.
-				if(CalcDesc.Desc.MissionValue < Singleton<GameManager>.Instance.CurShotCount + 1 )
+				if(ParDesc.Desc.MissionValue < Singleton<GameManager>.Instance.CurShotCount + 1 )
 				{
 					over = true;
 				}
@@ -829,7 +828,7 @@ public partial class GameScene : MonoBehaviour {
 			InVenToryGameUI.ResetBallTypeItem(SharedData.INVEN_GROUP.BALLITEMGROUP, SharedData.INVEN_ITEM_TYPE.IronBall);	//갱신..
 			InVenToryGameUI.ResetBallTypeItem(SharedData.INVEN_GROUP.SKILLITEMGROUP, SharedData.INVEN_ITEM_TYPE.IronBall);	//갱신..
 			
-			GameSceneEffectDestory();
+			GameSceneEffectDestroy();
 			InGamePlayUI.ResetGuageBar();
 			InGamePlayGroups.InGamePlayer.ResetAni();
 			

@@ -28,21 +28,21 @@ public partial class GameScene : MonoBehaviour {
 
         // Atan2(-x, y) gives the angle from the local up axis, in degrees. Example: local (1, 0)
         // gives -90.
-        float Lodegree = Mathf.Atan2(-localPos.x, localPos.y) * Mathf.Rad2Deg;
+        float LocalDegree = Mathf.Atan2(-localPos.x, localPos.y) * Mathf.Rad2Deg;
 
         if(InGamePlayGroups.InGameBall.CurBallState == GameBall.eGAMEBALL_STATE.eGAMEBALL_STOP) {
 
             // NearPinValue from the penalty table is used as the radius. If that value is 0, the
             // default radius of 20 applies. The flag is only ever set here, never cleared, so it
             // stays true for the rest of the hole.
-            if(CheckHolipointLength(Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinValue)) {
-                NearPintValue = true;
+            if(CheckHolePointLength(Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinValue)) {
+                NearPinValue = true;
             }
 
             // The blow controls are offered once per approach, only near a hole and only when the
             // player owns the blowing item. In every other stop case, any leftover MicHandle is
             // torn down so the microphone is released.
-            if(CheckHolipointLength() && !BlowingUIShow && InVenToryGameUI.FindInventoryData(SharedData.INVEN_GROUP.SKILLITEMGROUP, SharedData.INVEN_ITEM_TYPE.BlowingItem)) {
+            if(CheckHolePointLength() && !BlowingUIShow && InVenToryGameUI.FindInventoryData(SharedData.INVEN_GROUP.SKILLITEMGROUP, SharedData.INVEN_ITEM_TYPE.BlowingItem)) {
                 InGamePlayUI.BlowingControllerShow(true);
                 InVenToryGameUI.SkillEnable((int)SharedData.INVEN_ITEM_TYPE.BlowingItem, true);
                 BlowingUIShow = true;
@@ -55,7 +55,7 @@ public partial class GameScene : MonoBehaviour {
             BlowCamera.gameObject.SetActive(false);
 
             InGamePlayUI.ResetGuageBar();
-            PlayerGroupsStopEvent(localPos, Lodegree, collision.gameObject);
+            PlayerGroupsStopEvent(localPos, LocalDegree, collision.gameObject);
             return;
         }
 
@@ -64,7 +64,7 @@ public partial class GameScene : MonoBehaviour {
             // A trigger state only ends the shot when the trigger asks the ball to attach.
             // Otherwise the ball keeps moving.
             if(InGamePlayGroups.InGameBall.AfterTrigger != null && InGamePlayGroups.InGameBall.AfterTrigger.AttachValue) {
-                PlayerGroupsStopEvent(localPos, Lodegree, collision.gameObject);
+                PlayerGroupsStopEvent(localPos, LocalDegree, collision.gameObject);
             }
         }
     }
@@ -79,13 +79,13 @@ public partial class GameScene : MonoBehaviour {
         if(Handler)
             Handler.OnBlowSuccEventHandler += OnBlowSuccEvent;
 
-        if(TargetHolPoint) {
-            Vector3 ChangeCodi = TargetHolPoint.transform.position;
+        if(TargetHolePoint) {
+            Vector3 CameraPos = TargetHolePoint.transform.position;
             // The camera keeps its own z so it centres on the hole in x and y without changing its
             // depth.
-            ChangeCodi.z = BlowCamera.gameObject.transform.position.z;
+            CameraPos.z = BlowCamera.gameObject.transform.position.z;
 
-            BlowCamera.gameObject.transform.position = ChangeCodi;
+            BlowCamera.gameObject.transform.position = CameraPos;
         }
 
         InGamePlayUI.PauseUIShow(true, false);
@@ -204,7 +204,7 @@ public partial class GameScene : MonoBehaviour {
 
         InGameMap.WaterListActiveTrigger(true);
 
-        GameSceneEffectDestory();
+        GameSceneEffectDestroy();
 
         InGamePlayUI.FallBallControllerShow(false);
         FallUIActive = true;
@@ -261,12 +261,12 @@ public partial class GameScene : MonoBehaviour {
         else {
 
             // On success the microphone component is removed before the ball starts tracking
-            // toward TargetHolPoint. This relies on CheckHolipointLength having set TargetHolPoint
+            // toward TargetHolePoint. This relies on CheckHolePointLength having set TargetHolePoint
             // earlier.
             this.gameObject.GetComponent<MicHandle>().DestroyAudio();
             Destroy(this.gameObject.GetComponent<MicHandle>());
 
-            InGamePlayGroups.InGameBall.AutoTracking(TargetHolPoint.transform.position);
+            InGamePlayGroups.InGameBall.AutoTracking(TargetHolePoint.transform.position);
         }
 
         DeviceSystemVolumeReset();
@@ -284,21 +284,21 @@ public partial class GameScene : MonoBehaviour {
         InGamePlayUI.MissionTypeValue(InGameMission, GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION, Singleton<GameManager>.Instance.CurShotCount);
     }
 
-    public bool CheckHolipointLength(float Check = 0.0f) {
+    public bool CheckHolePointLength(float Check = 0.0f) {
         // An argument of 0 means "use the default radius of 20". A caller cannot ask for an exact
         // radius of 0.
-        float CheckLenth = Check == 0.0f ? 20.0f : Check;
+        float CheckLength = Check == 0.0f ? 20.0f : Check;
 
-        if(HolPoint == null)
+        if(HolePoint == null)
             return false;
 
-        // The first hole point within range wins, not the nearest one. TargetHolPoint is set as a
+        // The first hole point within range wins, not the nearest one. TargetHolePoint is set as a
         // side effect, and the blow camera and AutoTracking use it later.
-        for(int i = 0; i < HolPoint.Length; i++) {
+        for(int i = 0; i < HolePoint.Length; i++) {
 
-            float Point = Vector3.Distance(InGamePlayGroups.InGameBall.transform.position, HolPoint[i].transform.position);
-            if(Point <= CheckLenth) {
-                TargetHolPoint = HolPoint[i];
+            float Point = Vector3.Distance(InGamePlayGroups.InGameBall.transform.position, HolePoint[i].transform.position);
+            if(Point <= CheckLength) {
+                TargetHolePoint = HolePoint[i];
                 return true;
             }
         }
@@ -306,9 +306,9 @@ public partial class GameScene : MonoBehaviour {
         return false;
     }
 
-    public GameObject CheckPlayerNearHolPoint() {
+    public GameObject CheckPlayerNearHolePoint() {
 
-        if(HolPoint == null)
+        if(HolePoint == null)
             return null;
 
         GameObject result = null;
@@ -316,16 +316,16 @@ public partial class GameScene : MonoBehaviour {
 
         // Linear search for the nearest hole point. Ties keep the earlier entry because the
         // comparison is strict. An empty array returns null.
-        for(int i = 0; i < HolPoint.Length; i++) {
+        for(int i = 0; i < HolePoint.Length; i++) {
             
-            float Point = Vector3.Distance(InGamePlayGroups.InGameBall.transform.position, HolPoint[i].transform.position);
+            float Point = Vector3.Distance(InGamePlayGroups.InGameBall.transform.position, HolePoint[i].transform.position);
             if(result == null) {
-                result = HolPoint[i];
+                result = HolePoint[i];
                 total = Point;
             }
             else {
                 if(total > Point) {
-                    result = HolPoint[i];
+                    result = HolePoint[i];
                     total = Point;
                 }
             }
@@ -336,8 +336,8 @@ public partial class GameScene : MonoBehaviour {
 
     public void MapPropertyCheck() {
 
-        GameBall.eMAP_CELL_TYPE eMAP_TYPE = InGamePlayGroups.InGameBall.CurMapCellType;
-        switch(eMAP_TYPE) {
+        GameBall.eMAP_CELL_TYPE cellType = InGamePlayGroups.InGameBall.CurMapCellType;
+        switch(cellType) {
 
             case GameBall.eMAP_CELL_TYPE.Cell_StoolTrigger:
                 
@@ -383,7 +383,7 @@ public partial class GameScene : MonoBehaviour {
         //Update Grade
         long Score = CurMapDesc.MaxScore;
 
-        string ResulString = null;
+        string ParResultString = null;
 
         // For a course that is already Open or Perfect, the mission's GameStart flag is cleared
         // before scoring.
@@ -393,7 +393,7 @@ public partial class GameScene : MonoBehaviour {
 
         GameMission.MissionData MissionData = InGameMission.FindMissionData(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION);
         if(MissionData != null) {
-            int ResultPercent = Singleton<GameManager>.Instance.DesignParTableManager.GetParBalanceDataScore((int)MissionData.Desc.MissionValue, Singleton<GameManager>.Instance.CurShotCount, out ResulString);
+            int ResultPercent = Singleton<GameManager>.Instance.DesignParTableManager.GetParBalanceDataScore((int)MissionData.Desc.MissionValue, Singleton<GameManager>.Instance.CurShotCount, out ParResultString);
 
             // Reaching the fail limit zeroes the score and the percent. A zero Score later blocks
             // the level-up and the next-stage unlock.
@@ -507,17 +507,17 @@ public partial class GameScene : MonoBehaviour {
             InGameMission.GameStart = false;
             Singleton<GameManager>.Instance.Config.SetValue(CurMapDesc.CourseNumber + "_" + CurMapDesc.StageNumber + "_" + CurMapDesc.MapID + "_CurPlayTime", ResultString);
 
-            InGamePlayUI.ResultUIGroups.ClearFactor(CurMapDesc, Score + GemScore, InGameMission, ResulString != null ? ResulString : null, IsEveryPlay, IsLevelUp);
+            InGamePlayUI.ResultUIGroups.ClearFactor(CurMapDesc, Score + GemScore, InGameMission, ParResultString != null ? ParResultString : null, IsEveryPlay, IsLevelUp);
 
             if(MissionData != null) {
                 // The bonus rate adds together the full-shot, near-pin and off-green terms. The
                 // off-green term reuses NearPinPenalty. Example: Score 800 with a total rate of
                 // 0.15 gives a SebValue of 120.
                 float FullShotValue = FullShotCount * (Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().FullShotPenalty / 100.0f);
-                float NearPintValueResult = NearPintValue ? Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinPenalty / 100.0f : 0.0f;
+                float NearPinValueResult = NearPinValue ? Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinPenalty / 100.0f : 0.0f;
                 float OnGreenValue = !OnGreen ? Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().NearPinPenalty / 100.0f : 0.0f;
 
-                float TotalValue = FullShotValue + NearPintValueResult + OnGreenValue;
+                float TotalValue = FullShotValue + NearPinValueResult + OnGreenValue;
                 float SebValue = (float)Score * TotalValue;
 
                 ParPlayTimeDesc ResultDesc = null;
@@ -543,7 +543,7 @@ public partial class GameScene : MonoBehaviour {
                 pStageData.Grade = GameResultGrade(CurMapDesc, ResultPercent);
                 PrevGolfGrade = GameResultGrade(CurMapDesc, ResultPercent, true);
 
-                InGamePlayUI.ResultUIGroups.ClearFactor2(ResultDesc, (int)SebValue + (int)TimeScore, NearPintValue, OnGreen, FullShotCount);
+                InGamePlayUI.ResultUIGroups.ClearFactor2(ResultDesc, (int)SebValue + (int)TimeScore, NearPinValue, OnGreen, FullShotCount);
 
             }
             else {
@@ -717,9 +717,9 @@ public partial class GameScene : MonoBehaviour {
 
         // The shot count is read before the ball is hidden. EndTime is taken last, and it closes
         // the play time that SaveData reports.
-        int BullitCount = Singleton<GameManager>.Instance.CurShotCount;
+        int ShotCount = Singleton<GameManager>.Instance.CurShotCount;
 
-        InGameMission.MissionTypeCheck(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION, null, BullitCount);
+        InGameMission.MissionTypeCheck(GameMissionDesc.eMISSION_TYPE.eNORMAL_MISSION, null, ShotCount);
         InGameMission.CheckMissionListClearValue();
 
         InGamePlayGroups.InGameBall.DeleteBallEffect();
