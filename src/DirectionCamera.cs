@@ -15,7 +15,7 @@ public class DirectionCamera : MonoBehaviour
 	public bool StartFlag = false;
 	public bool StartValue = true;
 
-	public void InitialzeDirectionCamera( CameraFollow follow , Transform target , bool directmove = false )
+	public void InitializeDirectionCamera( CameraFollow follow , Transform target , bool directmove = false )
 	{
 		Follow = follow;
 		Target = target;

@@ -140,7 +140,7 @@ public class GameBall : MonoBehaviour
 		return;
 	}
 	//########################################################################
-	public void AddSheildEffect()
+	public void AddShieldEffect()
 	{
 		if( SheildEffect != null )
 		{
@@ -161,7 +161,7 @@ public class GameBall : MonoBehaviour
 		return;
 	}
 	//########################################################################
-	public void DeleteSheildEffect()
+	public void DeleteShieldEffect()
 	{
 		if( SheildEffect != null )
 			SheildEffect.SetActive( false );

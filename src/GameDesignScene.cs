@@ -327,10 +327,10 @@ public class GameDesignScene : MonoBehaviour
 		TestMap = MapObject.transform.parent.gameObject.GetComponent<GameMap>() ;
 		if(TestMap == null ) TestMap = MapObject.transform.parent.gameObject.AddComponent<GameMap>() ;
 		TestMap.MapType = GameMap.eMapTyp.Map_BlockType ;
-		// Turns the map half a turn around Y before InitialzeMap runs.
+		// Turns the map half a turn around Y before InitializeMap runs.
 		TestMap.transform.localEulerAngles = new Vector3(0f, 180f, 0f) ;
 		
-		TestMap.InitialzeMap(null) ;
+		TestMap.InitializeMap(null) ;
 		
 		MapCollider = MapObject.GetComponent<MeshCollider>() ;
 		// Adds a MeshCollider if none is present, so the map material can always be assigned once

@@ -61,9 +61,9 @@ public class GameMap : MonoBehaviour {
 	
 	/// <summary>
 	/// Order matters: MapObjectData only sees objects that carry the tag at that moment, so
-	/// ChangCellTag runs after every pass.
+	/// ChangeCellTag runs after every pass.
 	/// </summary>
-	public void InitialzeMap(GameMapDesc desc) {
+	public void InitializeMap(GameMapDesc desc) {
 		List<GameObject> maketempObject = null;
 		MapObjectData("Cell_Sand", ref maketempObject, LockOnBgValue, eMAKE_OBJECT_TYPE.eMAKE_COLLIDER);
 		MapObjectData("Cell_OutLine", ref maketempObject, LockOnBgValue, eMAKE_OBJECT_TYPE.eMAKE_TRIGGER, OnOutLineTrigger);
@@ -87,7 +87,7 @@ public class GameMap : MonoBehaviour {
 		
 		// Retags Cell_SandMap objects as Cell_Sand after setup, so the Cell_Sand pass above never
 		// gives them colliders.
-		ChangCellTag("Cell_SandMap", "Cell_Sand");
+		ChangeCellTag("Cell_SandMap", "Cell_Sand");
 		
 		// Without a desc the physics setup still happens, but no music is played.
 		if(desc == null)
@@ -127,12 +127,12 @@ public class GameMap : MonoBehaviour {
 		}
 	}
 	
-	void ChangCellTag(string tag, string changtag)
+	void ChangeCellTag(string tag, string changetag)
 	{
 		GameObject[] backgrounds = GameObject.FindGameObjectsWithTag(tag);
 		foreach(GameObject background in backgrounds)
 		{
-			background.tag = changtag;
+			background.tag = changetag;
 		}
 	}
 
@@ -215,8 +215,8 @@ public class GameMap : MonoBehaviour {
 				{
 					// Places walls half a wall width outside each side edge, so their inner faces
 					// line up with the background edges.
-					SideColliser("Side_ColliderLeft", backgroundBounds, new Vector3(backgroundBounds.min.x - SideColliderSize / 2.0f, backgroundBounds.max.y, backgroundBounds.center.z), findTargetObject, tag);
-					SideColliser("Side_ColliderRight", backgroundBounds, new Vector3(backgroundBounds.max.x + SideColliderSize / 2.0f, backgroundBounds.max.y, backgroundBounds.center.z), findTargetObject, tag);
+					AddSideCollider("Side_ColliderLeft", backgroundBounds, new Vector3(backgroundBounds.min.x - SideColliderSize / 2.0f, backgroundBounds.max.y, backgroundBounds.center.z), findTargetObject, tag);
+					AddSideCollider("Side_ColliderRight", backgroundBounds, new Vector3(backgroundBounds.max.x + SideColliderSize / 2.0f, backgroundBounds.max.y, backgroundBounds.center.z), findTargetObject, tag);
 				}
 				
 				// Each background object overwrites the camera limits, so the last one found
@@ -340,7 +340,7 @@ public class GameMap : MonoBehaviour {
 		WaterListActiveTrigger(true);
 	}
 	
-	public void SideColliser(string sidename, Bounds bound, Vector3 pos, GameObject parent, string parenttag)
+	public void AddSideCollider(string sidename, Bounds bound, Vector3 pos, GameObject parent, string parenttag)
 	{
 		GameObject SideCollider = new GameObject( sidename );
 		BoxCollider boxCollider = SideCollider.AddComponent<BoxCollider>() ; 

@@ -60,11 +60,11 @@ public class GamePlayer : MonoBehaviour
         result = PartsList.Find(obj => obj.name.Equals(part.ToString()));
         if (result)
         {
-            ConverColor(result, color);
+            ConvertColor(result, color);
         }
     }
 
-    public void AddSheildEffect()
+    public void AddShieldEffect()
     {
         // Only one shield exists at a time; a second call does nothing while the first is still
         // alive.
@@ -79,7 +79,7 @@ public class GamePlayer : MonoBehaviour
         SheildEffect.transform.parent = gameObject.transform;
     }
 
-    public void DeleteSheildEffect()
+    public void DeleteShieldEffect()
     {
         if (SheildEffect != null)
         {
@@ -87,7 +87,7 @@ public class GamePlayer : MonoBehaviour
         }
     }
 
-    public void ConverColor(GameObject part, Color color)
+    public void ConvertColor(GameObject part, Color color)
     {
         part.GetComponent<Renderer>().material.color = color;
     }

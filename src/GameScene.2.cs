@@ -366,20 +366,20 @@ public partial class GameScene : MonoBehaviour
 				if (EvnWeatherList[1].weather == SharedData.eWeatherType.eWeatherNormal) {
 					EnviValue = false;
 					ThunderActive = false;
-					InGamePlayGroups.InGameBall.DeleteSheildEffect();
-					InGamePlayGroups.InGamePlayer.DeleteSheildEffect();
+					InGamePlayGroups.InGameBall.DeleteShieldEffect();
+					InGamePlayGroups.InGamePlayer.DeleteShieldEffect();
 				} else if (EvnWeatherList[1].weather == SharedData.eWeatherType.eWeatherThunder) {
 					// The shield effects move between ball and player only while EnviValue is set.
 					// A return to normal clears them in every case.
 					if (EnviValue) {
-						InGamePlayGroups.InGameBall.DeleteSheildEffect();
-						InGamePlayGroups.InGamePlayer.AddSheildEffect();
+						InGamePlayGroups.InGameBall.DeleteShieldEffect();
+						InGamePlayGroups.InGamePlayer.AddShieldEffect();
 					}
 				} else if (EvnWeatherList[1].weather == SharedData.eWeatherType.eWeatherRain || EvnWeatherList[1].weather == SharedData.eWeatherType.eWeatherSnow) {
 					if (EnviValue) {
 						ThunderActive = false;
-						InGamePlayGroups.InGameBall.AddSheildEffect();
-						InGamePlayGroups.InGamePlayer.DeleteSheildEffect();
+						InGamePlayGroups.InGameBall.AddShieldEffect();
+						InGamePlayGroups.InGamePlayer.DeleteShieldEffect();
 					}
 				}
 				GameManager.Instance.CurWeather = WeatherOption(EvnWeatherList[1].weather);

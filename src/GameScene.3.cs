@@ -295,7 +295,7 @@ public partial class GameScene : MonoBehaviour
 		if(DirectionCam == null)
 			DirectionCam = Singleton<GameManager>.Instance.GameCamera.gameObject.AddComponent<DirectionCamera>();
 		
-		DirectionCam.InitialzeDirectionCamera(Singleton<GameManager>.Instance.Follow,targetobj, false);
+		DirectionCam.InitializeDirectionCamera(Singleton<GameManager>.Instance.Follow,targetobj, false);
 		yield return StartCoroutine(DirectionCam.StartDirectionCamera());
 	}
 	

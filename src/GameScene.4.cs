@@ -462,7 +462,7 @@ public partial class GameScene : MonoBehaviour {
 
 		if(InGamePlayGroups.InGamePlayer != null)
 		{
-			InGamePlayGroups.InGamePlayer.DeleteSheildEffect();
+			InGamePlayGroups.InGamePlayer.DeleteShieldEffect();
 			InGamePlayGroups.ResetPlayerGroups();
 			Destroy();
 		}

@@ -724,7 +724,7 @@ public partial class GameScene : MonoBehaviour {
 
         InGamePlayGroups.InGameBall.DeleteBallEffect();
 
-        InGamePlayGroups.InGamePlayer.DeleteSheildEffect();
+        InGamePlayGroups.InGamePlayer.DeleteShieldEffect();
 
         bool FullShot = false;
 

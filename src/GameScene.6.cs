@@ -269,7 +269,7 @@ public partial class GameScene : MonoBehaviour
 				
 				EnviValue = true;
 				
-				InGamePlayGroups.InGamePlayer.AddSheildEffect();
+				InGamePlayGroups.InGamePlayer.AddShieldEffect();
 				
 				InVenToryGameUI.UpdateItemCount(SharedData.INVEN_GROUP.ACTIVEITEMGROUP,SharedData.INVEN_ITEM_TYPE.IronBall,0);
 			}
@@ -292,7 +292,7 @@ public partial class GameScene : MonoBehaviour
 
 					EnviValue = true;
 
-					InGamePlayGroups.InGameBall.AddSheildEffect();
+					InGamePlayGroups.InGameBall.AddShieldEffect();
 
 					InVenToryGameUI.UpdateItemCount(SharedData.INVEN_GROUP.ACTIVEITEMGROUP,SharedData.INVEN_ITEM_TYPE.IronBall,0);
 				}
@@ -368,7 +368,7 @@ public partial class GameScene : MonoBehaviour
 					//umbrella
 					EnviValue = true;
 
-					InGamePlayGroups.InGameBall.AddSheildEffect();
+					InGamePlayGroups.InGameBall.AddShieldEffect();
 
 					InVenToryGameUI.UpdateItemCount(SharedData.INVEN_GROUP.ACTIVEITEMGROUP,
 					                                SharedData.INVEN_ITEM_TYPE.IronBall,0);
@@ -391,7 +391,7 @@ public partial class GameScene : MonoBehaviour
 				//thunder
 				EnviValue = true;
 
-				InGamePlayGroups.InGamePlayer.AddSheildEffect();
+				InGamePlayGroups.InGamePlayer.AddShieldEffect();
 
 				InVenToryGameUI.UpdateItemCount(SharedData.INVEN_GROUP.ACTIVEITEMGROUP,
 				                                SharedData.INVEN_ITEM_TYPE.IronBall,0);

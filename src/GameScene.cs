@@ -308,7 +308,7 @@ public partial class GameScene : MonoBehaviour
 		}
 
 		// A SelectMapID of -1 skips loading the map prefab, so InGameMap must already be assigned
-		// in the scene for InitialzeMap below.
+		// in the scene for InitializeMap below.
 		if (Singleton<GameManager>.Instance.SelectMapID != -1)
 			yield return StartCoroutine(LoadMapPrefab(Singleton<GameManager>.Instance.SelectMapID));
 
@@ -317,7 +317,7 @@ public partial class GameScene : MonoBehaviour
 		if (DownLoadFailed)
 			yield break;
 
-		InGameMap.InitialzeMap(CurMapDesc);
+		InGameMap.InitializeMap(CurMapDesc);
 
 		if (CurMapDesc != null)
 		{

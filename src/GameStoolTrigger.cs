@@ -48,7 +48,7 @@ public class GameStoolTrigger : MonoBehaviour
 	
 		CurBackGroundBound = bound;
 		
-		StartCoroutine(StartStoolTirgger());			
+		StartCoroutine(StartStoolTrigger());			
  	} 
 	
 	public void MapCenterMove(GameObject target, float center)
@@ -77,7 +77,7 @@ public class GameStoolTrigger : MonoBehaviour
 	 	// restore.
 	 	HistoryStoolTrigger();    
 		
-		StartCoroutine(StartStoolTirgger());	
+		StartCoroutine(StartStoolTrigger());	
 		
 		if(TriggerSound != null)
 		{
@@ -111,7 +111,7 @@ public class GameStoolTrigger : MonoBehaviour
 		
 	}
 	
-	public IEnumerator StartStoolTirgger()
+	public IEnumerator StartStoolTrigger()
 	{
 		while(true)
 		{
