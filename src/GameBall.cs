@@ -98,7 +98,7 @@ public class GameBall : MonoBehaviour
 	public delegate void  OnTriggerEvent( Collider collider );
 	public delegate void  OnBoolTypeEvent( bool show );
 	public delegate void  OnCollisionAttachEvent( Collision collision );
-	public delegate void  OnItemTakeEvent( int itemvale, bool alarm );
+	public delegate void  OnItemTakeEvent( int itemvalue, bool alarm );
 	public delegate void  OnMapBounsEvent( GameObject obj );
 
 	public event OnNormalEvent					  OnGameBallStopEventHandler;
@@ -503,11 +503,11 @@ public class GameBall : MonoBehaviour
 
 		if( CurMapCellType == eMAP_CELL_TYPE.Cell_MoveObject )
 		{
-			GameMoveObject object1	   = collisioninfo.gameObject.GetComponent<GameMoveObject>();
+			GameMoveObject moveObject	   = collisioninfo.gameObject.GetComponent<GameMoveObject>();
 
 			// An OBJ_Position mover keeps the ball parented as it moves away. Only drag is
 			// restored, and the detach below is skipped.
-			if( object1 && object1.MoveObject.TriggerType == GameTrigger.GameTriggerObject.eTRIGGER_TYPE.OBJ_Position )
+			if( moveObject && moveObject.MoveObject.TriggerType == GameTrigger.GameTriggerObject.eTRIGGER_TYPE.OBJ_Position )
 			{
 				BallRigid.drag		   = OriginalDrag;
 				return;
@@ -529,20 +529,20 @@ public class GameBall : MonoBehaviour
 
 		// The magnetism and breakable hooks run before the null and state guards. This way they
 		// still receive the contact normal when the ball is out of play or stopped.
-		GameMagnetism object1  = CollisionObj.collider.gameObject.GetComponent<GameMagnetism>();
-		if( object1 )
+		GameMagnetism magnetism  = CollisionObj.collider.gameObject.GetComponent<GameMagnetism>();
+		if( magnetism )
 		{
 			// contacts[0] assumes at least one contact point, which Unity normally provides on
 			// enter.
-			object1.OwnNormal  = CollisionObj.contacts[0].normal;
+			magnetism.OwnNormal  = CollisionObj.contacts[0].normal;
 			if( OnMagnetismEventHandler != null )
 				OnMagnetismEventHandler();
 		}
 
-		GameBrokenObject object2  = CollisionObj.collider.gameObject.GetComponent<GameBrokenObject>();
-		if( object2 )
+		GameBrokenObject brokenObject  = CollisionObj.collider.gameObject.GetComponent<GameBrokenObject>();
+		if( brokenObject )
 		{
-			object2.OwnNormal	  = CollisionObj.contacts[0].normal;
+			brokenObject.OwnNormal	  = CollisionObj.contacts[0].normal;
 		}
 
 		if( BallRigid == null )
@@ -620,9 +620,9 @@ public class GameBall : MonoBehaviour
 		if( collider.gameObject.tag.Contains( "Player" ) )			 
 			 return;
 
-		GameMagnetism object1	   = collider.gameObject.GetComponent<GameMagnetism>();
+		GameMagnetism magnetism	   = collider.gameObject.GetComponent<GameMagnetism>();
 
-		if( object1 )
+		if( magnetism )
 		{
 			if( OnMagnetismEventHandler != null )
 					OnMagnetismEventHandler();
@@ -658,19 +658,19 @@ public class GameBall : MonoBehaviour
 	//#############################################################################################################
 	public void OnTriggerItemObjectList(GameObject item )
 	{
-		GameItemObject object1				= item.GetComponent<GameItemObject>();
+		GameItemObject itemObject				= item.GetComponent<GameItemObject>();
 
-		if( object1 == null )
+		if( itemObject == null )
 			return;
 
 		// Only these item types are queued for reload; the others are ignored here.
-		if( object1.itemtype == GameItemObject.ItemType.NumberItem   ||
-			object1.itemtype == GameItemObject.ItemType.StringItem   ||
-			object1.itemtype == GameItemObject.ItemType.SymbolItem	 ||
-			object1.itemtype == GameItemObject.ItemType.Explosion	 ||
-			object1.itemtype == GameItemObject.ItemType.BigBallItem )
+		if( itemObject.itemtype == GameItemObject.ItemType.NumberItem   ||
+			itemObject.itemtype == GameItemObject.ItemType.StringItem   ||
+			itemObject.itemtype == GameItemObject.ItemType.SymbolItem	 ||
+			itemObject.itemtype == GameItemObject.ItemType.Explosion	 ||
+			itemObject.itemtype == GameItemObject.ItemType.BigBallItem )
 		{
-			TakeItemList.Add(object1);
+			TakeItemList.Add(itemObject);
 		}
 	}
 	//#############################################################################################################
@@ -710,13 +710,13 @@ public class GameBall : MonoBehaviour
 		if( IsBallType( SharedData.INVEN_ITEM_TYPE.EMPBall ) == false )
 			return;
 
-		GameMoveObject object1			= collision.gameObject.GetComponent<GameMoveObject>();
-		if( object1 && object1.IsStopMoveObject() == false )
+		GameMoveObject moveObject			= collision.gameObject.GetComponent<GameMoveObject>();
+		if( moveObject && moveObject.IsStopMoveObject() == false )
 		{
 			if( OnElectEventHandler != null )
 					OnElectEventHandler( collision );
 			
-			Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay( object1.StopSound == null ? "machine_on02" :object1.StopSound.name );		
+			Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay( moveObject.StopSound == null ? "machine_on02" :moveObject.StopSound.name );		
 		}
 	}
 	//#############################################################################################################
@@ -971,22 +971,22 @@ public class GameBall : MonoBehaviour
 	}
 
 	//#############################################################################################################
-	private bool CheckBallStop( Collision Object )
+	private bool CheckBallStop( Collision collision )
 	{
 		float force					 = 0f;
-		force						 = ForceCheck( Object );
+		force						 = ForceCheck( collision );
 
 		if( CurBallDesc != null)
-			Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay( CellMapTypeReflectSound( Object, true ), false, force / 1000.0f);
+			Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay( CellMapTypeReflectSound( collision, true ), false, force / 1000.0f);
 
 		// Vector3.magnitude is never negative, so the Abs has no effect here.
 		float velocity				 = Mathf.Abs( BallRigid.velocity.magnitude );
 
 		// All three conditions must hold to count as a stop. The impact must be soft, the ball
 		// slow, and the contact surface close to flat and facing up.
-		if( force <= GetPhysicsMaterialStopForce( Object.collider.material )
-			&& velocity < GetPhysicsMaterialVelocityForce( Object.collider.material )
-			&& ColliderNormalStopCheck(Object.contacts[0].normal ) )
+		if( force <= GetPhysicsMaterialStopForce( collision.collider.material )
+			&& velocity < GetPhysicsMaterialVelocityForce( collision.collider.material )
+			&& ColliderNormalStopCheck(collision.contacts[0].normal ) )
 		{
 			DeleteTailEffect();
 
@@ -1006,7 +1006,7 @@ public class GameBall : MonoBehaviour
 					AfterTriggerStop();
 
 			if( AfterTrigger		!= null && (AfterTrigger.AttachValue == true ))
-				AttachObjectCheck( Object );
+				AttachObjectCheck( collision );
 
 			// The stop event, the parenting to the surface and the player reveal happen only when
 			// no after-switch trigger is pending. A pending trigger finishes through
@@ -1015,7 +1015,7 @@ public class GameBall : MonoBehaviour
 			{
 				if(OnGameBallStopEventHandler != null )
 				{
-					AttachObjectCheck( Object );
+					AttachObjectCheck( collision );
 					OnGameBallStopEventHandler();
 					// StickyDrag is set after the stop handlers have run, so any drag they set is
 					// overwritten.
@@ -1256,7 +1256,7 @@ public class GameBall : MonoBehaviour
 	Vector3 GetWindForce()
 	{
 		SharedData.eWeatherType	 weather  = Singleton<GameManager>.Instance.CurWeather;
-		Vector3					 vecotr	  = Vector3.zero;
+		Vector3					 vector	  = Vector3.zero;
 
 		// Any other weather leaves the direction zero, so the returned force is zero.
 		switch( weather )
@@ -1265,13 +1265,13 @@ public class GameBall : MonoBehaviour
 		case SharedData.eWeatherType.eWeatherRightWindx2:
 		case SharedData.eWeatherType.eWeatherRightWindx3:
 			
-			vecotr		  = Vector3.right;
+			vector		  = Vector3.right;
 		break;
 		case SharedData.eWeatherType.eWeatherLeftWind:
 		case SharedData.eWeatherType.eWeatherLeftWindx2:
 		case SharedData.eWeatherType.eWeatherLeftWindx3:
              
-			vecotr		  = Vector3.left;
+			vector		  = Vector3.left;
 
 		break;
 		}
@@ -1281,7 +1281,7 @@ public class GameBall : MonoBehaviour
 
 		// The strength comes only from WindPenalty. The x2/x3 suffix only changes the direction
 		// match above, not the magnitude.
-		return vecotr * force;
+		return vector * force;
 	}
 	//#############################################################################################################
 	public void AutoTracking( Vector3 endpos )

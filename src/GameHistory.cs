@@ -26,13 +26,13 @@ public class GameHistory
 		/// parenting them to attachObject lets them move along with it.
 		/// </summary>
 		public void SetHistoryData(HistoryDataType historydatatype,
-		                           GameObject attch,
+		                           GameObject attach,
 		                           Transform parent,
 		                           Transform origin, 
 		                           float angle = 0.0f)
 		{
 			type = historydatatype;
-			attachObject = attch;
+			attachObject = attach;
 			
 			originshadow = new GameObject(historydatatype.ToString());
 
@@ -133,13 +133,13 @@ public class GameHistory
 		/// one calls it with angle 0.
 		/// </summary>
 		public void SetHistoryData(HistoryDataType historydatatype,
-		                           GameObject attch,
+		                           GameObject attach,
 		                           Transform parent,
 		                           Transform origin,
 		                           GameBall.eMAP_CELL_TYPE staymaptype,
 		                           bool gravity,bool penalty = false)
 		{
-			SetHistoryData(historydatatype,attch,parent,origin,0.0f);
+			SetHistoryData(historydatatype,attach,parent,origin,0.0f);
 			
 			usegravity = gravity;
 			ballstaymaptype = staymaptype;

@@ -417,12 +417,12 @@ public class GameItemObject : MonoBehaviour
     /// <summary>
     /// Symbol 이름 바꾸기
     /// </summary>
-    /// <param name="itemvale"></param>
+    /// <param name="symbol"></param>
     /// <returns></returns>
-    private string SymbolChange(string itemvale)
+    private string SymbolChange(string symbol)
     {
         // Symbols are mapped to names that can appear in the "text_" sprite names.
-        switch (itemvale)
+        switch (symbol)
         {
             case "*": return "Multiply";
             case "+": return "Plus";
@@ -430,7 +430,7 @@ public class GameItemObject : MonoBehaviour
             case "-": return "Minus";
         }
 
-        return itemvale;
+        return symbol;
     }
 
 

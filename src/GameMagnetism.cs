@@ -27,7 +27,7 @@ public class GameMagnetism : MonoBehaviour
 
   	protected   GameBall gameball = null;
 	protected   float radius;
-	protected   float Gapdistance;
+	protected   float GapDistance;
 	
 	protected   Animation  PlayAni;
 	
@@ -41,7 +41,7 @@ public class GameMagnetism : MonoBehaviour
 			return;
 		// Zero gap on a collision means the extra MaxForceValue never applies here; only the
 		// trigger path sets a gap.
-		Gapdistance = 0f;
+		GapDistance = 0f;
 		ContractPoint(BoundType, collision);
  		
 		
@@ -85,7 +85,7 @@ public class GameMagnetism : MonoBehaviour
 		
 		// Inner zone is two thirds of the scaled radius, e.g. radius 1.5 at parent scale 2 gives a
 		// gap of 2, inside which force is MinForce + MaxForceValue.
-		Gapdistance = radius * (this.transform.parent != null ? this.transform.parent.localScale.x : 1f) * 0.6666666666666666666666666666667f; 
+		GapDistance = radius * (this.transform.parent != null ? this.transform.parent.localScale.x : 1f) * 0.6666666666666666666666666666667f; 
  		ContractPoint(eBoundType.eTriggerBoundType);
 		
 		if(BoundSound != null)
@@ -105,13 +105,13 @@ public class GameMagnetism : MonoBehaviour
 		if(gameball == null)
 			return;
 		
-		Vector3 ballpostion = gameball.transform.position;
+		Vector3 ballposition = gameball.transform.position;
  		Vector3 hitnormal = Vector3.zero; 
 		
 		if(type == eBoundType.eTriggerBoundType)
 		{	
 			// Trigger push points from the bumper centre out to the ball.
-			hitnormal = ballpostion - this.transform.position;	
+			hitnormal = ballposition - this.transform.position;	
 		}
 		else if(type == eBoundType.eNoNormalBoundType && collision != null)
 		{	
@@ -148,9 +148,9 @@ public class GameMagnetism : MonoBehaviour
  
 		}
  		float boundforce = MinForce;
- 		float distance = Mathf.Abs(Vector3.Distance(ballpostion , this.transform.position));
+ 		float distance = Mathf.Abs(Vector3.Distance(ballposition , this.transform.position));
 	 	
-		if(distance < Gapdistance)
+		if(distance < GapDistance)
 		{
 			boundforce += MaxForceValue;
 		}

@@ -355,14 +355,14 @@ public class GameMoveObject : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Replaces each component equal to check with the matching component of orignal.
+	/// Replaces each component equal to check with the matching component of original.
 	/// </summary>
-	private Vector3 VerifyZeroFactor(Vector3 value, Vector3 orignal, float check = 0)
+	private Vector3 VerifyZeroFactor(Vector3 value, Vector3 original, float check = 0)
 	{
 		Vector3 resultpos = Vector3.zero;
-		resultpos = new Vector3(resultpos.x = (value.x == check ? orignal.x : value.x),
-								resultpos.y = (value.y == check ? orignal.y : value.y),
-								resultpos.z = (value.z == check ? orignal.z : value.z));
+		resultpos = new Vector3(resultpos.x = (value.x == check ? original.x : value.x),
+								resultpos.y = (value.y == check ? original.y : value.y),
+								resultpos.z = (value.z == check ? original.z : value.z));
 		return resultpos;
 	}
 	

@@ -67,7 +67,7 @@ public class GamePlayerManager
         return _stagedatalist;
     }
 
-    public void UpdateUserCourseData(int charid, int courseid, int stageid, CourseState state,string titlename,int mapid ,ref bool newcoruse)
+    public void UpdateUserCourseData(int charid, int courseid, int stageid, CourseState state,string titlename,int mapid ,ref bool newcourse)
     {
         PlayerData _data =null;
         PlayerData.CourseData _curentCourse =null;
@@ -83,7 +83,7 @@ public class GamePlayerManager
         }
 
 
-        // Nothing is updated unless the title, course and stage all exist; newcoruse is left
+        // Nothing is updated unless the title, course and stage all exist; newcourse is left
         // unchanged in that case.
         if (_data.UserCourseList.Count ==0)
         {
@@ -120,12 +120,12 @@ public class GamePlayerManager
                 return;
             }
 
-            // Only normal mode does this: a map whose StageNumber is 9 sets newcoruse.
-            newcoruse = _mapdesc.StageNumber == 9 ? true : false;
+            // Only normal mode does this: a map whose StageNumber is 9 sets newcourse.
+            newcourse = _mapdesc.StageNumber == 9 ? true : false;
 
             // The grade rises by one when the ninth stage is cleared on a course whose ID is a
             // multiple of 3, e.g. course 3, 6 or 9.
-            _data.Grade = (newcoruse && ((_curentCourse.CourseID % 3) == 0)) ? ++_data.Grade : _data.Grade;
+            _data.Grade = (newcourse && ((_curentCourse.CourseID % 3) == 0)) ? ++_data.Grade : _data.Grade;
         }
     }
 

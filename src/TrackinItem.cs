@@ -76,7 +76,7 @@ public class TrackinItem : MonoBehaviour
 	}
 
 
-	public void DummyRigidData(float origdrad,Rigidbody data)
+	public void DummyRigidData(float origdrag,Rigidbody data)
 	{
 		if(DummyRigid == null)
 		{
@@ -84,7 +84,7 @@ public class TrackinItem : MonoBehaviour
 		}
 
 		DummyRigid.angularDrag = data.angularDrag;
-		DummyRigid.drag = origdrad;
+		DummyRigid.drag = origdrag;
 		DummyRigid.mass = data.mass;
 	}
 	
