@@ -87,8 +87,6 @@ public class CameraFollow : MonoBehaviour
 
 	public bool IsCameraMoveEnd( bool startvalue)
 	{
-		Vector2 camerapos = new Vector2( transform.position.x , transform.position.y );
-		
 		if( !CheckXMargin( startvalue ) && !CheckYMargin( startvalue ) )
 		{
 			return true;
@@ -103,8 +101,6 @@ public class CameraFollow : MonoBehaviour
 		{
 			return;
 		}
-
-		Vector3 targetCamPos = transform.position;
 
 		float targetX = transform.position.x;
 		float targetY = transform.position.y;

@@ -651,7 +651,6 @@ public class GameBall : MonoBehaviour
 		if( BallWindTrigger == null )
 			BallWindTrigger		= collider.gameObject;
 		
-		Vector3 Checking		= new Vector3( 1, 0 , 0 );
 		AddForce( GetWindForce(), false, false );
 		BallWindTrigger.SetActive( false );
 	}
@@ -733,13 +732,12 @@ public class GameBall : MonoBehaviour
 	//#############################################################################################################
 	public void OnGrassCollisionEvent( Collision collision = null )
 	{
-		float		clash				 = 0f;
 		CurMapCellType					 = eMAP_CELL_TYPE.Cell_Field;
 		BallRigid.drag					 = OriginalDrag;
 
 		// Impact effects appear only when the strongest normal component of relative velocity is
 		// at least 200.
-		if( ( clash = ForceCheck( collision ) ) >= 200f )
+		if( ForceCheck( collision ) >= 200f )
 		{
 			LoadMapEffect( collision , true );
 		}
@@ -842,8 +840,6 @@ public class GameBall : MonoBehaviour
 	//#############################################################################################################
 	public void OnSnowCollisionEvent( Collision collision )
 	{
-		float		clash			 = 0f;
-
 		if( CurMapCellType != eMAP_CELL_TYPE.Cell_Snow )
 		{
 		    if( OnSnowEventHandler != null )
@@ -853,7 +849,7 @@ public class GameBall : MonoBehaviour
 		CurMapCellType				= eMAP_CELL_TYPE.Cell_Snow;
 		BallRigid.drag				= SnowDrag;
 
-		if( ( clash = ForceCheck( collision ) ) >= 200f )
+		if( ForceCheck( collision ) >= 200f )
 		{
 			LoadMapEffect( collision, true );
 		}
@@ -861,8 +857,6 @@ public class GameBall : MonoBehaviour
 	//#############################################################################################################
 	public void OnSandCollisionEvent( Collision collision )
 	{
-		float		clash			 = 0f;
-
 		// The sand and snow events fire only when entering from a different surface, not on every
 		// bounce.
 		if( CurMapCellType != eMAP_CELL_TYPE.Cell_Sand )
@@ -875,7 +869,7 @@ public class GameBall : MonoBehaviour
 		// Sand uses SnowDrag; no separate sand drag value exists.
 		BallRigid.drag				= SnowDrag;
 
-		if( ( clash = ForceCheck( collision ) ) >= 200f )
+		if( ForceCheck( collision ) >= 200f )
 		{
 			LoadMapEffect( collision, true );
 		}
@@ -889,7 +883,6 @@ public class GameBall : MonoBehaviour
 		if( CurMapCellType != eMAP_CELL_TYPE.Cell_Ice )
 		{
 			CurMapCellType = eMAP_CELL_TYPE.Cell_Ice;
-			float clash = 0f;
 
 			LoadMapEffect( collision, true );
 
@@ -911,11 +904,9 @@ public class GameBall : MonoBehaviour
 	//#############################################################################################################
 	public void OnMetalCollisionEvent( Collision collision )
 	{
-		float		clash			 = 0f;
-
 		CurMapCellType				 = eMAP_CELL_TYPE.Cell_Metal;
 
-		if( ( clash = ForceCheck( collision ) ) >= 200f ) 
+		if( ForceCheck( collision ) >= 200f ) 
 		{
 			LoadMapEffect( collision );
 		}
@@ -925,8 +916,7 @@ public class GameBall : MonoBehaviour
 	{
 		CurMapCellType				 = eMAP_CELL_TYPE.Cell_Block;
 
-		float		clash			 = 0f;
-		if( ( clash = ForceCheck( collision ) ) >= 200f )
+		if( ForceCheck( collision ) >= 200f )
 		{
 			LoadMapEffect( collision );
 		}
@@ -1237,7 +1227,6 @@ public class GameBall : MonoBehaviour
 			}
 		}
 
-		Vector3 Checking			= new Vector3( 1, 0 , 0 );
 		if( BallWindTrigger			== null )
 			return;
 
@@ -1275,8 +1264,6 @@ public class GameBall : MonoBehaviour
 
 		break;
 		}
-		string str		  = weather.ToString();
-		int segment		  = Convert.ToInt32( str[ str.Length - 1 ] );
 		float force		  = Singleton<GameManager>.Instance.GamePenaltyDescManager.GetPenaltyDesc().WindPenalty;
 
 		// The strength comes only from WindPenalty. The x2/x3 suffix only changes the direction

@@ -43,11 +43,7 @@ public class GameEffectManager
 	/// </summary>
 	public GameObject LoadPrefabEffect(string name)
 	{
-		GameObject effect = null;
-		if (effect == null)
-		{
-			effect = LoadEffect(name);
-		}
+		GameObject effect = LoadEffect(name);
 
 		GameObject createEffect = null;
 		if (effect != null)

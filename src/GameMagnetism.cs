@@ -127,7 +127,6 @@ public class GameMagnetism : MonoBehaviour
 				hitnormal = OwnNormal;
 			} 
 			 
-			Vector3 cals = Vector3.Reflect(collision.rigidbody.velocity, hitnormal); 
 			// In this mode the push direction ends up as the ball's own incoming velocity.
 			hitnormal = collision.rigidbody.velocity;
  		}

@@ -114,7 +114,6 @@ public class GameMoveObject : MonoBehaviour
 			
 			if(MoveObject.TriggerSound != null)
 			{
-				GameObject CurSound = GameObject.Find(MoveObject.TriggerSound.name);
 			 	if(Audio)
 					Destroy(Audio);
 			}
@@ -213,7 +212,6 @@ public class GameMoveObject : MonoBehaviour
 			
 			if(MoveObject.TriggerSound != null)
 			{
-				GameObject CurSound = GameObject.Find(MoveObject.TriggerSound.name);
 				if(Audio)
 					Destroy(Audio);
 			}

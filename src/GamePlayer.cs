@@ -197,7 +197,6 @@ public class GamePlayer : MonoBehaviour
     /// </summary>
     public void ResetAni()
     {
-        Animation comp = this.GetComponent<Animation>();
         GetComponent<Animation>().Stop();
         // Resets the pose to the first frame of the putting clip, whatever the current action is.
         gameObject.SampleAnimation(gameObject.GetComponent<Animation>()[ePLAYER_ACTION.putting.ToString()].clip, 0.0f);

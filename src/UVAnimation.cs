@@ -33,7 +33,6 @@ public class UVAnimation : MonoBehaviour {
 		if(UV == null)
 			return;
 		
-		Texture PFTexture =	UV.material.GetTexture("_MainTex");
 		float x = UV.material.GetTextureOffset("_MainTex").x;
 		float y = UV.material.GetTextureOffset("_MainTex").y;
 		// Not scaled by deltaTime, so here UV_Factor is an offset added on every physics step.
