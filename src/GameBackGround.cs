@@ -18,7 +18,7 @@ public class GameBackGround : MonoBehaviour {
 		if(newMaterial != null)
 		{
 			// Assigns a copy so that changes to this renderer do not touch the shared asset.
-			render.material = Instantiate(newMaterial) as Material;
+			render.material = Instantiate(newMaterial);
 		}
 	}
 	// Use this for initialization

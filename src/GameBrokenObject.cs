@@ -112,7 +112,7 @@ public class GameBrokenObject : MonoBehaviour
             if (BrokenEffect != null)
             {
                 // 이펙트 생성
-                GameObject effect = Instantiate(BrokenEffect) as GameObject;
+                GameObject effect = Instantiate(BrokenEffect);
                 effect.transform.position = GetComponent<Collider>().gameObject.transform.position;
             }
 
@@ -153,7 +153,7 @@ public class GameBrokenObject : MonoBehaviour
             if (BrokenEffect != null)
             {
                 // 이펙트 생성
-                GameObject effect = Instantiate(BrokenEffect) as GameObject;
+                GameObject effect = Instantiate(BrokenEffect);
                 effect.transform.position = collider.gameObject.transform.position;
             }
 

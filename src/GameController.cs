@@ -114,7 +114,7 @@ public class GameController : ITouchListener
 			
 			case TouchEvent.Move:
 			{
-				if( (int)Input.touchCount < 2 )
+				if( Input.touchCount < 2 )
 				{					
 					CameraMove(touchInput);
 				}

@@ -47,7 +47,7 @@ public class GameEffectManager
 
 		GameObject createEffect = null;
 		if (effect != null)
-			createEffect = MonoBehaviour.Instantiate(effect) as GameObject;
+			createEffect = MonoBehaviour.Instantiate(effect);
 
 		return createEffect;
 

@@ -190,7 +190,7 @@ public class GameItemObject : MonoBehaviour
                 Destroy(Effect);
             }
 
-            Effect = Instantiate(TakeEffect) as GameObject;
+            Effect = Instantiate(TakeEffect);
 
             Vector3 effectpos = transform.position;
             effectpos.z = Effect.transform.position.z;
@@ -382,7 +382,7 @@ public class GameItemObject : MonoBehaviour
     {
         GameHistory.GameItemHistoryData data = new GameHistory.GameItemHistoryData(GameHistory.HistoryDataType.GameItemType, this, itemValue);
         // String and jigsaw pickups pass true to the history; the other types pass false.
-        Singleton<GameManager>.Instance.GameHistoryList.AttachHistoryData(Singleton<GameManager>.Instance.TotalShotCount, data, itemtype == ItemType.StringItem || itemtype == ItemType.JigSawItem ? true : false);
+        Singleton<GameManager>.Instance.GameHistoryList.AttachHistoryData(Singleton<GameManager>.Instance.TotalShotCount, data, itemtype == ItemType.StringItem || itemtype == ItemType.JigSawItem);
     }
 
     /// <summary>
@@ -405,7 +405,7 @@ public class GameItemObject : MonoBehaviour
 
         // NGUI sprite y counts from the top, so it is turned into a V measured from the bottom:
         // height − y − spriteHeight over height.
-        Vector2 uv = new Vector2((float)spriteData.x / (float)ItemBoxAtlas.texture.width, ((float)(ItemBoxAtlas.texture.height - spriteData.y - spriteData.height)) / (float)ItemBoxAtlas.texture.height);
+        Vector2 uv = new Vector2((float)spriteData.x / ItemBoxAtlas.texture.width, (float)(ItemBoxAtlas.texture.height - spriteData.y - spriteData.height) / ItemBoxAtlas.texture.height);
 
 
         GetComponent<Renderer>().material.SetFloat("_SubTexU", uv.x);

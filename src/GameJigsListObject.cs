@@ -42,7 +42,7 @@ public class GameJigsListObject : MonoBehaviour
 		jigsobj = TargetList.JigsList.Find((data) => data.name.Equals(objname));
 		
 		if(jigsobj)
-			jigsobj.SetActive(reset ? false : true);
+			jigsobj.SetActive(!reset);
 
 		// Hidden first and re-shown only if no piece is inactive, so resetting a piece also locks
 		// EnableObject again.

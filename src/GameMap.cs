@@ -181,7 +181,7 @@ public class GameMap : MonoBehaviour {
 					if(boxCollider == null)
 						continue;
 					
-					boxCollider.isTrigger = (emaketype & eMAKE_OBJECT_TYPE.eMAKE_TRIGGER) != 0 ? true : false; 
+					boxCollider.isTrigger = (emaketype & eMAKE_OBJECT_TYPE.eMAKE_TRIGGER) != 0; 
 					Vector3 size = findTargetObject.GetComponent<Renderer>().bounds.size;
 					// The renderer's height becomes the collider depth and the collider height is
 					// fixed at 200. When the object is thinner than 2 on x, its z size is used for

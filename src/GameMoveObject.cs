@@ -36,7 +36,7 @@ public class GameMoveObject : MonoBehaviour
 		{
 			// A spare copy of the stop effect is kept so ResetMoveObject can rebuild it in the
 			// same parent.
-			CopyStopEffect = Instantiate(StopEffect) as GameObject;
+			CopyStopEffect = Instantiate(StopEffect);
 			CopyStopEffectParent = StopEffect.transform.parent;
  
  		} 			
@@ -86,7 +86,7 @@ public class GameMoveObject : MonoBehaviour
 	{
 		// A position mover counts as stopped once its tween component is gone.
 		if(MoveObject.TriggerType == GameTrigger.GameTriggerObject.eTRIGGER_TYPE.OBJ_Position)
- 			return this.GetComponent<TweenPosition>() == null ? true : false;
+ 			return this.GetComponent<TweenPosition>() == null;
  		
   		if(MoveObject.TriggerType == GameTrigger.GameTriggerObject.eTRIGGER_TYPE.OBJ_Rotate &&
 			MoveObject.Duration == 0)
@@ -278,7 +278,7 @@ public class GameMoveObject : MonoBehaviour
 			if(CopyStopEffect != null)
 			{
 				Destroy(StopEffect);
-				StopEffect = Instantiate(CopyStopEffect) as GameObject;
+				StopEffect = Instantiate(CopyStopEffect);
 				StopEffect.transform.parent = CopyStopEffectParent;
 				StopEffect.transform.localPosition= Vector3.zero;
 				StopEffect.transform.localRotation = Quaternion.identity;
@@ -311,7 +311,7 @@ public class GameMoveObject : MonoBehaviour
 				if(CopyStopEffect != null)
 				{
 					Destroy(StopEffect);
-					StopEffect = Instantiate(CopyStopEffect) as GameObject;
+					StopEffect = Instantiate(CopyStopEffect);
 					StopEffect.transform.parent = CopyStopEffectParent;
 					StopEffect.transform.localPosition = Vector3.zero;
 					StopEffect.transform.localRotation = Quaternion.identity;

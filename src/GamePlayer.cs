@@ -47,7 +47,7 @@ public class GamePlayer : MonoBehaviour
     public void AddParts(GameObject part)
     {
         // Assigning a copy makes this renderer's material unique before any colour is changed.
-        Material Mat = Instantiate(part.GetComponent<Renderer>().material) as Material;
+        Material Mat = Instantiate(part.GetComponent<Renderer>().material);
         part.GetComponent<Renderer>().material = Mat;
         PartsList.Add(part);
     }
@@ -73,7 +73,7 @@ public class GamePlayer : MonoBehaviour
             return;
         }
         GameObject _preEffect = Resources.Load("Prefab/Effect/Shield") as GameObject;
-        SheildEffect = Instantiate(_preEffect) as GameObject;
+        SheildEffect = Instantiate(_preEffect);
         // Placed 30 units above the player on Y while keeping the prefab's own Z.
         SheildEffect.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 30, SheildEffect.transform.position.z);
         SheildEffect.transform.parent = gameObject.transform;

@@ -121,7 +121,7 @@ public class GamePlayerManager
             }
 
             // Only normal mode does this: a map whose StageNumber is 9 sets newcourse.
-            newcourse = _mapdesc.StageNumber == 9 ? true : false;
+            newcourse = _mapdesc.StageNumber == 9;
 
             // The grade rises by one when the ninth stage is cleared on a course whose ID is a
             // multiple of 3, e.g. course 3, 6 or 9.
