@@ -46,7 +46,7 @@ public class BazierPosMove : MonoBehaviour
                 DeltaAngle -= 600.0f * Time.deltaTime;
 
                 // Converts degrees to radians.
-                float argCalc = DeltaAngle * 0.0174532924f;
+                float argCalc = DeltaAngle * Mathf.Deg2Rad;
 
                 Vector3 PosTrans = this.gameObject.transform.localPosition;
                 PosTrans.x = Mathf.Cos(argCalc) * 180 + ParentPos.x;
@@ -56,7 +56,7 @@ public class BazierPosMove : MonoBehaviour
             }
             else
             {
-                float argCalc = Angle * 0.0174532924f;
+                float argCalc = Angle * Mathf.Deg2Rad;
 
                 Vector3 PosTrans = this.gameObject.transform.localPosition;
                 PosTrans.x = Mathf.Cos(argCalc) * 180 + ParentPos.x;
@@ -82,7 +82,7 @@ public class BazierPosMove : MonoBehaviour
             {
                 DeltaAngle += 600.0f * Time.deltaTime;
 
-                float argCalc = DeltaAngle * 0.0174532924f;
+                float argCalc = DeltaAngle * Mathf.Deg2Rad;
 
                 Vector3 PosTrans = this.gameObject.transform.localPosition;
                 PosTrans.x = Mathf.Cos(argCalc) * 180 + ParentPos.x;
