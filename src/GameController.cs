@@ -183,7 +183,7 @@ public class GameController : ITouchListener
 			return;
 		}
 
-		switch( input.TouchCnt )
+		switch( input.TouchIndex )
 		{
 			case 0:
 			{
@@ -199,7 +199,7 @@ public class GameController : ITouchListener
 			break;
 		}
 		
-		if( input.TouchCnt >= 1 )
+		if( input.TouchIndex >= 1 )
 		{
 			TouchCurGap = Vector2.Distance( FirstCurTouch, SecondCurTouch );
 			TouchLastGap = Vector2.Distance( FirstLastTouch, SecondLastTouch );

@@ -42,7 +42,7 @@ public class GameMagnetism : MonoBehaviour
 		// Zero gap on a collision means the extra MaxForceValue never applies here; only the
 		// trigger path sets a gap.
 		GapDistance = 0f;
-		ContractPoint(BoundType, collision);
+		PushBall(BoundType, collision);
  		
 		
 		if(BoundSound != null)
@@ -86,7 +86,7 @@ public class GameMagnetism : MonoBehaviour
 		// Inner zone is two thirds of the scaled radius, e.g. radius 1.5 at parent scale 2 gives a
 		// gap of 2, inside which force is MinForce + MaxForceValue.
 		GapDistance = radius * (this.transform.parent != null ? this.transform.parent.localScale.x : 1f) * 0.6666666666666666666666666666667f; 
- 		ContractPoint(eBoundType.eTriggerBoundType);
+ 		PushBall(eBoundType.eTriggerBoundType);
 		
 		if(BoundSound != null)
 		{
@@ -100,7 +100,7 @@ public class GameMagnetism : MonoBehaviour
 	/// Applies a velocity change of MinForce (plus MaxForceValue inside the gap) along the chosen
 	/// direction; a zero direction normalizes to zero and gives no push.
 	/// </summary>
-	public void ContractPoint(eBoundType type = eBoundType.eNoNormalBoundType, Collision collision = null)
+	public void PushBall(eBoundType type = eBoundType.eNoNormalBoundType, Collision collision = null)
 	{
 		if(gameball == null)
 			return;
@@ -187,7 +187,7 @@ public class GameMagnetism : MonoBehaviour
 		// leaves, pushing stops until the next trigger enter.
 		if(Mathf.Abs(Vector3.Distance(gameball.transform.position , this.transform.position)) <= radius * (this.transform.parent != null ? this.transform.parent.localScale.x : 1f))
 		{
-		 	ContractPoint(eBoundType.eTriggerBoundType);	
+		 	PushBall(eBoundType.eTriggerBoundType);	
 		} 
 		else
 		{

@@ -153,9 +153,9 @@ public class GameMap : MonoBehaviour {
 	/// </summary>
 	bool MapObjectData(string tag, ref List<GameObject> makelist, bool lockonvalue, eMAKE_OBJECT_TYPE emaketype = 0, OnTriggerEnterHandler handler = null)
 	{
-		GameObject[] findMapObjListPickTgtObj = GameObject.FindGameObjectsWithTag(tag);
+		GameObject[] mapObjects = GameObject.FindGameObjectsWithTag(tag);
 		bool bNoHeight = false;
-		foreach (GameObject findTargetObject in findMapObjListPickTgtObj) 
+		foreach (GameObject findTargetObject in mapObjects) 
 		{
 			BoxCollider boxCollider = null;
 			if((emaketype & eMAKE_OBJECT_TYPE.eMAKE_TRIGGER) != 0)

@@ -221,7 +221,7 @@ public class GamePlayer : MonoBehaviour
     {
     
     }
-    #region GameRecode
+    #region GameRecord
     /// <summary>
     /// 게임 플레이 데이타 넣기
     /// </summary>

@@ -53,9 +53,9 @@ public class GameStoolTrigger : MonoBehaviour
 	
 	public void MapCenterMove(GameObject target, float center)
 	{
-		Vector3 target2 = target.transform.position;
-		target2.x = this.gameObject.transform.localPosition.x;
-		target.transform.position = target2;
+		Vector3 position = target.transform.position;
+		position.x = this.gameObject.transform.localPosition.x;
+		target.transform.position = position;
 	}
 	
  	public void StartTrigger(GameObject target, GameObject lockon, Bounds bound)

@@ -18,13 +18,13 @@ public enum TouchEvent
 public class TouchInput
 {
 	public Vector3 TouchPosition;
-	public int TouchCnt;
+	public int TouchIndex;
 	public int devValue;
 
-	public TouchInput(Vector3 position, int touchcnt, int devvalue)
+	public TouchInput(Vector3 position, int touchindex, int devvalue)
 	{
 		TouchPosition = position;
-		TouchCnt = touchcnt;
+		TouchIndex = touchindex;
 		devValue = devvalue;
 	}
 }
