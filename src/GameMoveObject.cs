@@ -357,11 +357,9 @@ public class GameMoveObject : MonoBehaviour
 	/// </summary>
 	private Vector3 VerifyZeroFactor(Vector3 value, Vector3 original, float check = 0)
 	{
-		Vector3 resultpos = Vector3.zero;
-		resultpos = new Vector3(resultpos.x = (value.x == check ? original.x : value.x),
-								resultpos.y = (value.y == check ? original.y : value.y),
-								resultpos.z = (value.z == check ? original.z : value.z));
-		return resultpos;
+		return new Vector3(value.x == check ? original.x : value.x,
+								value.y == check ? original.y : value.y,
+								value.z == check ? original.z : value.z);
 	}
 	
 	private void FixedUpdate()
