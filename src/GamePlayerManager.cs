@@ -70,8 +70,8 @@ public class GamePlayerManager
     public void UpdateUserCourseData(int charid, int courseid, int stageid, CourseState state,string titlename,int mapid ,ref bool newcourse)
     {
         PlayerData _data =null;
-        PlayerData.CourseData _curentCourse =null;
-        PlayerData.CourseData.StageData _curentStage = null;
+        PlayerData.CourseData _currentCourse =null;
+        PlayerData.CourseData.StageData _currentStage = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -95,21 +95,21 @@ public class GamePlayerManager
             return;
         }
 
-        _curentCourse = _coursedatalist.Find(tempcourse => tempcourse.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(tempcourse => tempcourse.CourseID == courseid);
 
-        if (_curentCourse==null)
+        if (_currentCourse==null)
         {
             return;
         }
 
-        _curentStage = _curentCourse.StageList.Find(tempstage => tempstage.StageID == stageid);
+        _currentStage = _currentCourse.StageList.Find(tempstage => tempstage.StageID == stageid);
 
-        if (_curentStage == null)
+        if (_currentStage == null)
         {
             return;
         }
 
-        _curentStage.State =state;
+        _currentStage.State =state;
 
         if (titlename.Equals(SharedData.GameMode.NormalMode.ToString()))
         {
@@ -125,15 +125,15 @@ public class GamePlayerManager
 
             // The grade rises by one when the ninth stage is cleared on a course whose ID is a
             // multiple of 3, e.g. course 3, 6 or 9.
-            _data.Grade = (newcourse && ((_curentCourse.CourseID % 3) == 0)) ? ++_data.Grade : _data.Grade;
+            _data.Grade = (newcourse && ((_currentCourse.CourseID % 3) == 0)) ? ++_data.Grade : _data.Grade;
         }
     }
 
     public PlayerData.CourseData GetCourseData(int charid, string titlename, int courseid)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
-        PlayerData.CourseData.StageData _curentStage = null;
+        PlayerData.CourseData _currentCourse = null;
+        PlayerData.CourseData.StageData _currentStage = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -149,13 +149,13 @@ public class GamePlayerManager
             return null;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return null;
         }
-        return _curentCourse;
+        return _currentCourse;
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ public class GamePlayerManager
     public bool IsAllStageListPlay(int charid, string titlename, int courseid)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
+        PlayerData.CourseData _currentCourse = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -184,14 +184,14 @@ public class GamePlayerManager
             return false;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return false;
         }
 
-        foreach (PlayerData.CourseData.StageData _stage in _curentCourse.StageList)
+        foreach (PlayerData.CourseData.StageData _stage in _currentCourse.StageList)
         {
             // Grades are stored in Config under "course_stage_map_Grade", e.g. "2_5_17_Grade".
             string _grade = GameManager.Instance.Config.GetValueString(courseid + "_" + _stage.StageID + "_" + _stage.MapID + "_Grade");
@@ -219,7 +219,7 @@ public class GamePlayerManager
     public bool IsCourseReward(int charid, string titlename, int courseid)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
+        PlayerData.CourseData _currentCourse = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -235,14 +235,14 @@ public class GamePlayerManager
             return false;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return false;
         }
 
-        foreach (PlayerData.CourseData.StageData _stage in _curentCourse.StageList)
+        foreach (PlayerData.CourseData.StageData _stage in _currentCourse.StageList)
         {
             // A stage with zero points means the course is not counted as rewarded; an empty stage
             // list returns true.
@@ -261,7 +261,7 @@ public class GamePlayerManager
     public int GetCurCourseGoldGradeCount(int charid, string titlename, int courseid)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
+        PlayerData.CourseData _currentCourse = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -279,14 +279,14 @@ public class GamePlayerManager
             return 0;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return 0;
         }
 
-        foreach (PlayerData.CourseData.StageData _stage in _curentCourse.StageList)
+        foreach (PlayerData.CourseData.StageData _stage in _currentCourse.StageList)
         {
             if (_stage.Grade == MapGrade.Gold)
             {
@@ -299,7 +299,7 @@ public class GamePlayerManager
     public void ResetStageList(int charid, string titlename, int courseid)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
+        PlayerData.CourseData _currentCourse = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -315,13 +315,13 @@ public class GamePlayerManager
             return;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID== courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID== courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return;
         }
-        foreach (PlayerData.CourseData.StageData tempStagedata in _curentCourse.StageList)
+        foreach (PlayerData.CourseData.StageData tempStagedata in _currentCourse.StageList)
         {
             tempStagedata.CurPoint = 0;
             tempStagedata.State = CourseState.Open;
@@ -330,17 +330,17 @@ public class GamePlayerManager
             GameManager.Instance.Config.SetValue(courseid+"_"+tempStagedata.StageID+"_"+tempStagedata.MapID + "_State",tempStagedata.State);
             GameManager.Instance.Config.SetValue(courseid+"_"+tempStagedata.StageID+"_"+tempStagedata.MapID +  "_Point", tempStagedata.CurPoint);
         }
-        _curentCourse.CurPoint = 0;
+        _currentCourse.CurPoint = 0;
         // The course total key has the form "Course = <id>_Point", which differs from the stage
         // key format.
-        GameManager.Instance.Config.SetValue("Course = "+courseid+"_Point", _curentCourse.CurPoint);
+        GameManager.Instance.Config.SetValue("Course = "+courseid+"_Point", _currentCourse.CurPoint);
     }
 
     public PlayerData.CourseData.StageData GetStageData(int charid, int courseid, int stageid, string titlename)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
-        PlayerData.CourseData.StageData _curentStage = null;
+        PlayerData.CourseData _currentCourse = null;
+        PlayerData.CourseData.StageData _currentStage = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -356,27 +356,27 @@ public class GamePlayerManager
             return null;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return null;
         }
 
-        _curentStage = _curentCourse.StageList.Find(find => find.StageID == stageid);
+        _currentStage = _currentCourse.StageList.Find(find => find.StageID == stageid);
 
-        if (_curentStage == null)
+        if (_currentStage == null)
         {
             return null;
         }
-        return _curentStage;
+        return _currentStage;
     }
 
     public CourseState IsStageDataState(int charid, int courseid, int stageid, string titlename)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
-        PlayerData.CourseData.StageData _curentStage = null;
+        PlayerData.CourseData _currentCourse = null;
+        PlayerData.CourseData.StageData _currentStage = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -392,26 +392,26 @@ public class GamePlayerManager
             return CourseState.Close;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return CourseState.Close;
         }
 
-        _curentStage = _curentCourse.StageList.Find(find => find.StageID == stageid);
+        _currentStage = _currentCourse.StageList.Find(find => find.StageID == stageid);
 
-        if (_curentStage == null)
+        if (_currentStage == null)
         {
             return CourseState.Close;
         }
-        return _curentStage.State;
+        return _currentStage.State;
     }
 
     public CourseState IsCourseDataState(int charid, string titlename,int courseid)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
+        PlayerData.CourseData _currentCourse = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -427,19 +427,19 @@ public class GamePlayerManager
             return CourseState.Close;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return CourseState.Close;
         }
-        return _curentCourse.CourseState;
+        return _currentCourse.CourseState;
     }
 
     public int GetCoursePoint(int charid, string titlename,int courseid)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
+        PlayerData.CourseData _currentCourse = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -455,23 +455,23 @@ public class GamePlayerManager
             return 0;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return 0;
         }
 
         int _temppoint = 0;
 
-        foreach (PlayerData.CourseData.StageData _stage in _curentCourse.StageList)
+        foreach (PlayerData.CourseData.StageData _stage in _currentCourse.StageList)
         {
             // Fractional stage points are truncated before summing, and the total is written back
             // to the course's CurPoint.
             _temppoint += (int)_stage.CurPoint;
         }
 
-        _curentCourse.CurPoint = _temppoint;
+        _currentCourse.CurPoint = _temppoint;
 
         return _temppoint;
     }
@@ -479,7 +479,7 @@ public class GamePlayerManager
     public int GetCourseMaxPoint(int charid, string titlename, int courseid)
     {
         PlayerData _data = null;
-        PlayerData.CourseData _curentCourse = null;
+        PlayerData.CourseData _currentCourse = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
@@ -495,16 +495,16 @@ public class GamePlayerManager
             return 0;
         }
 
-        _curentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
+        _currentCourse = _coursedatalist.Find(temp => temp.CourseID == courseid);
 
-        if (_curentCourse == null)
+        if (_currentCourse == null)
         {
             return 0;
         }
 
         int _maxpoint = 0;
 
-        foreach (PlayerData.CourseData.StageData _stage in _curentCourse.StageList)
+        foreach (PlayerData.CourseData.StageData _stage in _currentCourse.StageList)
         {
             // The maximum comes from Config, not from stage data; a missing key adds whatever
             // GetValueInt returns.
