@@ -291,8 +291,8 @@ public class GameBall : MonoBehaviour
 		{
 			// The normal is converted as if it were a point in SceneObject's local space. The
 			// resulting angle turns the effect's up axis to the local normal.
-			Vector3 localPttangle   = SceneObject.transform.InverseTransformPoint( Normal );
-			float result		    = Mathf.Atan2( -localPttangle.x, localPttangle.y ) * Mathf.Rad2Deg;
+			Vector3 localNormal   = SceneObject.transform.InverseTransformPoint( Normal );
+			float result		    = Mathf.Atan2( -localNormal.x, localNormal.y ) * Mathf.Rad2Deg;
 
 			eff.transform.localEulerAngles = new Vector3( 0, 0, result );
 		}
@@ -761,8 +761,7 @@ public class GameBall : MonoBehaviour
 		{
 			return;
 		}
-		GameTrigger trigger			= null;
-		trigger						= collision.GetComponent<GameTrigger>();
+		GameTrigger trigger			= collision.GetComponent<GameTrigger>();
 
 		if( trigger == null && collision.transform.parent != null )
 		{
@@ -963,8 +962,7 @@ public class GameBall : MonoBehaviour
 	//#############################################################################################################
 	private bool CheckBallStop( Collision collision )
 	{
-		float force					 = 0f;
-		force						 = ForceCheck( collision );
+		float force					 = ForceCheck( collision );
 
 		if( CurBallDesc != null)
 			Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay( CellMapTypeReflectSound( collision, true ), false, force / 1000.0f);
@@ -1294,8 +1292,7 @@ public class GameBall : MonoBehaviour
 		// Parses the GameObject tag by exact enum name, so every tag a ball can touch must match
 		// an eMAP_CELL_TYPE member. Otherwise Enum.Parse throws and the caller's collision
 		// handling stops at that point.
-		eMAP_CELL_TYPE  type				= (eMAP_CELL_TYPE)System.Enum.Parse( typeof( eMAP_CELL_TYPE ), obj.tag );
-		return type;
+		return (eMAP_CELL_TYPE)System.Enum.Parse( typeof( eMAP_CELL_TYPE ), obj.tag );
 	}
 	//#############################################################################################################
 	public enum ePhysicsMaterialType
@@ -1323,8 +1320,7 @@ public class GameBall : MonoBehaviour
 		// '(' is taken. For "Ice (Instance)" that leaves "Ice ", with a trailing space. Enum.Parse
 		// trims surrounding whitespace, so this still matches. Any name not listed in
 		// ePhysicsMaterialType throws.
-		ePhysicsMaterialType	type				= (ePhysicsMaterialType)System.Enum.Parse( typeof( ePhysicsMaterialType ), split[0] );
-		return type;
+		return (ePhysicsMaterialType)System.Enum.Parse( typeof( ePhysicsMaterialType ), split[0] );
 	}
 	//#############################################################################################################
 	public string	CellMapTypeShotSound( bool power )

@@ -392,7 +392,6 @@ public class GameHistory
 	public HistoryData FindHistoryData(int step,HistoryDataType type)
 	{
 		HistoryDesc h =  null;
-		HistoryData d = null;
 		
 		h = HistoryList.Find(
 			delegate(HistoryDesc find) 
@@ -402,10 +401,10 @@ public class GameHistory
 		
 		if(h == null)
 		{
-			return d;
+			return null;
 		}
 		
-		return d = h.HistoryDatalist.Find(
+		return h.HistoryDatalist.Find(
 			delegate(HistoryData find) 
 			{
 				return find.type == type;	

@@ -133,7 +133,6 @@ public class GamePlayerManager
     {
         PlayerData _data = null;
         PlayerData.CourseData _currentCourse = null;
-        PlayerData.CourseData.StageData _currentStage = null;
 
         List<PlayerData.CourseData> _coursedatalist = null;
 
