@@ -391,9 +391,7 @@ public class GameHistory
 	//히스토리 찾기
 	public HistoryData FindHistoryData(int step,HistoryDataType type)
 	{
-		HistoryDesc h =  null;
-		
-		h = HistoryList.Find(
+		HistoryDesc h = HistoryList.Find(
 			delegate(HistoryDesc find) 
 			{
 				return find.step == step;	
