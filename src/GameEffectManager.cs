@@ -43,15 +43,11 @@ public class GameEffectManager
 	/// </summary>
 	public GameObject LoadPrefabEffect(string name)
 	{
-		GameObject effect = null;
-		if (effect == null)
-		{
-			effect = LoadEffect(name);
-		}
+		GameObject effect = LoadEffect(name);
 
 		GameObject createEffect = null;
 		if (effect != null)
-			createEffect = MonoBehaviour.Instantiate(effect) as GameObject;
+			createEffect = MonoBehaviour.Instantiate(effect);
 
 		return createEffect;
 

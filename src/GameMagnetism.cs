@@ -27,7 +27,7 @@ public class GameMagnetism : MonoBehaviour
 
   	protected   GameBall gameball = null;
 	protected   float radius;
-	protected   float Gapdistance;
+	protected   float GapDistance;
 	
 	protected   Animation  PlayAni;
 	
@@ -41,8 +41,8 @@ public class GameMagnetism : MonoBehaviour
 			return;
 		// Zero gap on a collision means the extra MaxForceValue never applies here; only the
 		// trigger path sets a gap.
-		Gapdistance = 0f;
-		ContractPoint(BoundType, collision);
+		GapDistance = 0f;
+		PushBall(BoundType, collision);
  		
 		
 		if(BoundSound != null)
@@ -85,8 +85,8 @@ public class GameMagnetism : MonoBehaviour
 		
 		// Inner zone is two thirds of the scaled radius, e.g. radius 1.5 at parent scale 2 gives a
 		// gap of 2, inside which force is MinForce + MaxForceValue.
-		Gapdistance = radius * (this.transform.parent != null ? this.transform.parent.localScale.x : 1f) * 0.6666666666666666666666666666667f; 
- 		ContractPoint(eBoundType.eTriggerBoundType);
+		GapDistance = radius * (this.transform.parent != null ? this.transform.parent.localScale.x : 1f) * 0.6666666666666666666666666666667f; 
+ 		PushBall(eBoundType.eTriggerBoundType);
 		
 		if(BoundSound != null)
 		{
@@ -100,18 +100,18 @@ public class GameMagnetism : MonoBehaviour
 	/// Applies a velocity change of MinForce (plus MaxForceValue inside the gap) along the chosen
 	/// direction; a zero direction normalizes to zero and gives no push.
 	/// </summary>
-	public void ContractPoint(eBoundType type = eBoundType.eNoNormalBoundType, Collision collision = null)
+	public void PushBall(eBoundType type = eBoundType.eNoNormalBoundType, Collision collision = null)
 	{
 		if(gameball == null)
 			return;
 		
-		Vector3 ballpostion = gameball.transform.position;
+		Vector3 ballposition = gameball.transform.position;
  		Vector3 hitnormal = Vector3.zero; 
 		
 		if(type == eBoundType.eTriggerBoundType)
 		{	
 			// Trigger push points from the bumper centre out to the ball.
-			hitnormal = ballpostion - this.transform.position;	
+			hitnormal = ballposition - this.transform.position;	
 		}
 		else if(type == eBoundType.eNoNormalBoundType && collision != null)
 		{	
@@ -127,7 +127,6 @@ public class GameMagnetism : MonoBehaviour
 				hitnormal = OwnNormal;
 			} 
 			 
-			Vector3 cals = Vector3.Reflect(collision.rigidbody.velocity, hitnormal); 
 			// In this mode the push direction ends up as the ball's own incoming velocity.
 			hitnormal = collision.rigidbody.velocity;
  		}
@@ -148,9 +147,9 @@ public class GameMagnetism : MonoBehaviour
  
 		}
  		float boundforce = MinForce;
- 		float distance = Mathf.Abs(Vector3.Distance(ballpostion , this.transform.position));
+ 		float distance = Mathf.Abs(Vector3.Distance(ballposition , this.transform.position));
 	 	
-		if(distance < Gapdistance)
+		if(distance < GapDistance)
 		{
 			boundforce += MaxForceValue;
 		}
@@ -188,7 +187,7 @@ public class GameMagnetism : MonoBehaviour
 		// leaves, pushing stops until the next trigger enter.
 		if(Mathf.Abs(Vector3.Distance(gameball.transform.position , this.transform.position)) <= radius * (this.transform.parent != null ? this.transform.parent.localScale.x : 1f))
 		{
-		 	ContractPoint(eBoundType.eTriggerBoundType);	
+		 	PushBall(eBoundType.eTriggerBoundType);	
 		} 
 		else
 		{

@@ -36,7 +36,7 @@ public class GameMoveObject : MonoBehaviour
 		{
 			// A spare copy of the stop effect is kept so ResetMoveObject can rebuild it in the
 			// same parent.
-			CopyStopEffect = Instantiate(StopEffect) as GameObject;
+			CopyStopEffect = Instantiate(StopEffect);
 			CopyStopEffectParent = StopEffect.transform.parent;
  
  		} 			
@@ -86,7 +86,7 @@ public class GameMoveObject : MonoBehaviour
 	{
 		// A position mover counts as stopped once its tween component is gone.
 		if(MoveObject.TriggerType == GameTrigger.GameTriggerObject.eTRIGGER_TYPE.OBJ_Position)
- 			return this.GetComponent<TweenPosition>() == null ? true : false;
+ 			return this.GetComponent<TweenPosition>() == null;
  		
   		if(MoveObject.TriggerType == GameTrigger.GameTriggerObject.eTRIGGER_TYPE.OBJ_Rotate &&
 			MoveObject.Duration == 0)
@@ -114,7 +114,6 @@ public class GameMoveObject : MonoBehaviour
 			
 			if(MoveObject.TriggerSound != null)
 			{
-				GameObject CurSound = GameObject.Find(MoveObject.TriggerSound.name);
 			 	if(Audio)
 					Destroy(Audio);
 			}
@@ -213,7 +212,6 @@ public class GameMoveObject : MonoBehaviour
 			
 			if(MoveObject.TriggerSound != null)
 			{
-				GameObject CurSound = GameObject.Find(MoveObject.TriggerSound.name);
 				if(Audio)
 					Destroy(Audio);
 			}
@@ -280,7 +278,7 @@ public class GameMoveObject : MonoBehaviour
 			if(CopyStopEffect != null)
 			{
 				Destroy(StopEffect);
-				StopEffect = Instantiate(CopyStopEffect) as GameObject;
+				StopEffect = Instantiate(CopyStopEffect);
 				StopEffect.transform.parent = CopyStopEffectParent;
 				StopEffect.transform.localPosition= Vector3.zero;
 				StopEffect.transform.localRotation = Quaternion.identity;
@@ -313,7 +311,7 @@ public class GameMoveObject : MonoBehaviour
 				if(CopyStopEffect != null)
 				{
 					Destroy(StopEffect);
-					StopEffect = Instantiate(CopyStopEffect) as GameObject;
+					StopEffect = Instantiate(CopyStopEffect);
 					StopEffect.transform.parent = CopyStopEffectParent;
 					StopEffect.transform.localPosition = Vector3.zero;
 					StopEffect.transform.localRotation = Quaternion.identity;
@@ -355,15 +353,13 @@ public class GameMoveObject : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Replaces each component equal to check with the matching component of orignal.
+	/// Replaces each component equal to check with the matching component of original.
 	/// </summary>
-	private Vector3 VerifyZeroFactor(Vector3 value, Vector3 orignal, float check = 0)
+	private Vector3 VerifyZeroFactor(Vector3 value, Vector3 original, float check = 0)
 	{
-		Vector3 resultpos = Vector3.zero;
-		resultpos = new Vector3(resultpos.x = (value.x == check ? orignal.x : value.x),
-								resultpos.y = (value.y == check ? orignal.y : value.y),
-								resultpos.z = (value.z == check ? orignal.z : value.z));
-		return resultpos;
+		return new Vector3(value.x == check ? original.x : value.x,
+								value.y == check ? original.y : value.y,
+								value.z == check ? original.z : value.z);
 	}
 	
 	private void FixedUpdate()

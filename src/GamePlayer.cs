@@ -47,7 +47,7 @@ public class GamePlayer : MonoBehaviour
     public void AddParts(GameObject part)
     {
         // Assigning a copy makes this renderer's material unique before any colour is changed.
-        Material Mat = Instantiate(part.GetComponent<Renderer>().material) as Material;
+        Material Mat = Instantiate(part.GetComponent<Renderer>().material);
         part.GetComponent<Renderer>().material = Mat;
         PartsList.Add(part);
     }
@@ -60,11 +60,11 @@ public class GamePlayer : MonoBehaviour
         result = PartsList.Find(obj => obj.name.Equals(part.ToString()));
         if (result)
         {
-            ConverColor(result, color);
+            ConvertColor(result, color);
         }
     }
 
-    public void AddSheildEffect()
+    public void AddShieldEffect()
     {
         // Only one shield exists at a time; a second call does nothing while the first is still
         // alive.
@@ -73,13 +73,13 @@ public class GamePlayer : MonoBehaviour
             return;
         }
         GameObject _preEffect = Resources.Load("Prefab/Effect/Shield") as GameObject;
-        SheildEffect = Instantiate(_preEffect) as GameObject;
+        SheildEffect = Instantiate(_preEffect);
         // Placed 30 units above the player on Y while keeping the prefab's own Z.
         SheildEffect.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 30, SheildEffect.transform.position.z);
         SheildEffect.transform.parent = gameObject.transform;
     }
 
-    public void DeleteSheildEffect()
+    public void DeleteShieldEffect()
     {
         if (SheildEffect != null)
         {
@@ -87,7 +87,7 @@ public class GamePlayer : MonoBehaviour
         }
     }
 
-    public void ConverColor(GameObject part, Color color)
+    public void ConvertColor(GameObject part, Color color)
     {
         part.GetComponent<Renderer>().material.color = color;
     }
@@ -197,7 +197,6 @@ public class GamePlayer : MonoBehaviour
     /// </summary>
     public void ResetAni()
     {
-        Animation comp = this.GetComponent<Animation>();
         GetComponent<Animation>().Stop();
         // Resets the pose to the first frame of the putting clip, whatever the current action is.
         gameObject.SampleAnimation(gameObject.GetComponent<Animation>()[ePLAYER_ACTION.putting.ToString()].clip, 0.0f);
@@ -222,7 +221,7 @@ public class GamePlayer : MonoBehaviour
     {
     
     }
-    #region GameRecode
+    #region GameRecord
     /// <summary>
     /// 게임 플레이 데이타 넣기
     /// </summary>

@@ -48,14 +48,14 @@ public class GameStoolTrigger : MonoBehaviour
 	
 		CurBackGroundBound = bound;
 		
-		StartCoroutine(StartStoolTirgger());			
+		StartCoroutine(StartStoolTrigger());			
  	} 
 	
 	public void MapCenterMove(GameObject target, float center)
 	{
-		Vector3 target2 = target.transform.position;
-		target2.x = this.gameObject.transform.localPosition.x;
-		target.transform.position = target2;
+		Vector3 position = target.transform.position;
+		position.x = this.gameObject.transform.localPosition.x;
+		target.transform.position = position;
 	}
 	
  	public void StartTrigger(GameObject target, GameObject lockon, Bounds bound)
@@ -77,7 +77,7 @@ public class GameStoolTrigger : MonoBehaviour
 	 	// restore.
 	 	HistoryStoolTrigger();    
 		
-		StartCoroutine(StartStoolTirgger());	
+		StartCoroutine(StartStoolTrigger());	
 		
 		if(TriggerSound != null)
 		{
@@ -111,7 +111,7 @@ public class GameStoolTrigger : MonoBehaviour
 		
 	}
 	
-	public IEnumerator StartStoolTirgger()
+	public IEnumerator StartStoolTrigger()
 	{
 		while(true)
 		{
