@@ -577,7 +577,7 @@ public class GameBall : MonoBehaviour
 				   OnWaterCollisionEvent( CollisionObj );
 			break;
 			case eMAP_CELL_TYPE.Cell_HolIn:
-				   OnHolPointCollisionEvent( );
+				   OnHolePointCollisionEvent( );
 			break;
 			case eMAP_CELL_TYPE.Cell_Green:
 					OnHolinCollisionEvent();
@@ -942,7 +942,7 @@ public class GameBall : MonoBehaviour
 		CurMapCellType				 = eMAP_CELL_TYPE.Cell_Ice;		
 	}
 	//#############################################################################################################
-	public void OnHolPointCollisionEvent()
+	public void OnHolePointCollisionEvent()
 	{
 	}
 

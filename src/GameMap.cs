@@ -9,7 +9,7 @@ public class GameMap : MonoBehaviour {
 	
 	public delegate void OnNormalEvent();
 	public event OnNormalEvent OnPlusPointResetPosEventHandler;
-	public event OnNormalEvent OnHolPointEventHandler;
+	public event OnNormalEvent OnHolePointEventHandler;
 	
 	public enum StartDir{
 		Map_StartRight,
@@ -68,7 +68,7 @@ public class GameMap : MonoBehaviour {
 		MapObjectData("Cell_Sand", ref maketempObject, LockOnBgValue, eMAKE_OBJECT_TYPE.eMAKE_COLLIDER);
 		MapObjectData("Cell_OutLine", ref maketempObject, LockOnBgValue, eMAKE_OBJECT_TYPE.eMAKE_TRIGGER, OnOutLineTrigger);
 		MapObjectData("Cell_RewindTrigger", ref maketempObject, LockOnBgValue, eMAKE_OBJECT_TYPE.eMAKE_TRIGGER, OnRewindTrigger);
-		MapObjectData("Cell_HolIn", ref maketempObject, LockOnBgValue, eMAKE_OBJECT_TYPE.eMAKE_COLLIDER | eMAKE_OBJECT_TYPE.eMAKE_TRIGGER, OnHolPointTriggerEvent);
+		MapObjectData("Cell_HolIn", ref maketempObject, LockOnBgValue, eMAKE_OBJECT_TYPE.eMAKE_COLLIDER | eMAKE_OBJECT_TYPE.eMAKE_TRIGGER, OnHolePointTriggerEvent);
 		// WaterList collects the water objects so that their triggers can later be switched as a
 		// group.
 		MapObjectData("Cell_Water", ref WaterList, LockOnBgValue, eMAKE_OBJECT_TYPE.eMAKE_COLLIDER | eMAKE_OBJECT_TYPE.eMAKE_TRIGGER | eMAKE_OBJECT_TYPE.eMAKE_UVANI, OnWaterTrigger);
@@ -458,7 +458,7 @@ public class GameMap : MonoBehaviour {
 		Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay(gameball.GameMapCellMapTypeReflectSound(targetobj, false));
 	}
 	
-	public void OnHolPointTriggerEvent(Collider collider, GameObject targetobj)
+	public void OnHolePointTriggerEvent(Collider collider, GameObject targetobj)
 	{
 		GameBall gameball = collider.gameObject.GetComponent<GameBall>();
 		
@@ -470,9 +470,9 @@ public class GameMap : MonoBehaviour {
 		// handle the result.
 		gameball.BallRigid.drag = gameball.HolPointDrag;
 		
-		if(OnHolPointEventHandler != null)
+		if(OnHolePointEventHandler != null)
 		{
-			OnHolPointEventHandler.Invoke();
+			OnHolePointEventHandler.Invoke();
 		}
 		
 		Singleton<GameManager>.Instance.GameSoundManager.EffSoundPlay("hole_in02");

@@ -704,7 +704,7 @@ public partial class GameScene : MonoBehaviour {
         return 0;
     }
 
-    public void OnHolPointEvent() {
+    public void OnHolePointEvent() {
 
         if(CurGameSceneState == GameSceneState.GamePlayEnd) {
             return;

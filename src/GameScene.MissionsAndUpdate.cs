@@ -1017,7 +1017,7 @@ public partial class GameScene : MonoBehaviour
 		
 		// A negative time is passed on as a flag to the UI.
 		InGamePlayUI.MissionTypeValue(InGameMission,
-		                              GameMissionDesc.eMISSION_TYPE.eTIME_MISSION,time, time < 0.0f ? true : false);
+		                              GameMissionDesc.eMISSION_TYPE.eTIME_MISSION,time, time < 0.0f);
 	}
 	
 	//Read thunder Ball

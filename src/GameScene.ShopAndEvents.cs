@@ -315,7 +315,7 @@ public partial class GameScene : MonoBehaviour
 		
 		GameMission.MissionData time_mission = InGameMission.FindMissionData(
 			GameMissionDesc.eMISSION_TYPE.eTIME_MISSION);
-		bool IsTimeMission = time_mission == null ? false : true;
+		bool IsTimeMission = time_mission != null;
 
 		if(CurMapDesc == null || CurMapDesc.StartMapComment.Equals(string.Empty) == true)
 		{
@@ -459,7 +459,7 @@ public partial class GameScene : MonoBehaviour
 
 		//InGameMap
 		InGameMap.OnPlusPointResetPosEventHandler -= new GameMap.OnNormalEvent(OnWaterTriggerEvent);
-		InGameMap.OnHolPointEventHandler -= new GameMap.OnNormalEvent(OnHolPointEvent);
+		InGameMap.OnHolePointEventHandler -= new GameMap.OnNormalEvent(OnHolePointEvent);
 
 		//GameBall
 		InGamePlayGroups.InGamePlayer.OnShotEventHandle -= new GamePlayer.OnShotEvent(OnPlayerShotEvent);

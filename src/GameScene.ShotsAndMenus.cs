@@ -175,19 +175,19 @@ public partial class GameScene : MonoBehaviour {
 		}
 		string CurState = InGamePlayGroups.InGameBall.ShotEffectName(power);	//Shot Name 검색
 		Vector2 debug = new Vector2(InGamePlayGroups.InGamePlayer.transform.position.x, InGamePlayGroups.InGamePlayer.transform.position.y);//Effect 표현. debug 전용값
-		PowerShotEffect = InGameMap.LoadMapEffect(CurState, debug, Angle > 0? true : false );
+		PowerShotEffect = InGameMap.LoadMapEffect(CurState, debug, Angle > 0 );
 		
 		//Show Ground Effect when shoting the ball..
 		switch(InGamePlayGroups.InGameBall.CurMapCellType)
 		{
 		case GameBall.eMAP_CELL_TYPE.Cell_Field:
-			InGameMap.LoadMapEffect("Shot_Divot", debug, Angle > 0? true : false );
+			InGameMap.LoadMapEffect("Shot_Divot", debug, Angle > 0 );
 			break;
 		case GameBall.eMAP_CELL_TYPE.Cell_Sand:
-			InGameMap.LoadMapEffect("Shot_Sand", debug, Angle > 0? true : false );
+			InGameMap.LoadMapEffect("Shot_Sand", debug, Angle > 0 );
 			break;
 		case GameBall.eMAP_CELL_TYPE.Cell_Snow:
-			InGameMap.LoadMapEffect("Shot_Snow", debug, Angle > 0? true : false );
+			InGameMap.LoadMapEffect("Shot_Snow", debug, Angle > 0 );
 			break;
 		}
 	}
@@ -203,7 +203,7 @@ public partial class GameScene : MonoBehaviour {
 		// A gauge of 110 or more counts as a power shot, but never on the green or sub-green.
 		if(InGamePlayUI.ShotPower >= 110)
 		{	//강타는 그린 빼고..
-			ShotCheck = (InGamePlayGroups.InGameBall.IsCurMapType(GameBall.eMAP_CELL_TYPE.Cell_Green) || InGamePlayGroups.InGameBall.IsCurMapType(GameBall.eMAP_CELL_TYPE.Cell_SubGreen))? false : true;
+			ShotCheck = !(InGamePlayGroups.InGameBall.IsCurMapType(GameBall.eMAP_CELL_TYPE.Cell_Green) || InGamePlayGroups.InGameBall.IsCurMapType(GameBall.eMAP_CELL_TYPE.Cell_SubGreen));
 		}
 		
 		if(!InGamePlayGroups.InGameBall.IsCurMapType(GameBall.eMAP_CELL_TYPE.Cell_Green) && !InGamePlayGroups.InGameBall.IsCurMapType(GameBall.eMAP_CELL_TYPE.Cell_SubGreen))

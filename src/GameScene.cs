@@ -240,7 +240,7 @@ public partial class GameScene : MonoBehaviour
 
 		InGamePlayGroups.InGamePlayer.OnShotEventHandle += new GamePlayer.OnShotEvent(OnPlayerShotEvent);
 		InGameMap.OnPlusPointResetPosEventHandler += new GameMap.OnNormalEvent(OnWaterTriggerEvent);
-		InGameMap.OnHolPointEventHandler += new GameMap.OnNormalEvent(OnHolPointEvent);
+		InGameMap.OnHolePointEventHandler += new GameMap.OnNormalEvent(OnHolePointEvent);
 
 
 		InVenToryGameUI.OnSelectBallEventHandle += new InvenToryUI.OnInvenSelectEvent(OnSelectBallEvent);

@@ -279,7 +279,7 @@ public class LobbyInvenUI : MonoBehaviour
     
     public void OnSelectTab(GameObject obj)
     {
-        InvenUIGroup.InvenTabShow( obj.name.Contains("Inven") ? true : false);
+        InvenUIGroup.InvenTabShow( obj.name.Contains("Inven"));
         // -1 marks that no inventory slot is selected after the tab changes.
         SelectInvenSlot = -1;
     }

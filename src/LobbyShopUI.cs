@@ -992,7 +992,7 @@ public class LobbyShopUI : MonoBehaviour
     {
         // The tab is chosen from the sender's name: "Cash" opens the cash tab, "GM" opens the
         // goods tab. Any other name still shows the goods view but does not build it.
-        ShopUIGroup.GM_ShopUI.SetActive( ((obj.name.Contains("Cash") == true) ? false : true) );
+        ShopUIGroup.GM_ShopUI.SetActive( !obj.name.Contains("Cash") );
         ShopUIGroup.CashShopUI.SetActive( !ShopUIGroup.GM_ShopUI.active );
 
         if ( obj.name.Contains("Cash") == true )
