@@ -295,14 +295,14 @@ public class GameDesignScene : MonoBehaviour
 	void BallPhysicData()
 	{
 		GameObject testball = Resources.Load("Prefab/GamePlayObject/GameBall") as GameObject ;
-		GameObject instanceBall = Instantiate(testball) as GameObject ;
+		GameObject instanceBall = Instantiate(testball) ;
 		TestBall = instanceBall.GetComponent<GameBall>() ;
 		
 		BallCollider = instanceBall.GetComponent<SphereCollider>() ;
 		BallRigid = instanceBall.GetComponent<Rigidbody>() ;
 		
 		GameObject trailPrefab = Resources.Load("Prefab/Effect/DefaultTrail") as GameObject ;
-		GameObject trail = Instantiate(trailPrefab) as GameObject ; 
+		GameObject trail = Instantiate(trailPrefab) ; 
 		trail.transform.parent = TestBall.transform ;
 		
 		TestBall.ResetBallData() ;
@@ -345,7 +345,7 @@ public class GameDesignScene : MonoBehaviour
 	void TrackingLoad()
 	{
 		GameObject dummy = Resources.Load("Prefab/GamePlayObject/TrackingItemDummy") as GameObject ;
-		GameObject instance = Instantiate(dummy) as GameObject ;
+		GameObject instance = Instantiate(dummy) ;
 		
 		TrackinItem item = instance.GetComponent<TrackinItem>() ;
 		item.TrailValue = true ;

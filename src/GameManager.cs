@@ -1168,12 +1168,12 @@ public class GameManager : Singleton<GameManager>
 		GamePlayerDesc PlayerDesc = Singleton<GameManager>.Instance.GamePlayerDescManager.GetPlayerDesc(gender);
 		
 		GameObject rootPrefab = Resources.Load("Prefab/GamePlayObject/GamePlayer") as GameObject;
-		GameObject root = GameObject.Instantiate(rootPrefab) as GameObject;
+		GameObject root = GameObject.Instantiate(rootPrefab);
 
         
 
         GameObject character = Resources.Load("Prefab/GamePlayObject/" + PlayerDesc.PlayerPrefabName) as GameObject;
-        GameObject Player = GameObject.Instantiate(character) as GameObject;
+        GameObject Player = GameObject.Instantiate(character);
 
         Player.transform.parent = root.transform;
 

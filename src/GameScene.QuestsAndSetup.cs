@@ -492,7 +492,7 @@ public partial class GameScene : MonoBehaviour
 	public void LoadGameBallPrefab(int UserID)
 	{
 		GameObject prefab = Resources.Load("Prefab/GamePlayObject/GameBall") as GameObject;
-		GameObject playprefab = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		GameObject playprefab = UnityEngine.Object.Instantiate(prefab);
 		InGamePlayGroups.InGameBall = playprefab.GetComponent<GameBall>();
 		InGamePlayGroups.InGameBall.UserID = UserID;
 		InGamePlayGroups.InGameBall.BallWindTrigger = GameObject.FindGameObjectWithTag("BallWindTrigger");
@@ -528,7 +528,7 @@ public partial class GameScene : MonoBehaviour
 
         if (ResourcesLoad)
         {
-            GameObject prefab = UnityEngine.Object.Instantiate(mapdata) as GameObject;
+            GameObject prefab = UnityEngine.Object.Instantiate(mapdata);
             InGameMap = prefab.GetComponent<GameMap>();
         }
 
@@ -549,7 +549,7 @@ public partial class GameScene : MonoBehaviour
             }
             else
             {
-                GameObject prefab = UnityEngine.Object.Instantiate(mapdata) as GameObject;
+                GameObject prefab = UnityEngine.Object.Instantiate(mapdata);
                 InGameMap = prefab.GetComponent<GameMap>();
                 // Tee cost is checked only for maps that had to be loaded here, not for ones
                 // already in MapList.

@@ -343,7 +343,7 @@ public partial class GameScene : MonoBehaviour
             // The first call launches a dummy physics ball with the real ball's drag and rigidbody
             // data and records the angle. Later calls redraw its recorded path.
             GameObject Dummy = Resources.Load("Prefab/GamePlayObject/TrackingItemDummy") as GameObject;
-            TrackingDummy = Instantiate(Dummy) as GameObject;
+            TrackingDummy = Instantiate(Dummy);
             TrackinItem trackingitem = TrackingDummy.GetComponent<TrackinItem>();
             trackingitem.TrailValue = false;
             trackingitem.DummyRigidData(InGamePlayGroups.InGameBall.OriginalDrag, InGamePlayGroups.InGameBall.BallRigid);

@@ -361,7 +361,7 @@ public partial class GameScene : MonoBehaviour
 			GameObject bgvalue = Resources.Load("Prefab/BackGround/" + CurMapDesc.BgPrefab) as GameObject;
 			if (bgvalue != null)
 			{
-				GameObject prefab = Instantiate(bgvalue) as GameObject;
+				GameObject prefab = Instantiate(bgvalue);
 				prefab.transform.parent = BackGroundCamera.transform;
 			}
 		}

@@ -220,7 +220,7 @@ public class GoogleServiceManager : MonoBehaviour
 
         //GA
         GameObject prefabGA = Resources.Load("Prefab/Etc/GAv3") as GameObject;
-        GameObject goGA = Instantiate(prefabGA) as GameObject;
+        GameObject goGA = Instantiate(prefabGA);
         GoogleAnalytics = goGA.GetComponent<GoogleAnalyticsV3>();
         GoogleAnalytics.StartSession();
         DontDestroyOnLoad(GoogleAnalytics);

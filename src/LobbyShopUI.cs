@@ -301,8 +301,8 @@ public class LobbyShopUI : MonoBehaviour
             BlankSlotAdd(Blank, ShopUIGroup.ShopData.GMShopTabGrid.transform, 2, ShopUIGroup.ShopData.GMShopItemList);
             foreach ( INVEN_ITEM_TYPE itemtype in shopdesc.ItemList )
             {
-                // An item type of 0 is skipped, so it never takes a slot.
-                if ((int)itemtype == 0) continue;
+                // The iron ball is skipped, so it never takes a slot.
+                if (itemtype == INVEN_ITEM_TYPE.IronBall) continue;
 
                 CreateItemData( resource, (int)itemtype, OnBuyItem, 
                                 ShopUIGroup.ShopData.GMShopTabGrid.transform, 
@@ -427,7 +427,7 @@ public class LobbyShopUI : MonoBehaviour
             BlankSlotAdd(Blank, ShopUIGroup.CashShopData.CashShopTabGrid.transform, 2, ShopUIGroup.CashShopData.CashShopItemList);
             foreach ( INVEN_ITEM_TYPE itemtype in shopdesc.ItemList )
             {
-                if ((int)itemtype == 0) continue;
+                if (itemtype == INVEN_ITEM_TYPE.IronBall) continue;
 
                 CreateItemData( resource, (int)itemtype, OnBuyItem, 
                                 ShopUIGroup.CashShopData.CashShopTabGrid.transform, 
